@@ -1,0 +1,16 @@
+using BrabeZa.Common.IO;
+
+namespace BrabeZa.VpnService.Implementation.OpenVPN
+{
+    public interface IOpenVPNConfigManager
+    {
+        DiskLocation SaveConfig(string openVPNConfig, bool tcpProtocol);
+
+        DiskLocation SaveCredentials(string endpointUsername, string endpointPassword);
+
+        /// <summary>
+        /// Removes the files written by SaveConfig and SaveCredentials.
+        /// </summary>
+        void DeleteConfigFiles();
+    }
+}

@@ -1,0 +1,42 @@
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Framework;
+using BrabeZa.Client.Windows.Languages.Service;
+using BrabeZa.Utils.Persistance;
+using System;
+using System.ComponentModel.Composition;
+
+namespace BrabeZa.Client.Windows.Notification.App.Messages
+{
+    /// <summary>
+    /// Notice shown while reconnecting. It records whether traffic guard is on when the notice is
+    /// built.
+    /// </summary>
+    public class ReconnectingMessage : ConnectionStatusUIMessageBase
+    {
+        private readonly IVpnService _vpnService;
+        private readonly IPreferencesService _preferencesService;
+
+        public ReconnectingMessage(ILocationsService locationsService, IVpnService vpnService, IAppContext appContext, IPreferencesService preferencesService, IClientUIService clientUIService, ILanguageService languageService, [Import("PreferencesSideStorage")] ITypedStorage sideStorage) : base(clientUIService, languageService, sideStorage, locationsService, appContext)
+        {
+            _preferencesService = preferencesService ?? throw new ArgumentNullException(nameof(preferencesService));
+            _vpnService = vpnService ?? throw new ArgumentNullException(nameof(vpnService));
+        }
+
+        private bool _trafficGuard;
+
+        public bool TrafficGuard
+        {
+            get => _trafficGuard;
+            protected set => this.SetProperty(ref _trafficGuard, value);
+        }
+
+        /// <summary>
+        /// Runs before OnInit. Any level above zero counts as on.
+        /// </summary>
+        protected override void OnPreInit()
+        {
+            base.OnPreInit();
+            TrafficGuard = _preferencesService.Preferences.TrafficGuardLevel > 0;
+        }
+    }
+}

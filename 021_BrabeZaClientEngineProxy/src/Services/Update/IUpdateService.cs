@@ -1,0 +1,16 @@
+using BrabeZa.Utils.Reactive;
+
+namespace BrabeZa.Client.EngineProxy.Services.Update
+{
+    public interface IUpdateService
+    {
+        /// <summary>
+        /// Value observables let callers read the latest value and also subscribe to changes.
+        /// </summary>
+        IValueObservable<AppUpdate> AppUpdate { get; }
+
+        IValueObservable<LatestApp> LatestApp { get; }
+
+        AppUpdate GetAppUpdate();
+    }
+}

@@ -1,0 +1,14 @@
+using BrabeZa.Client.Engine.Services;
+
+namespace BrabeZa.Client.Windows.LocationPicker
+{
+    public interface ILocationViewModelMapper
+    {
+        LocationViewModel GetViewModel(Location location);
+
+        /// <summary>
+        /// Drops the mappings held so far.
+        /// </summary>
+        void Reset();
+    }
+}

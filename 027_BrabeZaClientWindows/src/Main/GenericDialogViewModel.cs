@@ -1,0 +1,26 @@
+using BrabeZa.Client.Windows.Framework.Windows;
+using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
+
+namespace BrabeZa.Client.Windows.Main
+{
+    /// <summary>
+    /// Closing through TryClose reports true for Ok and false for Cancel to whoever showed the
+    /// dialog.
+    /// </summary>
+    public class GenericDialogViewModel : DetectActiveWindowScreen
+    {
+        public GenericDialogParams Params { get; set; }
+
+        public GenericDialogViewModel(IWindowIdleDetector windowIdleDetector) : base(windowIdleDetector) { }
+
+        public void OkButton()
+        {
+            TryClose(true);
+        }
+
+        public void CancelButton()
+        {
+            TryClose(false);
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using BrabeZa.Client.Windows.X3.Shared;
+using Common.Logging;
+using BrabeZa.Client.Windows.Managers.Settings;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Engine.Dto;
+using BrabeZa.Client.Engine.Services;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reactive.Linq;
+using System.ServiceProcess;
+using System.Threading.Tasks;
+using BrabeZa.AppService.Grpc;
+using BrabeZa.Common.Shared.Extensions;
+using Caliburn.Micro;
+using BrabeZa.Client.EngineProxy.Services;
+using BrabeZa.Utils;
+using BrabeZa.Utils;
+
+namespace BrabeZa.Client.Windows.Managers
+{
+    public class ActivationService : IActivationService
+    {
+        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<ActivationService>();
+
+        private readonly IApplicationCoreService _coreService;
+        private readonly IAppContext _appContext;
+        private readonly ILicensingService _licensingService;
+        private readonly ISettingsService _settingsService;
+        private readonly IAppWindowManager _appWindowManager;
+        private readonly ISubscriptionService _subscriptionService;
+        private readonly ISyncContext _syncContext;
+
+        /// <summary>
+        /// States where sign-out must clear the activation error instead of resetting licensing.
+        /// </summary>
+        private readonly ApplicationStatus[] _signOutResetStateStatuses =
+        {
+            ApplicationStatus.signInError,
+            ApplicationStatus.noSubscription,
+            ApplicationStatus.expired,
+        };
+        
+        /// <summary>
+        /// States with a live license; sign-out resets licensing for these.
+        /// </summary>
+        private readonly ApplicationStatus[] _signOutLicensingResetStatuses =
+        {
+            ApplicationStatus.ready,
+            ApplicationStatus.paused,
+            ApplicationStatus.updateRequired,
+            ApplicationStatus.outdatedSoftwareError,
+            ApplicationStatus.connecting,
+            ApplicationStatus.connected,
+            ApplicationStatus.disconnecting,     
+            ApplicationStatus.disconnected,
+            ApplicationStatus.disconnectingToConnect,
+        };
+        
+        public void SignInWithCode(string activationCode)
+        {
+            // Subscribed before activating so the first status change after the call is not
+            // missed.
+            RegisterSuccessActivation();
+
+            _licensingService.ActivateWithCode(activationCode);
+
+            ResetPromos();
+        }
+
+        public async Task<SignInWithWebTokenReply> SignInWithTokenAsync(int tokenHash)
+        {
+            RegisterSuccessActivation();
+
+            var result = await _licensingService.ActivateWithTokenAsync(tokenHash);
+
+            ResetPromos();
+
+            return result;
+        }
+
+        public void SignOut()
+        {
+            var currentStatus = _appContext.CurrentStatus;
+
+            // Any state outside both lists, such as one mid-activation, is refused with an
+            // exception.
+            if (AllSignOutStatuses.Contains(currentStatus) == false)
+                throw new Exception($"Cannot sign out from {currentStatus} state");
+
+            if (currentStatus.IsOneOf(_signOutResetStateStatuses))
+                _coreService.ClearActivationError();
+
+            if (currentStatus.IsOneOf(_signOutLicensingResetStatuses))
+                _licensingService.Reset();
+
+            // close all secondary windows
+            Execute.OnUIThreadAsync(() => _appWindowManager.CloseSecondaryWindows());
+        }
+        
+        public void StartFreeTrial(string email)
+        {
+            // Subscribed first; the free-trial settings are saved only if activation reaches
+            // paused.
+            SuccessfulActivation()
+                .Subscribe(x =>
+                {
+                    _settingsService.SetFreeTrialEmail(email);
+                    _settingsService.FreeTrialActivationTime = DateTime.UtcNow;
+                    _settingsService.IsFirstTimeInstallation = false;
+                });
+
+            _licensingService.StartFreeTrial(email, _settingsService.Oem.Manufacturer.ToString());
+
+            ResetPromos();
+        }
+
+        public Task<SendSignInLinkResponse> SendSignInLinkAsync(string email)
+        {
+            return _licensingService.SendWebSignInRequest(email);
+        }
+
+        /// <summary>
+        /// Skips the current value and follows later status changes while they stay paused or
+        /// updateRequired, ending at the first paused. Any other status ends it with nothing
+        /// emitted, so callers' handlers never run.
+        /// </summary>
+        private IObservable<ApplicationStatus> SuccessfulActivation()
+        {
+            return _appContext.ObserveProperty(x => x.CurrentStatus)
+                .Skip(1)
+                .TakeWhile(x => x.IsOneOf(ApplicationStatus.paused, ApplicationStatus.updateRequired))
+                .FirstOrEmpty(x => x == ApplicationStatus.paused);
+        }
+        
+        private void ResetPromos()
+        {
+            _settingsService.IsBrowserExtensionNotificationClosed = false;
+
+            // Three launches must pass before the browser promo is shown again.
+            _settingsService.TimesToLaunchBeforeBrowserPromo = 3;
+
+            Log.Debug("Times to launch for browser promo are reset to 3");
+        }
+
+        private void RegisterSuccessActivation()
+        {
+            SuccessfulActivation()
+                .Subscribe(status =>
+                {
+                    _settingsService.IsFirstTimeInstallation = false;
+
+                    // Reads the subscription when paused is reached; a status other than trial or
+                    // paid records no time.
+                    if (_subscriptionService.Subscription.Status == SubscriptionStatusType.TrialActive)
+                    {
+                        _settingsService.FreeTrialActivationTime = _syncContext.UtcNow;
+                    }
+                    else if (_subscriptionService.Subscription.Status == SubscriptionStatusType.Active)
+                    {
+                        // Paid time is taken in local time, unlike the trial time, which is UTC.
+                        _settingsService.KnownPaidActivationTime = _syncContext.Now;
+                    }
+                });
+        }
+
+        private IEnumerable<ApplicationStatus> AllSignOutStatuses =>
+            _signOutResetStateStatuses.Union(_signOutLicensingResetStatuses);
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace BrabeZa.Client.Windows.Options
+{
+    public partial class AddNetworkView : Window
+    {
+        public AddNetworkView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
+{
+    public partial class FreeTrialRejectedDialogView
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML markup.
+        /// </summary>
+        public FreeTrialRejectedDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}

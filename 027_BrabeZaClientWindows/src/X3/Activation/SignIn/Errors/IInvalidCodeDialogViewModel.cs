@@ -1,0 +1,14 @@
+using BrabeZa.Client.Windows.Main;
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.Platform.Browsers;
+
+namespace BrabeZa.Client.Windows.X3.Activation.SignIn.Errors
+{
+    /// <summary>
+    /// Dialog shown for an invalid code. It adds a support action.
+    /// </summary>
+    public interface IInvalidCodeDialogViewModel : IGenericDialogViewModelBase
+    {
+        void ContactSupport();
+    }
+}

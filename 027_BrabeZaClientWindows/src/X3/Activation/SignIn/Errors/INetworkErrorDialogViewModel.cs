@@ -1,0 +1,16 @@
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.Main;
+using BrabeZa.Client.Windows.Managers.Components;
+using BrabeZa.Client.Windows.Platform.Browsers;
+using BrabeZa.Client.Windows.X3.Telemetry;
+
+namespace BrabeZa.Client.Windows.X3.Activation.SignIn.Errors
+{
+    /// <summary>
+    /// Dialog shown when sign-in fails for network reasons. It adds a support action.
+    /// </summary>
+    public interface INetworkErrorDialogViewModel : IGenericDialogViewModelBase
+    {
+        void ContactSupport();
+    }
+}

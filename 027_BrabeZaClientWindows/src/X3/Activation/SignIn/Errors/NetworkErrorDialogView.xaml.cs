@@ -1,0 +1,8 @@
+using BrabeZa.Client.Windows.Main;
+
+namespace BrabeZa.Client.Windows.X3.Activation.SignIn.Errors
+{
+    public partial class NetworkErrorDialogView : GenericDialog
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using BrabeZa.Client.Windows.Framework;
+using BrabeZa.Client.Windows.Main;
+using BrabeZa.Client.Windows.Preferences;
+
+namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
+{
+    /// <summary>
+    /// Shown when a sign-in link times out. Offers to resend or to sign in.
+    /// </summary>
+    public interface ISignInLinkTimeoutDialogViewModel : IGenericDialogViewModelBase
+    {
+        void ReSend();
+        void Signin();
+    }
+}

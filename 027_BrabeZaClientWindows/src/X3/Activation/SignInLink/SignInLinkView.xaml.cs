@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace BrabeZa.Client.Windows.X3.Activation.SignInLink;
+
+public partial class SignInLinkView : UserControl
+{
+    public SignInLinkView()
+    {
+    }
+
+}

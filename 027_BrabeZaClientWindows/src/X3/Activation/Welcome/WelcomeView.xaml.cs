@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace BrabeZa.Client.Windows.X3.Activation.Welcome
+{
+    public partial class WelcomeView : UserControl
+    {
+        public WelcomeView()
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine.Constants;
+using BrabeZa.Client.Windows.Framework.Windows;
+using BrabeZa.Client.Windows.Managers.Components;
+using BrabeZa.Client.Windows.Properties;
+using BrabeZa.Client.Windows.X3.Telemetry;
+
+namespace BrabeZa.Client.Windows.X3
+{
+    public interface IAboutBrabeZaViewModel : IScreen, IDetectActiveWindow
+    {
+        string WindowTitle { get; }
+        string VersionInfo { get; }
+        bool IsAcknowledgementVisible { get; }
+        string CopyrightYears { get; }
+        /// <summary>
+        /// Whether the view shows a scroll bar, exposed here so the view can bind to it.
+        /// </summary>
+        bool IsScrollBarVisible { get; }
+
+    }
+}

@@ -1,0 +1,20 @@
+using Caliburn.Micro;
+using BrabeZa.AppService.Grpc;
+using BrabeZa.Client.Windows.Tray;
+using Microsoft.Extensions.Options;
+
+namespace BrabeZa.Client.Windows.X3
+{
+    /// <summary>
+    /// Shows one in-app message, Ad.
+    /// </summary>
+    public interface IAdsViewModel : IScreen
+    {
+        /// <summary>
+        /// When HasMessage is false, Ad should not be shown or opened.
+        /// </summary>
+        bool HasMessage { get; }
+        InAppMessage Ad { get; }
+        void OpenAd();
+    }
+}

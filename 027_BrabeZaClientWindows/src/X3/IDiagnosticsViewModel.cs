@@ -1,0 +1,28 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Engine.Constants;
+using BrabeZa.Client.Windows.Components;
+using BrabeZa.Client.Windows.Framework.Windows;
+using BrabeZa.Client.Windows.Managers.Apps;
+using BrabeZa.Client.Windows.Managers.Components;
+using BrabeZa.Client.Windows.Managers.LogCollection;
+using BrabeZa.Client.Windows.Preferences;
+using BrabeZa.Client.Windows.X3.Telemetry;
+
+namespace BrabeZa.Client.Windows.X3
+{
+    /// <summary>
+    /// Diagnostics window. Logs holds the collected text that can be saved or sent to support.
+    /// </summary>
+    public interface IDiagnosticsViewModel : IScreen, IDetectActiveWindow
+    {
+        string WindowTitle { get; }
+        string Logs { get; }
+
+        /// <summary>
+        /// Both actions work on the current contents of Logs.
+        /// </summary>
+        void DiagnosticsSaveResults();
+        void DiagnosticsContactSupport();
+    }
+}

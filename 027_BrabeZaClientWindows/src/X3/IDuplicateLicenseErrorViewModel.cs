@@ -1,0 +1,23 @@
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.Main;
+using BrabeZa.Client.Windows.Platform.Browsers;
+using BrabeZa.Client.Windows.Preferences;
+using BrabeZa.Client.Windows.X3.Telemetry;
+using System.Windows;
+using BrabeZa.Client.Windows.Managers.Components;
+
+namespace BrabeZa.Client.Windows.X3
+{
+    /// <summary>
+    /// Choices offered when a license is a duplicate.
+    /// </summary>
+    public interface IDuplicateLicenseErrorViewModel
+    {
+        void Cancel();
+        void LearnMore();
+        /// <summary>
+        /// Lets the user buy a new subscription instead of using the duplicated license.
+        /// </summary>
+        void NewSubscription();
+    }
+}

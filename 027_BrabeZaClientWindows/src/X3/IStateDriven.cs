@@ -1,0 +1,12 @@
+using BrabeZa.Client.Windows.X3.SM;
+
+namespace BrabeZa.Client.Windows.X3
+{
+    /// <summary>
+    /// Screens implementing this receive the new state from the machine on each transition.
+    /// </summary>
+    public interface IStateDriven<TStatus, TScreen>
+    {
+        IState<TStatus, TScreen> CurrentState { get; set; }
+    }
+}

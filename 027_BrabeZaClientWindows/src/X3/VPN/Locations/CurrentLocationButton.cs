@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace BrabeZa.Client.Windows.X3.VPN.Locations
+{
+    public partial class CurrentLocationButton : LocationButtonBase
+    {
+        /// <summary>
+        /// Loads the XAML defined for this button.
+        /// </summary>
+        public CurrentLocationButton()
+        {
+            InitializeComponent();
+        }
+    }
+}

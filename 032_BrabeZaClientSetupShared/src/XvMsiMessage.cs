@@ -1,0 +1,26 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace BrabeZa.Client.Setup.Shared;
+
+/// <summary>
+/// Serialized as the member name, so renaming a member changes the JSON.
+/// </summary>
+[JsonConverter(typeof(StringEnumConverter))]
+public enum XvMsiMessageType
+{
+  DisconnectError
+}
+
+public class XvMsiMessage
+{
+  /// <summary>
+  /// Getter-only; Newtonsoft fills it through the constructor parameter named type.
+  /// </summary>
+  public XvMsiMessageType Type { get; }
+
+  public XvMsiMessage(XvMsiMessageType type)
+  {
+    Type = type;
+  }
+}

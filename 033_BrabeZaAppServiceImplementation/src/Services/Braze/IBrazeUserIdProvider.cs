@@ -1,0 +1,7 @@
+namespace BrabeZa.AppService.Implementation.Services.Braze
+{
+    public interface IBrazeUserIdProvider
+    {
+        string GetUserId();
+    }
+}

@@ -1,0 +1,7 @@
+namespace BrabeZa.AppService.Implementation.Services.FeatureFlags
+{
+    public interface ILdMobileKeyProvider
+    {
+        string GetMobileKey();
+    }
+}

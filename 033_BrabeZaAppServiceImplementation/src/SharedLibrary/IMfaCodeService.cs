@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+using BrabeZa.AppService.Grpc;
+
+namespace BrabeZa.AppService.Implementation.SharedLibrary
+{
+    public interface IMfaCodeService
+    {
+        Task<RequestMfaCodeReply> RequestMfaCodeAsync();
+        Task<ValidateMfaCodeReply> ValidateMfaCodeAsync(string code);
+    }
+}

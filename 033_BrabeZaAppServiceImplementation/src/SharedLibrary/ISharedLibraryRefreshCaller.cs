@@ -1,0 +1,9 @@
+using Xc;
+
+namespace BrabeZa.AppService.Implementation.SharedLibrary
+{
+    public interface ISharedLibraryRefreshCaller
+    {
+        void BeginRefreshLoop(IWindowsClientAdapter clientAdapter);
+    }
+}

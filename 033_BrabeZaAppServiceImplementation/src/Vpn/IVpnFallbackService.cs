@@ -1,0 +1,7 @@
+namespace BrabeZa.AppService.Implementation.Vpn
+{
+    public interface IVpnFallbackService
+    {
+        void ForceDisconnect(bool clearNetworkLock);
+    }
+}

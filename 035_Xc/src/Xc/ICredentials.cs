@@ -1,0 +1,11 @@
+namespace Xc {
+
+/// <summary>
+/// Holds only an access token.
+/// </summary>
+public interface ICredentials
+{
+	public string AccessToken { get; }
+}
+
+}
