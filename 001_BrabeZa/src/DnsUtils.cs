@@ -76,9 +76,9 @@ namespace BrabeZa
 
                         // add here debug information
                         if (smartDnsMode)
-                            LogManager.LogVsoAndTraceMessage(@"set DNS server for {0} to ( {1} )", mo.Properties[CaptionPropName].Value, string.Join(", ", VpnDnsAddresses));
+                            AppUtils.LogManager.LogVsoAndTraceMessage(@"set DNS server for {0} to ( {1} )", mo.Properties[CaptionPropName].Value, string.Join(", ", VpnDnsAddresses));
                         else
-                            LogManager.LogCommonAndTraceMessage(@"set DNS server for {0} to ( {1} )", mo.Properties[CaptionPropName].Value, string.Join(", ", VpnDnsAddresses));
+                            AppUtils.LogManager.LogCommonAndTraceMessage(@"set DNS server for {0} to ( {1} )", mo.Properties[CaptionPropName].Value, string.Join(", ", VpnDnsAddresses));
                     }
                 }
             }
@@ -120,13 +120,13 @@ namespace BrabeZa
 
                         // add here debug information
                         if (smartDnsMode)
-                            LogManager.LogVsoAndTraceMessage(@"restore DNS server for {0} to ( {1} )",
+                            AppUtils.LogManager.LogVsoAndTraceMessage(@"restore DNS server for {0} to ( {1} )",
                                                              mo.Properties[CaptionPropName].Value,
                                                              dnsParams.AutoDnsEnabled
                                                                  ? "Auto"
                                                                  : string.Join(", ", dnsParams.DnsAddresses));
                         else
-                            LogManager.LogCommonAndTraceMessage(@"restore DNS server for {0} to ( {1} )",
+                            AppUtils.LogManager.LogCommonAndTraceMessage(@"restore DNS server for {0} to ( {1} )",
                                                                 mo.Properties[CaptionPropName].Value,
                                                                 dnsParams.AutoDnsEnabled
                                                                     ? "Auto"
@@ -183,8 +183,8 @@ namespace BrabeZa
                     foreach (var dnsParams in nicsDnsParams)
                     {
                         dnsParams.Serialize(writer);
-                        if (smartDnsMode) LogManager.LogVsoAndTraceMessage("backup DNS server parameters {0}", dnsParams.ToString());
-                        else LogManager.LogCommonAndTraceMessage("backup DNS server parameters {0}", dnsParams.ToString());
+                        if (smartDnsMode) AppUtils.LogManager.LogVsoAndTraceMessage("backup DNS server parameters {0}", dnsParams.ToString());
+                        else AppUtils.LogManager.LogCommonAndTraceMessage("backup DNS server parameters {0}", dnsParams.ToString());
                     }
                     bytes = ms.ToArray();
                     ms.Close();
@@ -194,8 +194,8 @@ namespace BrabeZa
             }
             catch (Exception ex)
             {
-                if (smartDnsMode) LogManager.LogVsoAndTraceMessage("BackupExistingDnsParams() error: {0}", ex.Message);
-                else LogManager.LogCommonAndTraceMessage("BackupExistingDnsParams() error: {0}", ex.Message);
+                if (smartDnsMode) AppUtils.LogManager.LogVsoAndTraceMessage("BackupExistingDnsParams() error: {0}", ex.Message);
+                else AppUtils.LogManager.LogCommonAndTraceMessage("BackupExistingDnsParams() error: {0}", ex.Message);
             }
             return true;
         }
@@ -237,11 +237,11 @@ namespace BrabeZa
 
                 if (result.Count == 0)
                 {
-                    if (smartDnsMode) LogManager.LogVsoAndTraceMessage("no NICs with DNS server parameters found");
-                    else LogManager.LogCommonAndTraceMessage("no NICs with DNS server parameters found");
+                    if (smartDnsMode) AppUtils.LogManager.LogVsoAndTraceMessage("no NICs with DNS server parameters found");
+                    else AppUtils.LogManager.LogCommonAndTraceMessage("no NICs with DNS server parameters found");
                 }
-                else if (smartDnsMode) LogManager.LogVsoAndTraceMessage("{0} NIC(s) with DNS server parameters found", result.Count);
-                else LogManager.LogCommonAndTraceMessage("{0} NIC(s) with DNS server parameters found", result.Count);
+                else if (smartDnsMode) AppUtils.LogManager.LogVsoAndTraceMessage("{0} NIC(s) with DNS server parameters found", result.Count);
+                else AppUtils.LogManager.LogCommonAndTraceMessage("{0} NIC(s) with DNS server parameters found", result.Count);
 
                 return result;
             }

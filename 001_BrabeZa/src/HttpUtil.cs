@@ -114,7 +114,7 @@ namespace BrabeZa
             }
             catch (Exception ex)
             {
-                LogManager.TraceMessage(string.Format("Exception catched while get web response stream: {0}",
+                AppUtils.LogManager.TraceMessage(string.Format("Exception catched while get web response stream: {0}",
                     ex.Message));
                 return String.Empty;
             }
@@ -251,7 +251,7 @@ namespace BrabeZa
             }
             catch (WebException wex)
             {
-                LogManager.TraceMessage(string.Format(
+                AppUtils.LogManager.TraceMessage(string.Format(
                     "Web exception catched while async call of http {0}: {1}, response is: {2}",
                     _request.Method.ToLower(), wex.Message, wex.Response));
                 return null;                

@@ -94,7 +94,7 @@ namespace BrabeZa
                 //Сравниваем каждый вектор входных данных со всеми «центрами тяжести» и добавляем его в отдельную выборку первого ближайшего произвольного центра тяжести, по данной метрике.
                 foreach (DataItem<double> item in data)
                 {
-                    b<double, double[]>[] cluster = clusterization.Keys.Select(v => new b<double, double[]>(_metrics.Calculate(v, item.Input), v)).ToArray();
+                    var cluster = clusterization.Keys.Select(v => new { Dist = _metrics.Calculate(v, item.Input), Cluster = v }).ToArray();
                     // With ClusterCount zero or less there are no centroids, and Min over the
                     // empty set throws.
                     double minDist = cluster.Select(c => c.Dist).Min();

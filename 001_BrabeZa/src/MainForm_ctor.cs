@@ -373,7 +373,7 @@ namespace BrabeZa
         /// </summary>
         private static void LoadFontFromByteArray(byte[] array)
         {
-            ZipFile reader = ZipFile.Read(array);
+            ZipFile reader = ZipFile.Read(new System.IO.MemoryStream(array));
             var zipEntry = reader[0];
 
             // Capacity is preset to the uncompressed size, so GetBuffer returns an array sized to

@@ -161,9 +161,9 @@ namespace BrabeZa
             // not detected.
             if (config.Value.Contains("cipher aes"))
             {
-                LogManager.LogCommonAndTraceMessage("AES cipher is used");
+                AppUtils.LogManager.LogCommonAndTraceMessage("AES cipher is used");
                 var aesniSupported = AppUtils.IsAesNiSupports;
-                LogManager.LogCommonAndTraceMessage("AES hardware acceleration is {0}used",
+                AppUtils.LogManager.LogCommonAndTraceMessage("AES hardware acceleration is {0}used",
                                                             aesniSupported ? "" : "not ");
             }
 
@@ -174,7 +174,7 @@ namespace BrabeZa
         {
             var ovpnPath = String.Format(@"{0}\openvpn.exe", MainForm.AppBinDir);
 
-            LogManager.TraceMessage("OpenVPN path: {0}", ovpnPath);
+            AppUtils.LogManager.TraceMessage("OpenVPN path: {0}", ovpnPath);
 
             return ovpnPath;
         }

@@ -449,7 +449,7 @@ namespace BrabeZa
         private static ClusterizationResult<double> GetValuesClusters(IEnumerable<double> data)
         {
             var clusterization = new KMeanClusterization(new EuclideanDistance());
-            var inputData = data.Select(i => new DataItem<double>(new [] {i})).ToList();
+            var inputData = data.Select(i => new DataItem<double>(new [] {i}, null)).ToList();
             ClusterizationResult<double> clusterizationResult;
             // Starts with one cluster and adds one per pass until no cluster spreads more than 5%
             // around its mean. A single-value cluster has zero spread, so the loop ends once every

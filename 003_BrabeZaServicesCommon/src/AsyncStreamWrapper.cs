@@ -15,16 +15,17 @@ namespace BrabeZa.Services.Common
         }
 
         /// <summary>
-        /// setupHandler must subscribe the callback and teardownHandler must remove that same
-        /// callback. The initial value from initQueueHandler is processed before any queued
-        /// emission.
+        /// onChangeSubscribed must subscribe the callback and onChangeUnsubscribed must remove that
+        /// same callback. The initial value from onGetCurrent (unless null) is processed before any
+        /// queued emission. Runs until onStateChange throws (the write fails once the client has
+        /// gone).
         /// </summary>
         public async Task WrapAsync<T>(
             ILogger logger,
-            Action<Action<T>> setupHandler,
-            Action<Action<T>> teardownHandler,
-            Func<T> initQueueHandler,
-            Func<T, Task> processHandler)
+            Action<Action<T>> onChangeSubscribed,
+            Action<Action<T>> onChangeUnsubscribed,
+            Func<T> onGetCurrent,
+            Func<T, Task> onStateChange)
         {
             try
             {
@@ -38,14 +39,17 @@ namespace BrabeZa.Services.Common
                 // Subscribe to stream emissions and reroute to channel
                 Action<T> handleStreamEmission = x => channel.Writer.TryWrite(x);
 
-                setupHandler(handleStreamEmission);
+                onChangeSubscribed(handleStreamEmission);
 
                 // Start a background task on the channel for processing emitted results
                 var queueProcessingTask = Task.Run(async () =>
                 {
-                    T initialQueue = initQueueHandler();
+                    T initialQueue = onGetCurrent();
 
-                    await processHandler(initialQueue);
+                    if (initialQueue != null)
+                    {
+                        await onStateChange(initialQueue);
+                    }
 
                     // The loop ends only when the writer is completed and all queued items are
                     // drained, so every emission received before Complete is processed in order.
@@ -54,20 +58,25 @@ namespace BrabeZa.Services.Common
                         T item;
                         while (channel.Reader.TryRead(out item))
                         {
-                            await processHandler(item);
+                            await onStateChange(item);
                         }
                     }
                 });
 
+                try
+                {
+                    await queueProcessingTask;
+                }
+                finally
+                {
+                    // Teardown runs once the processing has ended, so the stream keeps every
+                    // emission until then.
+                    onChangeUnsubscribed(handleStreamEmission);
+
+                    channel.Writer.Complete();
+                }
+
                 logger.LogTrace($"{_description} observable stream emissions processed as completed");
-
-                // Teardown runs right after the task is started, not after the stream ends, so
-                // only emissions arriving in between are captured.
-                teardownHandler(handleStreamEmission);
-
-                channel.Writer.Complete();
-
-                await queueProcessingTask;
 
                 logger.LogTrace($"{_description} observable stream processing completed");
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using BrabeZa.Common.IO;
-using BrabeZa.Common.Service;
+using BrabeZa.Common.Shared.BuildConfig;
+using BrabeZa.Common.Shared.IO;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyModel;

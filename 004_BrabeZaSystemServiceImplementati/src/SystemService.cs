@@ -3,7 +3,9 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using BrabeZa.Common.Networking;
 using BrabeZa.SystemService.Grpc;
+using BrabeZa.SystemService.Implementation.Credential;
 using BrabeZa.SystemService.Implementation.Services;
 using Grpc.Core;
 using Google.Protobuf.WellKnownTypes;
@@ -17,7 +19,7 @@ namespace BrabeZa.SystemService.Implementation
     /// failures into error fields on the reply, so a client never receives an RPC exception from
     /// these paths.
     /// </summary>
-    public class SystemService : Grpc.SystemService.SystemServiceBase, ISystemService
+    public partial class SystemService : Grpc.SystemService.SystemServiceBase, ISystemService
     {
         private readonly ILogger<SystemService> _logger;
         private readonly IInternetReachabilityService _internetReachabilityService;
@@ -30,13 +32,23 @@ namespace BrabeZa.SystemService.Implementation
             IInternetReachabilityService internetReachabilityService,
             INetworkChangeService networkChangeService,
             IFilterManager filterManager,
-            IRouteService routeService)
+            IRouteService routeService,
+            IPkfDriverManager pkfDriverManager,
+            IDnsFilterProvider dnsFilterProvider,
+            INetworkHelperService networkHelperService,
+            ILegacyCredential legacyCredential,
+            IAutoUpdateService autoUpdateService)
         {
             _logger = logger ?? throw new ArgumentNullException(nameof(logger));
             _internetReachabilityService = internetReachabilityService;
             _networkChangeService = networkChangeService;
             _filterManager = filterManager;
             _routeService = routeService;
+            _pkfDriverManager = pkfDriverManager;
+            _dnsFilterProvider = dnsFilterProvider;
+            _networkHelperService = networkHelperService;
+            _legacyCredential = legacyCredential;
+            _autoUpdateService = autoUpdateService;
             // Monitoring starts as soon as the service is built, so GetStateAsync and StateChanged
             // are live before the first call arrives.
             _internetReachabilityService.Start();

@@ -1,13 +1,12 @@
 using System;
-using BrabeZa.Common.Configuration;
-using BrabeZa.Common.IO;
-using BrabeZa.Services.Common.Tls;
-using BrabeZa.SystemService.Grpc;
-using BrabeZa.ServiceUtils;
-using Grpc.Core;
-using Grpc.Core.Interceptors;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using BrabeZa.Common.Grpc;
+using BrabeZa.Common.Shared.Configuration;
+using BrabeZa.Common.Shared.IO;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Options;
 
 namespace BrabeZa.SystemService.Implementation
 {
@@ -15,25 +14,28 @@ namespace BrabeZa.SystemService.Implementation
     /// Hosts the gRPC server. Every call must pass the access-token interceptor and use the
     /// credentials from ServiceCredentialsFactory.
     /// </summary>
-    public class SystemServiceController
+    public class SystemServiceController : IHostedService
     {
         private readonly ISystemService _systemService;
-        private readonly IOptions<SystemConfiguration> _systemConfiguration;
+        private readonly IGrpcServerFactory _serverFactory;
+        private readonly IServerPortHelper _serverPortHelper;
 
         private readonly ILogger<SystemServiceController> _logger;
 
         private readonly IDiskIOService _diskIoService;
 
-        private Server _server;
+        private IGrpcServer _server;
 
         public SystemServiceController(
             ISystemService systemService,
-            IOptions<SystemConfiguration> systemConfiguration,
+            IGrpcServerFactory serverFactory,
+            IServerPortHelper serverPortHelper,
             ILogger<SystemServiceController> logger,
             IDiskIOService diskIoService)
         {
             _systemService = systemService ?? throw new ArgumentNullException(nameof(systemService));
-            _systemConfiguration = systemConfiguration;
+            _serverFactory = serverFactory;
+            _serverPortHelper = serverPortHelper;
             _logger = logger ?? throw new ArgumentNullException(nameof(logger));
             _diskIoService = diskIoService;
         }
@@ -55,17 +57,37 @@ namespace BrabeZa.SystemService.Implementation
 
             var accessToken = _diskIoService.ReadAllText(location);
 
-            _server = new Server
-            {
-                Services = { Grpc.SystemService.BindService((SystemService)_systemService).Intercept(new AccessTokenServerInterceptor(accessToken)) },
-                Ports = { new ServerPort(
-                    _systemConfiguration.Value.SystemService.Url,
-                    _systemConfiguration.Value.SystemService.Port,
-                    ServiceCredentialsFactory.GetCredentials(ServiceType.SystemService, _diskIoService)) },
-            };
+            // The factory binds the SystemService behind the token interceptor with the service's TLS credentials.
+            var portConfig = _serverPortHelper.GetPortConfig(ServiceType.SystemService);
+            _server = _serverFactory.CreateService(portConfig.Url, portConfig.Port, accessToken);
 
-            _server.Start();
-            _logger.LogInformation("BrabeZa SystemService Started");
+            try
+            {
+                _server.Start();
+            }
+            catch (System.IO.IOException ex)
+            {
+                // The preferred port is taken: take any free port instead; the port file tells clients which.
+                _logger.LogInformation(ex, "Default port used. Starting on a random available port");
+                _server = _serverFactory.CreateService(portConfig.Url, 0, accessToken);
+                _server.Start();
+            }
+
+            var startedPort = _server.BoundPorts.FirstOrDefault();
+            _serverPortHelper.UpdatePort(startedPort, ServiceType.SystemService);
+            _logger.LogInformation($"BrabeZa SystemService Started at port {startedPort}");
+        }
+
+        public Task StartAsync(CancellationToken cancellationToken)
+        {
+            Start();
+            return Task.CompletedTask;
+        }
+
+        public Task StopAsync(CancellationToken cancellationToken)
+        {
+            Stop();
+            return Task.CompletedTask;
         }
 
         public void Stop()

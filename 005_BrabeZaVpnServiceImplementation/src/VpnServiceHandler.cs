@@ -1,6 +1,7 @@
 using System;
 using BrabeZa.VpnService.Grpc;
 using BrabeZa.VpnService.Implementation.Services;
+using BrabeZa.VpnService.Implementation.WireGuard;
 using Google.Protobuf;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
@@ -16,6 +17,7 @@ namespace BrabeZa.VpnService.Implementation
     {
         private readonly ILightwayService _lightwayService;
         private readonly IOpenVPNService _openVPNService;
+        private readonly IWireGuardService _wireGuardService;
         private readonly ILogger<VpnServiceHandler> _logger;
 
         private IVPNConnectorService _currentService;
@@ -31,10 +33,12 @@ namespace BrabeZa.VpnService.Implementation
         public VpnServiceHandler(
             ILightwayService lightwayService,
             IOpenVPNService openVPNService,
+            IWireGuardService wireGuardService,
             ILogger<VpnServiceHandler> logger)
         {
             _lightwayService = lightwayService;
             _openVPNService = openVPNService;
+            _wireGuardService = wireGuardService;
             _currentService = null;
             _logger = logger;
             // Reattaches to a tunnel that is already up, so a restarted service reports the real
@@ -86,6 +90,9 @@ namespace BrabeZa.VpnService.Implementation
                     case VpnProtocol.OpenvpnUdp:
                     case VpnProtocol.OpenvpnTcp:
                         _currentService = _openVPNService;
+                        break;
+                    case VpnProtocol.WireGuard:
+                        _currentService = _wireGuardService;
                         break;
                     default:
                         // Returns before subscribing, so an unsupported protocol leaves
@@ -145,8 +152,9 @@ namespace BrabeZa.VpnService.Implementation
             lock (_serviceLock)
             {
                 LastStateChange = state;
-                // Disconnected is the only signal that frees the slot for the next Connect.
-                if (ConnectionState.Types.Status.Disconnected == LastStateChange.Status)
+                // Disconnected, or NotConnected (Idle) where a service ends its run there, frees the slot for the
+                // next Connect.
+                if (LastStateChange.Status is ConnectionState.Types.Status.Disconnected or ConnectionState.Types.Status.NotConnected)
                 {
                     _logger.LogDebug("Service process died, unregistering connection state listener");
 
@@ -163,14 +171,14 @@ namespace BrabeZa.VpnService.Implementation
         private ConnectionState GetInitialState()
         {
             if (_lightwayService.State != null &&
-                _lightwayService.State.Status != ConnectionState.Types.Status.Disconnected)
+                _lightwayService.State.Status is not (ConnectionState.Types.Status.Disconnected or ConnectionState.Types.Status.NotConnected))
             {
                 _currentService = _lightwayService;
                 _currentService.ConnectionStateChanged += OnConnectionStateChange;
                 return _lightwayService.State;
             }
 
-            if (_openVPNService.State != null && _openVPNService.State.Status != ConnectionState.Types.Status.Disconnected)
+            if (_openVPNService.State != null && _openVPNService.State.Status is not (ConnectionState.Types.Status.Disconnected or ConnectionState.Types.Status.NotConnected))
             {
                 _currentService = _openVPNService;
                 _currentService.ConnectionStateChanged += OnConnectionStateChange;

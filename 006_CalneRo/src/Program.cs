@@ -11,6 +11,8 @@ using BrabeZa.Utils.Services.Platform;
 using BrabeZa.Utils.Services.Processes;
 using BrabeZa.Utils.Services.Wmi;
 using BrabeZa.Utils.ShellTools;
+using BrabeZa.Common.Shared.Extensions;
+using BrabeZa.Common.Shared.IO;
 using Console = System.Console;
 
 namespace CalneRo
@@ -57,16 +59,17 @@ namespace CalneRo
         /// </summary>
         static int ParseCommandLine(string[] args, Parser parser)
         {
-            var wmiService = new WmiService();
+            // Off Windows the verbs reach the WMI stand-in (stubs/WmiStandIn).
+            IWmiService wmiService = Environment.OSVersion.Platform == PlatformID.Win32NT ? new WmiService() : (IWmiService)new BrabeZa.WmiStandIn.WmiStandInService();
             var networkAdaptersHelper = new NetworkAdaptersHelper(wmiService);
 
 
             // DnsLeakGuard keeps its state in the machine-level TEMP folder rather than the
             // user's, so EnforceDNS and a later RestoreDNS run in separate processes share the
-            // same storage.
+            // same storage. Where no machine-level TEMP is set (Mono), the system temp folder is used.
             var dnsLeakGuard =
                 new DnsLeakGuard(networkAdaptersHelper,
-                    new PlainFileStorage(Environment.GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.Machine)));
+                    new PlainFileStorage(Environment.GetEnvironmentVariable("TEMP", EnvironmentVariableTarget.Machine).IfNullOrEmpty(System.IO.Path.GetTempPath())));
             
             // The order of the handlers passed to MapResult must follow the order of the generic
             // type arguments, one lambda per verb, with the errors handler last. ExitOptions is

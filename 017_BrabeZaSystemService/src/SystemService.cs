@@ -56,24 +56,20 @@ namespace BrabeZa.SystemService
             services.AddSingleton<IUserInformation, UserInformation>();
             services.AddSingleton<IXDeviceIdProvider, XDeviceIdProvider>();
             services.AddSingleton<IWindowsErrorReporting, WindowsErrorReporting>();
-            services.AddSingleton<IWindowsErrorReportingService, WindowsErrorReportingService>();
             services.AddSingleton<IManagementEventWatcherFactory, ManagementEventWatcherFactory>();
             services.AddSingleton<IManagementObjectSearcherFactory, ManagementObjectSearcherFactory>();
             services.AddSingleton<IServiceControllerFactory, ServiceControllerFactory>();
-            services.AddSingleton<ISplitTunnelService, SplitTunnelService>();
             services.AddSingleton<ISplitTunnelServiceController, SplitTunnelServiceController>();
             services.AddSingleton<ISplitTunnelDriver, SplitTunnelDriver>();
-            services.AddSingleton<ISplitTunnelProcessRouter, SplitTunnelProcessRouter>();
-            services.AddSingleton<IProcessEventService, ProcessEventService>();
             // The concrete SystemService is a single instance; the gRPC interface resolves to that
             // same object rather than a second one.
             services.AddSingleton<Implementation.SystemService>();
-            services.AddSingleton<Grpc.ISystemService>((c) => c.GetRequiredService<Implementation.SystemService>());
+            services.AddSingleton<Implementation.ISystemService>((c) => c.GetRequiredService<Implementation.SystemService>());
             // The gRPC factory injects the concrete SystemService, so that registration must stay
             // alongside the interface mapping.
             services.AddSingleton<IGrpcServerFactory, SystemGrpcServerFactory>();
             services.AddSingleton<IInternetReachabilityService, InternetReachabilityService>();
-            services.AddSingleton<IConnectivityChecksService, ConnectivityChecksService>();
+            services.AddSingleton<IConnectivityChecks, ConnectivityChecks>();
             services.AddSingleton<IFilterManager, FilterManager>();
             services.AddSingleton<IPkfDriverManager, PkfDriverManager>();
             services.AddSingleton<INetworkChangeService, NetworkChangeService>();
@@ -81,7 +77,6 @@ namespace BrabeZa.SystemService
             services.AddSingleton<INetworkInteropService, NetworkInteropService>();
             services.AddSingleton<IRouteService, RouteService>();
             services.AddSingleton<IDnsFilterProvider, DnsFilterProvider>();
-            services.AddSingleton<IHttpRequestCheckService, HttpRequestCheckService>();
             services.AddSingleton<IHttpRequestCheckHttpClientFactory, HttpRequestCheckHttpClientFactory>();
             // Transient, unlike everything else here, so each consumer gets its own registry
             // storage instance.
@@ -89,7 +84,6 @@ namespace BrabeZa.SystemService
             services.AddSingleton<IServerPortHelper, ServerPortHelper>();
             services.AddSingleton<ILegacyCredential, LegacyCredential>();
             services.AddSingleton<IAutoUpdateService, AutoUpdateService>();
-            services.AddSingleton<INetworkUtils, NetworkUtils>();
             services.AddSingleton<IGatewayService, GatewayService>();
             // Updates are executed through the WyUpdate strategy; swapping the executor changes
             // how AutoUpdateService applies updates.

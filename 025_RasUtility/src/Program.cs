@@ -123,7 +123,7 @@ namespace RasUtility
             }
             if (!Enum.TryParse(args[0], true, out _protocol))
             {
-                Console.WriteLine("ERROR: Invalid protocol parameter, must be SSTP, L2TP or PPTP");
+                Console.WriteLine("ERROR: Invalid protocol parameter, must be SSTP, L2TP, PPTP or IKEV2");
                 return false;
             }
             if (_protocol != Protocol.Sstp && _protocol != Protocol.Ikev2)

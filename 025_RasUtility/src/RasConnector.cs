@@ -41,6 +41,8 @@ namespace RasUtility
         private readonly Dictionary<RasConnectionState, int> _connectionStateProgress;
 
         private bool _isSplitTunnelingEnabled;
+        // The VPN address the split routes were added through; they are removed on disconnect.
+        private string _splitRouteGateway;
 
         private string _adapterId;
         /// <summary>
@@ -221,6 +223,23 @@ namespace RasUtility
             p.Start();
         }
 
+        public void RemoveRoute(string ip1, string ip2)
+        {
+            var p = new Process
+            {
+                StartInfo =
+                {
+                    UseShellExecute = false,
+                    FileName = "route",
+                    Arguments = $"delete {ip1} mask 128.0.0.0 {ip2}",
+                    RedirectStandardOutput = true,
+                    StandardOutputEncoding = Encoding.ASCII
+                }
+            };
+            p.Start();
+            p.WaitForExit();
+        }
+
         /// <summary>
         /// Rebuilds the entry from scratch. Any active connection on it is hung up, then the entry
         /// is deleted and recreated. If deletion fails, the existing entry is reused with only
@@ -334,8 +353,9 @@ namespace RasUtility
                 {
                     if (_isSplitTunnelingEnabled)
                     {
-                        AddRoute("0.0.0.0", info.IPAddress.ToString());
-                        AddRoute("128.0.0.0", info.IPAddress.ToString());
+                        _splitRouteGateway = info.IPAddress.ToString();
+                        AddRoute("0.0.0.0", _splitRouteGateway);
+                        AddRoute("128.0.0.0", _splitRouteGateway);
                     }
                 }
             }
@@ -393,11 +413,17 @@ namespace RasUtility
         }
 
         /// <summary>
-        /// The entry is removed once the link drops. A failed removal is only logged, and the next
-        /// connect deletes or reuses the entry.
+        /// The split routes and the entry are removed once the link drops. A failed removal is only
+        /// logged, and the next connect deletes or reuses the entry.
         /// </summary>
         private void RasConnectionWatcher_Disconnected(object sender, RasConnectionEventArgs e)
         {
+            if (_splitRouteGateway != null)
+            {
+                RemoveRoute("0.0.0.0", _splitRouteGateway);
+                RemoveRoute("128.0.0.0", _splitRouteGateway);
+                _splitRouteGateway = null;
+            }
             ConnectionState = VpnState.Disconnected;
             
             try

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using BrabeZa.Common.Logging;
 using Microsoft.Extensions.Logging;
 using BrabeZa.Common.Threading;
+using BrabeZa.Services.Common;
 using BrabeZa.VpnService.Grpc;
 using BrabeZa.VpnService.Implementation.Logging;
 using Google.Protobuf.WellKnownTypes;

@@ -15,6 +15,7 @@ using BrabeZa.Common.TAP;
 using BrabeZa.VpnService.Grpc;
 using BrabeZa.VpnService.Implementation.Lightway;
 using BrabeZa.VpnService.Implementation.Services;
+using BrabeZa.VpnService.Implementation.WireGuard;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
@@ -23,12 +24,13 @@ namespace BrabeZa.VpnService.Implementation
 {
     /// <summary>
     /// Hosted-service entry point that starts the remote-call server on StartAsync and disconnects
-    /// both tunnel protocols on StopAsync.
+    /// every tunnel protocol on StopAsync.
     /// </summary>
     public class VpnServiceController : IHostedService
     {
         private readonly ILightwayService _lightwayService;
         private readonly IOpenVPNService _openVPNService;
+        private readonly IWireGuardService _wireGuardService;
         private readonly IGrpcServerFactory _serverFactory;
         private readonly ILogger<VpnServiceController> _logger;
         private readonly ILightwayHealthChecker _lightwayHealthChecker;
@@ -47,7 +49,7 @@ namespace BrabeZa.VpnService.Implementation
             ILightwayHealthChecker lightwayHealthChecker, ILogger<VpnServiceController> logger, 
             IDriverService driverService, ISyncContext syncContext,
             IBuildConfigurationHelper buildConfigurationHelper, IOptions<TestSettings> testSettings,
-            IServerPortHelper serverPortHelper, ILightwayConfigManager lightwayConfigManager)
+            IServerPortHelper serverPortHelper, ILightwayConfigManager lightwayConfigManager, IWireGuardService wireGuardService)
         {
             _lightwayService = lightwayService;
             _openVPNService = openVPNService;
@@ -61,6 +63,7 @@ namespace BrabeZa.VpnService.Implementation
             _serverPortHelper = serverPortHelper;
             _lightwayConfigManager = lightwayConfigManager;
             _diskIOService = diskIoService;
+            _wireGuardService = wireGuardService;
         }
 
         public Task StartAsync(CancellationToken cancellationToken)
@@ -146,10 +149,11 @@ namespace BrabeZa.VpnService.Implementation
         public async Task StopAsync(CancellationToken cancellationToken)
         {
             _logger.LogInformation("Stopping VpnService, disconnecting all protocols...");
-            // Both protocols are disconnected before the server stops, so tunnels are not left up
+            // Every protocol is disconnected before the server stops, so tunnels are not left up
             // after the API goes away.
             _lightwayService.Disconnect();
             _openVPNService.Disconnect();
+            _wireGuardService.Disconnect();
             _logger.LogInformation("Stopping gRPC server");
             try
             {

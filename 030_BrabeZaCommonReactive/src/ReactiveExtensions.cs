@@ -3,7 +3,7 @@ using System.Reactive.Subjects;
 
 namespace BrabeZa.Common.Reactive
 {
-    public static class ReactiveExtensions
+    public static partial class ReactiveExtensions
     {
         public static ISubject<T> ToStatefulSubject<T>(this IObservable<T> obs)
         {

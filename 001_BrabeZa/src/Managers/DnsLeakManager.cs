@@ -30,12 +30,12 @@ namespace BrabeZa.Managers
         {
             try
             {
-                LogManager.LogCommonAndTraceMessage(@"Start to turn on the ""Prevent DNS leaks"" feature");
+                AppUtils.LogManager.LogCommonAndTraceMessage(@"Start to turn on the ""Prevent DNS leaks"" feature");
 
                 // set Google DNS addresses
                 if (!_dnsUtils.SetDnsAddresses(GoogleDnsAddresses, false))
                 {
-                    LogManager.LogCommonAndTraceMessage(@"""Prevent DNS leaks"" feature is not turned on");
+                    AppUtils.LogManager.LogCommonAndTraceMessage(@"""Prevent DNS leaks"" feature is not turned on");
                     // Returning here leaves DnsLeaksPrevented unchanged, so a failed attempt never
                     // reports the feature as on.
                     return;
@@ -45,16 +45,16 @@ namespace BrabeZa.Managers
                 // This Save also persists the DnsServers backup that SetDnsAddresses wrote into
                 // Settings.
                 Settings.Default.Save();
-                LogManager.LogCommonAndTraceMessage(@"""Prevent DNS leaks"" feature is turned on");
+                AppUtils.LogManager.LogCommonAndTraceMessage(@"""Prevent DNS leaks"" feature is turned on");
             }
-            catch (System.Exception ex) { LogManager.LogCommonAndTraceMessage("PreventDnsLeaks() error: {0}", ex.Message); }
+            catch (System.Exception ex) { AppUtils.LogManager.LogCommonAndTraceMessage("PreventDnsLeaks() error: {0}", ex.Message); }
         }
 
         public void ReleaseDnsLeaks()
         {
             try
             {
-                LogManager.LogCommonAndTraceMessage(@"Start to turn off the ""Prevent DNS leaks"" feature");
+                AppUtils.LogManager.LogCommonAndTraceMessage(@"Start to turn off the ""Prevent DNS leaks"" feature");
 
                 // restore DNS server addresses from backup
                 _dnsUtils.RestoreDnsAddresses(false);
@@ -65,9 +65,9 @@ namespace BrabeZa.Managers
                 Settings.Default.DnsServers = string.Empty;
                 Settings.Default.DnsLeaksPrevented = false;
                 Settings.Default.Save();
-                LogManager.LogCommonAndTraceMessage(@"""Prevent DNS leaks"" feature is turned off");
+                AppUtils.LogManager.LogCommonAndTraceMessage(@"""Prevent DNS leaks"" feature is turned off");
             }
-            catch (System.Exception ex) { LogManager.LogCommonAndTraceMessage("ReleaseDnsLeaks() error: {0}", ex.Message); }
+            catch (System.Exception ex) { AppUtils.LogManager.LogCommonAndTraceMessage("ReleaseDnsLeaks() error: {0}", ex.Message); }
         }
     }
 }

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Linq;
@@ -22,6 +23,9 @@ namespace BrabeZa.SystemService.Implementation.Services
         private const string CheckUrl = "http://www.msftncsi.com/ncsi.txt";
 
         private readonly ILogger<ConnectivityChecks> _logger;
+        private readonly string _dnsDomain;
+        private readonly string _dnsResult;
+        private readonly string _checkUrl;
         private readonly byte[] _checkResult = Encoding.ASCII.GetBytes("Microsoft NCSI");
         private readonly TimeSpan _defaultCaptivePortalDetectionTimeout = TimeSpan.FromSeconds(10);
         private readonly TimeSpan _defaultDnsLookupTimeout = TimeSpan.FromSeconds(2);
@@ -30,9 +34,13 @@ namespace BrabeZa.SystemService.Implementation.Services
         [DllImport("wininet.dll")]
         private static extern bool InternetGetConnectedState(out int description, int reservedValue);
 
-        public ConnectivityChecks(ILogger<ConnectivityChecks> logger)
+        public ConnectivityChecks(ILogger<ConnectivityChecks> logger, IConfiguration configuration)
         {
             _logger = logger;
+            // Settings under "ConnectivityChecks" can point the checks at other endpoints; the constants are the defaults.
+            _dnsDomain = configuration?["ConnectivityChecks:DnsDomain"] ?? DnsDomain;
+            _dnsResult = configuration?["ConnectivityChecks:DnsResult"] ?? DnsResult;
+            _checkUrl = configuration?["ConnectivityChecks:CheckUrl"] ?? CheckUrl;
         }
 
         public bool HasInternet()
@@ -46,7 +54,7 @@ namespace BrabeZa.SystemService.Implementation.Services
         {
             try
             {
-                var dnsLookupTask = Dns.GetHostAddressesAsync(DnsDomain);
+                var dnsLookupTask = Dns.GetHostAddressesAsync(_dnsDomain);
 
                 // Races the lookup against a 2-second delay; on timeout the lookup task keeps
                 // running and its result is ignored.
@@ -55,7 +63,7 @@ namespace BrabeZa.SystemService.Implementation.Services
                     var dnsLookup = await dnsLookupTask;
                     // Passes only if exactly one address comes back and it equals DnsResult; extra
                     // or different addresses count as failure.
-                    if (dnsLookup.Length != 1 || dnsLookup[0].ToString() != DnsResult)
+                    if (dnsLookup.Length != 1 || dnsLookup[0].ToString() != _dnsResult)
                     {
                         _logger.LogInformation("We've received an unexpected reply from the DNS server");
                         return false;
@@ -83,7 +91,7 @@ namespace BrabeZa.SystemService.Implementation.Services
         {
             try
             {
-                var result = await _httpClient.GetAsync(CheckUrl, cancellationToken);
+                var result = await _httpClient.GetAsync(_checkUrl, cancellationToken);
                 if (result.StatusCode != HttpStatusCode.OK)
                 {
                     _logger.LogInformation("HTTP Response not 200");

@@ -56,6 +56,39 @@ namespace BrabeZa.SystemService.Implementation.Services
             }
         }
 
+        public ApiResult<int> AllowLoopback()
+        {
+            lock (_sync)
+            {
+                var result = NativeMethods.AddAllowLoopbackFilter();
+                var error = NativeMethods.GetLastFilterApiError();
+                _logger.LogInformation($"FilterManager::AllowLoopback, result : {result}, error : {error}");
+                return new ApiResult<int>(result, error);
+            }
+        }
+
+        public ApiResult<int> AllowOutboundDhcp()
+        {
+            lock (_sync)
+            {
+                var result = NativeMethods.AddAllowOutboundDhcpFilter();
+                var error = NativeMethods.GetLastFilterApiError();
+                _logger.LogInformation($"FilterManager::AllowOutboundDhcp, result : {result}, error : {error}");
+                return new ApiResult<int>(result, error);
+            }
+        }
+
+        public ApiResult<string> GetInterferingFilterLogs()
+        {
+            lock (_sync)
+            {
+                var result = NativeMethods.GetInterferingFilterLogs();
+                var error = NativeMethods.GetLastFilterApiError();
+                _logger.LogInformation($"FilterManager::GetInterferingFilterLogs, error : {error}");
+                return new ApiResult<string>(result, error);
+            }
+        }
+
         public ApiResult<int> AllowDnsServer(string ip)
         {
             lock (_sync)

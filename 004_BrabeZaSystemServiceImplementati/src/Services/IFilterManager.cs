@@ -12,6 +12,9 @@ namespace BrabeZa.SystemService.Implementation.Services
         ApiResult<int> BlockAll();
         ApiResult<int> BlockDns();
         ApiResult<int> AllowTunnel(string adapterID);
+        ApiResult<int> AllowLoopback();
+        ApiResult<int> AllowOutboundDhcp();
+        ApiResult<string> GetInterferingFilterLogs();
         ApiResult<int> AllowDnsServer(string ip);
         ApiResult<int> AllowDnsOnInterface(string adapterId);
         ApiResult<int> AllowDNS();

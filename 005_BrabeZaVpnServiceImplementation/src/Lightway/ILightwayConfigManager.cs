@@ -1,4 +1,4 @@
-using BrabeZa.Common.IO;
+using BrabeZa.Common.Shared.IO;
 using BrabeZa.VpnService.Implementation.Lightway.Data;
 
 namespace BrabeZa.VpnService.Implementation.Lightway

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Text.Json;
-using BrabeZa.Common.IO;
-using BrabeZa.Common.Service;
+using BrabeZa.Common.Shared.BuildConfig;
+using BrabeZa.Common.Shared.IO;
 using BrabeZa.VpnService.Implementation.Lightway.Data;
 using Microsoft.Extensions.Logging;
 

@@ -1,5 +1,5 @@
-using BrabeZa.Common.Diagnostics;
-using BrabeZa.Common.Service;
+using BrabeZa.Common.Shared.BuildConfig;
+using BrabeZa.Common.Shared.Diagnostics;
 using BrabeZa.VpnService.Implementation.Lightway.Data;
 using BrabeZa.VpnService.Implementation.Logging;
 using Microsoft.Extensions.Logging;

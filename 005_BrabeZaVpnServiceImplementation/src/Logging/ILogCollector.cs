@@ -27,5 +27,7 @@ namespace BrabeZa.VpnService.Implementation.Logging
         void NewConnectionAttempt(LightwayConfig config, int retryCount);
 
         void NewConnectionAttempt(OpenVPNConfig config, int retryCount);
+
+        void NewConnectionAttempt(BrabeZa.VpnService.Grpc.ConnectRequest request, int retryCount);
     }
 }

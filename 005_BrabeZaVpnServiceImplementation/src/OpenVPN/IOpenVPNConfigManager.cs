@@ -1,10 +1,10 @@
-using BrabeZa.Common.IO;
+using BrabeZa.Common.Shared.IO;
 
 namespace BrabeZa.VpnService.Implementation.OpenVPN
 {
     public interface IOpenVPNConfigManager
     {
-        DiskLocation SaveConfig(string openVPNConfig, bool tcpProtocol);
+        DiskLocation SaveConfig(string openVPNConfig, bool tcpProtocol, bool useDco);
 
         DiskLocation SaveCredentials(string endpointUsername, string endpointPassword);
 

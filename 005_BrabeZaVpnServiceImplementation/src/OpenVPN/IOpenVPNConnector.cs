@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using BrabeZa.VpnService.Grpc;
 using BrabeZa.VpnService.Implementation.OpenVPN.Data;
 
 namespace BrabeZa.VpnService.Implementation.OpenVPN
@@ -13,7 +14,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
         /// <summary>
         /// Same contract as the lightway connector, except that retryCount has no default.
         /// </summary>
-        void Run(OpenVPNConfig config, int retryCount, CancellationTokenSource cancellationTokenSource = null);
+        void Run(OpenVPNConfig config, int retryCount, OvpnSettings ovpnSettings, CancellationTokenSource cancellationTokenSource = null);
 
         bool Stop(CancellationTokenSource cancellationTokenSource = null);
     }

@@ -8,5 +8,7 @@ namespace BrabeZa.VpnService.Implementation.Services
         void RestartBrabeZaTun();
         void EnableTapAdapter();
         void DisableTapAdapter();
+        void EnableDcoAdapter();
+        void DisableDcoAdapter();
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using BrabeZa.Common.Extensions;
+using BrabeZa.Common.Shared.Extensions;
 using BrabeZa.VpnService.Grpc;
 using BrabeZa.VpnService.Implementation.Lightway;
 using BrabeZa.VpnService.Implementation.Lightway.Data;
@@ -127,8 +127,8 @@ namespace BrabeZa.VpnService.Implementation.Services
                         AddLanRoutes = request.AddLanRoutes,
                         Protocol = request.Endpoint.Protocol switch
                         {
-                            VpnProtocol.Udp => "udp",
-                            VpnProtocol.Tcp => "tcp",
+                            VpnProtocol.LightwayUdp => "udp",
+                            VpnProtocol.LightwayTcp => "tcp",
                             _ => throw new ArgumentOutOfRangeException(nameof(request), request.Endpoint.Protocol, $"Unsupported protocol {request.Endpoint.Protocol}")
                         },
                         InitialPacketTimeout = null,
@@ -137,9 +137,9 @@ namespace BrabeZa.VpnService.Implementation.Services
                         FmServer = request.Endpoint.FmServer == String.Empty ? null : request.Endpoint.FmServer,
                     };
 
-                    // With Unknown the cipher is left unset, so the config keeps whatever default
+                    // With Auto the cipher is left unset, so the config keeps whatever default
                     // it has.
-                    if (request.Cipher != Cipher.Unknown)
+                    if (request.Cipher != VpnLightwayCipher.Auto)
                     {
                         config.Cipher = request.Cipher.ToConfigString();
                     }

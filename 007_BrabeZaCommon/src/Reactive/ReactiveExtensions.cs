@@ -4,7 +4,7 @@ using System.Reactive.Linq;
 
 namespace BrabeZa.Common.Reactive
 {
-    public static class ReactiveExtensions
+    public static partial class ReactiveExtensions
     {
         /// <summary>
         /// Unlike the built-in StartWith, getValue is evaluated on each subscription rather than

@@ -1,6 +1,7 @@
 using BrabeZa.Common.Grpc;
 using BrabeZa.Common.Service;
 using BrabeZa.Common.Shared.IO;
+using BrabeZa.Services.Common.Tls;
 using BrabeZa.SystemService.Grpc;
 using Grpc.Core;
 using Grpc.Core.Interceptors;

@@ -23,6 +23,8 @@ namespace BrabeZa.Utils.Services
         /// </summary>
         public Version OSVersion => Environment.OSVersion.Version;
 
+        public int OSMajorVersion => OSVersion.Major;
+
         public string GetFolderPath(Environment.SpecialFolder folder)
         {
             return Environment.GetFolderPath(folder);

@@ -19,7 +19,7 @@ namespace BrabeZa.Common.Shared.Diagnostics {
         /// </summary>
         bool EnableRaisingEvents { get; set; }
         int Id { get; }
-        System.Diagnostics.ProcessStartInfo StartInfo { get; }
+        global::System.Diagnostics.ProcessStartInfo StartInfo { get; }
         void WaitForExit();
         bool WaitForExit(int milliseconds);
 
@@ -31,7 +31,7 @@ namespace BrabeZa.Common.Shared.Diagnostics {
     /// replaceable.
     /// </summary>
     public interface IProcessService {
-        IProcess Start(System.Diagnostics.ProcessStartInfo startInfo);
+        IProcess Start(global::System.Diagnostics.ProcessStartInfo startInfo);
         void Kill(IProcess process);
 
         [SuppressMessage("ReSharper", "UnusedMemberInSuper.Global")]

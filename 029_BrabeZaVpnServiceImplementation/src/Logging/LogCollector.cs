@@ -57,8 +57,7 @@ public class LogCollector : ILogCollector
 
     public void NewConnectionAttempt(LightwayConfig config, int retryCount)
     {
-        // Uses only the first endpoint, so an empty Endpoints list throws here.
-        this.NewConnectionAttempt(config.Description, config.Endpoints[0].Server, config.Endpoints[0].ObfsMethodName, "lightway_" + config.Endpoints[0].Protocol, retryCount);
+        this.NewConnectionAttempt(config.Description, config.Server, config.ObfsMethodName, "lightway_" + config.Protocol, retryCount);
     }
 
     public void NewConnectionAttempt(OpenVPNConfig config, int retryCount)
@@ -126,7 +125,7 @@ public class LogCollector : ILogCollector
         this.AddLine(result);
     }
 
-    private void ClearLog()
+    public void ClearLog()
     {
         _logger.LogDebug("Clearing diagnostic log");
 

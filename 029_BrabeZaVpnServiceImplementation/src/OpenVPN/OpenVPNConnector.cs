@@ -108,7 +108,7 @@ public class OpenVPNConnector : IOpenVPNConnector
     public void Run(OpenVPNConfig config, int retryCount, OvpnSettings ovpnSettings, CancellationTokenSource? cancellationTokenSource = null)
     {
         // Set first so the cleanup disables the same adapter kind that is enabled below.
-        _adapterType = ovpnSettings.UseDco ? AdapterType.Dco : AdapterType.Tap;
+        _adapterType = ovpnSettings.UseDco ? AdapterType.DCO : AdapterType.TAP;
         
         _logger.LogDebug("Running OpenVPN connector...");
 
@@ -310,11 +310,11 @@ public class OpenVPNConnector : IOpenVPNConnector
     {
         _logger.LogInformation("OpenVPN process exited");
 
-        if (_adapterType == AdapterType.Tap)
+        if (_adapterType == AdapterType.TAP)
         {
             _driverService.DisableTapAdapter();
         }
-        else if (_adapterType == AdapterType.Dco)
+        else if (_adapterType == AdapterType.DCO)
         {
             _driverService.DisableDcoAdapter();
         }

@@ -16,7 +16,7 @@ public class OpenVPNStreamProcessor : IOpenVPNStreamProcessor
     /// <summary>
     /// Checked before the progress and error patterns, and the first match wins.
     /// </summary>
-    private readonly Regex _connectedPattern = new Regex("(?i)Initialization Sequence Completed", RegexOptions.Compiled);
+    private readonly Regex _connectedPattern = new Regex("(?i)Initialization Sequence Completed(?! With Errors)", RegexOptions.Compiled);
 
     /// <summary>
     /// Any match reports CONNECTING/SUCCESS, so the order within this list does not matter.

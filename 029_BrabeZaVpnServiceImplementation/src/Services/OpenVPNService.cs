@@ -104,8 +104,8 @@ public class OpenVPNService : IOpenVPNService
                     EndpointPassword = request.Endpoint.Credentials.Password,
                     IsTCPProtocol = request.Endpoint.Protocol switch
                     {
-                        VpnProtocol.Udp => false,
-                        VpnProtocol.Tcp => true,
+                        VpnProtocol.OpenvpnUdp => false,
+                        VpnProtocol.OpenvpnTcp => true,
                         _ => throw new ArgumentOutOfRangeException(nameof(request), request.Endpoint.Protocol, $"Unsupported protocol {request.Endpoint.Protocol}")
                     },
                     LocationName = request.Endpoint.LocationName,

@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using Vanara.PInvoke;
 using static Vanara.PInvoke.IpHlpApi;
 using static Vanara.PInvoke.Ws2_32;
+using ADDRESS_FAMILY = Vanara.PInvoke.Ws2_32.ADDRESS_FAMILY;
 
 namespace BrabeZa.VpnService.Implementation.WireGuard;
 

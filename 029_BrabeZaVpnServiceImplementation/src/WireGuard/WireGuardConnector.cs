@@ -14,7 +14,7 @@ using BrabeZa.VpnService.Grpc;
 using BrabeZa.VpnService.Helpers;
 using BrabeZa.VpnService.Implementation.Logging;
 using BrabeZa.VpnService.Implementation.WireGuard.Native;
-using BrabeZa.VpnService.Implementation.WireGuard.Native.Structs;
+using static BrabeZa.VpnService.Implementation.WireGuard.Native.Structs;
 using Microsoft.Extensions.Logging;
 using Vanara.PInvoke;
 using static BrabeZa.VpnService.Implementation.WireGuard.Native.NativeMethods;

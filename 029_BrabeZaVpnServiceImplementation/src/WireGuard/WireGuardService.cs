@@ -142,22 +142,22 @@ internal class WireGuardService : IWireGuardService, IVPNConnectorService, IDisp
         {
             WireGuardState.Connected => new ConnectionState
             {
-                Adapter = Adapter.Wireguard, Reason = ConnectionState.Types.Reason.None,
+                Adapter = Adapter.Wg, Reason = ConnectionState.Types.Reason.None,
                 Status = ConnectionState.Types.Status.Connected
             },
             WireGuardState.Disconnected => new ConnectionState
             {
-                Adapter = Adapter.Wireguard, Reason = ConnectionState.Types.Reason.None,
+                Adapter = Adapter.Wg, Reason = ConnectionState.Types.Reason.None,
                 Status = ConnectionState.Types.Status.Disconnected
             },
             WireGuardState.Connecting => new ConnectionState
             {
-                Adapter = Adapter.Wireguard, Reason = ConnectionState.Types.Reason.None,
+                Adapter = Adapter.Wg, Reason = ConnectionState.Types.Reason.None,
                 Status = ConnectionState.Types.Status.Connecting
             },
             WireGuardState.Disconnecting => new ConnectionState
             {
-                Adapter = Adapter.Wireguard, Reason = ConnectionState.Types.Reason.None,
+                Adapter = Adapter.Wg, Reason = ConnectionState.Types.Reason.None,
                 Status = ConnectionState.Types.Status.Disconnecting
             },
             _ => State

@@ -17,7 +17,7 @@ public partial class Client : IClient {
 		var t = new TaskCompletionSourceWithAsyncDelegate<Reason?, XcClientSubmitSpeedTestCbT>();
 
 		// A null testResult throws NullReferenceException here, before the native call.
-		XcImpl.client.XcClientSubmitSpeedTestResult(impl, testResult, testResult.Length, IntPtr.Zero, t.WithDelegate(
+		XcImpl.client.XcClientSubmitSpeedTestResult(impl, testResult, System.Text.Encoding.UTF8.GetByteCount(testResult), IntPtr.Zero, t.WithDelegate(
 		(IntPtr _, XcClientReason impl_reason) => {
 			try {
 				var reason = (Reason)impl_reason;

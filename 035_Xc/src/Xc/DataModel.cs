@@ -80,7 +80,8 @@ namespace Xc {
 		CellularUmts         = 24,
 		CellularWcdma        = 25,
 		CellularNrnsa        = 26,
-		CellularNr           = 27
+		CellularNr           = 27,
+		None                 = Unknown
 	}
 
 	public enum PaymentMethod {
@@ -101,6 +102,7 @@ namespace Xc {
 	/// </summary>
 	public enum Reason {
 		Success                            = 0,
+		None                               = Success,
 		InvalidJson                        = 1,
 		InvalidParams                      = 2,
 		AuthenticationFailed               = 3,
@@ -137,12 +139,22 @@ namespace Xc {
 		FreeTrialAllowedOnOneDeviceOnly    = 34,
 		SignInTokenExpired                  = 35,
 		AutoUpdateDisabled                  = 36,
-		Busy                                = 37
+		Busy                                = 37,
+		Client_CALL_SUCCESSFUL              = Success,
+		ErrorCodeBadRequest                 = 38,
+		ErrorCodeMfaExpired                 = 39,
+		ErrorCodeUserBlocked                = 40,
+		ErrorCodeAppclientkeyExpired        = 41,
+		ActivationMagicLoginRateLimited     = 42,
+		ActivationKeyExpired                = 43,
+		ActivationSubscriptionExpired       = 44
 	}
 
 	public enum RefreshType {
 		Default           = 0,
-		ForceSubscription = 1
+		ForceSubscription = 1,
+		ByPlace           = 2,
+		None              = Default
 	}
 
 	public enum SocketType {
@@ -195,6 +207,15 @@ namespace Xc {
 		Sstp          = 1U << 6,
 		HeliumUdp     = 1U << 7,
 		HeliumTcp     = 1U << 8,
-		Automatic     = 1U << 9
+		Automatic     = 1U << 9,
+		Unknown       = None,
+		Lightwayudp   = HeliumUdp,
+		WireGuard     = 1U << 10,
+		Wg10Lightway  = 1U << 11,
+		Wg10Lightway_Tcp = 1U << 12,
+		CloudWifi     = 1U << 13,
+		OpenVpn       = 1U << 14,
+		Lightway      = 1U << 15,
+		LightwayDouble = 1U << 16
 	}
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using XcImpl = Xc.Impl;
+using XcImpl;
 
 namespace Xc
 {

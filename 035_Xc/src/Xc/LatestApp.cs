@@ -1,4 +1,4 @@
-using XcImpl = Xc.Impl;
+using XcImpl;
 
 namespace Xc
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using XcImpl = Xc.Impl;
+using XcImpl;
 
 namespace Xc
 {

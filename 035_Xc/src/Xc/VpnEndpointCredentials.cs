@@ -1,5 +1,5 @@
 using System;
-using XcImpl = Xc.Impl;
+using XcImpl;
 
 namespace Xc
 {

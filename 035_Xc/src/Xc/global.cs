@@ -1,9 +1,9 @@
 using System;
 using ArgumentException = System.ArgumentException;
-using XcGlobalOptions = Xc.Impl.XcGlobalOptions;
-using XcOsName = Xc.Impl.XcOsName;
-using XcAppVariant = Xc.Impl.XcAppVariant;
-using XcImpl = Xc.Impl;
+using XcGlobalOptions = XcImpl.XcGlobalOptions;
+using XcOsName = XcImpl.XcOsName;
+using XcAppVariant = XcImpl.XcAppVariant;
+using XcImpl;
 
 namespace Xc
 {

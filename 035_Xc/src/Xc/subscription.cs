@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using XcImpl = Xc.Impl;
+using XcImpl;
 
 namespace Xc
 {
 
-    public partial class Subscription : ISubscription
+    public unsafe partial class Subscription : ISubscription
     {
         /// <summary>
         /// Owned native copy of the subscription.

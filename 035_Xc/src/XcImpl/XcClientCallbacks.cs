@@ -7,7 +7,7 @@ namespace XcImpl
     /// <summary>
     /// Managed wrapper over a native block holding a context pointer and seven function pointers.
     /// </summary>
-    public unsafe class XcClientCallbacks : IDisposable
+    public unsafe partial class XcClientCallbacks : IDisposable
     {
         protected bool __ownsNativeInstance;
 

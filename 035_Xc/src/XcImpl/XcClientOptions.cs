@@ -8,7 +8,7 @@ namespace XcImpl
     /// Managed wrapper over the 112-byte native client options block; string and path fields are
     /// raw pointers whose memory this class does not manage.
     /// </summary>
-    public unsafe class XcClientOptions : IDisposable
+    public unsafe partial class XcClientOptions : IDisposable
     {
         protected bool __ownsNativeInstance;
 

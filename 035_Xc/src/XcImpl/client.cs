@@ -17,7 +17,6 @@ namespace XcImpl
         /// encoding.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
-        [SuppressUnmanagedCodeSecurity]
         public struct __Internal
         {
             /// <summary>

@@ -9,7 +9,7 @@ namespace XcImpl
     /// <summary>
     /// Managed wrapper over the 104-byte native block passed to XcGlobalInit.
     /// </summary>
-    public unsafe class XcGlobalOptions : IDisposable
+    public unsafe partial class XcGlobalOptions : IDisposable
     {
         protected bool __ownsNativeInstance;
 

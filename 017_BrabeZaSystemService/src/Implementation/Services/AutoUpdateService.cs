@@ -18,5 +18,10 @@ namespace BrabeZa.SystemService.Implementation.Services
         {
             _updateExecutor.Start();
         }
+
+        public void PerformUpdate(bool foregroundUpdate, string autoUpdateBaseUrl)
+        {
+            _updateExecutor.PerformUpdate(foregroundUpdate, autoUpdateBaseUrl);
+        }
     }
 }

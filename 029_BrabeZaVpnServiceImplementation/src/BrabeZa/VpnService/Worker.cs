@@ -47,13 +47,13 @@ namespace BrabeZa.VpnService
             _logger.LogInformation("Worker STOPPING at: {time}", DateTimeOffset.Now);
             // Stop the controller before the base call, which cancels the token that ends the
             // loop.
-            _vpnServiceController?.Stop();
+            _vpnServiceController?.StopAsync(cancellationToken);
             return base.StopAsync(cancellationToken);
         }
         
         protected override async Task ExecuteAsync(CancellationToken stoppingToken)
         {
-            _vpnServiceController.Start();
+            await _vpnServiceController.StartAsync(stoppingToken);
             while (!stoppingToken.IsCancellationRequested)
             {
                 _logger.LogInformation("Worker running at: {time}", DateTimeOffset.Now);

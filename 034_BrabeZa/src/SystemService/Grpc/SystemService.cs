@@ -876,7 +876,7 @@ namespace BrabeZa.SystemService.Grpc {
     /// <param name="serviceImpl">An object implementing the server-side handling logic.</param>
     public static grpc::ServerServiceDefinition BindService(SystemServiceBase serviceImpl)
     {
-      return grpc::ServerServiceDefinition.CreateBuilder()
+      return __Helper_AddUnionMethods(grpc::ServerServiceDefinition.CreateBuilder()
           .AddMethod(__Method_GenerateError, serviceImpl.GenerateError)
           .AddMethod(__Method_Ping, serviceImpl.Ping)
           .AddMethod(__Method_Pings, serviceImpl.Pings)
@@ -904,7 +904,7 @@ namespace BrabeZa.SystemService.Grpc {
           .AddMethod(__Method_GetEncryptionKey, serviceImpl.GetEncryptionKey)
           .AddMethod(__Method_SetConnectionState, serviceImpl.SetConnectionState)
           .AddMethod(__Method_PerformUpdate, serviceImpl.PerformUpdate)
-          .AddMethod(__Method_GetInterferingFilterLogs, serviceImpl.GetInterferingFilterLogs).Build();
+          .AddMethod(__Method_GetInterferingFilterLogs, serviceImpl.GetInterferingFilterLogs), serviceImpl).Build();
     }
 
     /// <summary>Register service method with a service binder with or without implementation. Useful when customizing the service binding logic.
@@ -941,6 +941,7 @@ namespace BrabeZa.SystemService.Grpc {
       serviceBinder.AddMethod(__Method_SetConnectionState, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::BrabeZa.SystemService.Grpc.ConnectionStateRequest, global::BrabeZa.SystemService.Grpc.SetConnectionStateResult>(serviceImpl.SetConnectionState));
       serviceBinder.AddMethod(__Method_PerformUpdate, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::BrabeZa.SystemService.Grpc.PerformUpdateRequest, global::Google.Protobuf.WellKnownTypes.Empty>(serviceImpl.PerformUpdate));
       serviceBinder.AddMethod(__Method_GetInterferingFilterLogs, serviceImpl == null ? null : new grpc::UnaryServerMethod<global::Google.Protobuf.WellKnownTypes.Empty, global::BrabeZa.SystemService.Grpc.GetInterferingFilterLogsReply>(serviceImpl.GetInterferingFilterLogs));
+      __Helper_BindUnionMethods(serviceBinder, serviceImpl);
     }
 
   }

@@ -10,16 +10,16 @@ public interface IManager
 {
 	void Init(
 		bool enabled,
-		NetworkLockState network_lock_state,
-		bool battery_optimisation_enabled,
-		int battery_charge_percentage,
-		bool device_idle_enabled,
-		SplitTunnelingMode st_mode,
-		NetworkType nw_type,
-		string nw_identifier,
-		NetworkReachabilityState nw_reachability,
-		string device_brand,
-		string dns_config_method
+		NetworkLockState networkLockState,
+		bool batteryOptimisationEnabled,
+		int batteryChargePercentage,
+		bool deviceIdleEnabled,
+		SplitTunnelingMode stMode,
+		NetworkType nwType,
+		string nwIdentifier,
+		NetworkReachabilityState nwReachability,
+		string deviceBrand,
+		string dnsConfigMethod
 	);
 
 	bool Enabled { set; }
@@ -40,14 +40,17 @@ public interface IManager
 	/// </summary>
 	string CurrentSessionId { get; }
 	uint SessionBegin(ConnectReason reason, IPlace p);
+	uint SessionBeginWithDetails(ConnectReason reason, string locationName);
 	bool SessionEnd(uint session_id);
 
 	string CurrentConnectionId { get; }
 	uint ConnectionBegin(uint session_id, ConnectReason reason, IPlace p, ConnectionMethod method);
+	uint ConnectionBeginWithDetails(uint session_id, ConnectReason reason, string locationName, ConnectionMethod method);
 	bool ConnectionEnd(uint connection_id, DisconnectReason reason, string logs);
 
 	string CurrentAttemptId { get; }
 	uint AttemptBegin(uint connection_id, IVpnEndpoint ep);
+	uint AttemptBeginWithDetails(uint connection_id, string hostname, string locationName, ushort port, VpnProtocol protocol, VpnObfuscationMethod obfuscation);
 	bool AttemptEnd(uint attempt_id, AttemptResult result, int first_packet_time_ms, string logs);
 
 	void LinkSwitched(LinkSwitchReason reason, LinkSwitchResult result);
@@ -55,6 +58,7 @@ public interface IManager
 
 	Task<Reason?> SendEventsAsync();
 	Task<AccdResult?> StartAccdTestAsync(IVpnEndpoint endpoint);
+	Task<AccdResult?> StartAccdTestWithDetailsAsync(string hostname, string locationName, ushort port, VpnProtocol protocol);
 	void CancelAccdTest(DisconnectReason cancelReason);
 }
 

@@ -12,6 +12,7 @@ public enum NetworkReachabilityState
 	// Note: not all platforms might be able to differentiate captive portal
 	CaptivePortal = 3,
 	UnknownError = 4,
+	INITIAL = 5,
 }
 
 }

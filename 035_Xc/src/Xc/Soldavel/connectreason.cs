@@ -12,6 +12,7 @@ public enum ConnectReason {
 	AutoUntrusted         = 5,
 	AutoUnsecured         = 6,
 	SystemAlwaysOn        = 7,
+	User                  = Manual,
 }
 
 }

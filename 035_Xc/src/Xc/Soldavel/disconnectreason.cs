@@ -16,6 +16,11 @@ public enum DisconnectReason {
 	NetworkChanged     = 9,
 	ServerGoodbye      = 10,
 	ConfigurationError = 11,
+	KapeExpired        = 12,
+	OtherError         = 13,
+	USER               = UserDisconnect,
+	Cancel             = UserCancel,
+	UnknownDisconnect  = Unknown,
 }
 
 }

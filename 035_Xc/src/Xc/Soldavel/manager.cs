@@ -48,16 +48,16 @@ public partial class Manager : IManager
 	/// <see cref="IManager.Init"/>
 	public void Init(
 		bool enabled,
-		NetworkLockState network_lock_state,
-		bool battery_optimisation_enabled,
-		int battery_charge_percentage,
-		bool device_idle_enabled,
-		SplitTunnelingMode st_mode,
-		NetworkType nw_type,
-		string nw_identifier,
-		NetworkReachabilityState nw_reachability,
-		string device_brand,
-		string dns_config_method)
+		NetworkLockState networkLockState,
+		bool batteryOptimisationEnabled,
+		int batteryChargePercentage,
+		bool deviceIdleEnabled,
+		SplitTunnelingMode stMode,
+		NetworkType nwType,
+		string nwIdentifier,
+		NetworkReachabilityState nwReachability,
+		string deviceBrand,
+		string dnsConfigMethod)
 	{
 		// The event store is always the in-memory one, so events not yet sent are not kept on disk
 		// by this call.
@@ -65,19 +65,19 @@ public partial class Manager : IManager
 			impl,
 			enabled,
 			(XcImpl.XcSoldavelNetworkLockStateT)
-				network_lock_state,
-			battery_optimisation_enabled,
-			battery_charge_percentage,
-			device_idle_enabled,
+				networkLockState,
+			batteryOptimisationEnabled,
+			batteryChargePercentage,
+			deviceIdleEnabled,
 			(XcImpl.XcSoldavelSplitTunnelingModeT)
-				st_mode,
-			(XcImpl.XcNetworkType)nw_type,
-			nw_identifier,
+				stMode,
+			(XcImpl.XcNetworkType)nwType,
+			nwIdentifier,
 			(XcImpl.XcSoldavelNetworkReachabilityStateT)
-				nw_reachability,
-			device_brand,
+				nwReachability,
+			deviceBrand,
 			XcImpl.XcSoldavelEventStoreTypeT.XcSoldavelEventStoreMemory,
-			dns_config_method
+			dnsConfigMethod
 		);
 	}
 

@@ -14,7 +14,8 @@ public enum NetworkLockState
 	FailureBlockLocal    = 2,
 
 	DisconnectAllowLocal = 3,
-	DisconnectBlockLocal = 4
+	DisconnectBlockLocal = 4,
+	INITIAL              = 5
 }
 
 }

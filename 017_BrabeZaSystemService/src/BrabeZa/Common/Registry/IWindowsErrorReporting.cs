@@ -1,0 +1,8 @@
+namespace BrabeZa.Common.Registry
+{
+    public interface IWindowsErrorReporting
+    {
+        bool AddErrorReportingKeys();
+        bool RemoveErrorReportingKeys();
+    }
+}

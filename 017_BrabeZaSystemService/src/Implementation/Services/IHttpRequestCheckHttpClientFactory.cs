@@ -1,0 +1,9 @@
+using System.Net.Http;
+
+namespace BrabeZa.SystemService.Implementation.Services
+{
+    public interface IHttpRequestCheckHttpClientFactory
+    {
+        HttpClient CreateClient(string name);
+    }
+}

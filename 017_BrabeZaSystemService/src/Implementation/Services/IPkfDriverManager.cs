@@ -1,0 +1,7 @@
+namespace BrabeZa.SystemService.Implementation.Services
+{
+    public interface IPkfDriverManager
+    {
+        ApiResult<bool> RemoveAllFilters();
+    }
+}

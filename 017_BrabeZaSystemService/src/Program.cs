@@ -1,0 +1,25 @@
+using System.ServiceProcess;
+using Microsoft.Extensions.Hosting.WindowsServices;
+
+namespace BrabeZa.SystemService
+{
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            bool isWindowsService = WindowsServiceHelpers.IsWindowsService();
+            var service = new SystemService();
+
+            // Under the service control manager the host must go through ServiceBase.Run; from a
+            // console the same service runs directly with the given arguments.
+            if (isWindowsService)
+            {
+                ServiceBase.Run(service);
+            }
+            else
+            {
+                service.RunAsConsole(args);
+            }
+        }
+    }
+}

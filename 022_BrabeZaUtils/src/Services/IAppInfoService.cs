@@ -1,0 +1,9 @@
+using System;
+
+namespace BrabeZa.Utils.Services
+{
+    public interface IAppInfoService
+    {
+        Version GetVersion();
+    }
+}

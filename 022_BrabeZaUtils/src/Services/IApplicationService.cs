@@ -1,0 +1,7 @@
+namespace BrabeZa.Utils.Services
+{
+    public interface IApplicationService
+    {
+        void ShutdownApplication();
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace BrabeZa.Utils.Threading
+{
+    public interface IMutex : IDisposable
+    {
+        bool WaitOne();
+        bool WaitOne(TimeSpan timeout);
+        void ReleaseMutex();
+    }
+
+    public interface IMutexFactory
+    {
+        IMutex Create(bool initiallyOwned, string name, out bool createdNew);
+    }
+}

@@ -1,0 +1,94 @@
+using System.IO;
+
+namespace BrabeZa.Common.Shared.IO {
+    /// <summary>
+    /// A file or folder inside a <see cref="DiskArea"/>: the area, a folder below it and a file name.
+    /// ToString gives the full path.
+    /// </summary>
+    public class DiskLocation {
+        public DiskLocation(DiskArea area) : this(area, string.Empty, string.Empty) {
+        }
+
+        /// <summary>
+        /// The path below the area; its last part is the file name.
+        /// </summary>
+        public DiskLocation(DiskArea area, string path) {
+            var normalized = DiskAreaPaths.Normalize(path).TrimEnd(Path.DirectorySeparatorChar);
+            Area = area;
+            Folder = Path.GetDirectoryName(normalized) ?? string.Empty;
+            FileName = Path.GetFileName(normalized);
+        }
+
+        public DiskLocation(DiskArea area, string folder, string fileName) {
+            Area = area;
+            Folder = DiskAreaPaths.Normalize(folder).Trim(Path.DirectorySeparatorChar);
+            FileName = fileName ?? string.Empty;
+        }
+
+        public DiskArea Area { get; }
+
+        /// <summary>
+        /// The folder below the area.
+        /// </summary>
+        public string Folder { get; }
+
+        public string FileName { get; }
+
+        /// <summary>
+        /// Full path of the folder that holds this location.
+        /// </summary>
+        public string Directory => Combine(DiskAreaPaths.GetRoot(Area), Folder);
+
+        public string FullPath => Combine(Directory, FileName);
+
+        public override string ToString() {
+            return FullPath;
+        }
+
+        public override bool Equals(object obj) {
+            return obj is DiskLocation other && other.FullPath == FullPath;
+        }
+
+        public override int GetHashCode() {
+            return FullPath.GetHashCode();
+        }
+
+        private static string Combine(string first, string second) {
+            if (string.IsNullOrEmpty(first)) {
+                return second ?? string.Empty;
+            }
+
+            return string.IsNullOrEmpty(second) ? first : Path.Combine(first, second);
+        }
+    }
+
+    /// <summary>
+    /// A file: area, folder and file name.
+    /// </summary>
+    public class DiskFile : DiskLocation {
+        public DiskFile(DiskArea area, string folder, string fileName) : base(area, folder, fileName) {
+        }
+
+        public DiskFile(DiskArea area, string path) : base(area, path) {
+        }
+    }
+
+    /// <summary>
+    /// A folder: area and folder, no file name. Its full path is the folder itself.
+    /// </summary>
+    public class DiskFolder : DiskLocation {
+        public DiskFolder(DiskArea area, string folder) : base(area, folder, string.Empty) {
+        }
+
+        public DiskFolder(DiskArea area) : base(area) {
+        }
+
+        public DiskFile CombineFile(string fileName) {
+            return new DiskFile(Area, Folder, fileName);
+        }
+
+        public DiskFolder CombineFolder(string folder) {
+            return new DiskFolder(Area, Path.Combine(Folder, DiskAreaPaths.Normalize(folder)));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrabeZa.Common.Shared.Persistence {
+    /// <summary>
+    /// Loads and saves one value.
+    /// </summary>
+    public interface IStorage<T> {
+        T Load();
+        void Save(T value);
+    }
+}

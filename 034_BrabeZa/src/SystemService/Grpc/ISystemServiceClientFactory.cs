@@ -1,0 +1,9 @@
+namespace BrabeZa.SystemService.Grpc
+{
+    public interface ISystemServiceClientFactory
+    {
+        SystemService.SystemServiceClient GetClient();
+
+        SystemService.SystemServiceClient GetClient(bool waitForSuccess);
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace BrabeZa.SystemService.Grpc
+{
+    public interface ISystemServiceEventSink
+    {
+        event Action<GetInternetReachabilityReply> InternetReachabilityChanged;
+        event Action<GetNetworkChangeUpdateReply> NetworkChanged;
+        event Action<bool> ServiceAvailableChanged;
+
+        void Start();
+    }
+}

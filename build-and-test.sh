@@ -1,0 +1,8 @@
+#!/usr/bin/env bash
+# Builds every project of BrabeZa.sln and runs all tests: the dotnet test projects, then the
+# net48 test projects under Mono (see README.md).
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build BrabeZa.sln -c Release
+dotnet test BrabeZa.sln -c Release --no-build
