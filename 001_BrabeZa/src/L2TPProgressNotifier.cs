@@ -15,12 +15,12 @@ namespace BrabeZa
                 new MappingEntry("OpenPort", 5),
                 new MappingEntry("PortOpened", 10),
                 new MappingEntry("ConnectDevice", 15),
-                new MappingEntry("DeviceConnected", 20),
                 new MappingEntry("AllDevicesConnected", 25),
+                new MappingEntry("DeviceConnected", 20),
+                new MappingEntry("Authenticated", 90),
                 new MappingEntry("Authenticate", 40),
                 new MappingEntry("AuthNotify", 50),
                 new MappingEntry("Projected", 80),
-                new MappingEntry("Authenticated", 90),
                 new MappingEntry("Connected", 100),
             };
         }

@@ -65,11 +65,9 @@ namespace BrabeZa
 
             // AppBinDir is the folder holding the executable and AppBaseDir is its parent.
             // Example: C:\A\bin\x.exe gives C:\A\bin and C:\A.
-            int index = exePath.LastIndexOf('\\');
-            AppBinDir = exePath.Substring(0, index);
+            AppBinDir = System.IO.Path.GetDirectoryName(exePath);
 
-            index = AppBinDir.LastIndexOf('\\');
-            AppBaseDir = AppBinDir.Substring(0, index);
+            AppBaseDir = System.IO.Path.GetDirectoryName(AppBinDir);
 
             DeviceId = FingerPrint.Value();
             AppDataDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\BrabeZa";
@@ -310,47 +308,54 @@ namespace BrabeZa
         /// </summary>
         private static void LoadPrivateFonts()
         {
-            LoadFontFromByteArray(Resource.mpr);
-            LoadFontFromByteArray(Resource.mprb);
+            // Private fonts break libgdiplus (Mono), and no font archive ships with this build: a
+            // system family stands in for them there.
+            FontFamily family = Resource.mpr != null && Type.GetType("Mono.Runtime") == null ? null : new FontFamily(System.Drawing.Text.GenericFontFamilies.SansSerif);
+            if (family == null)
+            {
+                LoadFontFromByteArray(Resource.mpr);
+                LoadFontFromByteArray(Resource.mprb);
+                family = PrivateFonts.Families[0];
+            }
 
 
             Point systemDpi = AppUtils.GetSystemDpi();
             // Example: 96 DPI gives 1.0, 120 DPI gives 0.8 and 144 DPI gives about 0.667.
             FontCoeff = 96f / systemDpi.Y;
 
-            Font9 = new Font(PrivateFonts.Families[0], 11.99997f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font9Bold = new Font(PrivateFonts.Families[0], 11.99997f, FontStyle.Bold, GraphicsUnit.Pixel);
-            Font9BoldUnderline = new Font(PrivateFonts.Families[0], 11.99997f, FontStyle.Bold | FontStyle.Underline, GraphicsUnit.Pixel);
+            Font9 = new Font(family, 11.99997f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font9Bold = new Font(family, 11.99997f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font9BoldUnderline = new Font(family, 11.99997f, FontStyle.Bold | FontStyle.Underline, GraphicsUnit.Pixel);
 
-            Font10 = new Font(PrivateFonts.Families[0], 13.333301f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font10Bold = new Font(PrivateFonts.Families[0], 13.333301f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font10 = new Font(family, 13.333301f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font10Bold = new Font(family, 13.333301f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font105 = new Font(PrivateFonts.Families[0], 13.999966f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font105Bold = new Font(PrivateFonts.Families[0], 13.999966f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font105 = new Font(family, 13.999966f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font105Bold = new Font(family, 13.999966f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font11 = new Font(PrivateFonts.Families[0], 14.666631f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font11Bold = new Font(PrivateFonts.Families[0], 14.666631f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font11 = new Font(family, 14.666631f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font11Bold = new Font(family, 14.666631f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font12 = new Font(PrivateFonts.Families[0], 15.99996f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font12Bold = new Font(PrivateFonts.Families[0], 15.99996f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font12 = new Font(family, 15.99996f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font12Bold = new Font(family, 15.99996f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font13 = new Font(PrivateFonts.Families[0], 17.33329f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font13Bold = new Font(PrivateFonts.Families[0], 17.33329f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font13 = new Font(family, 17.33329f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font13Bold = new Font(family, 17.33329f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font132 = new Font(PrivateFonts.Families[0], 17.599957f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font132Bold = new Font(PrivateFonts.Families[0], 17.599957f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font132 = new Font(family, 17.599957f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font132Bold = new Font(family, 17.599957f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font14 = new Font(PrivateFonts.Families[0], 18.66662f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font14 = new Font(family, 18.66662f, FontStyle.Regular, GraphicsUnit.Pixel);
 
-            Font16 = new Font(PrivateFonts.Families[0], 21.33328f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font16 = new Font(family, 21.33328f, FontStyle.Regular, GraphicsUnit.Pixel);
 
-            Font17 = new Font(PrivateFonts.Families[0], 22.66661f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font17Bold = new Font(PrivateFonts.Families[0], 22.66661f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font17 = new Font(family, 22.66661f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font17Bold = new Font(family, 22.66661f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font18 = new Font(PrivateFonts.Families[0], 23.99994f, FontStyle.Regular, GraphicsUnit.Pixel);
-            Font18Bold = new Font(PrivateFonts.Families[0], 23.99994f, FontStyle.Bold, GraphicsUnit.Pixel);
+            Font18 = new Font(family, 23.99994f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font18Bold = new Font(family, 23.99994f, FontStyle.Bold, GraphicsUnit.Pixel);
 
-            Font19 = new Font(PrivateFonts.Families[0], 25.333271f, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font19 = new Font(family, 25.333271f, FontStyle.Regular, GraphicsUnit.Pixel);
 
             // Registers the private families so HTML Renderer content can use them by name.
             foreach (var fontFamily in PrivateFonts.Families)

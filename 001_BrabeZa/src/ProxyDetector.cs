@@ -21,7 +21,14 @@ namespace BrabeZa
 
         public ProxyDetector()
         {
-            CreateEngineInstance();
+            try
+            {
+                CreateEngineInstance();
+            }
+            catch (Exception)
+            {
+                // No script engine on this runtime (Mono): only the system and default proxies are asked.
+            }
         }
 
         public WebProxy GetProxy(string url)

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using Microsoft.Deployment.WindowsInstaller;
 
 namespace BrabeZa.Client.Uninstaller
@@ -78,7 +79,7 @@ namespace BrabeZa.Client.Uninstaller
 
             try
             {
-                ProductsInstallations = ProductInstallation.GetRelatedProducts(upgradeCode);
+                ProductsInstallations = ProductInstallation.GetRelatedProducts(upgradeCode).ToList();
             }
             catch (Exception e)
             {
@@ -115,7 +116,7 @@ namespace BrabeZa.Client.Uninstaller
             {
                 // The "s-1-1-0" SID with UserContexts.All finds the product whether it was
                 // installed per-user or per-machine.
-                ProductsInstallations = ProductInstallation.GetProducts(productCode, "s-1-1-0", UserContexts.All);
+                ProductsInstallations = ProductInstallation.GetProducts(productCode, "s-1-1-0", UserContexts.All).ToList();
             }
             catch (Exception e)
             {

@@ -1,7 +1,7 @@
 using Grpc.Core;
 
 using System.Collections.Generic;
-using BrabeZa.Common.IO;
+using BrabeZa.Common.Shared.IO;
 
 namespace BrabeZa.Services.Common.Tls
 {

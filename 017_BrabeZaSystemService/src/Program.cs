@@ -1,4 +1,3 @@
-using System.ServiceProcess;
 using Microsoft.Extensions.Hosting.WindowsServices;
 
 namespace BrabeZa.SystemService
@@ -14,7 +13,7 @@ namespace BrabeZa.SystemService
             // console the same service runs directly with the given arguments.
             if (isWindowsService)
             {
-                ServiceBase.Run(service);
+                SystemService.Run(service);
             }
             else
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Common.Logging;
 using Sentry;
 
@@ -6,7 +7,8 @@ namespace BrabeZa.Utils
 {
     /// <summary>
     /// One-shot error report for the small helper programs: the exception is logged and sent to
-    /// the Sentry project of the given DSN. A DSN that doesn't parse (the placeholders) only logs.
+    /// the Sentry project of the given DSN. A DSN that names no project (the placeholders, whose
+    /// project id is not a number) only logs.
     /// </summary>
     public static class ErrorReporting
     {
@@ -15,7 +17,7 @@ namespace BrabeZa.Utils
         public static void Report(Exception ex, string dns = null)
         {
             Log.Error("Reporting error", ex);
-            if (string.IsNullOrEmpty(dns))
+            if (!IsProjectDsn(dns))
             {
                 return;
             }
@@ -32,6 +34,16 @@ namespace BrabeZa.Utils
             {
                 Log.Warn("Error report not sent: " + reportError.Message);
             }
+        }
+
+        /// <summary>
+        /// A Sentry DSN reads https://&lt;key&gt;@&lt;host&gt;/&lt;numeric project id&gt;.
+        /// </summary>
+        private static bool IsProjectDsn(string dsn)
+        {
+            return Uri.TryCreate(dsn, UriKind.Absolute, out var uri)
+                && !string.IsNullOrEmpty(uri.UserInfo)
+                && long.TryParse(uri.AbsolutePath.Trim('/').Split('/').Last(), out _);
         }
     }
 }

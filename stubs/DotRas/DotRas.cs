@@ -385,8 +385,8 @@ namespace DotRas
                 if (parts[0] != "OK")
                     throw new RasException(parts.Length > 1 ? int.Parse(parts[1]) : 800, parts.Length > 2 ? parts[2] : reply);
                 ip = IPAddress.Parse(parts[1]);
-                state(RasConnectionState.Authenticated);
                 state(RasConnectionState.Projected);
+                state(RasConnectionState.Authenticated);
                 connected = true;
             }
             catch (OperationCanceledException) { }

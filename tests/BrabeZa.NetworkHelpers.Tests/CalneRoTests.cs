@@ -36,7 +36,7 @@ namespace BrabeZa.NetworkHelpers.Tests
                 Assert.True(File.Exists(Path.Combine(m.Env["TMPDIR"], "BrabeZa.EngineUtils.DnsLeakGuard+DnsSettingsDump[]_dnsdump")));
 
                 // A second enforce must keep the first dump, not save 0.0.0.0 as the original.
-                Assert.Equal(0, m.Run("CalneRo.exe", "enforcedns", "--FromDevice", "Intel(R) Wi-Fi 6", "--Servers", "1.1.1.1").Code);
+                Assert.Equal(0, m.Run("CalneRo.exe", "enforcedns", "--FromDevice", "BrabeZa IKEv2", "--Servers", "1.1.1.1").Code);
 
                 Assert.Equal(0, m.Run("CalneRo.exe", "RestoreDNS").Code);
                 Assert.Equal("8.8.8.8,8.8.4.4", m.NameServer(Ethernet));

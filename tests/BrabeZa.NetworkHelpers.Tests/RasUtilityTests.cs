@@ -61,6 +61,9 @@ namespace BrabeZa.NetworkHelpers.Tests
             return lines;
         }
 
+        static string[] Routes(Machine m) =>
+            ((IEnumerable<dynamic>)m.State.Routes ?? new dynamic[0]).Select(r => $"{r.Destination} {r.Gateway} {r.Persistent}").ToArray();
+
         [Theory]
         [InlineData("ERROR: Invalid parameters count, must be 4-6", "L2TP", "127.0.0.1", "alice")]
         [InlineData("ERROR: Invalid protocol parameter, must be SSTP, L2TP, PPTP or IKEV2", "OpenVPN", "127.0.0.1", "alice", "s3cret")]
@@ -84,6 +87,7 @@ namespace BrabeZa.NetworkHelpers.Tests
             {
                 m.Env["BRABEZA_RAS_PORT"] = server.Port.ToString();
                 m.Env["BELVINEX_SPLITTUNNEL_ENABLED"] = "1";
+                m.SetAdapters();
                 var p = m.Start("RasUtility.exe", "l2tp", "127.0.0.1", "alice", "s3cret", "psk1", "0");
                 var lines = ReadUntil(p, "CONNECTED");
                 Assert.Equal(new[] { "AdapterId=", "CONNECTING", "CONNECTING 5 OpenPort", "CONNECTING 10 PortOpened", "CONNECTING 15 ConnectDevice" }, lines.Take(5));
@@ -91,10 +95,9 @@ namespace BrabeZa.NetworkHelpers.Tests
                 Assert.Equal("DIAL L2tpOnly alice s3cret psk1", server.Dials.Single());
 
                 // The split routes go in after CONNECTED.
-                for (var i = 0; i < 100 && ((Newtonsoft.Json.Linq.JArray)m.State.Routes).Count < 2; i++)
+                for (var i = 0; i < 100 && Routes(m).Length < 2; i++)
                     Thread.Sleep(100);
-                Assert.Equal(new[] { "0.0.0.0 10.8.0.2 True", "128.0.0.0 10.8.0.2 True" },
-                    ((Newtonsoft.Json.Linq.JArray)m.State.Routes).Select(r => $"{r["Destination"]} {r["Gateway"]} {r["Persistent"]}"));
+                Assert.Equal(new[] { "0.0.0.0 10.8.0.2 True", "128.0.0.0 10.8.0.2 True" }, Routes(m));
 
                 p.StandardInput.WriteLine("stop");
                 var rest = ReadUntil(p, "DISCONNECTED");
@@ -104,7 +107,7 @@ namespace BrabeZa.NetworkHelpers.Tests
                 Assert.Contains("CONNECTING 100 Connected", all);
                 Assert.Equal(new[] { "DISCONNECTING", "DISCONNECTED" }, all.SkipWhile(l => l != "DISCONNECTING").Take(2));
                 Assert.Equal("DISCONNECTED", all.Last());
-                Assert.Empty((Newtonsoft.Json.Linq.JArray)m.State.Routes);
+                Assert.Empty(Routes(m));
             }
         }
 

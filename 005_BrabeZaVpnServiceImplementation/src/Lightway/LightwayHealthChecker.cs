@@ -1,13 +1,9 @@
 using System;
 using System.Diagnostics;
-using BrabeZa.Services.Common.Api;
 using Google.Protobuf.WellKnownTypes;
 using BrabeZa.Common;
-using BrabeZa.Common.Diagnostics;
-using BrabeZa.Common.IO;
-using BrabeZa.Common.Network;
-using BrabeZa.Common.Service;
-using BrabeZa.VpnService.Implementation.OpenVpn;
+using BrabeZa.Common.Shared.Diagnostics;
+using BrabeZa.Common.Shared.IO;
 using Microsoft.Extensions.Logging;
 
 namespace BrabeZa.VpnService.Implementation.Lightway

@@ -2,14 +2,11 @@ using System;
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using BrabeZa.Services.Common.Api;
 using BrabeZa.VpnService.Implementation.Lightway.Data;
 using Google.Protobuf.WellKnownTypes;
 using Microsoft.Extensions.Logging;
 using System.Runtime.CompilerServices;
 using BrabeZa.Common;
-using BrabeZa.Common.Platform;
-using BrabeZa.Common.Provider;
 
 namespace BrabeZa.VpnService.Implementation.Lightway
 {

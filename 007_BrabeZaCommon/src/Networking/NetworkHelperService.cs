@@ -242,6 +242,25 @@ namespace BrabeZa.Common.Networking
         }
 
 
+        /// <summary>
+        /// Adds a route through the gateway, on the interface of the default route.
+        /// </summary>
+        public bool AddRoute(string ip, string subnet, string gateway)
+        {
+            return _networkInteropService.AddRoute(CreateRoute(ip, subnet, gateway));
+        }
+
+        public bool DeleteRoute(string ip, string subnet, string gateway)
+        {
+            return _networkInteropService.DeleteRoute(CreateRoute(ip, subnet, gateway));
+        }
+
+        private RouteInformation CreateRoute(string ip, string subnet, string gateway)
+        {
+            var defaultRoute = _networkInteropService.GetLowestMetricRoute();
+            return new RouteInformation(ip, subnet, gateway, defaultRoute?.InterfaceIndex ?? 0, defaultRoute?.Metric ?? 0);
+        }
+
         private string GetNewAdapterIdForService(string existingAdapterId, string serviceName, bool preload)
         {
             // Whitespace-only ids count as missing and trigger a new lookup.

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using BrabeZa.Common.Shared.Diagnostics;
 using BrabeZa.Common.Shared.Extensions;
-using BrabeZa.Helpers;
 using BrabeZa.VpnService.Grpc;
 using BrabeZa.VpnService.Helpers;
 using BrabeZa.VpnService.Implementation.Logging;

@@ -5,7 +5,6 @@ using BrabeZa.Common;
 using BrabeZa.Common.Shared;
 using BrabeZa.Common.Shared.Extensions;
 using BrabeZa.VpnService.Grpc;
-using BrabeZa.VpnService.Implementation.Diagnostics;
 using BrabeZa.VpnService.Implementation.Logging;
 using BrabeZa.VpnService.Implementation.Services;
 using Microsoft.Extensions.Logging;

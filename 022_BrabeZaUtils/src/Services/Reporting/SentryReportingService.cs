@@ -87,14 +87,15 @@ namespace BrabeZa.Utils.Services.Reporting
         /// </summary>
         private void Report(SentryEvent sentryEvent, IDictionary<string, string> tags = null)
         {
-            var client = _clientFactory.Create(new SentryOptions
+            var options = new SentryOptions
             {
                 Dsn = _settings.Dsn,
                 Release = _settings.AppVersion.ToString(),
                 Debug = _settings.InternalLogging,
-                DiagnosticLogger = new SentryInternalLogger(_settings),
-                BeforeSend = ProcessSentryEvent
-            });
+                DiagnosticLogger = new SentryInternalLogger(_settings)
+            };
+            options.SetBeforeSend(ProcessSentryEvent);
+            var client = _clientFactory.Create(options);
 
             // This scope belongs to one call and carries only the anonymous ID from the registry;
             // email and username are left empty.
@@ -103,7 +104,7 @@ namespace BrabeZa.Utils.Services.Reporting
                 AutoSessionTracking = true
             })
             {
-                User = new User
+                User = new SentryUser
                 {
                     Id = _settings.GetUserId(),
                     // don't provide any PII like those two

@@ -58,6 +58,8 @@ namespace BrabeZa.VpnService
             services.AddSingleton<IOpenVPNService, OpenVPNService>();
             services.AddSingleton<IDriverService, DriverService>();
             services.AddSingleton<INetworkHelperService, NetworkHelperService>();
+            // The iphlpapi class exists here only as the stand-in of stubs/IpHlpApiRoutes.
+            services.AddSingleton<INetworkInteropService, NetworkInteropService>();
 
             services.AddSingleton<IWireGuardAdapterService, WireGuardAdapterService>();
             services.AddSingleton<IWireGuardStreamProcessor, WireGuardStreamProcessor>();
@@ -73,7 +75,6 @@ namespace BrabeZa.VpnService
             if (OperatingSystem.IsWindows())
             {
                 services.AddSingleton<IConfigEncryptionService, ConfigEncryptionService>();
-                services.AddSingleton<INetworkInteropService, NetworkInteropService>();
             }
             else
             {

@@ -1,0 +1,186 @@
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using BrabeZa.SystemService.Grpc;
+using Google.Protobuf.WellKnownTypes;
+using Grpc.Core;
+using Xunit;
+
+namespace BrabeZa.SystemService.Tests
+{
+    /// <summary>
+    /// Each job of the System Service, run through its gRPC surface on the started program.
+    /// </summary>
+    [Collection(nameof(SystemServiceCollection))]
+    public class SystemServiceJobsTests
+    {
+        private readonly SystemServiceFixture _fixture;
+        private readonly Grpc.SystemService.SystemServiceClient _client;
+
+        public SystemServiceJobsTests(SystemServiceFixture fixture)
+        {
+            _fixture = fixture;
+            _client = fixture.Client;
+        }
+
+        [Fact]
+        public async Task Liveness_PingPingsAndGenerateErrorAnswer()
+        {
+            Assert.Equal("Hello from the SystemService", _client.Ping(new SystemPingRequest { Message = "test" }).Message);
+            Assert.NotNull(_client.GenerateError(new Empty()));
+
+            using var cts = new CancellationTokenSource(10000);
+            using var pings = _client.Pings(new SystemPingRequest(), cancellationToken: cts.Token);
+            Assert.True(await pings.ResponseStream.MoveNext(cts.Token));
+            Assert.Equal("Scheduled ping from SystemService", pings.ResponseStream.Current.Message);
+        }
+
+        [Fact]
+        public async Task InternetReachability_FollowsTheCheckEndpoint()
+        {
+            try
+            {
+                _fixture.NcsiAnswer = SystemServiceFixture.NcsiBody;
+                Assert.Equal(InternetConnectivityState.InternetConnectivityStateAvailable,
+                    _client.GetInternetReachability(new GetInternetReachabilityRequest()).State);
+
+                using var cts = new CancellationTokenSource(10000);
+                using var stream = _client.GetInternetReachabilityUpdateStream(new GetInternetReachabilityRequest(), cancellationToken: cts.Token);
+                Assert.True(await stream.ResponseStream.MoveNext(cts.Token));
+
+                // A body other than the expected one is a captive portal; an endpoint that does not answer is unknown.
+                _fixture.NcsiAnswer = "<html>Sign in</html>";
+                Assert.Equal(InternetConnectivityState.InternetConnectivityStateCaptive,
+                    _client.GetInternetReachability(new GetInternetReachabilityRequest()).State);
+                _fixture.NcsiAnswer = null;
+                Assert.Equal(InternetConnectivityState.InternetConnectivityStateUnknown,
+                    _client.GetInternetReachability(new GetInternetReachabilityRequest()).State);
+            }
+            finally
+            {
+                _fixture.NcsiAnswer = SystemServiceFixture.NcsiBody;
+            }
+        }
+
+        [Fact]
+        public async Task CurrentNetwork_IsTheDefaultRoutesInterfaceAndStreamStartsWithIt()
+        {
+            var current = _client.GetCurrentNetwork(new GetNetworkChangeUpdateRequest()).NetworkInfo;
+            // The default route of the test's route table goes out through the loopback interface.
+            Assert.StartsWith("lo", current.NetworkId);
+            Assert.Equal("Loopback", current.NetworkInterfaceType);
+
+            using var cts = new CancellationTokenSource(10000);
+            using var stream = _client.GetNetworkChangeUpdateStream(new GetNetworkChangeUpdateRequest(), cancellationToken: cts.Token);
+            Assert.True(await stream.ResponseStream.MoveNext(cts.Token));
+            Assert.Equal(current.NetworkId, stream.ResponseStream.Current.NetworkInfo.NetworkId);
+        }
+
+        [Fact]
+        public void Filters_NetworkLockIsBuiltAndTakenDown()
+        {
+            var blockAll = _client.BlockAll(new Empty());
+            Assert.Equal(0, blockAll.ErrorCode);
+            Assert.True(blockAll.FilterHandle > 0);
+
+            // A tunnel is let through after block-all; each exception gets its own handle.
+            var handles = new[]
+            {
+                _client.AllowTunnel(new AllowTunnelRequest { AdapterId = "{tun-adapter}" }),
+                _client.AllowLoopback(new Empty()),
+                _client.AllowOutboundDhcp(new Empty()),
+                _client.AllowSubnet(new AllowSubnetRequest { IpSubnets = { new IpSubnet { Ip = "192.168.0.0", Subnet = "255.255.0.0" } } }),
+                _client.AllowSpecificIp(new AllowSpecificIpRequest { Ip = "198.51.100.7" }),
+                _client.BlockAllDns(new Empty()),
+            };
+            Assert.All(handles, x => Assert.Equal(0, x.ErrorCode));
+            var tunnel = handles[0].FilterHandle;
+            Assert.True(tunnel > blockAll.FilterHandle);
+
+            // The VPN DNS exception takes the DNS servers of the adapter type; BlockXvDns removes it again.
+            var xvDns = _client.AllowXvDns(new AllowXvDnsRequest { AdapterType = AdapterType.Internet });
+            Assert.Equal(0, xvDns.ErrorCode);
+            Assert.True(xvDns.DnsFilter1 > 0);
+            Assert.True(_client.BlockXvDns(new Empty()).Success);
+            Assert.False(_client.RemoveFilter(new RemoveFilterRequest { FilterHandle = xvDns.DnsFilter1 }).Success);
+
+            var specificIp = handles[4].FilterHandle;
+            Assert.True(_client.RemoveFilter(new RemoveFilterRequest { FilterHandle = specificIp }).Success);
+            var removeFilters = _client.RemoveFilters(new RemoveFiltersRequest { FilterHandles = { handles[5].FilterHandle, specificIp } });
+            Assert.False(removeFilters.Success);
+            Assert.NotEqual(0, removeFilters.ErrorCode);
+
+            // Remove-all leaves no filter of ours: the tunnel's handle is gone too.
+            Assert.True(_client.RemoveAllFilters(new Empty()).Success);
+            Assert.False(_client.RemoveFilter(new RemoveFilterRequest { FilterHandle = tunnel }).Success);
+            Assert.False(_client.RemoveFilter(new RemoveFilterRequest { FilterHandle = blockAll.FilterHandle }).Success);
+            Assert.True(_client.PkfRemoveAllFilters(new Empty()).Success);
+        }
+
+        [Fact]
+        public void Filters_BadInputIsReportedAsAnErrorCode()
+        {
+            Assert.NotEqual(0, _client.AllowTunnel(new AllowTunnelRequest { AdapterId = "" }).ErrorCode);
+            Assert.NotEqual(0, _client.AllowSpecificIp(new AllowSpecificIpRequest { Ip = "not-an-ip" }).ErrorCode);
+            // A mask that is not contiguous, and an address that does not parse (an exception: error -1).
+            Assert.NotEqual(0, _client.AllowSubnet(new AllowSubnetRequest { IpSubnets = { new IpSubnet { Ip = "10.0.0.0", Subnet = "255.0.255.0" } } }).ErrorCode);
+            Assert.Equal(-1, _client.AllowSubnet(new AllowSubnetRequest { IpSubnets = { new IpSubnet { Ip = "10.0.0", Subnet = "255.0.0.0" } } }).ErrorCode);
+        }
+
+        [Fact]
+        public void Routes_DefaultGatewayAddAndDelete()
+        {
+            var gateway = _client.GetDefaultGatewayIP(new Empty());
+            Assert.True(gateway.Success);
+            Assert.Equal(SystemServiceFixture.Gateway, gateway.GatewayIp);
+
+            var route = new RouteRequest { Route = new IpSubnet { Ip = "10.8.0.0", Subnet = "255.255.0.0" }, Gateway = SystemServiceFixture.Gateway };
+            Assert.True(_client.AddRoute(route).Success);
+            Assert.False(_client.AddRoute(route).Success);
+            Assert.True(_client.DeleteRoute(route).Success);
+            Assert.False(_client.DeleteRoute(route).Success);
+
+            var noRoute = _client.AddRoute(new RouteRequest { Gateway = SystemServiceFixture.Gateway });
+            Assert.False(noRoute.Success);
+            Assert.False(string.IsNullOrEmpty(noRoute.ErrorMessage));
+        }
+
+        [Fact]
+        public void ConnectionStateAnalyticsKeyLogsAndUpdate()
+        {
+            Assert.True(_client.SetConnectionState(new ConnectionStateRequest
+            {
+                Connected = true, ConnectedProtocol = ConnectedProtocol.LightwayUdp, EndpointIp = "203.0.113.5"
+            }).Success);
+            Assert.True(_client.SetSoldavelEnabled(new SetSoldavelEnabledRequest { Enabled = true }).Success);
+
+            // The data key is 16 key bytes and 16 IV bytes, and the same on every call.
+            var key = _client.GetEncryptionKey(new GetEncryptionKeyRequest());
+            Assert.Equal(16, key.Key.Length);
+            Assert.Equal(16, key.Iv.Length);
+            Assert.Equal(key, _client.GetEncryptionKey(new GetEncryptionKeyRequest()));
+
+            var logs = _client.GetInterferingFilterLogs(new Empty());
+            Assert.Equal(WindowsError.ErrorSuccess, logs.Error);
+
+            Assert.NotNull(_client.PerformUpdate(new PerformUpdateRequest { ForegroundUpdate = true, AutoUpdateBaseUrl = "http://127.0.0.1/updates" }));
+            Assert.Contains("Update requested, foreground : True", _fixture.Output);
+        }
+
+        [Fact]
+        public void CallsWithoutTheAccessTokenAreRefused()
+        {
+            var channel = _fixture.CreateChannelWithoutToken();
+            try
+            {
+                var error = Assert.Throws<RpcException>(() =>
+                    new Grpc.SystemService.SystemServiceClient(channel).Ping(new SystemPingRequest()));
+                Assert.Equal(StatusCode.Unauthenticated, error.StatusCode);
+            }
+            finally
+            {
+                channel.ShutdownAsync().Wait();
+            }
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using BrabeZa.VpnService.Grpc;
+using Google.Protobuf.WellKnownTypes;
+using Grpc.Core;
+using Xunit;
+using Status = BrabeZa.VpnService.Grpc.ConnectionState.Types.Status;
+
+namespace BrabeZa.VpnService.Tests;
+
+/// <summary>
+/// The service's jobs through its gRPC surface, each protocol through its stand-in.
+/// </summary>
+[Collection(TestServices.DataFolder)]
+public class VpnServiceTests : IClassFixture<VpnServiceFixture>
+{
+    private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(30);
+    private readonly VpnService.Grpc.VpnService.VpnServiceClient _client;
+
+    public VpnServiceTests(VpnServiceFixture fixture) => _client = fixture.Client;
+
+    [Fact]
+    public async Task PingPingsAndGenerateErrorAnswer()
+    {
+        Assert.Equal("Hello from the VpnService", (await _client.PingAsync(new VpnPingRequest { Message = "hi" })).Message);
+
+        using var pings = _client.Pings(new VpnPingRequest());
+        Assert.True(await pings.ResponseStream.MoveNext(new CancellationTokenSource(Timeout).Token));
+        Assert.Equal("Scheduled ping from VpnService", pings.ResponseStream.Current.Message);
+
+        Assert.NotNull(await _client.GenerateErrorAsync(new Empty()));
+    }
+
+    [Fact]
+    public async Task LightwayConnectsReportsStateAndHiddenIpDiagnosticsThenDisconnects()
+    {
+        using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
+        using var diagnostics = _client.GetDiagnosticsStream(new DiagnosticsRequest());
+
+        var reply = await _client.ConnectAsync(Request(VpnProtocol.LightwayUdp));
+        Assert.Equal("", reply.Error);
+        await WaitFor(states, Status.Connected);
+        Assert.Equal(Status.Connected, (await _client.GetConnectionStateAsync(new ConnectionStateRequest())).State.Status);
+
+        Assert.True(await diagnostics.ResponseStream.MoveNext(new CancellationTokenSource(Timeout).Token));
+        var log = (await _client.GetDiagnosticsAsync(new DiagnosticsRequest())).Message;
+        Assert.Contains("[Diagnostics] Online", log);
+        Assert.DoesNotContain("192.0.2.10", log);
+
+        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+        await WaitFor(states, Status.Disconnected);
+    }
+
+    [Fact]
+    public async Task WireGuardConnectsAndDisconnects()
+    {
+        using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
+
+        var request = Request(VpnProtocol.WireGuard);
+        request.Endpoint.WireGuardSettings = new WireGuardSettings
+        {
+            ClientPrivateKey = Key(1), ClientPublicKey = Key(2), ServerPublicKey = Key(3), Psk = Key(4), InternalIp = "10.49.49.81"
+        };
+        Assert.Equal("", (await _client.ConnectAsync(request)).Error);
+        var connected = await WaitFor(states, Status.Connected);
+        Assert.Equal(BrabeZa.Common.Shared.Adapter.Wg, connected.Adapter);
+
+        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+        await WaitFor(states, Status.Disconnected);
+    }
+
+    [Fact]
+    public async Task OpenVpnEndsAtTheConfigAndLeavesTheServiceFreeForTheNextConnect()
+    {
+        using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
+
+        Assert.Equal("", (await _client.ConnectAsync(Request(VpnProtocol.OpenvpnTcp))).Error);
+        var ended = await WaitFor(states, Status.NotConnected);
+        Assert.Equal(ConnectionState.Types.Reason.Error, ended.Reason);
+
+        // The handler let go of OpenVPN: a Lightway connect is taken.
+        Assert.Equal("", (await _client.ConnectAsync(Request(VpnProtocol.LightwayTcp))).Error);
+        await WaitFor(states, Status.Connected);
+        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+        await WaitFor(states, Status.Disconnected);
+    }
+
+    private static ConnectRequest Request(VpnProtocol protocol) => new()
+    {
+        Endpoint = new VpnEndpoint
+        {
+            Protocol = protocol, Ip = "192.0.2.10", Port = 443, ServerDn = "server", LocationName = "Test Location",
+            Credentials = new VpnCredentials { Username = "user", Password = "secret" },
+            OpenvpnConfig = "client\ndev tun\nproto tcp\nremote 192.0.2.10 443\n"
+        },
+        Description = "Test Location",
+        Cipher = VpnLightwayCipher.Aes
+    };
+
+    private static string Key(byte fill) => Convert.ToBase64String(Enumerable.Repeat(fill, 32).ToArray());
+
+    private static async Task<ConnectionState> WaitFor(AsyncServerStreamingCall<ConnectionStateReply> states, Status status)
+    {
+        using var timeout = new CancellationTokenSource(Timeout);
+        while (await states.ResponseStream.MoveNext(timeout.Token))
+        {
+            if (states.ResponseStream.Current.State.Status == status)
+            {
+                return states.ResponseStream.Current.State;
+            }
+        }
+
+        throw new InvalidOperationException($"The state stream ended before {status}");
+    }
+}
