@@ -278,7 +278,7 @@ namespace BrabeZa
 
                 AppUtils.SetServerUrl(_clusterList.website_url);
                 // The website URL is used when the subscription gives no referral dashboard.
-                AppUtils.ReferAFriendUrl = string.IsNullOrEmpty(_clusterList.subscription.referral_dashboard_url) ? _clusterList.website_url : _clusterList.subscription.referral_dashboard_url;
+                AppUtils.ReferAFriendUrl = _clusterList.subscription == null || string.IsNullOrEmpty(_clusterList.subscription.referral_dashboard_url) ? _clusterList.website_url : _clusterList.subscription.referral_dashboard_url;
 
                 AppUtils.LogManager.TraceMessage(string.Format("{0} config parsed successfully{1}",
 						 isLocal ? "Local" : "Remote", IsClusterListEmpty ? ", but cluster list is empty" : string.Empty));

@@ -49,11 +49,12 @@ namespace BrabeZa
             // args must not be null.
             if (args.GetLength(0) == 0)
             {
-                _logger.TraceInformation(format);
+                // TraceEvent(Information, 0, ...) is what TraceInformation does; Mono's TraceInformation drops the event.
+                _logger.TraceEvent(TraceEventType.Information, 0, format);
                 return;
             }
 
-            _logger.TraceInformation(format, args);
+            _logger.TraceEvent(TraceEventType.Information, 0, format, args);
         }
 
         public void LogCommonAndTraceMessage(string format, params object[] args)

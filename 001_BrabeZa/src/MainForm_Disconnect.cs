@@ -131,7 +131,10 @@ namespace BrabeZa
             for (int j = 0; j < protocols.GetLength(0); j++)
             {
                 _connectStage = EConnectStage.AttemptPrimaryConnect;
-                _vpnProtocol = protocols[j];
+                // Auto mode's pptp_ipsec step dials the pptp_l2tp_ipsec servers with PPTP, and its
+                // pptp_l2tp_ipsec step with L2TP.
+                _usePptpProtocol = _useAutoProtocol ? protocols[j] == ServerProtocol.pptp_ipsec : _usePptpProtocol;
+                _vpnProtocol = protocols[j] == ServerProtocol.pptp_ipsec ? ServerProtocol.pptp_l2tp_ipsec : protocols[j];
                 _curAutoMaxAttempts = _useAutoProtocol ? _autoMaxAttempts[j] : MaxPrimaryConnectAttempt;
                 _primaryConnectAttempt = 0;
 

@@ -309,7 +309,7 @@ namespace BrabeZa
         private void ConnectionResetTimerCallback(Object stateInfo)
         {
             AppUtils.LogManager.TraceMessage("Connection timeout reached, disconnecting OpenVPN");
-            if (_vpnProtocol != ServerProtocol.pptp_l2tp_ipsec)
+            if (OpenVpnProtocols.Contains(_vpnProtocol))
             {
                 _vpnStatus = VpnStatus.Timeout;
                 _ovpnProxy.Disconnect(true);
@@ -382,6 +382,7 @@ namespace BrabeZa
             else
             {
                 vpnType = "(SSTP)";
+                rasVpnStrategy = RasVpnStrategy.SstpOnly;
             }
 
             RasDevice device = RasDevice.GetDeviceByName(vpnType, RasDeviceType.Vpn, false);
@@ -502,6 +503,12 @@ namespace BrabeZa
             if (failed && OpenVpnProtocols.Contains(_vpnProtocol))
             {
                 _ovpnProxy.Disconnect((_connectStage != EConnectStage.AttemptPrimaryConnect && _connectStage != EConnectStage.PrimaryConnectFail) || !_useAutoProtocol);
+            }
+            else if (failed && _rasConnection != null)
+            {
+                // A RAS session (e.g. one that connected while the subscription is expired) is hung up too.
+                _rasConnection.HangUp();
+                _rasConnection = null;
             }
 
             if (_unitsTestMode == EUnitsTestMode.AutomaticProtocolTcp && _vpnProtocol == ServerProtocol.udp)

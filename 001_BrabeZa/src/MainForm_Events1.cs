@@ -725,6 +725,7 @@ namespace BrabeZa
             if (!result.IsActivated)
             {
                 Application.Exit();
+                return;
             }
 
             // A Failed activation returns to the expired view. Any other result reloads with a
@@ -748,6 +749,7 @@ namespace BrabeZa
             if (!result.IsActivated)
             {
                 Application.Exit();
+                return;
             }
 
             if (result.Stage == EActivationStage.Success)

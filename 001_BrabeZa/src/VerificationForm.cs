@@ -39,7 +39,7 @@ namespace BrabeZa
 			_activationView.NextButton.Click += NextButton_Click;
 			_activationView.TextControl.KeyDown += TextControl_KeyDown;
 			_successView.OkButton.Click += (s, e) => Close();
-			_errorView.ExitButton.Click += (s, e) => Close();
+			_errorView.ExitButton.Click += (s, e) => { Stage = EActivationStage.Failed; Close(); };
 			_errorView.TryAgainButton.Click += TryAgainButton_Click;
 
 			activationManager.ActivationCompleted += ActivationManager_ActivationCompleted;

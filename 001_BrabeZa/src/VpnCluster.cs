@@ -412,10 +412,10 @@ namespace BrabeZa
             for (int vi = 0; vi < _serversCount; ++vi)
             {
                 var vpnServer = _servers[vi];
-                // Skips values strictly between -3 and -1. That range includes DoubleFailed, which
-                // every server holds until its download completes.
-                if (vpnServer.DownloadSpeed > DoubleCanceled &&
-                    vpnServer.DownloadSpeed < DoubleUndefined)
+                // Skips the codes -3 to -1 (canceled, failed, undefined). DoubleFailed is what every
+                // server holds until its download completes.
+                if (vpnServer.DownloadSpeed >= DoubleCanceled &&
+                    vpnServer.DownloadSpeed <= DoubleUndefined)
                     continue;
 
                 totalDownloadSpeed += vpnServer.DownloadSpeed;
@@ -424,9 +424,9 @@ namespace BrabeZa
 
             // Mean over the counted servers. If none were counted, the result is failed.
             DownloadSpeed = notFailedServersCount > 0 ? totalDownloadSpeed / notFailedServersCount : DoubleFailed;
-            // Needs a real latency (>= 0) and a real speed. Example: 8 Mbit/s at 40 ms gives 8 /
+            // Needs a real latency (> 0) and a real speed. Example: 8 Mbit/s at 40 ms gives 8 /
             // 40 * 5000 = 1000.
-            SpeedIndex = Latency > IntUndefined && DownloadSpeed > DoubleUndefined ? (DownloadSpeed / Latency) * 5000 : DoubleFailed;
+            SpeedIndex = Latency > 0 && DownloadSpeed > DoubleUndefined ? (DownloadSpeed / Latency) * 5000 : DoubleFailed;
             worker.ReportProgress(100, clusterIndex);
         }
         ////////////////////////////////////////////////////////////////////////

@@ -56,8 +56,6 @@ namespace BrabeZa.SystemService
             services.AddSingleton<IUserInformation, UserInformation>();
             services.AddSingleton<IXDeviceIdProvider, XDeviceIdProvider>();
             services.AddSingleton<IWindowsErrorReporting, WindowsErrorReporting>();
-            services.AddSingleton<IManagementEventWatcherFactory, ManagementEventWatcherFactory>();
-            services.AddSingleton<IManagementObjectSearcherFactory, ManagementObjectSearcherFactory>();
             services.AddSingleton<IServiceControllerFactory, ServiceControllerFactory>();
             services.AddSingleton<ISplitTunnelServiceController, SplitTunnelServiceController>();
             services.AddSingleton<ISplitTunnelDriver, SplitTunnelDriver>();

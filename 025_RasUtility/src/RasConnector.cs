@@ -221,6 +221,8 @@ namespace RasUtility
                 }
             };
             p.Start();
+            // Waited for, so a disconnect soon after cannot remove the routes before they exist.
+            p.WaitForExit();
         }
 
         public void RemoveRoute(string ip1, string ip2)

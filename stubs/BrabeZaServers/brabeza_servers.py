@@ -307,7 +307,8 @@ class Threading(socketserver.ThreadingMixIn):
 
 def serve(cls, addr, handler, name):
     try:
-        srv = type(name, (Threading, cls), {})(addr, handler)
+        # SO_REUSEADDR would let a second UDP server share the port, so it is set for TCP only.
+        srv = type(name, (Threading, cls), {"allow_reuse_address": cls is not socketserver.UDPServer})(addr, handler)
     except OSError as err:
         log("can't listen", name, addr, err)
         return

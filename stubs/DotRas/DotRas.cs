@@ -288,6 +288,8 @@ namespace DotRas
         {
             try
             {
+                // The dial read with a short timeout; the session's socket waits for the server.
+                _client.GetStream().ReadTimeout = Timeout.Infinite;
                 var buffer = new byte[256];
                 while (_client.GetStream().Read(buffer, 0, buffer.Length) > 0) { }
             }

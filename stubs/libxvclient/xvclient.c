@@ -27,6 +27,9 @@
 #include <unistd.h>
 
 #define EXPORT __attribute__((visibility("default")))
+/* Objects are released by the managed finalizer thread while other threads use them. */
+#define REF(x) __atomic_add_fetch(&(x)->refs, 1, __ATOMIC_SEQ_CST)
+#define UNREF(x) __atomic_sub_fetch(&(x)->refs, 1, __ATOMIC_SEQ_CST)
 
 /* values of the library's enums (equal to the managed Xc enums) */
 enum { ST_UNINITIALIZED = 0, ST_ACTIVATING = 1, ST_NOT_ACTIVATED = 2, ST_ACTIVATED = 6 };
@@ -64,7 +67,7 @@ typedef struct { /* xc_global_options, 104 bytes */
     int32_t app_variant; const char *installation_id; uint8_t data_file_key[16], data_file_iv[16];
 } global_options_t;
 
-static char *dup(const char *s) { return s ? strdup(s) : NULL; }
+static char *sdup(const char *s) { return s ? strdup(s) : NULL; }
 
 /* ---- VPN root data ---- */
 typedef struct { char *key, *value; } option_t;
@@ -127,30 +130,30 @@ static root_t *root_load(const char *settings_path) {
         int n = split(line, f, 10);
         if (!strcmp(f[0], "continent") && n >= 3) {
             continent_t *c = PUSH(r->conts, r->nconts);
-            c->id = dup(f[1]); c->name = dup(f[2]);
+            c->id = sdup(f[1]); c->name = sdup(f[2]);
         } else if (!strcmp(f[0], "country") && n >= 4 && r->nconts) {
             country_t *c = PUSH(r->ctrs, r->nctrs);
-            c->id = dup(f[1]); c->code = dup(f[2]); c->name = dup(f[3]); c->icon = dup(f[4]);
+            c->id = sdup(f[1]); c->code = sdup(f[2]); c->name = sdup(f[3]); c->icon = sdup(f[4]);
             c->place_id = next_place++;
             continent_t *ct = &r->conts[r->nconts - 1];
             *PUSH(ct->ctrs, ct->nctrs) = r->nctrs - 1;
         } else if (!strcmp(f[0], "location") && n >= 3 && r->nctrs) {
             location_t *l = PUSH(r->locs, r->nlocs);
-            l->id = strtoull(f[1], NULL, 10); l->name = dup(f[2]); l->icon = dup(f[3]);
+            l->id = strtoull(f[1], NULL, 10); l->name = sdup(f[2]); l->icon = sdup(f[3]);
             l->place_id = next_place++; l->country = r->nctrs - 1;
             country_t *c = &r->ctrs[l->country];
             *PUSH(c->locs, c->nlocs) = r->nlocs - 1;
         } else if (!strcmp(f[0], "endpoint") && n >= 5 && r->nlocs) {
             location_t *l = &r->locs[r->nlocs - 1];
             endpoint_t *e = PUSH(l->eps, l->neps);
-            e->protocol = protocol_bit(f[1]); e->host = dup(f[2]); e->ip = dup(f[3]);
-            e->port = (uint16_t)atoi(f[4]); e->obfs = dup(f[5]); e->username = dup(f[6]);
-            e->password = dup(f[7]); e->secret = dup(f[8]); e->location_name = dup(l->name);
+            e->protocol = protocol_bit(f[1]); e->host = sdup(f[2]); e->ip = sdup(f[3]);
+            e->port = (uint16_t)atoi(f[4]); e->obfs = sdup(f[5]); e->username = sdup(f[6]);
+            e->password = sdup(f[7]); e->secret = sdup(f[8]); e->location_name = sdup(l->name);
         } else if (!strcmp(f[0], "option") && n >= 3 && r->nlocs && r->locs[r->nlocs - 1].neps) {
             location_t *l = &r->locs[r->nlocs - 1];
             endpoint_t *e = &l->eps[l->neps - 1];
             option_t *o = PUSH(e->opts, e->nopts);
-            o->key = dup(f[1]); o->value = dup(f[2]);
+            o->key = sdup(f[1]); o->value = sdup(f[2]);
         } else if (!strcmp(f[0], "recommended") && n >= 2) {
             for (int i = 0; i < r->nctrs; i++)
                 if (!strcmp(r->ctrs[i].code, f[1])) *PUSH(r->recommended, r->nrec) = i;
@@ -168,7 +171,7 @@ static void endpoint_free_fields(endpoint_t *e) {
 }
 
 static void root_release(root_t *r) {
-    if (!r || --r->refs > 0) return;
+    if (!r || UNREF(r) > 0) return;
     for (int i = 0; i < r->nconts; i++) { free(r->conts[i].id); free(r->conts[i].name); free(r->conts[i].ctrs); }
     for (int i = 0; i < r->nctrs; i++) {
         country_t *c = &r->ctrs[i];
@@ -187,11 +190,11 @@ typedef struct { root_t *root; int index; } ref_t;
 /* A list of indexes into a root's continents, countries or locations. */
 typedef struct { root_t *root; int *idx; int n; } list_t;
 
-static ref_t *ref_new(root_t *r, int index) { ref_t *x = malloc(sizeof *x); x->root = r; x->index = index; r->refs++; return x; }
+static ref_t *ref_new(root_t *r, int index) { ref_t *x = malloc(sizeof *x); x->root = r; x->index = index; REF(r); return x; }
 static void ref_free(ref_t *x) { if (x) { root_release(x->root); free(x); } }
 static list_t *list_new(root_t *r, const int *idx, int n) {
     list_t *l = calloc(1, sizeof *l);
-    l->root = r; r->refs++;
+    l->root = r; REF(r);
     l->idx = malloc(sizeof(int) * (n ? n : 1)); l->n = n;
     if (n) memcpy(l->idx, idx, sizeof(int) * n);
     return l;
@@ -216,11 +219,11 @@ static void placeset_save(placeset_t *p) {
     for (int i = 0; i < p->n; i++) fprintf(fp, "%u\n", p->ids[i]);
     fclose(fp);
 }
-static void placeset_release(placeset_t *p) { if (p && --p->refs == 0) { free(p->ids); free(p->path); free(p); } }
+static void placeset_release(placeset_t *p) { if (p && UNREF(p) == 0) { free(p->ids); free(p->path); free(p); } }
 
 /* ---- SOLDAVEL telemetry manager ---- */
 typedef struct {
-    int refs; callbacks_t cb; int enabled, initialised; unsigned queued;
+    int refs; callbacks_t cb; int enabled; unsigned queued;
     uint32_t next_session, next_connection, next_attempt, session, connection, attempt;
     char session_id[37], connection_id[37], attempt_id[37];
     char *experiment, *dns_config_method, *nw_identifier, *device_brand;
@@ -269,8 +272,8 @@ EXPORT int xc_global_init(const global_options_t *o) {
     if (!o || !o->client_version) return 1;
     global_opts = *o;
     free(global_os_version); free(global_client_version); free(global_installation_id); free(global_user_agent);
-    global_os_version = dup(o->os_version); global_client_version = dup(o->client_version);
-    global_installation_id = dup(o->installation_id);
+    global_os_version = sdup(o->os_version); global_client_version = sdup(o->client_version);
+    global_installation_id = sdup(o->installation_id);
     if (asprintf(&global_user_agent, "xvclient/%s (os %d; %s)", global_client_version, o->os_name,
                  global_os_version ? global_os_version : "") < 0) global_user_agent = NULL;
     return 0;
@@ -283,8 +286,8 @@ EXPORT client_t *xc_client_new(const callbacks_t *cb, const options_t *o, int te
     client_t *c = calloc(1, sizeof *c);
     if (cb) c->cb = *cb;
     if (o) {
-        c->api_host = dup(o->api_host); c->settings_path = dup(o->settings_path);
-        c->locale = dup(o->locale); c->tenant = dup(o->tenant);
+        c->api_host = sdup(o->api_host); c->settings_path = sdup(o->settings_path);
+        c->locale = sdup(o->locale); c->tenant = sdup(o->tenant);
         c->supported_protocols = o->supported_protocols;
     }
     c->selected_protocol = PROTO_AUTOMATIC;
@@ -297,10 +300,14 @@ EXPORT client_t *xc_client_new(const callbacks_t *cb, const options_t *o, int te
     return c;
 }
 
+EXPORT void xc_soldavel_mgr_delete(soldavel_t *m);
+
 EXPORT void xc_client_delete(client_t *c) {
     if (!c) return;
+    /* the callbacks belong to the client: a manager that outlives it raises no more events */
+    c->soldavel->cb.soldavel_event = NULL;
     root_release(c->root); placeset_release(c->favourites); placeset_release(c->recents);
-    if (--c->soldavel->refs == 0) free(c->soldavel);
+    xc_soldavel_mgr_delete(c->soldavel);
     free(c->api_host); free(c->settings_path); free(c->locale); free(c->tenant); free(c->network_id);
     free(c);
 }
@@ -328,7 +335,7 @@ EXPORT void xc_stub_test_set_activated(client_t *c) {
 typedef struct { char *kind, *user, *secret; } activation_request_t;
 static activation_request_t *activation_request(const char *kind, const char *user, const char *secret) {
     activation_request_t *r = calloc(1, sizeof *r);
-    r->kind = dup(kind); r->user = dup(user); r->secret = dup(secret);
+    r->kind = sdup(kind); r->user = sdup(user); r->secret = sdup(secret);
     return r;
 }
 EXPORT activation_request_t *xc_client_create_activation_request_user_pass(client_t *c, const char *u, const char *p) { return activation_request("user_pass", u, p); }
@@ -372,7 +379,7 @@ EXPORT int xc_client_maybe_refresh(client_t *c, int type) {
     return 1;
 }
 EXPORT void xc_client_network_changed(client_t *c, int type, const char *id) {
-    c->network_type = type; free(c->network_id); c->network_id = dup(id);
+    c->network_type = type; free(c->network_id); c->network_id = sdup(id);
 }
 EXPORT uint32_t xc_client_get_selected_vpn_protocol(client_t *c) { return c->selected_protocol; }
 EXPORT void xc_client_set_selected_vpn_protocol(client_t *c, uint32_t p) { c->selected_protocol = p; }
@@ -416,7 +423,7 @@ EXPORT uint64_t xc_in_app_message_list_get_count(list_t *l) { return 0; }
 EXPORT void xc_in_app_message_list_delete(list_t *l) {}
 
 /* web sign-in request: kept locally until sent (sending fails) */
-EXPORT void *xc_client_create_web_sign_in_request(client_t *c, const char *email) { return dup(email ? email : ""); }
+EXPORT void *xc_client_create_web_sign_in_request(client_t *c, const char *email) { return sdup(email ? email : ""); }
 EXPORT void xc_web_sign_in_request_set_device_name(void *r, const char *s) {}
 EXPORT void xc_web_sign_in_request_set_os_name(void *r, const char *s) {}
 EXPORT void xc_web_sign_in_request_set_os_version(void *r, const char *s) {}
@@ -472,7 +479,7 @@ EXPORT ref_t *xc_client_copy_smart_location(client_t *c) {
 
 /* ---- favourites and recent places ---- */
 typedef struct { placeset_t *set; } place_list_t;
-static place_list_t *place_list(placeset_t *s) { place_list_t *p = malloc(sizeof *p); p->set = s; s->refs++; return p; }
+static place_list_t *place_list(placeset_t *s) { place_list_t *p = malloc(sizeof *p); p->set = s; REF(s); return p; }
 EXPORT place_list_t *xc_client_copy_favourites_list(client_t *c, uint32_t group) { return place_list(c->favourites); }
 EXPORT place_list_t *xc_client_copy_recent_places_list(client_t *c, uint32_t group) { return place_list(c->recents); }
 EXPORT void xc_place_list_delete(place_list_t *p) { if (p) { placeset_release(p->set); free(p); } }
@@ -511,9 +518,9 @@ typedef struct { endpoint_t **eps; int n; } endpoint_list_t;
 static endpoint_t *endpoint_copy(const endpoint_t *e) {
     endpoint_t *x = calloc(1, sizeof *x);
     x->protocol = e->protocol; x->port = e->port;
-    x->host = dup(e->host); x->ip = dup(e->ip); x->obfs = dup(e->obfs); x->username = dup(e->username);
-    x->password = dup(e->password); x->secret = dup(e->secret); x->location_name = dup(e->location_name);
-    for (int i = 0; i < e->nopts; i++) { option_t *o = PUSH(x->opts, x->nopts); o->key = dup(e->opts[i].key); o->value = dup(e->opts[i].value); }
+    x->host = sdup(e->host); x->ip = sdup(e->ip); x->obfs = sdup(e->obfs); x->username = sdup(e->username);
+    x->password = sdup(e->password); x->secret = sdup(e->secret); x->location_name = sdup(e->location_name);
+    for (int i = 0; i < e->nopts; i++) { option_t *o = PUSH(x->opts, x->nopts); o->key = sdup(e->opts[i].key); o->value = sdup(e->opts[i].value); }
     return x;
 }
 
@@ -578,7 +585,7 @@ typedef struct { char *username, *password; } endpoint_credentials_t;
 EXPORT endpoint_credentials_t *xc_vpn_endpoint_copy_credentials(endpoint_t *e) {
     if (!e->username || !*e->username) return NULL;
     endpoint_credentials_t *x = malloc(sizeof *x);
-    x->username = dup(e->username); x->password = dup(e->password);
+    x->username = sdup(e->username); x->password = sdup(e->password);
     return x;
 }
 EXPORT const char *xc_vpn_endpoint_credentials_get_username(endpoint_credentials_t *x) { return x->username; }
@@ -591,7 +598,7 @@ typedef struct { speed_endpoint_t *eps; int n; } speed_list_t;
 static void speed_add(speed_list_t *l, const location_t *loc) {
     if (!loc->neps) return;
     speed_endpoint_t *s = PUSH(l->eps, l->n);
-    s->ip = dup(loc->eps[0].ip); s->location_id = loc->id;
+    s->ip = sdup(loc->eps[0].ip); s->location_id = loc->id;
 }
 static speed_list_t *speed_list(client_t *c, int continent, int recommended) {
     speed_list_t *l = calloc(1, sizeof *l);
@@ -614,7 +621,7 @@ EXPORT uint64_t xc_speed_test_endpoint_list_get_count(speed_list_t *l) { return 
 EXPORT speed_endpoint_t *xc_speed_test_endpoint_list_copy_item_at_index(speed_list_t *l, uint64_t i) {
     if (!l || i >= (uint64_t)l->n) return NULL;
     speed_endpoint_t *s = malloc(sizeof *s);
-    s->ip = dup(l->eps[i].ip); s->location_id = l->eps[i].location_id;
+    s->ip = sdup(l->eps[i].ip); s->location_id = l->eps[i].location_id;
     return s;
 }
 EXPORT void xc_speed_test_endpoint_list_delete(speed_list_t *l) {
@@ -641,16 +648,15 @@ EXPORT const char *xc_network_type_to_string(int t) {
 }
 
 /* ---- SOLDAVEL manager ---- */
-EXPORT soldavel_t *xc_client_copy_soldavel_mgr(client_t *c) { c->soldavel->refs++; return c->soldavel; }
-EXPORT void xc_soldavel_mgr_delete(soldavel_t *m) { if (m && --m->refs == 0) free(m); }
-static void set_str(char **field, const char *v) { free(*field); *field = dup(v); }
+EXPORT soldavel_t *xc_client_copy_soldavel_mgr(client_t *c) { REF(c->soldavel); return c->soldavel; }
+EXPORT void xc_soldavel_mgr_delete(soldavel_t *m) { if (m && UNREF(m) == 0) { free(m->experiment); free(m->dns_config_method); free(m->nw_identifier); free(m->device_brand); free(m); } }
+static void set_str(char **field, const char *v) { free(*field); *field = sdup(v); }
 EXPORT void xc_soldavel_mgr_init(soldavel_t *m, int enabled, int nl_state, int battery_opt, int battery, int idle,
                                  int st_mode, int nw_type, const char *nw_id, int reachability,
                                  const char *brand, int store, const char *dns) {
     m->enabled = enabled; m->network_lock_state = nl_state; m->battery_opt = battery_opt; m->battery = battery;
     m->idle = idle; m->split_tunneling_mode = st_mode; m->nw_type = nw_type; m->nw_reachability = reachability;
     set_str(&m->nw_identifier, nw_id); set_str(&m->device_brand, brand); set_str(&m->dns_config_method, dns);
-    m->initialised = 1;
 }
 EXPORT void xc_soldavel_mgr_set_enabled(soldavel_t *m, int v) { m->enabled = v; }
 EXPORT void xc_soldavel_mgr_set_battery_optimisation_enabled(soldavel_t *m, int v) { m->battery_opt = v; }

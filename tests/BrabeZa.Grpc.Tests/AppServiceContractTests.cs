@@ -49,9 +49,9 @@ namespace BrabeZa.Grpc.Tests
             public override async Task GetParametersStream(GetParametersRequest request,
                 IServerStreamWriter<GetParametersReply> responseStream, ServerCallContext context)
             {
-                foreach (var name in request.Parameters)
+                var cases = request.Parameters.Select(ParameterConverter.GetCaseByName).ToList();
+                foreach (var parameter in Settings.Where(p => cases.Contains(p.ParameterCase)))
                 {
-                    var parameter = Settings.Single(p => p.ParameterCase == ParameterConverter.GetCaseByName(name));
                     await responseStream.WriteAsync(new GetParametersReply { Parameters = { parameter } });
                 }
             }

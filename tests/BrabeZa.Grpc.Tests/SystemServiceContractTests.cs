@@ -62,5 +62,15 @@ namespace BrabeZa.Grpc.Tests
             // The server writes the service's names, the app reads them under its own (002 Converters).
             Assert.Equal(new[] { InternetConnectivityState.Captive, InternetConnectivityState.Online }, states);
         }
+
+        [Fact]
+        public void Every_adapter_type_maps_to_the_networking_adapter_type_and_back()
+        {
+            foreach (var adapterType in Enum.GetValues<AdapterType>())
+            {
+                Assert.Equal(adapterType, adapterType.ToAdapterType().ToGrpcAdapterType());
+            }
+            Assert.Equal(AdapterType.Internet, BrabeZa.Common.Networking.AdapterType.Internet.ToGrpcAdapterType());
+        }
     }
 }

@@ -140,10 +140,12 @@ namespace BrabeZa.NetworkHelpers.Tests
                 Assert.Equal("normal", (string)m.State.TcpGlobal.autotuninglevel);
                 Assert.Equal("disabled", (string)m.State.TcpGlobal.heuristics);
 
-                // Not Windows 7 or 8: heuristics stay disabled.
-                m.Tool("netsh", "int", "tcp", "set", "heuristics", "enabled");
+                // Only Windows 7 and 8 (OS version 6.1, 6.2; here the kernel's) get heuristics back.
+                var v = System.Environment.OSVersion.Version;
+                var expected = v.Major == 6 && (v.Minor == 1 || v.Minor == 2) ? "enabled" : "disabled";
+                m.Tool("netsh", "int", "tcp", "set", "heuristics", expected == "enabled" ? "disabled" : "enabled");
                 Assert.Equal(0, m.Run("CalneRo.exe", "DeOptimizeNetwork").Code);
-                Assert.Equal("disabled", (string)m.State.TcpGlobal.heuristics);
+                Assert.Equal(expected, (string)m.State.TcpGlobal.heuristics);
             }
         }
 

@@ -32,6 +32,7 @@ namespace BrabeZa.SystemService.Tests
         private readonly HttpListener _listener = new HttpListener();
         private readonly Process _process;
         private readonly StringBuilder _output = new StringBuilder();
+        private volatile string _ncsiAnswer = NcsiBody;
 
         public SystemServiceFixture()
         {
@@ -45,7 +46,11 @@ namespace BrabeZa.SystemService.Tests
                 "Iface\tDestination\tGateway \tFlags\tRefCnt\tUse\tMetric\tMask\t\tMTU\tWindow\tIRTT\n" +
                 "lo\t00000000\t0100000A\t0003\t0\t0\t0\t00000000\t0\t0\t0\n");
 
+            // The parameters file of the data folder comes after the program's settings file, so its check URL wins.
             var port = FreePort();
+            Directory.CreateDirectory(Path.Combine(dataDir, "Parameters"));
+            File.WriteAllText(Path.Combine(dataDir, "Parameters", "Parameters.json"),
+                $"{{ \"ConnectivityChecks\": {{ \"CheckUrl\": \"http://127.0.0.1:{port}/ncsi.txt\" }} }}");
             _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             _listener.Start();
             _ = Task.Run(ServeNcsiAsync);
@@ -59,7 +64,6 @@ namespace BrabeZa.SystemService.Tests
             };
             start.ArgumentList.Add("exec");
             start.ArgumentList.Add(Path.Combine(ServiceDirectory, "BrabeZa.SystemService.dll"));
-            start.ArgumentList.Add($"--ConnectivityChecks:CheckUrl=http://127.0.0.1:{port}/ncsi.txt");
             start.Environment[DiskAreaPaths.DataDirVariable] = dataDir;
             start.Environment["BRABEZA_ROUTE_TABLE"] = routeTable;
             _process = Process.Start(start);
@@ -69,15 +73,40 @@ namespace BrabeZa.SystemService.Tests
             _process.BeginOutputReadLine();
             _process.BeginErrorReadLine();
 
-            Client = Connect();
+            try
+            {
+                Client = Connect();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
-        /// <summary>What the connectivity-check endpoint answers: the expected body, another body, or nothing.</summary>
-        public string NcsiAnswer { get; set; } = NcsiBody;
+        /// <summary>What the connectivity-check endpoint answers: the expected body, another body, or (null) nothing:
+        /// the endpoint stops listening.</summary>
+        public string NcsiAnswer
+        {
+            get => _ncsiAnswer;
+            set
+            {
+                _ncsiAnswer = value;
+                if (value == null && _listener.IsListening)
+                {
+                    _listener.Stop();
+                }
+                else if (value != null && !_listener.IsListening)
+                {
+                    _listener.Start();
+                    _ = Task.Run(ServeNcsiAsync);
+                }
+            }
+        }
 
         public Grpc.SystemService.SystemServiceClient Client { get; }
 
-        public string Output
+        private string Output
         {
             get { lock (_output) { return _output.ToString(); } }
         }
@@ -144,15 +173,7 @@ namespace BrabeZa.SystemService.Tests
                     return;
                 }
 
-                var answer = NcsiAnswer;
-                if (answer == null)
-                {
-                    // No answer: the connection is dropped without a response.
-                    context.Response.Abort();
-                    continue;
-                }
-
-                var body = Encoding.ASCII.GetBytes(answer);
+                var body = Encoding.ASCII.GetBytes(_ncsiAnswer ?? string.Empty);
                 context.Response.ContentLength64 = body.Length;
                 await context.Response.OutputStream.WriteAsync(body);
                 context.Response.Close();

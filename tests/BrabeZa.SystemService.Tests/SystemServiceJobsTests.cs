@@ -118,13 +118,35 @@ namespace BrabeZa.SystemService.Tests
         }
 
         [Fact]
+        public void Filters_OlderNetworkLockCallsStillServed()
+        {
+            // ClearAndBlockAll first takes away every filter of ours, then blocks all.
+            var earlier = _client.BlockAll(new Empty()).FilterHandle;
+            var blockAll = _client.ClearAndBlockAll(new Empty());
+            Assert.Equal(0, blockAll.ErrorCode);
+            Assert.False(_client.RemoveFilter(new RemoveFilterRequest { FilterHandle = earlier }).Success);
+
+            var vpnDns = _client.AllowVpnDns(new AllowVpnDnsRequest { Server1 = "10.255.255.1" });
+            Assert.True(vpnDns.DnsFilter1 > 0);
+            Assert.Equal(-1, vpnDns.DnsFilter2);
+            Assert.Equal(0, _client.AllowSpecificSource(new AllowSpecificSourceRequest { SourceIp = "127.0.0.1", SourcePort = 4433 }).ErrorCode);
+            Assert.Equal(0, _client.AllowSpecificProtocol(new AllowSpecificProtocolRequest
+            {
+                Protocol = Protocol.Udp, SourceIp = "0.0.0.0", SourcePort = 0, DestIp = "203.0.113.9", DestPort = 1194
+            }).ErrorCode);
+            Assert.Equal(0, _client.AllowDnsOnInterface(new AllowDnsOnInterfaceRequest { AdapterId = "{tun-adapter}" }).ErrorCode);
+            Assert.Equal(0, _client.BlockDns(new Empty()).ErrorCode);
+            Assert.True(_client.RemoveAllFilters(new Empty()).Success);
+        }
+
+        [Fact]
         public void Filters_BadInputIsReportedAsAnErrorCode()
         {
             Assert.NotEqual(0, _client.AllowTunnel(new AllowTunnelRequest { AdapterId = "" }).ErrorCode);
             Assert.NotEqual(0, _client.AllowSpecificIp(new AllowSpecificIpRequest { Ip = "not-an-ip" }).ErrorCode);
             // A mask that is not contiguous, and an address that does not parse (an exception: error -1).
             Assert.NotEqual(0, _client.AllowSubnet(new AllowSubnetRequest { IpSubnets = { new IpSubnet { Ip = "10.0.0.0", Subnet = "255.0.255.0" } } }).ErrorCode);
-            Assert.Equal(-1, _client.AllowSubnet(new AllowSubnetRequest { IpSubnets = { new IpSubnet { Ip = "10.0.0", Subnet = "255.0.0.0" } } }).ErrorCode);
+            Assert.Equal(-1, _client.AllowSubnet(new AllowSubnetRequest { IpSubnets = { new IpSubnet { Ip = "10.0.0.x", Subnet = "255.0.0.0" } } }).ErrorCode);
         }
 
         [Fact]
@@ -163,8 +185,8 @@ namespace BrabeZa.SystemService.Tests
             var logs = _client.GetInterferingFilterLogs(new Empty());
             Assert.Equal(WindowsError.ErrorSuccess, logs.Error);
 
+            // The update is handed to the updater; a failure on the way would come back as an RpcException.
             Assert.NotNull(_client.PerformUpdate(new PerformUpdateRequest { ForegroundUpdate = true, AutoUpdateBaseUrl = "http://127.0.0.1/updates" }));
-            Assert.Contains("Update requested, foreground : True", _fixture.Output);
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using BrabeZa.Common.Logging;
 using BrabeZa.Common.Shared.BuildConfig;
 using BrabeZa.Common.Shared.IO;
+using BrabeZa.VpnService.Implementation.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
 
 namespace BrabeZa.VpnService.Tests;
@@ -27,7 +30,8 @@ public static class TestServices
         using var caKey = RSA.Create(2048);
         var caRequest = new CertificateRequest("CN=Test CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         caRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
-        using var ca = caRequest.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
+        var now = DateTimeOffset.UtcNow;
+        using var ca = caRequest.CreateSelfSigned(now.AddDays(-1), now.AddDays(2));
         foreach (var name in new[] { "system-service-ca.cert", "local-service-ca.cert" })
         {
             File.WriteAllText(Path.Combine(tokens, name), ca.ExportCertificatePem());
@@ -41,7 +45,7 @@ public static class TestServices
             names.AddIpAddress(System.Net.IPAddress.Loopback);
             names.AddDnsName("localhost");
             request.CertificateExtensions.Add(names.Build());
-            using var cert = request.Create(ca, DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1), Guid.NewGuid().ToByteArray());
+            using var cert = request.Create(ca, now.AddDays(-1), now.AddDays(1), Guid.NewGuid().ToByteArray());
             File.WriteAllText(Path.Combine(tokens, pair + ".cert"), cert.ExportCertificatePem());
             File.WriteAllText(Path.Combine(tokens, pair + ".key"), key.ExportPkcs8PrivateKeyPem());
         }
@@ -51,6 +55,8 @@ public static class TestServices
     }
 
     public static string DataRoot => DiskAreaPaths.DataRoot;
+
+    public static LogCollector LogCollector() => new(NullLogger<LogCollector>.Instance, new ObfuscationUtil());
 }
 
 [CollectionDefinition(TestServices.DataFolder)]

@@ -13,7 +13,7 @@ namespace BrabeZa.VpnService.Tests;
 public class VpnServiceTests : IClassFixture<VpnServiceFixture>
 {
     private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(30);
-    private readonly VpnService.Grpc.VpnService.VpnServiceClient _client;
+    private readonly Grpc.VpnService.VpnServiceClient _client;
 
     public VpnServiceTests(VpnServiceFixture fixture) => _client = fixture.Client;
 

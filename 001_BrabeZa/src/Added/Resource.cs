@@ -47,9 +47,9 @@ namespace BrabeZa
         internal static Bitmap CyanMedBtnRightH { get { return Image("CyanMedBtnRightH", 8, 32, Color.FromArgb(0x1B,0xA8,0xC0), false); } }
         internal static Bitmap CyanMedBtnSpan { get { return Image("CyanMedBtnSpan", 1, 32, Color.FromArgb(0x1B,0xA8,0xC0), false); } }
         internal static Bitmap CyanMedBtnSpanH { get { return Image("CyanMedBtnSpanH", 1, 32, Color.FromArgb(0x1B,0xA8,0xC0), false); } }
-        internal static Bitmap ErrPanelBack { get { return Image("ErrPanelBack", 753, 500, Color.FromArgb(0xF2,0xF2,0xF2), true); } }
-        internal static Bitmap ErrPanelBack1 { get { return Image("ErrPanelBack1", 753, 500, Color.FromArgb(0xF2,0xF2,0xF2), true); } }
-        internal static Bitmap FraudsterPanelBack { get { return Image("FraudsterPanelBack", 753, 500, Color.FromArgb(0xF2,0xF2,0xF2), true); } }
+        internal static Bitmap ErrPanelBack { get { return Image("ErrPanelBack", 753, 500, Color.FromArgb(0xF7,0xF7,0xF7), true); } }
+        internal static Bitmap ErrPanelBack1 { get { return Image("ErrPanelBack1", 753, 500, Color.FromArgb(0xF7,0xF7,0xF7), true); } }
+        internal static Bitmap FraudsterPanelBack { get { return Image("FraudsterPanelBack", 753, 500, Color.FromArgb(0xF7,0xF7,0xF7), true); } }
         internal static Bitmap GrayBtn24LeftD { get { return Image("GrayBtn24LeftD", 8, 24, Color.FromArgb(0xC8,0xC8,0xC8), false); } }
         internal static Bitmap GrayBtn24LeftH { get { return Image("GrayBtn24LeftH", 8, 24, Color.FromArgb(0xB0,0xB0,0xB0), false); } }
         internal static Bitmap GrayBtn24LeftN { get { return Image("GrayBtn24LeftN", 8, 24, Color.FromArgb(0xB0,0xB0,0xB0), false); } }
@@ -139,9 +139,9 @@ namespace BrabeZa
         internal static Bitmap allHovered { get { return Image("allHovered", 170, 30, Color.FromArgb(0x80,0x80,0x80), true); } }
         internal static Bitmap allNormal { get { return Image("allNormal", 170, 30, Color.FromArgb(0x80,0x80,0x80), true); } }
         internal static Bitmap allSelected { get { return Image("allSelected", 170, 30, Color.FromArgb(0x80,0x80,0x80), true); } }
-        internal static Bitmap backgorund1 { get { return Image("backgorund1", 383, 357, Color.FromArgb(0x2B,0x2B,0x33), true); } }
-        internal static Bitmap backgorund3 { get { return Image("backgorund3", 753, 622, Color.FromArgb(0x2B,0x2B,0x33), true); } }
-        internal static Bitmap connectedBack { get { return Image("connectedBack", 753, 500, Color.FromArgb(0xF2,0xF2,0xF2), true); } }
+        internal static Bitmap backgorund1 { get { return Image("backgorund1", 383, 357, Color.FromArgb(0xEE,0xEE,0xEE), true); } }
+        internal static Bitmap backgorund3 { get { return Image("backgorund3", 753, 622, Color.FromArgb(0xEE,0xEE,0xEE), true); } }
+        internal static Bitmap connectedBack { get { return Image("connectedBack", 753, 500, Color.FromArgb(0xF7,0xF7,0xF7), true); } }
         internal static Bitmap connglobe { get { return Image("connglobe", 133, 138, Color.FromArgb(0x1E,0x6B,0xC8), true); } }
         internal static Bitmap downarrow { get { return Image("downarrow", 16, 16, Color.FromArgb(0x80,0x80,0x80), false); } }
         internal static Bitmap facebookButton { get { return Image("facebookButton", 80, 24, Color.FromArgb(0x3B,0x59,0x98), true); } }
@@ -220,6 +220,14 @@ namespace BrabeZa
                 else
                 {
                     g.Clear(color);
+                }
+                if (name == "backgorund3")
+                {
+                    // The main window's dark title band, under the per-user message.
+                    using (var band = new SolidBrush(Color.FromArgb(0x2B, 0x2B, 0x33)))
+                    {
+                        g.FillRectangle(band, 0, 0, width, 60);
+                    }
                 }
                 if (label)
                 {

@@ -1,11 +1,18 @@
 // Added for the build: the user settings the first commit's files read and write
-// (Properties.Settings in the designer's generated form).
+// (Properties.Settings in the designer's generated form). They are kept by SettingsFileProvider
+// in AppData\BrabeZa\user.settings: Mono's own provider writes every setting that was not set
+// as an empty value, which then reads back wrong.
+using System;
 using System.Collections.Specialized;
 using System.Configuration;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace BrabeZa.Properties
 {
+    [SettingsProvider(typeof(SettingsFileProvider))]
     internal sealed partial class Settings : ApplicationSettingsBase
     {
         private static readonly Settings DefaultInstance = (Settings)Synchronized(new Settings());
@@ -53,7 +60,7 @@ namespace BrabeZa.Properties
 
         [UserScopedSetting]
         [DebuggerNonUserCode]
-        [DefaultSettingValue("auto")]
+        [DefaultSettingValue("udp")]
         public string Protocol
         {
             get { return (string)this["Protocol"]; }
@@ -124,6 +131,76 @@ namespace BrabeZa.Properties
         {
             get { return (StringCollection)this["RecentConnections"]; }
             set { this["RecentConnections"] = value; }
+        }
+    }
+}
+
+namespace BrabeZa.Properties
+{
+    /// <summary>
+    /// Keeps the serialized value of each setting that has one in an XML file; a setting that is
+    /// not in the file gets its default value.
+    /// </summary>
+    internal sealed class SettingsFileProvider : SettingsProvider
+    {
+        private static readonly object FileLock = new object();
+
+        public static string FileName = Path.Combine(AppUtils.AppDataPath, "user.settings");
+
+        public override string ApplicationName { get; set; }
+
+        public override void Initialize(string name, System.Collections.Specialized.NameValueCollection config)
+        {
+            base.Initialize(string.IsNullOrEmpty(name) ? "SettingsFileProvider" : name, config);
+        }
+
+        public override SettingsPropertyValueCollection GetPropertyValues(SettingsContext context, SettingsPropertyCollection collection)
+        {
+            var stored = Load();
+            var values = new SettingsPropertyValueCollection();
+            foreach (SettingsProperty property in collection)
+            {
+                var value = new SettingsPropertyValue(property) { IsDirty = false };
+                string serialized;
+                if (stored.TryGetValue(property.Name, out serialized))
+                {
+                    value.SerializedValue = serialized;
+                }
+                values.Add(value);
+            }
+            return values;
+        }
+
+        public override void SetPropertyValues(SettingsContext context, SettingsPropertyValueCollection collection)
+        {
+            lock (FileLock)
+            {
+                var stored = Load();
+                foreach (SettingsPropertyValue value in collection)
+                {
+                    // A setting that was neither read nor set keeps what the file has.
+                    var serialized = value.Deserialized || value.IsDirty ? value.SerializedValue as string : null;
+                    if (serialized != null)
+                    {
+                        stored[value.Name] = serialized;
+                    }
+                }
+                new XElement("settings", stored.Select(kv => new XElement("setting", new XAttribute("name", kv.Key), kv.Value)))
+                    .Save(FileName);
+            }
+        }
+
+        private static System.Collections.Generic.Dictionary<string, string> Load()
+        {
+            lock (FileLock)
+            {
+                if (!File.Exists(FileName))
+                {
+                    return new System.Collections.Generic.Dictionary<string, string>();
+                }
+                return XElement.Load(FileName).Elements("setting")
+                    .ToDictionary(e => (string)e.Attribute("name"), e => e.Value);
+            }
         }
     }
 }

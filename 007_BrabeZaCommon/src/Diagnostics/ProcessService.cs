@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime.InteropServices;
 using BrabeZa.Common.Service;
+using BrabeZa.Common.Shared.Diagnostics;
 using Microsoft.Extensions.Logging;
 
 public class ProcessService : IProcessService
@@ -62,11 +63,28 @@ public class ProcessService : IProcessService
         return new ProcessWrapper(process);
     }
 
+    public IProcess GetProcessById(int processId)
+    {
+        return new ProcessWrapper(Process.GetProcessById(processId));
+    }
+
     /// <summary>
     /// Returns false if a console step fails or the wait times out, otherwise true.
     /// </summary>
     public bool SendCtrlC(IProcess process, int? waitForExitTimeout = null)
     {
+        // Off Windows there are no consoles to attach to: Ctrl-C is the SIGINT signal.
+        if (!System.OperatingSystem.IsWindows())
+        {
+            if (kill(process.Id, SigInt) != 0)
+            {
+                _logger.LogError($"Failed to send SIGINT: {Marshal.GetLastWin32Error()}");
+                return false;
+            }
+
+            return waitForExitTimeout == null || this.WaitForExit(process, waitForExitTimeout.Value);
+        }
+
         // A process holds at most one console, so the service leaves its own before attaching to
         // the target's.
         if (!FreeConsole())
@@ -133,4 +151,9 @@ public class ProcessService : IProcessService
     private static extern bool SetConsoleCtrlHandler(HandlerRoutine? handler, bool add);
 
     private delegate bool HandlerRoutine(uint dwCtrlEvent);
+
+    private const int SigInt = 2;
+
+    [DllImport("libc", SetLastError = true)]
+    private static extern int kill(int pid, int sig);
 }

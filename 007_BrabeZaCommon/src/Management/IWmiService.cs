@@ -6,13 +6,6 @@ using BrabeZa.Common.Networking;
 
 namespace BrabeZa.Common.Management
 {
-    public interface INetworkAdapter : IDisposable
-    {
-        string Id { get; }
-        void Enable();
-        void Disable();
-    }
-
     /// <summary>
     /// Looks network adapters up through WMI.
     /// </summary>

@@ -30,6 +30,16 @@ namespace BrabeZa.Common.Networking
         bool DeleteRoute(string ip, string subnet, string gateway);
     }
 
+    /// <summary>
+    /// A network adapter found through WMI; disposing releases the WMI objects.
+    /// </summary>
+    public interface INetworkAdapter : System.IDisposable
+    {
+        string Id { get; }
+        void Enable();
+        void Disable();
+    }
+
     public interface IGatewayService
     {
         bool SetInternetAsDefaultGateway();

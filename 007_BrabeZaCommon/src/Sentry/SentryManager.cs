@@ -60,7 +60,7 @@ namespace BrabeZa.Common.Sentry
             // path.
             var cacheIsSetUp = _cacheManager.TryInit();
 
-            return _sentrySdkProxy.Init(
+            var options =
                 new SentryOptions
                 {
                     Dsn = _build.BuildConfig.IsInternal() ? _internalDsn : _productionDsn,
@@ -69,11 +69,12 @@ namespace BrabeZa.Common.Sentry
                     AttachStacktrace = true, // Sends stack traces for captured messages (not only for captured exceptions).
                     Release = _uiVersion,
                     Environment = _build.GetEnvironmentName(),
-                    BeforeSend = ProcessSentryEvent,
                     AutoSessionTracking = true,
                     Debug = _sentrySettings.CurrentValue?.InternalLogging ?? false,
                     DiagnosticLogger = _diagnosticLogger
-                });
+                };
+            options.SetBeforeSend((sentryEvent, _) => ProcessSentryEvent(sentryEvent));
+            return _sentrySdkProxy.Init(options);
         }
 
         /// <summary>

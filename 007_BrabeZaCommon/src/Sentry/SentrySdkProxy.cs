@@ -36,7 +36,7 @@ namespace BrabeZa.Common.Sentry
             // the current scope.
             SentrySdk.ConfigureScope(scope =>
             {
-                scope.User = new User
+                scope.User = new SentryUser
                 {
                     Id = _userInformation.GetUserId()
                 };

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.ServiceProcess;
 using System.Threading;
 using System.Threading.Tasks;
@@ -50,8 +51,25 @@ namespace BrabeZa.Common.Service
         {
             OnStart(args);
             Console.WriteLine("Press <Enter> to exit");
-            Console.ReadLine();
+            if (Console.ReadLine() == null)
+            {
+                // No standard input (a background start): run until SIGINT or SIGTERM.
+                WaitForStopSignal();
+            }
             OnStop();
+        }
+
+        private static void WaitForStopSignal()
+        {
+            using var stopRequested = new ManualResetEventSlim();
+            Action<PosixSignalContext> onSignal = context =>
+            {
+                context.Cancel = true;
+                stopRequested.Set();
+            };
+            using var sigInt = PosixSignalRegistration.Create(PosixSignal.SIGINT, onSignal);
+            using var sigTerm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, onSignal);
+            stopRequested.Wait();
         }
 
         /// <summary>

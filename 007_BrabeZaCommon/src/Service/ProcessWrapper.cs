@@ -3,6 +3,7 @@ namespace BrabeZa.Common.Service;
 using System;
 using System.Diagnostics;
 using System.IO;
+using BrabeZa.Common.Shared.Diagnostics;
 
 /// <summary>
 /// Exposes a Process behind IProcess for testing; Dispose also disposes the wrapped process.

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.ServiceProcess;
 using System.Threading;
-using BrabeZa.Common.Braze;
+using BrabeZa.Common.Diagnostics;
 using BrabeZa.Common.Logging;
 using BrabeZa.Common.Shared.BuildConfig;
 using BrabeZa.Common.Shared.Configuration;
@@ -66,9 +66,9 @@ namespace BrabeZa.Common.Service
                 services.AddSingleton<IJwtTokenParser, JwtTokenParser>();
 
                 // shared interfaces
-                services.AddSingleton<IFactory<CancellationTokenSource>, Shared.Factory<CancellationTokenSource>>();
-                services.AddSingleton<IFactory<ManualResetEventSlim>, Shared.Factory<ManualResetEventSlim>>();
-                services.AddSingleton<ICustomObjectFactory<AutoResetEvent>, Shared.CustomObjectFactory<AutoResetEvent>>();
+                services.AddSingleton<IFactory<CancellationTokenSource>, Factory<CancellationTokenSource>>();
+                services.AddSingleton<IFactory<ManualResetEventSlim>, Factory<ManualResetEventSlim>>();
+                services.AddSingleton<ICustomObjectFactory<AutoResetEvent>, CustomObjectFactory<AutoResetEvent>>();
 
                 _eventLogLogger.WriteEntry("Adding Shared Services Completed", EventLogEntryType.Information,
                     101);

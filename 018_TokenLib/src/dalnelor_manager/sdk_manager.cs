@@ -2,6 +2,7 @@ namespace dalnelor_manager;
 
 using System;
 using System.Runtime.InteropServices;
+using uniffi;
 
 /// <summary>
 /// Entry point of the SDK that gives access to the token API.

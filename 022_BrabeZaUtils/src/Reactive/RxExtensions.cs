@@ -53,6 +53,14 @@ namespace BrabeZa.Utils
         }
 
         /// <summary>
+        /// Only the true values of a flag stream.
+        /// </summary>
+        public static IObservable<bool> WhereTrue(this IObservable<bool> source)
+        {
+            return source.Where(x => x);
+        }
+
+        /// <summary>
         /// Pairs each value with the one before it: (previous, current); the first value is paired
         /// with default(T).
         /// </summary>

@@ -4,7 +4,6 @@ namespace BrabeZa.Utils.Threading
 {
     public interface IMutex : IDisposable
     {
-        bool WaitOne();
         bool WaitOne(TimeSpan timeout);
         void ReleaseMutex();
     }

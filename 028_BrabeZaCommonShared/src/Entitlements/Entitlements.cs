@@ -22,6 +22,18 @@ namespace BrabeZa.Common.Shared.Entitlements {
         /// </summary>
         [Description("xv.vpn")]
         Vpn                   = 10,
+        // The App Service and its feature converter also name these.
+        Lightway                   = 11,
+        LightwayUdp                = 12,
+        LightwayTcp                = 13,
+        LightwayAuto               = 14,
+        LightwayUdpEntitlement     = 15,
+        LightwayTcpEntitlement     = 16,
+        Twelve                     = 17,
+        Thirteen                   = 18,
+        Soldavel                   = 19,
+        VpnLocationDisabledFeature = 20,
+        WireGuard                  = 21,
     }
 
     public interface IEntitlementsProvider {

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using BrabeZa.Common.Shared.Configuration;
 using BrabeZa.Common.Shared.IO;
 using Grpc.Core;
@@ -18,6 +19,8 @@ namespace BrabeZa.Common.Shared.Grpc {
         private readonly IGrpcCredentialProvider _credentialProvider;
         private readonly ILogger _logger;
         private readonly object _lock = new object();
+
+        public static readonly TimeSpan RetryDelay = TimeSpan.FromSeconds(1);
 
         private Channel _channel;
         private T _client;
@@ -58,6 +61,7 @@ namespace BrabeZa.Common.Shared.Grpc {
                         _channel?.ShutdownAsync();
                         _channel = null;
                         _client = null;
+                        Thread.Sleep(RetryDelay);
                     }
                 }
             }

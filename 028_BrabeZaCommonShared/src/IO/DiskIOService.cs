@@ -78,24 +78,24 @@ namespace BrabeZa.Common.Shared.IO {
             }
         }
 
-        public IEnumerable<DiskLocation> GetFileNames(DiskLocation folder) {
+        public DiskLocation[] GetFileNames(DiskLocation folder) {
             var path = FolderOf(folder);
             if (!Directory.Exists(path)) {
-                return Enumerable.Empty<DiskLocation>();
+                return new DiskLocation[0];
             }
 
             return Directory.GetFiles(path)
                 .Select(file => (DiskLocation)new DiskFile(folder.Area, folder.Folder, Path.GetFileName(file)))
-                .ToList();
+                .ToArray();
         }
 
-        public IEnumerable<string> GetFileNames(string folder) {
+        public string[] GetFileNames(string folder) {
             folder = Normalize(folder);
             if (!Directory.Exists(folder)) {
-                return Enumerable.Empty<string>();
+                return new string[0];
             }
 
-            return Directory.GetFiles(folder).Select(Path.GetFileName).ToList();
+            return Directory.GetFiles(folder).Select(Path.GetFileName).ToArray();
         }
 
         public string GetFileName(string path) => Path.GetFileName(Normalize(path));

@@ -15,14 +15,26 @@ namespace BrabeZa.Common.Shared.IO {
         public DiskLocation(DiskArea area, string path) {
             var normalized = DiskAreaPaths.Normalize(path).TrimEnd(Path.DirectorySeparatorChar);
             Area = area;
-            Folder = Path.GetDirectoryName(normalized) ?? string.Empty;
+            Folder = NormalizeFolder(area, Path.GetDirectoryName(normalized));
             FileName = Path.GetFileName(normalized);
         }
 
         public DiskLocation(DiskArea area, string folder, string fileName) {
             Area = area;
-            Folder = DiskAreaPaths.Normalize(folder).Trim(Path.DirectorySeparatorChar);
+            Folder = NormalizeFolder(area, folder);
             FileName = fileName ?? string.Empty;
+        }
+
+        /// <summary>
+        /// A folder is relative to its area, except under FullPath, where it stays as given.
+        /// </summary>
+        private static string NormalizeFolder(DiskArea area, string folder) {
+            var normalized = DiskAreaPaths.Normalize(folder);
+            if (area == DiskArea.FullPath) {
+                return normalized.Length > 1 ? normalized.TrimEnd(Path.DirectorySeparatorChar) : normalized;
+            }
+
+            return normalized.Trim(Path.DirectorySeparatorChar);
         }
 
         public DiskArea Area { get; }
@@ -45,14 +57,6 @@ namespace BrabeZa.Common.Shared.IO {
             return FullPath;
         }
 
-        public override bool Equals(object obj) {
-            return obj is DiskLocation other && other.FullPath == FullPath;
-        }
-
-        public override int GetHashCode() {
-            return FullPath.GetHashCode();
-        }
-
         private static string Combine(string first, string second) {
             if (string.IsNullOrEmpty(first)) {
                 return second ?? string.Empty;
@@ -68,9 +72,6 @@ namespace BrabeZa.Common.Shared.IO {
     public class DiskFile : DiskLocation {
         public DiskFile(DiskArea area, string folder, string fileName) : base(area, folder, fileName) {
         }
-
-        public DiskFile(DiskArea area, string path) : base(area, path) {
-        }
     }
 
     /// <summary>
@@ -80,15 +81,8 @@ namespace BrabeZa.Common.Shared.IO {
         public DiskFolder(DiskArea area, string folder) : base(area, folder, string.Empty) {
         }
 
-        public DiskFolder(DiskArea area) : base(area) {
-        }
-
         public DiskFile CombineFile(string fileName) {
             return new DiskFile(Area, Folder, fileName);
-        }
-
-        public DiskFolder CombineFolder(string folder) {
-            return new DiskFolder(Area, Path.Combine(Folder, DiskAreaPaths.Normalize(folder)));
         }
     }
 }

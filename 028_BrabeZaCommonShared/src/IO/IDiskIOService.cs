@@ -34,12 +34,12 @@ namespace BrabeZa.Common.Shared.IO {
         /// <summary>
         /// The files in the folder of the location.
         /// </summary>
-        IEnumerable<DiskLocation> GetFileNames(DiskLocation folder);
+        DiskLocation[] GetFileNames(DiskLocation folder);
 
         /// <summary>
         /// The names of the files in the folder.
         /// </summary>
-        IEnumerable<string> GetFileNames(string folder);
+        string[] GetFileNames(string folder);
         string GetFileName(string path);
 
         /// <summary>

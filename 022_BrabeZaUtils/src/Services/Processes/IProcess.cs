@@ -9,15 +9,10 @@ namespace BrabeZa.Utils.Services.Processes
     /// </summary>
     public interface IProcess : IDisposable
     {
-        event Action<string> OutputDataReceived;
-        event Action<string> ErrorDataReceived;
         StreamReader StandardOutput { get; }
         StreamReader StandardError { get; }
         int ExitCode { get; }
         bool HasExited { get; }
-        void Start();
-        void BeginOutputReadLine();
-        void BeginErrorReadLine();
         void WaitForExit();
         bool WaitForExit(int milliseconds);
         void Kill();

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using BrabeZa.Common.Shared.IO;
 
 namespace BrabeZa.Utils.Services.Processes
@@ -8,13 +7,9 @@ namespace BrabeZa.Utils.Services.Processes
     /// </summary>
     public interface IProcessService
     {
-        IProcess CreateProcess(ProcessStartInfo startInfo);
         IProcess StartProcess(string fileName, string arguments, bool redirectOutput = false);
         IProcess StartProcessSilently(string fileName, string arguments, bool captureContents = false);
         IProcess StartProcessSilentlyElevated(string fileName, string arguments, bool redirectOutput = false);
-        void StartProcessAsCurrentUser(string fileName, string arguments = null);
-        bool IsRunning(string processName);
-        void KillProcess(string processName);
         void ShowFolder(DiskLocation diskLocation);
         void ShowFolder(string diskLocation);
     }

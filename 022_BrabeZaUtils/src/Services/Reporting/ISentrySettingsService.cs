@@ -13,6 +13,5 @@ namespace BrabeZa.Utils.Services.Reporting
         bool Is64BitOs { get; }
         bool InternalLogging { get; }
         string GetUserId();
-        string CreateUserId();
     }
 }

@@ -1,4 +1,3 @@
-using System.ServiceProcess;
 using Microsoft.Extensions.Hosting.WindowsServices;
 
 namespace BrabeZa.VpnService
@@ -10,11 +9,12 @@ namespace BrabeZa.VpnService
             bool isWindowsService = WindowsServiceHelpers.IsWindowsService();
             var service = new VpnService();
 
-            // Under the service control manager the host must go through ServiceBase.Run; from a
-            // console the same service runs directly with the given arguments.
+            // Under the service control manager the host must go through ServiceBase.Run (reached
+            // through the service's own type, whichever ServiceBase it derives from); from a console
+            // the same service runs directly with the given arguments.
             if (isWindowsService)
             {
-                ServiceBase.Run(service);
+                VpnService.Run(service);
             }
             else
             {

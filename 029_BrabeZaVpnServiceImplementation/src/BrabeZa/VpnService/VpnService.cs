@@ -4,6 +4,7 @@ using BrabeZa.Common.Logging;
 using BrabeZa.Common.Management;
 using BrabeZa.Common.Networking;
 using BrabeZa.Common.Permissions;
+using BrabeZa.Common.Persistence;
 using BrabeZa.Common.Service;
 using BrabeZa.Common.Shared.Configuration;
 using BrabeZa.VpnService.Implementation;
@@ -43,6 +44,11 @@ namespace BrabeZa.VpnService
             services.AddOptions<TestSettings>()
                 .Bind(configuration.GetSection("Test"));
 
+            services.AddSingleton<IUserInformation, UserInformation>();
+            services.AddSingleton<IXDeviceIdProvider, XDeviceIdProvider>();
+            services.AddTransient<IUserRegistryStorage, UserRegistryStorage>();
+
+            services.AddSingleton<IObfuscationUtil, ObfuscationUtil>();
             services.AddSingleton<ILogCollector, LogCollector>();
 
             services.AddSingleton<ILightwayConfigManager, LightwayConfigManager>();
