@@ -258,6 +258,8 @@ namespace BrabeZa
         {
             foreach (Control cnt in _notConnectedPanel.AllClustersListPanel.ScrollControls)
             {
+                // The Video Streaming Optimizer button, first in the list, has no cluster.
+                if (((ConnectButton)cnt).ServerCluster == null) continue;
                 SetConnectButtonState((ConnectButton)cnt);
             }
         }

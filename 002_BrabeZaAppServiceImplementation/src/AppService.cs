@@ -7,7 +7,6 @@ using BrabeZa.AppService.Implementation.Services.Parameters;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.AppService.Implementation.Vpn;
 using BrabeZa.AppService.Implementation.Vpn.Account;
-using BrabeZa.Common.Extensions;
 using BrabeZa.Services.Common;
 using BrabeZa.SystemService.Grpc;
 using BrabeZa.VpnService.Grpc;

@@ -11,9 +11,9 @@ namespace BrabeZa.Utils
     /// </summary>
     public static class EnumExtenstions
     {
-        public static string ToDescription(this Enum value)
+        public static string ToDescription<TEnum>(this TEnum value) where TEnum : struct
         {
-            var field = value.GetType().GetField(value.ToString());
+            var field = typeof(TEnum).GetField(value.ToString());
             var attribute = field?.GetCustomAttribute<DescriptionAttribute>();
             return attribute?.Description ?? value.ToString();
         }

@@ -60,7 +60,7 @@ namespace BrabeZa.Utils
         /// <summary>
         /// Same as ToDescription: the [Description] text of the value, or its name.
         /// </summary>
-        public static string GetEnumDescription(this Enum value)
+        public static string GetEnumDescription<TEnum>(this TEnum value) where TEnum : struct
         {
             return value.ToDescription();
         }

@@ -96,15 +96,5 @@ namespace BrabeZa.Utils
 
             return Math.Abs(value - other) <= epsilon * Math.Max(1.0, Math.Max(Math.Abs(value), Math.Abs(other)));
         }
-
-        public static bool ApproxEquals(this float value, float other, float epsilon = 1e-6f)
-        {
-            if (value.Equals(other))
-            {
-                return true;
-            }
-
-            return Math.Abs(value - other) <= epsilon * Math.Max(1.0f, Math.Max(Math.Abs(value), Math.Abs(other)));
-        }
     }
 }

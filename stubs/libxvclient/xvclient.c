@@ -418,9 +418,10 @@ EXPORT void *xc_client_copy_credentials(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_last_known_non_vpn_conn_status(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_latest_app(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_subscription(client_t *c) { return NULL; }
-EXPORT list_t *xc_client_copy_in_app_message_list(client_t *c) { return NULL; }
-EXPORT uint64_t xc_in_app_message_list_get_count(list_t *l) { return 0; }
-EXPORT void xc_in_app_message_list_delete(list_t *l) {}
+typedef struct { int n; } message_list_t; /* the server sent no in-app messages */
+EXPORT message_list_t *xc_client_copy_in_app_message_list(client_t *c) { return calloc(1, sizeof(message_list_t)); }
+EXPORT uint64_t xc_in_app_message_list_get_count(message_list_t *l) { return l ? l->n : 0; }
+EXPORT void xc_in_app_message_list_delete(message_list_t *l) { free(l); }
 
 /* web sign-in request: kept locally until sent (sending fails) */
 EXPORT void *xc_client_create_web_sign_in_request(client_t *c, const char *email) { return sdup(email ? email : ""); }

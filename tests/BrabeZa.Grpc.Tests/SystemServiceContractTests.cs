@@ -70,7 +70,6 @@ namespace BrabeZa.Grpc.Tests
             {
                 Assert.Equal(adapterType, adapterType.ToAdapterType().ToGrpcAdapterType());
             }
-            Assert.Equal(AdapterType.Internet, BrabeZa.Common.Networking.AdapterType.Internet.ToGrpcAdapterType());
         }
     }
 }

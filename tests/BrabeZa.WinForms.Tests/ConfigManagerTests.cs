@@ -19,6 +19,8 @@ namespace BrabeZa.WinForms.Tests
         public ConfigManagerTests()
         {
             Directory.CreateDirectory(_dir);
+            // Any download the manager starts goes to a closed local port.
+            AppUtils.SetApiUrl("http://127.0.0.1:9/");
         }
 
         public void Dispose()
@@ -72,16 +74,16 @@ proto udp</server>
         {
             var manager = Load(ClusterListXml);
 
-            Assert.Equal(new[] { "Germany", "USA" }, manager.Clusters.Select(c => c.name));
+            Assert.Equal(new[] { "Germany", "USA" }, manager.Clusters.Select(c => c.name).ToArray());
             var germany = manager.Clusters[0];
-            Assert.Equal(new[] { ServerProtocol.udp, ServerProtocol.pptp_l2tp_ipsec }, germany.server.Select(s => s.protocol));
+            Assert.Equal(new[] { ServerProtocol.udp, ServerProtocol.pptp_l2tp_ipsec }, germany.server.Select(s => s.protocol).ToArray());
             Assert.Equal("client\nproto udp", germany.server[0].Value);
             Assert.Equal("psk", germany.server[1].ipsec_preshared_secret);
             Assert.True(germany.IsProtocolSupports(ServerProtocol.pptp_l2tp_ipsec));
             Assert.False(germany.IsProtocolSupports(ServerProtocol.tcp));
 
             // Recommended: unknown names dropped, an explicit sort_order wins over the cluster's.
-            Assert.Equal(new[] { "USA:9", "Germany:5" }, manager.RecommendedClusters.Select(c => c.name + ":" + c.sort_order));
+            Assert.Equal(new[] { "USA:9", "Germany:5" }, manager.RecommendedClusters.Select(c => c.name + ":" + c.sort_order).ToArray());
             Assert.Same(germany, manager.BestLocation);
             Assert.Equal(45, manager.HeartbeatPeriod);
             Assert.Equal("http://127.0.0.1:9/conn/", manager.ConnectionRequestServerUrl);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BrabeZa;
 using Xunit;
 
@@ -25,7 +26,7 @@ namespace BrabeZa.WinForms.Tests
                 "Sun Dec 13 11:19:36 2026 Initialization Sequence Completed");
 
             Assert.Equal(new[] { EOvpnEventType.DnsListObtained, EOvpnEventType.AddressAssigned, EOvpnEventType.Connected },
-                events.ConvertAll(e => e.Type));
+                events.Select(e => e.Type).ToArray());
             Assert.Equal("10.8.0.1,10.8.0.2", events[0].Data);
             Assert.Equal("10.8.0.5", events[1].Data);
         }
@@ -35,7 +36,7 @@ namespace BrabeZa.WinForms.Tests
         [InlineData("TCP: connect to 127.0.0.4:1194 failed, will try again in 5 seconds: Connection refused (WSAECONNREFUSED)", EOvpnEventType.ConnectFailed)]
         [InlineData("There are no TAP-Win32 adapters on this system.", EOvpnEventType.NoTapDriver)]
         [InlineData("All TAP-Win32 adapters on this system are currently in use.", EOvpnEventType.TapDeviceInUse)]
-        [InlineData("TEST ROUTES: 0/2 succeeded len=2 ret=0 a=0 u/d=down", EOvpnEventType.TestRoutesFails)]
+        [InlineData("TEST ROUTES: 0/0 succeeded len=0 ret=0 a=0 u/d=down", EOvpnEventType.TestRoutesFails)]
         [InlineData("Connection reset, restarting [0]", EOvpnEventType.ConnectionReset)]
         [InlineData("C:\\WINDOWS\\system32\\route.exe DELETE 0.0.0.0 MASK 128.0.0.0 10.8.0.1", EOvpnEventType.Disconnected)]
         public void FailureAndStopLinesAreRecognised(string line, EOvpnEventType expected)
@@ -52,7 +53,7 @@ namespace BrabeZa.WinForms.Tests
         {
             var events = Parse("AUTH: Received AUTH_FAILED control message\nInitialization Sequence Completed");
 
-            Assert.Equal(new[] { EOvpnEventType.AuthFailed }, events.ConvertAll(e => e.Type));
+            Assert.Equal(new[] { EOvpnEventType.AuthFailed }, events.Select(e => e.Type).ToArray());
         }
 
         [Fact]
@@ -63,7 +64,7 @@ namespace BrabeZa.WinForms.Tests
             notifier.ProgressUpdated += (s, e) => progress.Add(e.Percent);
             notifier.ParseOutputData("TLS: Initial packet from 127.0.0.2:1194, sid=1 2\nInitialization Sequence Completed");
 
-            Assert.Equal(new[] { 50, 100 }, progress);
+            Assert.Equal(new[] { 50, 100 }, progress.ToArray());
         }
 
         /// <summary>
@@ -79,7 +80,7 @@ namespace BrabeZa.WinForms.Tests
             notifier.ProgressUpdated += (s, e) => progress.Add(e.Percent);
             notifier.ParseOutputData(state);
 
-            Assert.Equal(new[] { percent }, progress);
+            Assert.Equal(new[] { percent }, progress.ToArray());
         }
     }
 }

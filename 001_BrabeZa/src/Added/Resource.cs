@@ -106,8 +106,8 @@ namespace BrabeZa
         internal static Bitmap ProgressBackSpan { get { return Image("ProgressBackSpan", 1, 32, Color.FromArgb(0xD8,0xD8,0xD8), false); } }
         internal static Bitmap ProgressBackSpan2 { get { return Image("ProgressBackSpan2", 1, 32, Color.FromArgb(0xD8,0xD8,0xD8), false); } }
         internal static Bitmap ProgressFill { get { return Image("ProgressFill", 1, 32, Color.FromArgb(0x2E,0xA0,0x43), false); } }
-        internal static Bitmap RadioSelected { get { return Image("RadioSelected", 16, 16, Color.FromArgb(0x80,0x80,0x80), false); } }
-        internal static Bitmap RadioSelectedH { get { return Image("RadioSelectedH", 16, 16, Color.FromArgb(0x80,0x80,0x80), false); } }
+        internal static Bitmap RadioSelected { get { return Image("RadioSelected", 16, 16, Color.FromArgb(0x2E,0xA0,0x43), false); } }
+        internal static Bitmap RadioSelectedH { get { return Image("RadioSelectedH", 16, 16, Color.FromArgb(0x2E,0xA0,0x43), false); } }
         internal static Bitmap RadioUnselected { get { return Image("RadioUnselected", 16, 16, Color.FromArgb(0x80,0x80,0x80), false); } }
         internal static Bitmap RadioUnselectedH { get { return Image("RadioUnselectedH", 16, 16, Color.FromArgb(0x80,0x80,0x80), false); } }
         internal static Bitmap RedBtnLeft { get { return Image("RedBtnLeft", 8, 36, Color.FromArgb(0xC3,0x08,0x1B), false); } }

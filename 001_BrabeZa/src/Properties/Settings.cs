@@ -178,8 +178,11 @@ namespace BrabeZa.Properties
                 var stored = Load();
                 foreach (SettingsPropertyValue value in collection)
                 {
-                    // A setting that was neither read nor set keeps what the file has.
-                    var serialized = value.Deserialized || value.IsDirty ? value.SerializedValue as string : null;
+                    // Setting the value again makes the serialized form that of the current value
+                    // (Mono gives an empty one for a setting that was not read, and a stale one for
+                    // a collection changed in place).
+                    value.PropertyValue = value.PropertyValue;
+                    var serialized = value.SerializedValue as string;
                     if (serialized != null)
                     {
                         stored[value.Name] = serialized;

@@ -183,17 +183,9 @@ namespace BrabeZa.Common.Networking
                 return null;
             }
 
-            // dwForwardNextHop holds the address in network byte order; on little-endian hosts the
-            // bytes are reversed before being passed to IPAddress.
+            // dwForwardNextHop holds the address in network byte order, which is what
+            // IPAddress(long) takes.
             uint interfaceAddressUint = defaultRoute.Value.dwForwardNextHop;
-            // IPAddress(long) reads the value as little-endian, so the bytes are reversed here to
-            // produce the correct address.
-            if (BitConverter.IsLittleEndian)
-            {
-                byte[] interfaceAddressBytes = BitConverter.GetBytes(interfaceAddressUint);
-                Array.Reverse(interfaceAddressBytes);
-                interfaceAddressUint = BitConverter.ToUInt32(interfaceAddressBytes, 0);
-            }
 
             return new IPAddress(interfaceAddressUint);
         }

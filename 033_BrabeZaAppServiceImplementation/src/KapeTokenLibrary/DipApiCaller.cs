@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using System.Collections.Generic;
 using BrabeZa.AppService.Implementation.Services.Dip;
 using uniffi.dalnelor_dip;
@@ -11,9 +12,9 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
     /// </summary>
     public sealed class DipApiCaller : BrabeZa.AppService.Implementation.Services.Dip.IDipApi, uniffi.dalnelor_dip.IDipApi
     {
-        private readonly IKapeSdk _kapeSdk;
+        private readonly INorvalinSdk _kapeSdk;
 
-        public DipApiCaller(IKapeSdk kapeSdk)
+        public DipApiCaller(INorvalinSdk kapeSdk)
         {
             _kapeSdk = kapeSdk;
         }

@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using System;
 using System.IdentityModel.Tokens.Jwt;
 using BrabeZa.AppService.Implementation.Services;
@@ -19,11 +20,11 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
     /// back to no-op or mock APIs depending on the feature flag, the settings and whether
     /// credentials exist.
     /// </summary>
-    internal class KapeSdk : IKapeSdk, IDisposable
+    internal class NorvalinSdk : INorvalinSdk, IDisposable
     {
-        private readonly ILogger<KapeSdk> _logger;
-        private readonly IKapeSdkFactory _sdkFactory;
-        private readonly IKapeSdkConfigurationManager _configurationManager;
+        private readonly ILogger<NorvalinSdk> _logger;
+        private readonly INorvalinSdkFactory _sdkFactory;
+        private readonly INorvalinSdkConfigurationManager _configurationManager;
         private readonly IFeatureFlagProvider _featureFlagProvider;
         private readonly ISharedLibraryTokenService _sharedLibraryTokenService;
         private readonly IOptions<TokenLibrarySettings> _tokenLibrarySettings;
@@ -35,9 +36,9 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
 
         private readonly JwtSecurityTokenHandler _jwtTokenHandler;
 
-        public KapeSdk(ILogger<KapeSdk> logger,
-            IKapeSdkFactory sdkFactory,
-            IKapeSdkConfigurationManager configurationManager,
+        public NorvalinSdk(ILogger<NorvalinSdk> logger,
+            INorvalinSdkFactory sdkFactory,
+            INorvalinSdkConfigurationManager configurationManager,
             IFeatureFlagProvider featureFlagProvider,
             ISharedLibraryTokenService sharedLibraryTokenService,
             IOptions<TokenLibrarySettings> tokenLibrarySettings)
@@ -63,7 +64,7 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
             }
         }
 
-        ~KapeSdk()
+        ~NorvalinSdk()
         {
             Dispose(false);
         }

@@ -1,10 +1,11 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using System.Diagnostics.CodeAnalysis;
 using uniffi.dalnelor_configuration;
 
 namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
 {
     [ExcludeFromCodeCoverage]
-    internal class KapeSdkConfigurationFactory : IKapeSdkConfigurationFactory
+    internal class NorvalinSdkConfigurationFactory : INorvalinSdkConfigurationFactory
     {
         private const string BrandId = "xv";
 

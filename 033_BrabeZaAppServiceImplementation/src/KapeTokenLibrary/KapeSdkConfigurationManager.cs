@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using BrabeZa.Common.Persistence;
 using BrabeZa.Common.Shared.FeatureFlags;
 using BrabeZa.Common.Shared.IO;
@@ -12,7 +13,7 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
 {
     // The reason for this class being an individual object is to allow for sdk configuration changes while the app is running
 
-    internal class KapeSdkConfigurationManager : IKapeSdkConfigurationManager
+    internal class NorvalinSdkConfigurationManager : INorvalinSdkConfigurationManager
     {
         /// <summary>
         /// Starting value for HTTP call behaviour; a change of the "windows-kdt-2539-dss" flag
@@ -22,7 +23,7 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
 
         private const string _license = "YOUR_SDK_LICENSE";
 
-        private readonly IKapeSdkConfigurationFactory _sdkConfigurationFactory;
+        private readonly INorvalinSdkConfigurationFactory _sdkConfigurationFactory;
         private readonly IOptions<TokenLibrarySettings> _tokenLibSettings;
         private readonly IAppVersionHelper _appVersionHelper;
         private readonly IReadOnlyClassesRegistryStorage _registryStorage;
@@ -31,7 +32,7 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
 
         private IConfiguration _configuration;
 
-        public KapeSdkConfigurationManager(IKapeSdkConfigurationFactory sdkConfigurationFactory,
+        public NorvalinSdkConfigurationManager(INorvalinSdkConfigurationFactory sdkConfigurationFactory,
                                            IOptions<TokenLibrarySettings> tokenLibSettings,
                                            IAppVersionHelper appVersionHelper,
                                            IFeatureFlagProvider featureFlagProvider,

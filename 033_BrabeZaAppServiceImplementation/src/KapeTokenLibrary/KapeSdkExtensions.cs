@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using uniffi.dalnelor_shared_types;
 using Xc;
 

@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using dalnelor_manager;
 using System.Diagnostics.CodeAnalysis;
 using uniffi.dalnelor_configuration;
@@ -5,7 +6,7 @@ using uniffi.dalnelor_configuration;
 namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
 {
     [ExcludeFromCodeCoverage]
-    internal class KapeSdkFactory : IKapeSdkFactory
+    internal class NorvalinSdkFactory : INorvalinSdkFactory
     {
         /// <summary>
         /// The cast requires the concrete SDK Configuration, such as the one built by the

@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using Microsoft.Extensions.Options;
 using System.Collections.Generic;
 using System.Linq;

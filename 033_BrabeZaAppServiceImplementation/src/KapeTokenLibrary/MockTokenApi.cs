@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using System.Collections.Generic;
 using uniffi.dalnelor_instance_discovery;
 using uniffi.dalnelor_speedtest_types;

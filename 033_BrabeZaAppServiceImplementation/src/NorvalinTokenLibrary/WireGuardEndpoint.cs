@@ -4,8 +4,6 @@ using Xc;
 using EndpointConfiguration = uniffi.dalnelor_shared_types.EndpointConfiguration;
 using TokenMetaData = uniffi.kp_token_lib.TokenMetaData;
 using NorvalinSdkExtensions = uniffi.dalnelor_shared_types.NorvalinSdkExtensions;
-using Property = xvclient_csharp.Property;
-using LocationType = xvclient_csharp.LocationType;
 using WireGuardSettings = BrabeZa.VpnService.Grpc.WireGuardSettings;
 using VpnProtocol = Xc.VpnProtocol;
 

@@ -4,7 +4,6 @@ using BrabeZa.AppService.Implementation.SharedLibrary;
 using Google.Protobuf;
 using Microsoft.Extensions.Logging;
 using Xc;
-using XvClient;
 
 namespace BrabeZa.AppService.Implementation.Vpn
 {

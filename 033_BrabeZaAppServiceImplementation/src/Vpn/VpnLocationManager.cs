@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrabeZa.AppService.Grpc;
-using BrabeZa.AppService.Implementation.Rpc;
 using BrabeZa.AppService.Implementation.Services.Dip;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.AppService.Implementation.Vpn.RecentLocation;
 using Microsoft.Extensions.Logging;
 using Xc;
-using XvClient;
 
 namespace BrabeZa.AppService.Implementation.Vpn
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrabeZa.AppService.Grpc;
-using BrabeZa.AppService.Implementation.Rpc;
 using BrabeZa.AppService.Implementation.Services.Parameters;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.Common.Shared.ThreatManager;

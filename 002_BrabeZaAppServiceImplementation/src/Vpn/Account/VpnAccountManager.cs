@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.AppService.Implementation.SharedLibrary.Soldavel;
 using BrabeZa.AppService.Grpc;
-using BrabeZa.Common.Extensions;
 using Microsoft.Extensions.Logging;
 using BrabeZa.Common.Oem;
 using BrabeZa.Common.Management;

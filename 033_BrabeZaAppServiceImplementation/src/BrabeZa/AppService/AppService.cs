@@ -3,6 +3,7 @@ using BrabeZa.AppService.Grpc.Parameters;
 using BrabeZa.AppService.Implementation;
 using BrabeZa.AppService.Implementation.Encryption;
 using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
+using BrabeZa.AppService.Implementation.KapeTokenLibrary;
 using BrabeZa.AppService.Implementation.Logging;
 using BrabeZa.AppService.Implementation.Services;
 using BrabeZa.AppService.Implementation.Services.AutoUpdate;

@@ -1,0 +1,13 @@
+namespace BrabeZa.AppService.Implementation.Vpn
+{
+    public enum VpnConnectionResult
+    {
+        Success,
+        Cancelled,
+        Error,
+        NoEndpoint,
+        NoEndpointLeft,
+        ConnectionSetupError,
+        ConnectionDroppedError
+    }
+}
