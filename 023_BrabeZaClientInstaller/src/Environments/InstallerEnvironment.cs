@@ -44,6 +44,10 @@ namespace BrabeZa.Client.Installer.Environments
 		public DiskLocation DcoInfPathWin11 { get; protected set; }
 
 		public DiskLocation DcoSysPathWin11 { get; protected set; }
+
+        public DiskLocation NssmPath { get; protected set; }
+
+        public DiskLocation XvpndPath { get; protected set; }
 		
         protected InstallerEnvironment(DiskLocation installDir)
         {
@@ -82,6 +86,10 @@ namespace BrabeZa.Client.Installer.Environments
             DcoSysPathWin10 = installDir.Combine(@"dco\driver\win10", "brabeza-ovpn-dco.sys");
             DcoInfPathWin11 = installDir.Combine(@"dco\driver\win11", "brabeza-ovpn-dco.inf");
             DcoSysPathWin11 = installDir.Combine(@"dco\driver\win11", "brabeza-ovpn-dco.sys");
+
+            // The service wrapper ships per architecture; the engine runs as the BrabeZaService service.
+            NssmPath = installDir.Combine(System.Environment.Is64BitOperatingSystem ? @"bootstrap\amd64" : @"bootstrap\x86", "nssm.exe");
+            XvpndPath = installDir.Combine("brabezad", "brabezad.exe");
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using BrabeZa.Common.Shared.IO;
 using BrabeZa.Utils.Services.Wmi;
 using BrabeZa.Utils.Services;
 using BrabeZa.Utils.Services.Processes;
@@ -25,10 +26,10 @@ namespace BrabeZa.Client.Installer.Installers
 		}
 
 		/// <summary>
-		/// Every call returns a new installer sharing these services; info is passed through
-		/// unchecked.
+		/// Every call returns a new installer sharing these services; the installer takes the
+		/// device name of info on each call, so info itself is not kept.
 		/// </summary>
-		public IDriverInstaller Create(DriverInstallInfo info) => new DriverInstaller(_env, _wmi, _diskIOService, _processService, info);
+		public IDriverInstaller Create(DriverInstallInfo info) => new DriverInstaller(_env, _wmi, _diskIOService, _processService);
 	}
 
 	public interface IDriverInstallerFactory

@@ -1,8 +1,10 @@
 using Common.Logging;
+using BrabeZa.Common.Shared.IO;
 using BrabeZa.Client.Installer.Environments;
 using BrabeZa.Client.Installer.Migration;
 using BrabeZa.Client.Installer.Services;
 using BrabeZa.Utils;
+using BrabeZa.Utils.Disposables;
 using BrabeZa.Utils.Services;
 using BrabeZa.Utils.Services.Processes;
 using System;
@@ -48,6 +50,7 @@ namespace BrabeZa.Client.Installer.Installers
     private static readonly ILog Log = LogManager.GetLogger<EngineInstaller>();
 
     private const string ServiceName = "BrabeZaService";
+    private const string VerboseArgument = "--verbose";
 
     private readonly IInstallerEnvironment _env;
     private readonly IInstallUtilsService _installUtilsService;
@@ -208,21 +211,53 @@ namespace BrabeZa.Client.Installer.Installers
       }
     }
 
+    /// <summary>
+    /// The engine logs when its service arguments carry the verbose switch.
+    /// </summary>
     public bool GetLogging()
     {
-      return false;
+      return IsInstalled()
+        && _nssmService.GetParameter(ServiceName, NssmParameter.AppParameters).Split(' ').Contains(VerboseArgument);
     }
 
+    /// <summary>
+    /// Changes the installed service's arguments (restarting a running engine) and keeps the choice in
+    /// the migration data, so it survives an upgrade.
+    /// </summary>
     public void SetLogging(bool enable)
     {
+      if (IsInstalled())
+      {
+        SetLoggingAndRestart(ServiceName, enable);
+      }
+      _migrationStorage.Save(new MigrationData { IsLoggingEnabled = enable });
     }
 
     private void SetLoggingAndRestart(string serviceName, bool enable)
     {
+      var wasStarted = IsStarted();
+      if (wasStarted)
+      {
+        Stop().Wait();
+      }
+
+      SetEngineLogging(serviceName, enable);
+
+      if (wasStarted)
+      {
+        Start().Wait();
+      }
     }
 
     private void SetEngineLogging(string serviceName, bool enable)
     {
+      var arguments = _nssmService.GetParameter(serviceName, NssmParameter.AppParameters).Trim()
+        .Split(' ').Where(argument => argument != VerboseArgument).ToList();
+      if (enable)
+      {
+        arguments.Insert(0, VerboseArgument);
+      }
+      _nssmService.SetParameter(serviceName, NssmParameter.AppParameters, string.Join(" ", arguments));
     }
 
     private void SetServiceParam(NssmParameter param, string value)
@@ -246,7 +281,7 @@ namespace BrabeZa.Client.Installer.Installers
       // Both streams are read only after the wait.
       var stdout = proc.StandardOutput.ReadToEnd();
       var stderr = proc.StandardError.ReadToEnd();
-      Log.Info($"Process exited with code {proc.ExitCode} for {path} {args}");
+      Log.Info($"Process exited with code {(processFinishedBeforeTimeout ? proc.ExitCode : default(int?))} for {path} {args}");
       if (!string.IsNullOrEmpty(stdout))
       {
         Log.Info($"Process exited with standard output : {stdout}");

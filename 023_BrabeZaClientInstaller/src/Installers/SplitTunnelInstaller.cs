@@ -6,6 +6,7 @@ using Common.Logging;
 using BrabeZa.Common.Shared.BuildConfig;
 using BrabeZa.Common.Shared.ServiceProcess;
 using BrabeZa.Client.Installer.Environments;
+using BrabeZa.Client.Installer.Services;
 using BrabeZa.Utils.Disposables;
 using BrabeZa.Utils.Services.Processes;
 using BrabeZa.Utils.Services.Wmi;
@@ -114,9 +115,9 @@ namespace BrabeZa.Client.Installer.Installers
 
 			// The exit code is only logged and never returned, so install failures are not
 			// reported to the caller.
-			process.WaitForExit(SplitTunnelDriverInstallerTimeout);
+			var exited = process.WaitForExit(SplitTunnelDriverInstallerTimeout);
 
-			Log.Info($"Driver installer exited with code {process.ExitCode}");
+			Log.Info($"Driver installer exited with code {(exited ? process.ExitCode : default(int?))}");
 
 			var standardOutput = process.StandardOutput.ReadToEnd();
 			if (!string.IsNullOrEmpty(standardOutput))

@@ -75,7 +75,7 @@ namespace BrabeZa.Client.Installer.Services
       Log.Info($"Calling {path} {args}");
       using var proc = _processService.StartProcessSilently(path, args, true);
       var processFinishedBeforeTimeout = proc.WaitForExit(timeoutAsSeconds * 1000);
-      Log.Info($"Process exited with code {proc.ExitCode} for {path} {args}");
+      Log.Info($"Process exited with code {(processFinishedBeforeTimeout ? proc.ExitCode : default(int?))} for {path} {args}");
 
       var stdout = proc.StandardOutput.ReadToEnd();
       if (!string.IsNullOrEmpty(stdout))

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using BrabeZa.AppService.Implementation.KapeTokenLibrary.Tokens;
+using uniffi.kp_token_lib;
 using BrabeZa.AppService.Implementation.Services.Entitlements;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json;

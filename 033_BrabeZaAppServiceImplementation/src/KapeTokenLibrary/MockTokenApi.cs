@@ -2,7 +2,6 @@ using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using BrabeZa.AppService.Implementation.KapeTokenLibrary.Tokens;
 using Microsoft.Extensions.Options;
 using uniffi.dalnelor_subscriptions;
 using uniffi.kp_token_lib;

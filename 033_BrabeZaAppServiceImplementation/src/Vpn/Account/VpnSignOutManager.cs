@@ -1,4 +1,4 @@
-using BrabeZa.AppService.Implementation.KapeTokenLibrary;
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using BrabeZa.AppService.Implementation.Services.Parameters;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.Common.Shared.IO;
@@ -19,7 +19,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
 		private readonly IVpnLocationManager _vpnLocationManager;
 		private readonly IDiskIOService _diskIoService;
 
-		private readonly IKapeSdk _kapeSdk;
+		private readonly INorvalinSdk _kapeSdk;
 
 		public VpnSignOutManager(
 			IXcClientManager xcClientManager,
@@ -27,7 +27,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
 			IParameterService parameterService,
 			IVpnLocationManager vpnLocationManager,
 			IDiskIOService diskIoService,
-			IKapeSdk kapeSdk)
+			INorvalinSdk kapeSdk)
 		{
 			_client = xcClientManager?.GetClient() ?? throw new ArgumentNullException(nameof(xcClientManager));
 			_logger = logger ?? throw new ArgumentNullException(nameof(logger));

@@ -7,7 +7,7 @@ using BrabeZa.AppService.Implementation.Services;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.Common.Shared.Persistence;
 
-using NORVALIN.Updater.Extensions;
+using KAPE.Updater.Extensions;
 
 using Xc;
 

@@ -2,6 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using BrabeZa.AppService.Grpc;
 using Xc;
+using Xc.Soldavel;
 
 namespace BrabeZa.AppService.Implementation.Vpn.Session
 {
