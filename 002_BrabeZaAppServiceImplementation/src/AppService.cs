@@ -1,3 +1,4 @@
+using BrabeZa.Common.Shared.Extensions;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -15,6 +16,18 @@ using Grpc.Core;
 using Microsoft.Extensions.Logging;
 using SubmitSupportTicketRequest = BrabeZa.AppService.Grpc.SubmitSupportTicketRequest;
 using Xc;
+using ConnectReply = BrabeZa.AppService.Grpc.ConnectReply;
+using ConnectRequest = BrabeZa.AppService.Grpc.ConnectRequest;
+using DisconnectReply = BrabeZa.AppService.Grpc.DisconnectReply;
+using DisconnectRequest = BrabeZa.AppService.Grpc.DisconnectRequest;
+using ConnectionStateReply = BrabeZa.AppService.Grpc.ConnectionStateReply;
+using ConnectionStateRequest = BrabeZa.AppService.Grpc.ConnectionStateRequest;
+using DiagnosticsReply = BrabeZa.AppService.Grpc.DiagnosticsReply;
+using DiagnosticsRequest = BrabeZa.AppService.Grpc.DiagnosticsRequest;
+using GetInternetReachabilityRequest = BrabeZa.AppService.Grpc.GetInternetReachabilityRequest;
+using GetInternetReachabilityReply = BrabeZa.AppService.Grpc.GetInternetReachabilityReply;
+using GenerateErrorReply = BrabeZa.AppService.Grpc.GenerateErrorReply;
+using ConnectionState = BrabeZa.AppService.Grpc.ConnectionState;
 
 namespace BrabeZa.AppService.Implementation
 {
@@ -35,7 +48,7 @@ namespace BrabeZa.AppService.Implementation
         private readonly IVpnServiceClientFactory _vpnServiceClientFactory;
         private readonly ISystemServiceClientFactory _systemServiceClientFactory;
         private readonly IVpnConnectionStateManager _vpnConnectionStateManager;
-        private readonly IPwmTokenService _pwmTokenService;
+        private readonly ISharedLibraryTokenService _pwmTokenService;
         private readonly IServicesMonitor _servicesMonitor;
 
         public AppService(
@@ -55,7 +68,7 @@ namespace BrabeZa.AppService.Implementation
             ISystemServiceClientFactory systemServiceClientFactory,
             IVpnConnectionStateManager vpnConnectionStateManager,
             IVpnReconnectionManager reconnectionManager,
-            IPwmTokenService pwmTokenService,
+            ISharedLibraryTokenService pwmTokenService,
             IServicesMonitor servicesMonitor)
         {
             _logger = logger;

@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net.NetworkInformation;
 using BrabeZa.AppService.Grpc;
 using Google.Protobuf.WellKnownTypes;
 using Xc;
 using VpnProtocol = BrabeZa.VpnService.Grpc.VpnProtocol;
+using Continent = BrabeZa.AppService.Grpc.Continent;
+using VpnRoot = BrabeZa.AppService.Grpc.VpnRoot;
+using Location = BrabeZa.AppService.Grpc.Location;
+using Country = BrabeZa.AppService.Grpc.Country;
 
 namespace BrabeZa.AppService.Implementation
 {
@@ -22,8 +28,8 @@ namespace BrabeZa.AppService.Implementation
             => cipher switch
             {
                 LightwayCipherParameter.Auto => VpnService.Grpc.VpnLightwayCipher.Auto,
-                LightwayCipherParameter.Aes_256_Gcm => VpnService.Grpc.VpnLightwayCipher.Aes256Gcm,
-                LightwayCipherParameter.Chacha20_Poly1305 => VpnService.Grpc.VpnLightwayCipher.Chacha20Poly1305,
+                LightwayCipherParameter.Aes256Gcm => VpnService.Grpc.VpnLightwayCipher.Aes256Gcm,
+                LightwayCipherParameter.ChaCha20Poly1305 => VpnService.Grpc.VpnLightwayCipher.Chacha20Poly1305,
                 _ => throw new ArgumentOutOfRangeException(nameof(cipher), cipher, "Invalid cipher")
             };
 
@@ -77,7 +83,7 @@ namespace BrabeZa.AppService.Implementation
             var locationGrpc = new Location()
             {
                 IconPath = sharedLibLocation.IconPath, 
-                Id = sharedLibLocation.Id, 
+                Id = (uint)sharedLibLocation.Id, 
                 Name = sharedLibLocation.Name, 
                 PlaceId = sharedLibLocation.PlaceId
             };
@@ -164,33 +170,54 @@ namespace BrabeZa.AppService.Implementation
         }
         
         /// <summary>
-        /// None maps to the VPN service's Auto, and Lightway_Auto maps to plain Lightway. Any other
-        /// value, including Xc.VpnProtocol.Auto, throws.
+        /// None maps to the VPN service's Auto. Any other value, including Xc.VpnProtocol.Automatic and
+        /// the plain (auto) Lightway, throws.
         /// </summary>
         public static VpnProtocol ToGrpcObject(this Xc.VpnProtocol sharedLibVpnProtocol)
             => sharedLibVpnProtocol switch
             {
                 Xc.VpnProtocol.None => VpnProtocol.Auto,
-                Xc.VpnProtocol.Lightway_Auto => VpnProtocol.Lightway,
-                Xc.VpnProtocol.LightwayUdp => VpnProtocol.LightwayUdp,
-                Xc.VpnProtocol.UDP => VpnProtocol.UdpOpenVpn,
-                Xc.VpnProtocol.TCP => VpnProtocol.TcpOpenVpn,
+                Xc.VpnProtocol.Lightwayudp => VpnProtocol.LightwayUdp,
+                Xc.VpnProtocol.HeliumTcp => VpnProtocol.LightwayTcp,
+                Xc.VpnProtocol.OpenVpnUdp => VpnProtocol.UdpOpenVpn,
+                Xc.VpnProtocol.OpenVpnTcp => VpnProtocol.TcpOpenVpn,
+                Xc.VpnProtocol.WireGuard => VpnProtocol.WireGuard,
                 _ => throw new ArgumentOutOfRangeException(nameof(sharedLibVpnProtocol), sharedLibVpnProtocol, null)
             };
 
         /// <summary>
-        /// Not the inverse of the mapping above: Auto maps to Xc Auto here, while in the other
+        /// Not the inverse of the mapping above: Auto maps to Xc Automatic here, while in the other
         /// direction Xc None maps to gRPC Auto.
         /// </summary>
         public static Xc.VpnProtocol ToXcObject(this Protocol grpcProtocol)
             => grpcProtocol switch
             {
-                Protocol.Auto => Xc.VpnProtocol.Auto,
-                Protocol.Lightway => Xc.VpnProtocol.Lightway_Auto,
-                Protocol.LightwayUdp => Xc.VpnProtocol.LightwayUdp,
-                Protocol.UdpOpenVpn => Xc.VpnProtocol.UDP,
-                Protocol.TcpOpenVpn => Xc.VpnProtocol.TCP,
+                Protocol.Auto => Xc.VpnProtocol.Automatic,
+                Protocol.Lightway => Xc.VpnProtocol.Lightway,
+                Protocol.LightwayUdp => Xc.VpnProtocol.Lightwayudp,
+                Protocol.LightwayTcp => Xc.VpnProtocol.HeliumTcp,
+                Protocol.UdpOpenVpn => Xc.VpnProtocol.OpenVpnUdp,
+                Protocol.TcpOpenVpn => Xc.VpnProtocol.OpenVpnTcp,
+                Protocol.Wireguard => Xc.VpnProtocol.WireGuard,
                 _ => throw new ArgumentOutOfRangeException(nameof(grpcProtocol), grpcProtocol, null),
+            };
+
+        /// <summary>
+        /// The selected protocols as one set of shared-library protocol flags.
+        /// </summary>
+        public static Xc.VpnProtocol ToXcObject(this IEnumerable<Protocol> grpcProtocols)
+            => grpcProtocols.Aggregate(Xc.VpnProtocol.None, (flags, protocol) => flags | protocol.ToXcObject());
+
+        /// <summary>
+        /// Traffic kept out of the tunnel (internet only) or only sent through it (VPN only); any other mode is
+        /// reported as split tunnelling disabled.
+        /// </summary>
+        public static Xc.Soldavel.SplitTunnelingMode ToXcObject(this SplitTunnelMode splitTunnelMode)
+            => splitTunnelMode switch
+            {
+                SplitTunnelMode.InternetOnly => Xc.Soldavel.SplitTunnelingMode.InternetOnly,
+                SplitTunnelMode.VpnOnly => Xc.Soldavel.SplitTunnelingMode.VpnOnly,
+                _ => Xc.Soldavel.SplitTunnelingMode.Disabled
             };
 
         /// <summary>
@@ -208,98 +235,31 @@ namespace BrabeZa.AppService.Implementation
                 case NetworkInterfaceType.FastEthernetT:
                 case NetworkInterfaceType.FastEthernetFx:
                 case NetworkInterfaceType.GigabitEthernet:
-                    return NetworkType.Wired;
+                    return NetworkType.Ethernet;
                 default:
                     return NetworkType.Unknown;
             }
         }
         
         /// <summary>
-        /// Maps every reason one to one. The Conn_* reasons go to the Codec_* members of the reply
-        /// enum.
+        /// Maps every reason one to one.
         /// </summary>
         public static ActivationStateReply.Types.Reason ToGrpcObject(this Reason reason)
         {
             switch (reason)
             {
-                case Reason.logged_in_from_another_location:
-                    return ActivationStateReply.Types.Reason.LoggedInFromAnotherLocation;
-                case Reason.Conn_EN_EXPIRED_SUBSCRIPTION:
-                    return ActivationStateReply.Types.Reason.Codec_ExpiredSubscription;
-                case Reason.Conn_SN_INVALID_ACCOUNTINFO_SUBSTATUS_EXPIRED:
-                    return ActivationStateReply.Types.Reason.Codec_InvalidAccountinfoSubstatusExpired;
-                case Reason.Conn_SN_INVALID_ACCOUNTINFO_SUBSTATUS_RENEW_UNPAID:
-                    return ActivationStateReply.Types.Reason.Codec_InvalidAccountinfoSubstatusRenewUnpaid;
-                case Reason.Conn_SN_CLIENT_OUTDATED:
-                    return ActivationStateReply.Types.Reason.Codec_ClientOutdated;
-                case Reason.Conn_SN_INVALID_SUBSCRIBER_AUTH:
-                    return ActivationStateReply.Types.Reason.Codec_InvalidSubscriberAuth;
-                case Reason.Ok:
-                    return ActivationStateReply.Types.Reason.Ok;
+                case Reason.Success:
+                    return ActivationStateReply.Types.Reason.Success;
                 case Reason.Unknown:
                     return ActivationStateReply.Types.Reason.Unknown;
-                case Reason.Auth:
-                    return ActivationStateReply.Types.Reason.Auth;
-                case Reason.Bandwidth:
-                    return ActivationStateReply.Types.Reason.Bandwidth;
-                case Reason.Tcp:
-                    return ActivationStateReply.Types.Reason.Tcp;
-                case Reason.Udp:
-                    return ActivationStateReply.Types.Reason.Udp;
-                case Reason.PrematureRestart:
-                    return ActivationStateReply.Types.Reason.PrematureRestart;
-                case Reason.DnsFailure:
-                    return ActivationStateReply.Types.Reason.DnsFailure;
-                case Reason.Server:
-                    return ActivationStateReply.Types.Reason.Server;
-                case Reason.ClientBad:
-                    return ActivationStateReply.Types.Reason.ClientBad;
-                case Reason.Client:
-                    return ActivationStateReply.Types.Reason.Client;
-                case Reason.Inactivity:
-                    return ActivationStateReply.Types.Reason.Inactivity;
-                case Reason.TransportError:
-                    return ActivationStateReply.Types.Reason.TransportError;
-                case Reason.RelayGone:
-                    return ActivationStateReply.Types.Reason.RelayGone;
-                case Reason.Compress:
-                    return ActivationStateReply.Types.Reason.Compress;
-                case Reason.Replay:
-                    return ActivationStateReply.Types.Reason.Replay;
-                case Reason.Proto:
-                    return ActivationStateReply.Types.Reason.Proto;
-                case Reason.Internal:
-                    return ActivationStateReply.Types.Reason.Internal;
-                case Reason.NetworkUnreachable:
-                    return ActivationStateReply.Types.Reason.NetworkUnreachable;
-                case Reason.FirewallError:
-                    return ActivationStateReply.Types.Reason.FirewallError;
-                case Reason.IPResolveError:
-                    return ActivationStateReply.Types.Reason.IpResolveError;
-                case Reason.IPSocketError:
-                    return ActivationStateReply.Types.Reason.IpSocketError;
-                case Reason.IPRouteSetupFailed:
-                    return ActivationStateReply.Types.Reason.IpRouteSetupFailed;
-                case Reason.BrabeZaDNSError:
-                    return ActivationStateReply.Types.Reason.BrabeZaDnsError;
-                case Reason.TLSError:
-                    return ActivationStateReply.Types.Reason.TlsError;
-                case Reason.NetlockNotAuthorized:
-                    return ActivationStateReply.Types.Reason.NetlockNotAuthorized;
-                case Reason.ProxyAuthenticationFailed:
-                    return ActivationStateReply.Types.Reason.ProxyAuthenticationFailed;
-                case Reason.EDDNSDisabled:
-                    return ActivationStateReply.Types.Reason.EddnsDisabled;
-                case Reason.EDDNSLookupFailed:
-                    return ActivationStateReply.Types.Reason.EddnsLookupFailed;
-                case Reason.Path_Invalid:
-                    return ActivationStateReply.Types.Reason.PathInvalid;
-                case Reason.EndpointChange_Busy:
-                    return ActivationStateReply.Types.Reason.EndpointChangeBusy;
-                case Reason.EndpointChange_ProtocolNotFound:
-                    return ActivationStateReply.Types.Reason.EndpointChangeProtocolNotFound;
+                case Reason.ForceSignOut:
+                    return ActivationStateReply.Types.Reason.ForcedSignOut;
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(reason), reason, "Unknown Reason Value");
+                    // The other reasons carry the same name on both sides (AuthenticationFailed,
+                    // NetworkError, FreeTrial*, ...).
+                    return System.Enum.TryParse<ActivationStateReply.Types.Reason>(reason.ToString(), out var grpcReason)
+                        ? grpcReason
+                        : throw new ArgumentOutOfRangeException(nameof(reason), reason, "Unknown Reason Value");
             }
         }
 
@@ -310,20 +270,20 @@ namespace BrabeZa.AppService.Implementation
         {
             switch (activationState)
             {
-                case ActivationState.inactive:
-                    return ActivationStateReply.Types.ActivationState.Inactive;
-                case ActivationState.activating:
+                case ActivationState.Uninitialized:
+                    return ActivationStateReply.Types.ActivationState.Unknown;
+                case ActivationState.Activating:
                     return ActivationStateReply.Types.ActivationState.Activating;
-                case ActivationState.active:
-                    return ActivationStateReply.Types.ActivationState.Active;
-                case ActivationState.deactivating:
-                    return ActivationStateReply.Types.ActivationState.Deactivating;
-                case ActivationState.pausing:
-                    return ActivationStateReply.Types.ActivationState.Pausing;
-                case ActivationState.paused:
-                    return ActivationStateReply.Types.ActivationState.Paused;
-                case ActivationState.unpausing:
-                    return ActivationStateReply.Types.ActivationState.Unpausing;
+                case ActivationState.NotActivated:
+                    return ActivationStateReply.Types.ActivationState.NotActivated;
+                case ActivationState.Expired:
+                    return ActivationStateReply.Types.ActivationState.SubscriptionExpired;
+                case ActivationState.Revoked:
+                    return ActivationStateReply.Types.ActivationState.Revoked;
+                case ActivationState.Fraudster:
+                    return ActivationStateReply.Types.ActivationState.Fraudster;
+                case ActivationState.Activated:
+                    return ActivationStateReply.Types.ActivationState.Activated;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(activationState), activationState, "Unknown Activation State Value");
             }
@@ -370,8 +330,8 @@ namespace BrabeZa.AppService.Implementation
             grpcSubscription.FreeTrialStatus = subscription.FreeTrialStatus switch
             {
                 FreeTrialStatus.None => Grpc.Subscription.Types.FreeTrialStatus.None,
-                FreeTrialStatus.Used => Grpc.Subscription.Types.FreeTrialStatus.Used,
-                FreeTrialStatus.Allowed => Grpc.Subscription.Types.FreeTrialStatus.Allowed,
+                FreeTrialStatus.SingleDevice => Grpc.Subscription.Types.FreeTrialStatus.SingleDevice,
+                FreeTrialStatus.MultiDevice => Grpc.Subscription.Types.FreeTrialStatus.MultiDevice,
                 _ => throw new ArgumentOutOfRangeException("FreeTrialStatus"),
             };
 
@@ -391,15 +351,15 @@ namespace BrabeZa.AppService.Implementation
 
             grpcSubscription.CurrentPaymentMethod = subscription.CurrentPaymentMethod switch
             {
+                PaymentMethod.Unknown => Grpc.Subscription.Types.PaymentMethod.Unknown,
                 PaymentMethod.CreditCard => Grpc.Subscription.Types.PaymentMethod.CreditCard,
-                PaymentMethod.Alipay => Grpc.Subscription.Types.PaymentMethod.Alipay,
-                PaymentMethod.Other => Grpc.Subscription.Types.PaymentMethod.Other,
-                PaymentMethod.PayPal => Grpc.Subscription.Types.PaymentMethod.PayPal,
-                PaymentMethod.Bitcoin => Grpc.Subscription.Types.PaymentMethod.Bitcoin,
-                PaymentMethod.BraintreePayPal => Grpc.Subscription.Types.PaymentMethod.BraintreePayPal,
-                PaymentMethod.Gift => Grpc.Subscription.Types.PaymentMethod.Gift,
-                PaymentMethod.Apple => Grpc.Subscription.Types.PaymentMethod.Apple,
-                PaymentMethod.Google => Grpc.Subscription.Types.PaymentMethod.Google,
+                PaymentMethod.Paypal => Grpc.Subscription.Types.PaymentMethod.Paypal,
+                PaymentMethod.Bitpay => Grpc.Subscription.Types.PaymentMethod.Bitpay,
+                PaymentMethod.Android => Grpc.Subscription.Types.PaymentMethod.Android,
+                PaymentMethod.AppStoreNonRenewable => Grpc.Subscription.Types.PaymentMethod.AppStoreNonRenewable,
+                PaymentMethod.AppStoreAutoRenewable => Grpc.Subscription.Types.PaymentMethod.AppStoreAutoRenewable,
+                PaymentMethod.AppStoreAutoRenewableSandbox => Grpc.Subscription.Types.PaymentMethod.AppStoreAutoRenewableSandbox,
+                PaymentMethod.Paymentwall => Grpc.Subscription.Types.PaymentMethod.Paymentwall,
                 _ => throw new ArgumentOutOfRangeException("CurrentPaymentMethod"),
             };
 
@@ -407,25 +367,26 @@ namespace BrabeZa.AppService.Implementation
         }
 
         /// <summary>
-        /// Disabling is reported to the app as Disabled, so the app never sees a separate disabling
-        /// status.
+        /// Disconnecting is reported to the app as Disconnected, so the app never sees a separate
+        /// disconnecting status.
         /// </summary>
         private static ConnectionState.Types.Status ToAppGrpcObject(this global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status status)
             => status switch
             {
                 global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Connected => ConnectionState.Types.Status.Connected,
                 global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Connecting => ConnectionState.Types.Status.Connecting,
-                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disabled => ConnectionState.Types.Status.Disabled,
-                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disabling => ConnectionState.Types.Status.Disabled,
-                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Trying => ConnectionState.Types.Status.Trying,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.NotConnected => ConnectionState.Types.Status.NotConnected,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disconnected => ConnectionState.Types.Status.Disconnected,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disconnecting => ConnectionState.Types.Status.Disconnected,
                 _ => throw new ArgumentOutOfRangeException(nameof(status), status, "Invalid state")
             };
 
         private static ConnectionState.Types.Reason ToAppGrpcObject(this global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Reason reason)
             => reason switch
             {
-                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Reason.Daemon => ConnectionState.Types.Reason.Daemon,
-                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Reason.User => ConnectionState.Types.Reason.User,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Reason.Success => ConnectionState.Types.Reason.Success,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Reason.Error => ConnectionState.Types.Reason.Error,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Reason.ServerGoodbye => ConnectionState.Types.Reason.Interrupted,
                 global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Reason.Unknown => ConnectionState.Types.Reason.Unknown,
                 _ => throw new ArgumentOutOfRangeException(nameof(reason), reason, "Invalid reason")
             };

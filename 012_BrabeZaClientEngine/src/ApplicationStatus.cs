@@ -37,6 +37,8 @@ namespace BrabeZa.Client.Engine
         InstallationError,
         EngineUnreachable,
         ForcedSignout,
-        Guest
+        Guest,
+        ConnectionSetupError,
+        ConnectionErrorDipServerOffline
     }
 }

@@ -24,6 +24,8 @@ namespace BrabeZa.Client.Engine
         [Description("lightway_udp")]
         LightwayUdp = 7,
         [Description("lightway_tcp")]
-        LightwayTcp = 8
+        LightwayTcp = 8,
+        [Description("wireguard")]
+        WireGuard = 9
     }
 }

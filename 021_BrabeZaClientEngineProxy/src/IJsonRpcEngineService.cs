@@ -1,5 +1,6 @@
-using AustinHarris.JsonRpc;
+using System.Threading.Tasks;
 using BrabeZa.Client.Engine.Dto;
+using Location = BrabeZa.Client.Engine.Services.Location;
 
 namespace BrabeZa.Client.EngineProxy
 {
@@ -11,43 +12,35 @@ namespace BrabeZa.Client.EngineProxy
     /// </summary>
     public interface IJsonRpcEngineService
     {
-        StatusReply GetStatus(StatusArgs args);
-
-        StopReply Stop();
+        StatusReply GetStatus();
 
         ConnectReply Connect(ConnectArgs args);
 
-        Reply Disconnect();
+        ConnectReply RetryConnect();
 
-        ShowSubscriptionReply ShowSubscription();
+        Reply Disconnect();
 
         ActivateReply Activate(ActivateArgs args);
 
-        SubscribeEventsReply SubscribeEvents(SubscribeEventsArgs args);
-
-        UnsubscribeEventsReply UnsubscribeEvents(UnsubscribeEventsArgs args);
+        ActivateReply ActivateWithOemFreeTrial(ActivateArgs args);
 
         Reply RunSpeedTest(RunSpeedTestArgs args);
 
         Reply StopSpeedTest();
 
-        SpeedTestResultsReply GetSpeedTestResults();
+        GetLogsReply GetLogs();
 
-        GetLogsReply GetLogs(GetLogsArgs args);
+        void SendLogs();
 
-        GetMessagesReply GetMessages();
+        Reply FavoriteLocation(FavoriteLocationArgs args);
 
-        FavoriteLocationReply FavoriteLocation(FavoriteLocationArgs args);
-
-        GetLocationsReply GetLocations(GetLocationsArgs args);
-
-        Reply Refresh();
+        GetLocationsReply GetLocations();
 
         GetEnginePreferencesReply GetEnginePreferences();
 
         Reply SetEnginePreferences(SetEnginePreferencesArgs args);
 
-        SetPreferenceReply SetPreference(SetPreferenceArgs args);
+        Reply SetPreference(SetPreferenceArgs args);
 
         GetPreferenceReply GetPreference(GetPreferenceArgs args);
 
@@ -55,22 +48,22 @@ namespace BrabeZa.Client.EngineProxy
 
         Reply ResetState();
 
-        Reply RetryConnect();
+        Reply ClearActivationError();
 
         Reply PostHelpRequest(PostHelpArgs args);
-
-        GetConnectionHistoryReply GetConnectionHistory(GetConnectionHistoryArgs args);
 
         Reply DisableSOLDAVEL();
 
         Reply EnableSOLDAVEL();
 
-        Reply SelectLocation(SelectedLocationDetailArgs args);
+        Reply SelectLocation(Location location);
 
         Reply SendSetupDevicesEmail();
 
         Reply SendSetPasswordEmail();
 
-        SendWebSignInRequestReply SendWebSignInRequest(SendWebSignInRequestArgs args);
+        Task<AppService.Grpc.SendWebSignInEmailReply> SendWebSignInRequestAsync(SendWebSignInRequestArgs args);
+
+        Task<AppService.Grpc.SignInWithWebTokenReply> SignInWithWebTokenAsync(SignInWithWebTokenRequestArgs args);
     }
 }

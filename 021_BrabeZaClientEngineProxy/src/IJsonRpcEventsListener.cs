@@ -1,4 +1,5 @@
 using System;
+using BrabeZa.Client.Engine.Dto;
 
 namespace BrabeZa.Client.EngineProxy
 {
@@ -11,5 +12,20 @@ namespace BrabeZa.Client.EngineProxy
         void Stop();
         IObservable<TEvent> Events { get; }
         IObservable<EventListenerStatus> Status { get; }
+    }
+
+    /// <summary>
+    /// The listener of engine events (Dto.Event), as the services take it.
+    /// </summary>
+    public interface IJsonRpcEventsListener : IJsonRpcEventsListener<Event>
+    {
+    }
+
+    public enum EventListenerStatus
+    {
+        Stopped,
+        Connecting,
+        Connected,
+        ConnectionError
     }
 }

@@ -36,5 +36,14 @@ namespace BrabeZa.Utils
         {
             return memberExpression.GetMemberInfo().Name;
         }
+
+        /// <summary>
+        /// Windows 7 (NT 6.1). Elsewhere OSVersion is another system's version, so it is false.
+        /// </summary>
+        public static bool IsWindows7()
+        {
+            var os = Environment.OSVersion;
+            return os.Platform == PlatformID.Win32NT && os.Version.Major == 6 && os.Version.Minor == 1;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using BrabeZa.Services.Common.Tls;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Common.Grpc;
 using BrabeZa.Common.Service;

@@ -246,6 +246,12 @@ namespace DotRas
             new Thread(WatchSocket) { IsBackground = true, Name = "RasConnection " + EntryName }.Start();
         }
 
+        // A dial that failed: its connection existed while dialling and is gone now.
+        internal RasConnection(RasHandle handle, RasEntry entry, string phoneBookPath)
+        {
+            Handle = handle; EntryName = entry.Name; PhoneBookPath = phoneBookPath; _closed = 1; _server = entry.PhoneNumber;
+        }
+
         private readonly IPAddress _ip;
         private readonly string _server;
         internal event EventHandler Closed;
@@ -413,6 +419,12 @@ namespace DotRas
             var completed = DialCompleted;
             if (completed != null)
                 completed(this, new DialCompletedEventArgs(handle, error, connection == null && error == null && !timedOut, timedOut, connection != null, null));
+            if (connection == null)
+            {
+                // As RAS does, the connection that existed while dialling leaves the list of active
+                // connections, which a watcher of all connections reports.
+                RasConnectionWatcher.DialEnded(new RasConnection(handle, entry, PhoneBookPath));
+            }
         }
 
         private static string Escape(string value)
@@ -475,6 +487,17 @@ namespace DotRas
             {
                 w.Watch(connection);
                 var h = w.Connected;
+                if (h != null) h(w, new RasConnectionEventArgs(connection));
+            }
+        }
+
+        internal static void DialEnded(RasConnection connection)
+        {
+            List<RasConnectionWatcher> watchers;
+            lock (Watchers) watchers = Watchers.Where(w => w.EnableRaisingEvents && w._handle == null).ToList();
+            foreach (var w in watchers)
+            {
+                var h = w.Disconnected;
                 if (h != null) h(w, new RasConnectionEventArgs(connection));
             }
         }

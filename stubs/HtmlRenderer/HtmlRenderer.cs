@@ -61,7 +61,8 @@ namespace HtmlRenderer
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            TextRenderer.DrawText(e.Graphics, PlainText, Font, ClientRectangle, ForeColor,
+            // HTML's default text colour; the styles are not applied.
+            TextRenderer.DrawText(e.Graphics, PlainText, Font, ClientRectangle, Color.Black,
                 TextFormatFlags.WordBreak | TextFormatFlags.Left | TextFormatFlags.Top);
         }
     }

@@ -169,7 +169,12 @@ namespace BrabeZa
             LogManager.TraceMessage("Opening url {0}", url);
             try
             {
-                Process.Start(url);
+                // Outside Windows the desktop's opener is run directly (Mono's shell start only
+                // looks for it in fixed places).
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    Process.Start(url);
+                else
+                    Process.Start(new ProcessStartInfo("xdg-open", url) { UseShellExecute = false });
             }
             catch (Exception e)
             {

@@ -8,6 +8,8 @@ using System.Threading.Tasks;
 using Xc;
 using Xc.Soldavel;
 using ConnectRequest = BrabeZa.VpnService.Grpc.ConnectRequest;
+using ConnectionState = BrabeZa.VpnService.Grpc.ConnectionState;
+using ConnectionStateReply = BrabeZa.VpnService.Grpc.ConnectionStateReply;
 
 namespace BrabeZa.AppService.Implementation.Vpn
 {
@@ -121,14 +123,14 @@ namespace BrabeZa.AppService.Implementation.Vpn
                         {
                             case ConnectionState.Types.Status.NotConnected:
                                 finished = true;
-                                _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.Failure}");
-                                _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.Failure, 0, string.Empty);
+                                _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.ProviderExited}");
+                                _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.ProviderExited, 0, string.Empty);
                                 break;
                             case ConnectionState.Types.Status.Connected:
                                 finished = true;
                                 connectSuccess = true;
-                                _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.Success}");
-                                _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.Success, 0, string.Empty);
+                                _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.Connected}");
+                                _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.Connected, 0, string.Empty);
                                 break;
 
                             default:
@@ -138,16 +140,16 @@ namespace BrabeZa.AppService.Implementation.Vpn
                     else
                     {
                         finished = true;
-                        _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.Timeout}");
-                        _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.Timeout, 0, string.Empty);
+                        _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.TotalTimeout}");
+                        _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.TotalTimeout, 0, string.Empty);
                     }
                 }
             }
             catch (Exception e)
             {
                 _logger.LogInformation($"Connection attempt end, {e}");
-                _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.Failure}");
-                _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.Failure, 0, string.Empty);
+                _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.InternalStateError}");
+                _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.InternalStateError, 0, string.Empty);
                 // The failure is recorded before rethrowing, so every begin has a matching end
                 // even on cancellation.
                 throw;

@@ -2,6 +2,7 @@ using BrabeZa.AppService.Grpc;
 using BrabeZa.AppService.Implementation.Services;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.AppService.Implementation.Vpn.Connection;
+using BrabeZa.AppService.Implementation.Vpn.Session;
 using BrabeZa.VpnService.Grpc;
 using Microsoft.Extensions.Logging;
 using System;
@@ -14,6 +15,8 @@ using ConnectRequest = BrabeZa.AppService.Grpc.ConnectRequest;
 using ConnectReply = BrabeZa.AppService.Grpc.ConnectReply;
 using DisconnectRequest = BrabeZa.AppService.Grpc.DisconnectRequest;
 using DisconnectReply = BrabeZa.AppService.Grpc.DisconnectReply;
+using IVpnSession = BrabeZa.AppService.Implementation.Vpn.Session.IVpnSession;
+using ConnectionState = BrabeZa.VpnService.Grpc.ConnectionState;
 
 namespace BrabeZa.AppService.Implementation.Vpn
 {
@@ -70,6 +73,14 @@ namespace BrabeZa.AppService.Implementation.Vpn
             _clientAdapter = xcClientManager.GetClient();
 
             _stateManager = connectionStateManager ?? throw new ArgumentNullException(nameof(connectionStateManager));
+        }
+
+        public void Dispose()
+        {
+            lock (_sessionSync)
+            {
+                _cts?.Cancel();
+            }
         }
 
         public bool HasSession
@@ -130,7 +141,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
                     }
 
                     // Making sure that that the vpn session is cancelled and all errors are reported here
-                    _currentVpnSession.EndConnection(DisconnectReason.LocalNetworkChanged);
+                    _currentVpnSession.EndConnection(DisconnectReason.NetworkChanged);
 
                     // The wait is skipped when the service already reports NotConnected, since no
                     // new state change would arrive to end it.
@@ -159,7 +170,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
                 }
                 else
                 {
-                    RunConnectionTask(() => _currentVpnSession.StartAsync(_cts.Token), _locationManager.CurrentLocation);
+                    RunConnectionTask(() => _currentVpnSession.StartAsync(ConnectReason.User, _cts.Token), _locationManager.CurrentLocation);
                 }
             }
 
@@ -170,13 +181,13 @@ namespace BrabeZa.AppService.Implementation.Vpn
         /// Starts a new task without cancelling the previous source or task. With no session, the
         /// action returns null and awaiting it throws, which is logged as an error result.
         /// </summary>
-        public ConnectReply Restart(DisconnectReason restartReason)
+        public ConnectReply Restart(DisconnectReason restartReason, string reasonDetails)
         {
             lock (_sessionSync)
             {
                 _cts = new CancellationTokenSource();
                 _logger.LogInformation("Restarting Session");
-                RunConnectionTask(() => _currentVpnSession?.RestartAsync(restartReason, _cts.Token));
+                RunConnectionTask(() => _currentVpnSession?.RestartAsync(restartReason, reasonDetails, _cts.Token));
             }
 
             return new ConnectReply();
@@ -187,7 +198,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
             {
                 _stateManager.SetState(ManagerState.StartingConnection);
                 _cts = new CancellationTokenSource();
-                RunConnectionTask(() => _currentVpnSession?.RestartAsync(DisconnectReason.RetryConnect, _cts.Token));
+                RunConnectionTask(() => _currentVpnSession?.RestartAsync(DisconnectReason.ConnectionError, string.Empty, _cts.Token));
                 return new ConnectReply();
             }
         }
@@ -206,7 +217,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
                 {
                     // With no session, the fallback clears any connection left over in the tunnel
                     // service and any network locks.
-                    _fallbackService.ForceDisconnect();
+                    _fallbackService.ForceDisconnect(true);
                     _stateManager.Reset();
                     return new DisconnectReply { ErrorMessage = "Forcing disconnect to vpn service" };
                 }
@@ -300,7 +311,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
 
                     if (!connectionReady) {
                         _stateManager.SetState(ManagerState.BeginAutomatedDisconnecting);
-                        _currentVpnSession.EndConnection(DisconnectReason.ServerUnavailable);
+                        _currentVpnSession.EndConnection(DisconnectReason.ConnRequestDenied);
                         _stateManager.SetState(ManagerState.ConnectionLimitReached);
                     }
 

@@ -1,4 +1,5 @@
 using System;
+using Xc;
 using BrabeZa.AppService.Grpc;
 using Microsoft.Extensions.Logging;
 using VpnConnectionStateReply = BrabeZa.VpnService.Grpc.ConnectionStateReply;
@@ -47,6 +48,13 @@ namespace BrabeZa.AppService.Implementation.Vpn
         }
 
         public ConnectionState LatestUiConnectionState { get; set; }
+
+        public IVpnEndpoint CurrentEndpoint { get; private set; }
+
+        /// <summary>
+        /// The endpoint of the connection now being made or held, reported with each state change.
+        /// </summary>
+        public void SetCurrentEndpoint(IVpnEndpoint endpoint) => CurrentEndpoint = endpoint;
 
         /// <summary>
         /// Sets State and raises AppServiceStateChanged

@@ -7,7 +7,7 @@ using VpnConnectionState = BrabeZa.VpnService.Grpc.ConnectionState;
 namespace BrabeZa.AppService.Implementation.Vpn
 {
     /// <summary>
-    /// Restarts the VPN after a system wake, a Lightway CLI disconnect or a network change,
+    /// Restarts the VPN after a system wake, a tunnel error or a network change,
     /// depending on the current connection and protocol. Start must be called before any of these
     /// events arrive, because it sets the connection manager.
     /// </summary>
@@ -15,26 +15,29 @@ namespace BrabeZa.AppService.Implementation.Vpn
     {
         private readonly IInternetReachabilityService _internetReachabilityService;
         private readonly IVpnConnectionStateManager _connectionStateManager;
+        private readonly IVpnReconnectionReasonMapping _reconnectionReasonMapping;
         private readonly ILogger<VpnReconnectionManager> _logger;
         private readonly BrabeZa.VpnService.Grpc.IVpnServiceEventSink _eventSink;
         private readonly ISystemEventSource _systemEventSource;
 
         private IVpnConnectionManager _vpnConnectionManager;
         /// <summary>
-        /// Disabled means no active connection. Only the OpenVPN values make network changes
+        /// None means no active connection. Only the OpenVPN values make network changes
         /// trigger a reconnect.
         /// </summary>
-        Xc.VpnProtocol? _connectedProtocol = Xc.VpnProtocol.Disabled;
+        Xc.VpnProtocol? _connectedProtocol = Xc.VpnProtocol.None;
         public VpnReconnectionManager(
             BrabeZa.VpnService.Grpc.IVpnServiceEventSink eventSink,
             ISystemEventSource systemEventSource,
             IInternetReachabilityService internetReachabilityService,
             INetworkChangeUpdateService networkChangeUpdateService,
             IVpnConnectionStateManager connectionStateManager,
+            IVpnReconnectionReasonMapping reconnectionReasonMapping,
             ILogger<VpnReconnectionManager> logger)
         {
             _internetReachabilityService = internetReachabilityService;
             _connectionStateManager = connectionStateManager;
+            _reconnectionReasonMapping = reconnectionReasonMapping;
             _logger = logger;
             this._eventSink = eventSink;
             _systemEventSource = systemEventSource;
@@ -55,7 +58,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
 
         public void ConnectionEnd()
         {
-            _connectedProtocol = Xc.VpnProtocol.Disabled;
+            _connectedProtocol = Xc.VpnProtocol.None;
         }
 
         private void SystemEventSourceOnSessionSwitched()
@@ -69,7 +72,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
                 if (_connectionStateManager.LatestUiConnectionState.Status == Grpc.ConnectionState.Types.Status.Connected)
                 {
                     _logger.LogInformation("Restarting Vpn after system wake");
-                    _vpnConnectionManager.Restart(DisconnectReason.DisconnectReasonCmdNetworkChange);
+                    _vpnConnectionManager.Restart(DisconnectReason.NetworkChanged, "System wake");
                 }
             }
         }
@@ -79,15 +82,16 @@ namespace BrabeZa.AppService.Implementation.Vpn
             switch (obj.State.Status)
             {
                 case VpnConnectionState.Types.Status.Disconnected:
-                    // Only a CLI error while the manager is Connected triggers a reconnect.
+                    // Only a tunnel error while the manager is Connected triggers a reconnect.
                     // Setting Reconnecting first makes the state manager hide the following
                     // disconnect and connecting statuses from the UI.
-                    if (obj.State.Reason == VpnConnectionState.Types.Reason.LightwayCliError
+                    if (obj.State.Reason == VpnConnectionState.Types.Reason.Error
                         && _connectionStateManager.GetManagerState() == ManagerState.Connected)
                     {
-                        _logger.LogInformation("Restarting Vpn after Lightway CLI error");
+                        _logger.LogInformation("Restarting Vpn after tunnel error");
                         _connectionStateManager.SetState(ManagerState.Reconnecting);
-                        _vpnConnectionManager.Restart(DisconnectReason.DisconnectReasonCmdReconnect);
+                        var (reason, details) = _reconnectionReasonMapping.GetReconnectReasonAndDetails(obj.State);
+                        _vpnConnectionManager.Restart(reason, details);
                     }
                     break;
             }
@@ -112,7 +116,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
                 {
                     _logger.LogDebug("Reconnecting on network change");
                     _connectionStateManager.SetState(ManagerState.Reconnecting);
-                    _vpnConnectionManager.Restart(DisconnectReason.DisconnectReasonCmdNetworkChange);
+                    _vpnConnectionManager.Restart(DisconnectReason.NetworkChanged, "Network change");
                 }
                 else
                 {

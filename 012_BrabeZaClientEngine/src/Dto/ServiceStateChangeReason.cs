@@ -43,6 +43,7 @@ namespace BrabeZa.Client.Engine.Dto
         [Description("Unexpected failure from web sign in: server error")] WebSignInServerError = 21,
         [Description("Unexpected failure from web sign in: throttled")] WebSigninThrottledActivation = 22,
         [Description("sign in token expired")] SignInTokenExpired = 23,
-        [Description("Unexpected failure from web sign in: network error")] SignInNetworkError = 24
+        [Description("Unexpected failure from web sign in: network error")] SignInNetworkError = 24,
+        [Description("account manager initializing")] AccountManagerInitializing = 25
     }
 }

@@ -44,6 +44,9 @@ namespace BrabeZa.Client.Engine.Dto
         /// </summary>
         [EnumMember(Value = "signing_out")] ServiceStateSigningOut = 22, 
 
-        [EnumMember(Value = "polling_for_credentials")] ServiceStatePollingForCredentials = 23
+        [EnumMember(Value = "polling_for_credentials")] ServiceStatePollingForCredentials = 23,
+        [EnumMember(Value = "connection_setup_error")] ServiceStateConnectionSetupError = 24,
+        [EnumMember(Value = "connection_error_dip_server_offline")] ServiceStateConnectionErrorDipServerOffline = 25,
+        [EnumMember(Value = "not_loaded")] NotLoaded = 26
     }
 }

@@ -34,7 +34,9 @@ namespace BrabeZa.Client.Engine.Dto
         /// </summary>
         None,
         Full,
-        Business
+        Business,
+        BUSINESS,
+        RETAIL
     }
 
     [JsonConverter(typeof(PaymentMethodTypeConverter))]
@@ -50,6 +52,7 @@ namespace BrabeZa.Client.Engine.Dto
         Android,
         App_Store_Non_Renewable,
         App_Store_Auto_Renewable,
-        PaymentWall
+        PaymentWall,
+        Chargebee
     }
 }

@@ -9,6 +9,8 @@ namespace BrabeZa.Client.Engine.Services
         BusinessUser,
         NetworkError,
         Throttled,
-        InvalidEmail
+        InvalidEmail,
+        Unknown,
+        NoError
     }
 }

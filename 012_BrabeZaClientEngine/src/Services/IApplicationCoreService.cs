@@ -15,6 +15,7 @@ namespace BrabeZa.Client.Engine.Services
         NetworkChangedData NetworkData { get; }
         IObservable<VpnStatusEvent> StatusChanges { get; }
         void ResetState();
+        void ClearActivationError();
         /// <summary>
         /// Returns the status it refreshed, so callers need not read CurrentStatus afterwards.
         /// </summary>

@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+
 namespace BrabeZa.Client.Engine.Services
 {
     /// <summary>
@@ -7,7 +9,7 @@ namespace BrabeZa.Client.Engine.Services
     {
         void ActivateWithCode(string activationCode);
 
-        void ActivateWithToken(string token);
+        Task<BrabeZa.AppService.Grpc.SignInWithWebTokenReply> ActivateWithTokenAsync(int tokenHash);
 
         void StartFreeTrial(string email, string oemManufacturer);
 
@@ -18,6 +20,6 @@ namespace BrabeZa.Client.Engine.Services
         /// <summary>
         /// Returns the service response rather than throwing for sign-in link failures.
         /// </summary>
-        SendSignInLinkResponse SendWebSignInRequest(string email);
+        Task<SendSignInLinkResponse> SendWebSignInRequest(string email);
     }
 }

@@ -12,7 +12,5 @@ namespace BrabeZa.Client.Engine.Services
         ICustomPreferencesService Custom { get; }
 
         void SetPreferences(Preferences prefs);
-
-        Preferences LoadPreferences();
     }
 }

@@ -1,3 +1,4 @@
+using BrabeZa.Common.Shared.IO;
 using BrabeZa.Utils.Services;
 
 namespace BrabeZa.Client.Engine.Services

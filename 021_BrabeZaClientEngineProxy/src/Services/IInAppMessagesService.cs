@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BrabeZa.Client.Engine.Entities;
+using BrabeZa.AppService.Grpc;
 
 namespace BrabeZa.Client.EngineProxy.Services
 {
@@ -9,6 +9,8 @@ namespace BrabeZa.Client.EngineProxy.Services
         /// <summary>
         /// Each value pushed is a whole list of messages, not a single message.
         /// </summary>
-        IObservable<IList<IMessage>> Messages { get; }
+        IObservable<IEnumerable<InAppMessage>> Messages { get; }
+
+        void Bind();
     }
 }

@@ -371,7 +371,7 @@ namespace BrabeZa.Client.EngineProxy
         {
             // TryParse rejects null, empty, negative and out-of-range ids, which surface as
             // ArgumentException naming the bad id.
-            if (!ulong.TryParse(locationId, out var id))
+            if (!uint.TryParse(locationId, out var id))
             {
                 throw new ArgumentException($"Invalid location id {locationId}", nameof(locationId));
             }
@@ -391,7 +391,7 @@ namespace BrabeZa.Client.EngineProxy
             {
                 Location = new GrpcLocation
                 {
-                    Id = ulong.Parse(dipLocation.Id),
+                    Id = uint.Parse(dipLocation.Id),
                     Name = dipLocation.Name ?? string.Empty,
                     IconPath = dipLocation.Flag ?? string.Empty
                 },

@@ -49,15 +49,30 @@ namespace BrabeZa.Common.Shared.IO {
         /// <summary>
         /// Full path of the folder that holds this location.
         /// </summary>
-        public string Directory => Combine(DiskAreaPaths.GetRoot(Area), Folder);
+        public string Directory => JoinPath(DiskAreaPaths.GetRoot(Area), Folder);
 
-        public string FullPath => Combine(Directory, FileName);
+        public string FullPath => JoinPath(Directory, FileName);
+
+        /// <summary>
+        /// A location below this one (its folder and file name taken as a folder path).
+        /// </summary>
+        public DiskLocation Combine(string folder, string fileName) {
+            var basePath = JoinPath(Folder, FileName);
+            return new DiskLocation(Area, JoinPath(basePath, DiskAreaPaths.Normalize(folder).Trim(Path.DirectorySeparatorChar)), fileName);
+        }
+
+        /// <summary>
+        /// The file of that name in this location's folder.
+        /// </summary>
+        public DiskLocation CombineFileName(string fileName) {
+            return new DiskLocation(Area, Folder, fileName);
+        }
 
         public override string ToString() {
             return FullPath;
         }
 
-        private static string Combine(string first, string second) {
+        private static string JoinPath(string first, string second) {
             if (string.IsNullOrEmpty(first)) {
                 return second ?? string.Empty;
             }

@@ -1,6 +1,7 @@
 using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using System.Diagnostics.CodeAnalysis;
 using uniffi.dalnelor_configuration;
+using Environment = uniffi.dalnelor_configuration.Environment;
 
 namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
 {

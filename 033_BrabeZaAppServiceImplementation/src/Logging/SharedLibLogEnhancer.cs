@@ -58,7 +58,7 @@ namespace BrabeZa.AppService.Implementation.Logging
             sb.Append("Number of tunnels: ");
             // An absent tunnel count leaves the value blank rather than printing zero.
             sb.AppendLine(pkfTunnels != null ? pkfTunnels.Value.ToString() : string.Empty);
-            sb.AppendLine(_client.GetDiagnostics(includeSecrets: false));
+            sb.AppendLine(_client.GetDiagnostics(redacted: true));
             
             // AppendLine writes "\r\n" on Windows; stripping "\r" leaves only "\n" line endings in
             // this report.

@@ -5,6 +5,7 @@ using uniffi.dalnelor_instance_discovery;
 using dalnelor_manager;
 using uniffi.dalnelor_subscriptions;
 using uniffi.kp_token_lib;
+using Environment = uniffi.dalnelor_configuration.Environment;
 
 namespace BrabeZa.AppService.Implementation.NorvalinTokenLibrary
 {

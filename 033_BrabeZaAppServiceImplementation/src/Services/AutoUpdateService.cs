@@ -22,8 +22,8 @@ namespace BrabeZa.AppService.Implementation.Services
         {
             // Removing before adding keeps the handler attached exactly once if Start is called
             // again.
-            _featureProvider.FeatureChanged -= OnFeaturesChanged;
-            _featureProvider.FeatureChanged += OnFeaturesChanged;
+            _featureProvider.FeatureChanged -= FeaturesChanged;
+            _featureProvider.FeatureChanged += FeaturesChanged;
 
             UpdateStatus();
         }
@@ -57,8 +57,6 @@ namespace BrabeZa.AppService.Implementation.Services
                 }
             }
         }
-
-        private void OnFeaturesChanged() => FeaturesChanged(_featureProvider.GetFeatures());
 
         private void FeaturesChanged(System.Collections.Generic.IEnumerable<Common.Shared.Feature> featureFlagsChanged)
         {

@@ -32,6 +32,27 @@ namespace BrabeZa.AppService.Implementation.Services
             };
         }
 
+        /// <summary>
+        /// While a reconnect runs the last status stands; with network lock on, IPv6 stays off until the user's
+        /// disconnect has finished; otherwise the current status decides.
+        /// </summary>
+        public bool GetIPv6Enabled(ConnectionState currentConnectionState, Vpn.ManagerState currentManagerState,
+                                   ConnectionState.Types.Status lastConnectionStatus, Vpn.ManagerState lastManagerState,
+                                   SystemService.Grpc.ConnectedProtocol connectedProtocol)
+        {
+            if (currentManagerState == Vpn.ManagerState.Reconnecting)
+            {
+                return GetIPv6ValueFromConnectionStatus(lastConnectionStatus);
+            }
+
+            if (IsNetworkLockEnabled() && currentManagerState != Vpn.ManagerState.NotConnected)
+            {
+                return false;
+            }
+
+            return GetIPv6ValueFromConnectionStatus(currentConnectionState.Status);
+        }
+
         private bool IsNetworkLockEnabled() => _parameterService.GetParameter(ParameterName.NetworkLockEnabled).NetworkLockEnabled;
     }
 }

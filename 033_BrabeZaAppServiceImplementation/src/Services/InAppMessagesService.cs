@@ -5,6 +5,7 @@ using BrabeZa.AppService.Grpc;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using Microsoft.Extensions.Logging;
 using Xc;
+using InAppMessage = BrabeZa.AppService.Grpc.InAppMessage;
 
 namespace BrabeZa.AppService.Implementation.Services
 {

@@ -75,7 +75,7 @@ namespace BrabeZa.AppService.Implementation.Services
 
             _vpnDiagnosticsService.Send(
                 "Waiting for available network connection",
-                isTechnicalLog: true);
+                sendToUi: false);
 
             try
             {

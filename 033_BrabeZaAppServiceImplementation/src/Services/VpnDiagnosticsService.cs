@@ -30,7 +30,7 @@ namespace BrabeZa.AppService.Implementation.Services
         private readonly IParameterService _parameterService;
         private readonly IWindowsClientAdapter _client;
         /// <summary>
-        /// Tracks the last activation edge seen, so repeated Activated or Deactivated events
+        /// Tracks the last activation edge seen, so repeated Activated or NotActivated events
         /// trigger only one log reset each.
         /// </summary>
         private bool _isActivated;
@@ -70,7 +70,7 @@ namespace BrabeZa.AppService.Implementation.Services
 
             // Initial logging state is read once here; later changes arrive only through
             // OnParametersChanged.
-            _diagnosticLoggerService.SetLogging(_parameterService.GetParameter(ParameterName.UiEnableLogging).EnableSoldavel);
+            _diagnosticLoggerService.SetLogging(_parameterService.GetParameter(ParameterName.EnableLogging).EnableLogging);
         }
 
         private void OnParametersChanged(IEnumerable<Parameter> parameters)
@@ -82,9 +82,8 @@ namespace BrabeZa.AppService.Implementation.Services
                 var enableLogging = parameters.FirstOrDefault(x => x.ParameterCase == Parameter.ParameterOneofCase.EnableLogging);
                 if (enableLogging == null) return;
 
-                // Reads EnableSoldavel from the EnableLogging entry, the same field the constructor
-                // reads.
-                var shouldEnableLogging = enableLogging.EnableSoldavel;
+                // Reads the EnableLogging entry's value, the same field the constructor reads.
+                var shouldEnableLogging = enableLogging.EnableLogging;
                 _diagnosticLoggerService.SetLogging(shouldEnableLogging);
             }
         }
@@ -178,7 +177,7 @@ namespace BrabeZa.AppService.Implementation.Services
         }
 
         /// <summary>
-        /// Reacts only to transitions: Activated while not activated, or Deactivated while
+        /// Reacts only to transitions: Activated while not activated, or NotActivated while
         /// activated; other states are ignored.
         /// </summary>
         private void OnActivationStateChanged(ActivationState state, Reason reason) 
@@ -195,7 +194,7 @@ namespace BrabeZa.AppService.Implementation.Services
                         Clear();
                     });
                 }
-                else if (_isActivated && state == ActivationState.Deactivated)
+                else if (_isActivated && state == ActivationState.NotActivated)
                 {
                     _isActivated = false;
                     Task.Run(() =>

@@ -14,5 +14,6 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary
         Task<bool> SignOutAsync();
         void Switch(IClient client);
         Task<bool>  MaybeRefreshAsync(RefreshType type, CancellationToken cancellationToken = default);
+        Task<ActivationState> WaitForState(System.Func<ActivationState, bool> condition);
     }
 }

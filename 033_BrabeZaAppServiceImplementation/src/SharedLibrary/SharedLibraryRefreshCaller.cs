@@ -62,10 +62,8 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary
                 _logger.LogDebug("Attempt refresh of client library ");
 
                 var state = clientAdapter.ActivationState();
-                // Refresh runs only when the state is none of Degraded, Recovered or Healthy.
-                if (state != ActivationState.Degraded
-                    && state != ActivationState.Recovered 
-                    && state != ActivationState.Healthy)
+                // Refresh runs only while the client is activated.
+                if (state == ActivationState.Activated)
                 {
                     try
                     {
@@ -89,7 +87,7 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary
                             }
                         }
 
-						clientAdapter.MaybeRefresh(RefreshType.None, string.Empty);
+						clientAdapter.MaybeRefresh(RefreshType.None);
                     }
                     catch (Exception ex)
                     {

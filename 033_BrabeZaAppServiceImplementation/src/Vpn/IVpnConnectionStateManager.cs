@@ -3,6 +3,7 @@ using BrabeZa.VpnService.Grpc;
 using System;
 using Xc;
 using ConnectionState = BrabeZa.AppService.Grpc.ConnectionState;
+using ConnectionStateReply = BrabeZa.VpnService.Grpc.ConnectionStateReply;
 
 namespace BrabeZa.AppService.Implementation.Vpn
 {

@@ -6,6 +6,6 @@ namespace BrabeZa.AppService.Implementation.Vpn
 {
     public interface IVpnReconnectionReasonMapping
     {
-        (DisconnectReason, string) GetReconnectReasonAndDetails(ConnectionState state);
+        (DisconnectReason disconnectReason, string disconnectReasonDetails) GetReconnectReasonAndDetails(ConnectionState state);
     }
 }

@@ -7,6 +7,8 @@ using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.AppService.Implementation.Vpn.RecentLocation;
 using Microsoft.Extensions.Logging;
 using Xc;
+using Location = BrabeZa.AppService.Grpc.Location;
+using VpnRoot = BrabeZa.AppService.Grpc.VpnRoot;
 
 namespace BrabeZa.AppService.Implementation.Vpn
 {

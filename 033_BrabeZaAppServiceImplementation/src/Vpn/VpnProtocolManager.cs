@@ -63,7 +63,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
             var protocols = SelectProtocols();
             // Applying waits until the client's activation state is known; failures are logged
             // because nothing observes the continuation's task.
-            _clientAdapter.WaitForState(x => x != Xc.ActivationState.Unknown).ContinueWith(_ =>
+            _clientAdapter.WaitForState(x => x != Xc.ActivationState.Uninitialized).ContinueWith(_ =>
                 {
                     try
                     {

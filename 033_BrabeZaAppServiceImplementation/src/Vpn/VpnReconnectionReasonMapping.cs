@@ -21,10 +21,10 @@ public class VpnReconnectionReasonMapping : IVpnReconnectionReasonMapping
         }
         return state.Reason switch
         {
-            ReconnectReason.None => (DisconnectReason.UnknownDisconnect, "Service restarted"),
-            ReconnectReason.ResolvedIps => (DisconnectReason.UnknownDisconnect, "Success"),
-            ReconnectReason.DeviceStolen => (DisconnectReason.KapeExpired, string.Empty),
-            ReconnectReason.DeviceLostInternet => (DisconnectReason.OtherError, string.Empty),
+            ReconnectReason.Init => (DisconnectReason.UnknownDisconnect, "Service restarted"),
+            ReconnectReason.Success => (DisconnectReason.UnknownDisconnect, "Success"),
+            ReconnectReason.ServerGoodbye => (DisconnectReason.KapeExpired, string.Empty),
+            ReconnectReason.Error => (DisconnectReason.OtherError, string.Empty),
             _ => (DisconnectReason.OtherError, $"Unknown reason: {state.Reason}"),
         };
     }

@@ -16,7 +16,7 @@ public partial class Client : IClient {
 	public async Task<Reason?> SubmitSpeedTestResultAsync(string testResult) {
 		var t = new TaskCompletionSourceWithAsyncDelegate<Reason?, XcClientSubmitSpeedTestCbT>();
 
-		// A null testResult throws NullReferenceException here, before the native call.
+		// A null testResult throws ArgumentNullException here, before the native call.
 		XcImpl.client.XcClientSubmitSpeedTestResult(impl, testResult, System.Text.Encoding.UTF8.GetByteCount(testResult), IntPtr.Zero, t.WithDelegate(
 		(IntPtr _, XcClientReason impl_reason) => {
 			try {

@@ -1,3 +1,4 @@
+using BrabeZa.Common.Shared.Extensions;
 using System;
 using System.Threading.Tasks;
 using BrabeZa.AppService.Implementation.SharedLibrary;
@@ -23,21 +24,19 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
         private readonly IWmiService _wmiService;
         private readonly IReadOnlyClassesRegistryStorage _classesStorage;
         private readonly IVpnSignOutManager _signOutManager;
-        private readonly ISoldavelInitializer _soldavelInitializer;
         public event Action<ActivationStateReply> ActivationStateChanged;
         public event Action<Subscription> SubscriptionChanged;
 
         public ActivationStateReply CurrentActivationState { get; private set; }
         public Subscription CurrentSubscription { get; private set; }
 
-        public VpnAccountManager(IXcClientManager xcClientManager, ILogger<VpnAccountManager> logger, IOemService oemService, IWmiService wmiService, IReadOnlyClassesRegistryStorage classesStorage, ISoldavelInitializer soldavelInitializer, IVpnSignOutManager signOutManager)
+        public VpnAccountManager(IXcClientManager xcClientManager, ILogger<VpnAccountManager> logger, IOemService oemService, IWmiService wmiService, IReadOnlyClassesRegistryStorage classesStorage, IVpnSignOutManager signOutManager)
         {
             _client = xcClientManager.GetClient();
             _logger = logger;
             _oemService = oemService;
             _wmiService = wmiService;
             _classesStorage = classesStorage;
-            _soldavelInitializer = soldavelInitializer;
             _signOutManager = signOutManager;
             // With no client, neither event is hooked up and both current states stay null.
             if (_client != null)
@@ -88,7 +87,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
                 // The upper-cased manufacturer name is sent as the OEM field and also forms the
                 // campaign tag, e.g. "ABC" gives "ABC_trial".
                 var oemManufacturer = oemSettings.ToString().ToUpper();
-                var idSignature = _classesStorage.LoadKeyName("XDeviceIDSig");
+                var idSignature = _classesStorage.LoadKeyName("XDeviceIDSig", 0);
                 var manufacturer = _wmiService.GetManufacturer();
                 var uuid = _wmiService.GetComputerUuid();
                 var platform = _wmiService.GetPlatform();
@@ -132,13 +131,11 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
                     // this point, so the refresh runs only on a transition into Activated.
                     if (state == Xc.ActivationState.Activated && CurrentActivationState?.ActivationState != ActivationStateReply.Types.ActivationState.Activated)
                         // refresh subscription when transitioning to activated from some other state
-                        await _client.MaybeRefreshAsync(Xc.RefreshType.Subscription).ConfigureAwait(false);
-                    if (state == Xc.ActivationState.Activated)
-                        _soldavelInitializer.Initialize(_client.SoldavelManager);
-                    // The current state is assigned only after the refresh and initialisation
-                    // finish, so listeners see Activated once subscription data has been
+                        await _client.MaybeRefreshAsync(Xc.RefreshType.ForceSubscription).ConfigureAwait(false);
+                    // The current state is assigned only after the refresh
+                    // finishes, so listeners see Activated once subscription data has been
                     // requested.
-                    CurrentActivationState = new ActivationStateReply { ActivationState = ((int)state).ToState(), Reason = ((int)reason).ToReason() };
+                    CurrentActivationState = new ActivationStateReply { ActivationState = state.ToGrpcObject(), Reason = reason.ToGrpcObject() };
                     // signal change
                     ActivationStateChanged?.Invoke(CurrentActivationState);
                     // In these states there is no usable subscription, so a stale one is cleared

@@ -12,6 +12,7 @@ using Xc;
 using Xc.Soldavel;
 using DisconnectReply = BrabeZa.AppService.Grpc.DisconnectReply;
 using DisconnectRequest = BrabeZa.VpnService.Grpc.DisconnectRequest;
+using VpnProtocol = Xc.VpnProtocol;
 
 namespace BrabeZa.AppService.Implementation.Vpn.Connection
 {
@@ -64,8 +65,9 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
         public IVpnEndpoint RequestedEndpoint { get; }
         public LightwayCipherParameter Cipher { get; }
         public IVpnEndpoint ConnectedEndpoint { get; private set; }
+        public VpnProtocol? ConnectedProtocol => ConnectedEndpoint?.Protocol;
 
-        public async Task<VpnConnectionResult> ConnectAsync(CancellationToken cancellationToken = default)
+        public async Task<VpnConnectionResult> ConnectAsync(ConnectReason connectReason, CancellationToken cancellationToken = default)
         {
             // Stops a second ConnectAsync from starting while the endpoint loop is running.
             if (_isConnecting)
@@ -76,7 +78,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
             }
 
             _logger.LogInformation("SOLDAVEL: Connection Begin");
-            _connectionId = _client.SoldavelManager.ConnectionBegin(SessionId, ConnectReason.CR_USER, Place, ConnectionMethod.CM_MANUAL);
+            _connectionId = _client.SoldavelManager.ConnectionBegin(SessionId, connectReason, Place, ConnectionMethod.Serial);
 
             _isConnecting = true;
             VpnConnectionResult connectionResult;
@@ -88,7 +90,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
                 // with NoEndpoint unless an endpoint was requested.
                 if (endpoints.Count == 0)
                 {
-                    await _client.MaybeRefreshAsync(RefreshType.RT_NORMAL, cancellationToken);
+                    await _client.MaybeRefreshAsync(RefreshType.Default, cancellationToken);
                     endpoints = _client.GenerateVpnEndpoints(Place);
                 }
 
@@ -123,7 +125,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
 
                     retryCount++;
 
-                    _networkLockSession.ConnectionAttemptStart(endpoint);
+                    _networkLockSession.ConnectionAttemptStart(new List<IVpnEndpoint> { endpoint });
                     _logger.LogInformation("Creating new VpnConnectionAttempt");
 
                     var attempt = new VpnConnectionAttempt(
@@ -183,7 +185,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
                 _logger.LogError(e, "Error connecting");
                 _networkLockSession.ConnectionEnd();
                 Disconnect();
-                _client.SoldavelManager.ConnectionEnd(_connectionId, DisconnectReason.DR_ERROR_CONNECTING, string.Empty);
+                _client.SoldavelManager.ConnectionEnd(_connectionId, DisconnectReason.ConnectionError, string.Empty);
                 connectionResult = VpnConnectionResult.Error;
             }
             finally
@@ -196,7 +198,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
             return connectionResult;
         }
 
-        public DisconnectReply Disconnect(DisconnectReason reason)
+        public DisconnectReply Disconnect(DisconnectReason reason, string reasonDetails = "")
         {
             var r = Disconnect();
 
@@ -205,7 +207,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
 
             _logger.LogInformation($"SOLDAVEL: Connection end, {reason}");
 
-            _client.SoldavelManager.ConnectionEnd(_connectionId, reason, string.Empty);
+            _client.SoldavelManager.ConnectionEnd(_connectionId, reason, reasonDetails);
             // Resets the id so the ended connection is no longer referred to by a later call.
             _connectionId = 0;
             return r;

@@ -20,7 +20,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
         private readonly IXcClientManager _xcClientManager;
         private readonly IVpnServiceEventSink _vpnServiceEventSink;
         private readonly INetworkLockService _networkLockService;
-        private readonly IDnsService _dnsService;
+        private readonly IPkfNetworkLockService _pkfNetworkLockService;
         private readonly IParameterService _parameterService;
         private readonly IAccdService _accdService;
         private readonly VpnService.Grpc.VpnService.VpnServiceClient _vpnServiceClient;
@@ -31,7 +31,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
             IXcClientManager xcClientManager,
             IVpnServiceEventSink vpnServiceEventSink,
             INetworkLockService networkLockService,
-            IDnsService dnsService,
+            IPkfNetworkLockService pkfNetworkLockService,
             IParameterService parameterService,
             IAccdService accdService)
         {
@@ -42,7 +42,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
             _xcClientManager = xcClientManager;
             _vpnServiceEventSink = vpnServiceEventSink;
             _networkLockService = networkLockService;
-            _dnsService = dnsService;
+            _pkfNetworkLockService = pkfNetworkLockService;
             _parameterService = parameterService;
             _accdService = accdService;
         }
@@ -57,10 +57,10 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
         {
             // The cipher is read on each Create, so a changed setting applies to the next
             // connection.
-            var cipher = _parameterService.GetParameter(ParameterName.PvpnCipher).LightwayCipher;
+            var cipher = _parameterService.GetParameter(ParameterName.LightwayCipher).LightwayCipher;
             // This wrapper is separate from the session's own one but drives the same lock and DNS
             // services with the same flags.
-            var networkLockSession = new NetworkLockSession(networkLockEnabled, unblockLan, _networkLockService, _dnsService);
+            var networkLockSession = new NetworkLockSession(networkLockEnabled, unblockLan, _networkLockService, _pkfNetworkLockService);
             return new VpnConnection(
                 sessionId,
                 place,

@@ -7,10 +7,6 @@ namespace BrabeZa.Client.EngineProxy.Services.Update
         /// <summary>
         /// Value observables let callers read the latest value and also subscribe to changes.
         /// </summary>
-        IValueObservable<AppUpdate> AppUpdate { get; }
-
         IValueObservable<LatestApp> LatestApp { get; }
-
-        AppUpdate GetAppUpdate();
     }
 }

@@ -9,7 +9,7 @@ namespace BrabeZa.Client.Engine.Dto {
         /// <summary>
         /// No JsonProperty, so the serializer uses the member name "Location".
         /// </summary>
-        public Location Location { get; set; }
+        public Services.Location Location { get; set; }
     }
 
     public class ConnectReply {

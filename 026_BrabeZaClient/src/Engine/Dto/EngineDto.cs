@@ -44,7 +44,7 @@ namespace BrabeZa.Client.Engine.Dto
     /// </summary>
     public class ServiceStateChangedData
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<ServiceStateChangedData>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<ServiceStateChangedData>();
 
         [JsonProperty("newstate")]
         public ServiceStatusEnum Newstate { get; set; }

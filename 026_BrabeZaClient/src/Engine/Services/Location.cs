@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrabeZa.Common.Shared.Extensions;
+using BrabeZa.Utils;
 
 namespace BrabeZa.Client.Engine.Services {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using BrabeZa.Client.Engine;
-using BrabeZa.Client.Installer;
 using BrabeZa.Utils;
 using BrabeZa.Client.Proteus.Adapter.Transport.DataProxies;
 

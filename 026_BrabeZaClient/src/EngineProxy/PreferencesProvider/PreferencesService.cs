@@ -1,7 +1,6 @@
 using System;
 using System.Reactive.Linq;
 using BrabeZa.Client.EngineProxy.PreferencesProvider;
-using BrabeZa.Client.Installer;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Utils;
 using Common.Logging;

@@ -1,5 +1,4 @@
 using System;
-using BrabeZa.Client.Installer;
 using BrabeZa.Utils;
 using BrabeZa.Utils.Persistance;
 using Preferences = BrabeZa.Client.Engine.Preferences;

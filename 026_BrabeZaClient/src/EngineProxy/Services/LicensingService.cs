@@ -20,7 +20,7 @@ namespace BrabeZa.Client.EngineProxy.Services
         public bool IsLastAutoBillFailure { get; set; }
         public bool IsPasswordSet { get; set; }
         public IapType IapType { get; set; }
-        public bool IsIap { get { return IapType != IapType.NOT_IAP; } }
+        public bool IsIap { get { return IapType != IapType.None; } }
 
         public IDictionary<string, string> ExperimentBuckets { get; set; } = new Dictionary<string, string>();
 

@@ -817,6 +817,21 @@ namespace BrabeZa.Client.EngineProxy.Services
         }
 
         /// <summary>
+        /// The same for location ids: ids not in the last load are skipped; order follows the input.
+        /// </summary>
+        private List<Location> SliceLocations(IEnumerable<string> locationIds)
+        {
+            if (locationIds == null || _unfilteredLocationsLookup == null)
+            {
+                return new List<Location>();
+            }
+
+            return locationIds.Where(_unfilteredLocationsLookup.ContainsKey)
+                              .Select(id => _unfilteredLocationsLookup[id])
+                              .ToList();
+        }
+
+        /// <summary>
         /// The selection follows the smart location only when the user had the old default selected
         /// and the default's name actually changed. While connected, the change is deferred and
         /// applied at the next NotConnected status.

@@ -7,6 +7,7 @@ using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Common.Shared.Extensions;
 using BrabeZa.Utils;
+using BrabeZa.Client.Proteus.Adapter.Transport.Extensions;
 using Newtonsoft.Json;
 
 namespace BrabeZa.Client.EngineProxy.Services

@@ -122,7 +122,8 @@ namespace BrabeZa.Client.EngineProxy.Services
         {
             var reply = _engineService.SendSetPasswordEmail();
             Log.Debug("Result of SendSetPasswordEmail is " + reply?.ErrorMessage);
-            return string.IsNullOrEmpty(reply.ErrorMessage);
+            // The App Service has no set-password e-mail call, so the reply is null: a failure.
+            return reply != null && string.IsNullOrEmpty(reply.ErrorMessage);
         }
     }
 }

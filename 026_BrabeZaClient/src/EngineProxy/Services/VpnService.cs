@@ -8,6 +8,9 @@ using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Common.Shared.Extensions;
 using BrabeZa.Utils;
+using ILog = Common.Logging.ILog;
+using LogManager = Common.Logging.LogManager;
+using Location = BrabeZa.Client.Engine.Services.Location;
 
 namespace BrabeZa.Client.EngineProxy.Services
 {
@@ -79,7 +82,7 @@ namespace BrabeZa.Client.EngineProxy.Services
         public void Disconnect()
         {
             _engineService.Disconnect();
-            _eventAggregator.PublishOnUIThread(new DisconnectRequestedEvent());
+            _eventAggregator.PublishOnUIThreadAsync(new DisconnectRequestedEvent());
         }
 
         /// <summary>

@@ -23,6 +23,7 @@ using BrabeZa.AppService.Implementation.Vpn.Connection;
 using BrabeZa.AppService.Implementation.Vpn.RecentLocation;
 using BrabeZa.AppService.Implementation.Vpn.Session;
 using BrabeZa.Common;
+using BrabeZa.Common.Grpc;
 using BrabeZa.Common.Logging;
 using BrabeZa.Common.Management;
 using BrabeZa.Common.Networking;
@@ -57,6 +58,7 @@ using System.Diagnostics;
 using System.ServiceProcess;
 using uniffi.dalnelor_instance_discovery;
 using ServiceType = BrabeZa.Common.Shared.IO.ServiceType;
+using ApiEndpointOptions = BrabeZa.AppService.Implementation.SharedLibrary.ApiEndpointOptions;
 
 namespace BrabeZa.AppService
 {
@@ -71,7 +73,7 @@ namespace BrabeZa.AppService
 
         public override string ServiceDescription => "Application Service";
 
-        public override ServiceType ServiceType => ServiceType.Win32ShareProcess;
+        public override ServiceType ServiceType => ServiceType.AppService;
 
         public event Action? SystemWake;
 
@@ -181,7 +183,6 @@ namespace BrabeZa.AppService
 
             services.AddSingleton<ICryptographyWrapper, CryptographyWrapper>();
             services.AddSingleton<IEncryptionService, EncryptionService>();
-            services.AddSingleton<IDeviceConfigurationHelper, DeviceConfigurationHelper>();
             services.AddSingleton<IOemService, OemService>();
             services.AddSingleton<IWindowsSystemService, WindowsSystemService>();
 
@@ -208,7 +209,6 @@ namespace BrabeZa.AppService
 
             services.AddSingleton<IVpnSessionFactory, VpnSessionFactory>();
             services.AddSingleton<IVpnConnectionFactory, VpnConnectionFactory>();
-            services.AddSingleton<IVpnConnectionAttemptFactory, VpnConnectionAttemptFactory>();
             services.AddSingleton<IVpnConnectionManager, VpnConnectionManager>();
             services.AddSingleton<IVpnConnectionStateManager, VpnConnectionStateManager>();
             services.AddSingleton<IVpnProtocolManager, VpnProtocolManager>();
@@ -326,7 +326,7 @@ namespace BrabeZa.AppService
             var versionHelper = ServiceProvider.GetRequiredService<IAppVersionHelper>();
             var buildConfigurationHelper = ServiceProvider.GetRequiredService<IBuildConfigurationHelper>();
 
-            options.AppVersionNumber = versionHelper.Version.ToString(4);
+            options.AppVersionNumber = versionHelper.Version;
             options.AppVersionName = versionHelper.VersionWithBuildFlavor;
             options.DownloadPath = new DiskLocation(DiskArea.WindowsCommonResources, "Icons").ToString();
 

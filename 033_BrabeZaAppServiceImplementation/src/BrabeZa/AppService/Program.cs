@@ -23,11 +23,12 @@ namespace BrabeZa.AppService
             bool isWindowsService = WindowsServiceHelpers.IsWindowsService();
             var service = new AppService();
 
-            // Under the service control manager the host must go through ServiceBase.Run; from a
-            // console the same service runs directly with the given arguments.
+            // Under the service control manager the host must go through ServiceBase.Run (reached
+            // through the service's own type, whichever ServiceBase it derives from); from a console
+            // the same service runs directly with the given arguments.
             if (isWindowsService)
             {
-                ServiceBase.Run(service);
+                AppService.Run(service);
             }
             else
             {

@@ -38,7 +38,7 @@ namespace BrabeZa.AppService.Implementation.Services.Dip
             _logger = logger;
             _taskFactory = taskFactory;
 
-            _featureProvider.FeatureChanged += () => FeatureProviderOnFeatureChanged(_featureProvider.GetFeatures());
+            _featureProvider.FeatureChanged += FeatureProviderOnFeatureChanged;
             // Runs once at construction so a loop starts if both flags are already on.
             UpdateHasDip();
         }

@@ -24,11 +24,11 @@ namespace BrabeZa.AppService.Implementation.Services.FeatureFlags
             _entitlementsProvider = entitlementsProvider;
             _featureConverter = featureConverter;
             _featureFlagProvider = featureFlagProvider;
-            _entitlementsProvider.EntitlementChanged += _ => FeatureChanged?.Invoke();
-            _featureFlagProvider.FeatureFlagsChanged += _ => FeatureChanged?.Invoke();
+            _entitlementsProvider.EntitlementChanged += _ => FeatureChanged?.Invoke(GetFeatures());
+            _featureFlagProvider.FeatureFlagsChanged += _ => FeatureChanged?.Invoke(GetFeatures());
         }
 
-        public event Action FeatureChanged;
+        public event Action<IEnumerable<Feature>> FeatureChanged;
 
         public IEnumerable<Feature> GetFeatures()
         {
@@ -73,7 +73,7 @@ namespace BrabeZa.AppService.Implementation.Services.FeatureFlags
                 _overriddenFeatures = features.ToList();
             }
 
-            FeatureChanged?.Invoke();
+            FeatureChanged?.Invoke(GetFeatures());
         }
     }
 }

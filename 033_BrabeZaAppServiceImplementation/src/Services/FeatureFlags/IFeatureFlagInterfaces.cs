@@ -23,12 +23,6 @@ namespace BrabeZa.AppService.Implementation.Services.FeatureFlags
         void Stop();
     }
 
-    public interface IFeatureFlagProvider
-    {
-        event Action<List<string>> FeatureFlagsChanged;
-
-        T GetFlag<T>(string flagKey);
-    }
 
     /// <summary>
     /// The last known flag values, keyed by flag; raises FeatureFlagsChanged with the keys that changed.

@@ -9,6 +9,7 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Linq;
 using Xc;
+using VpnRoot = BrabeZa.AppService.Grpc.VpnRoot;
 
 namespace BrabeZa.AppService.Implementation.Services.Migration
 {
@@ -39,7 +40,7 @@ namespace BrabeZa.AppService.Implementation.Services.Migration
             IVpnLocationManager locationManager)
         {
             _logger = logger ?? throw new ArgumentNullException(nameof(logger));
-            _client = client ?? throw new Exception($"{nameof(XcClientManager)} returned null client"); ;
+            _client = client ?? throw new Exception($"{nameof(SharedLibrary.XcClientManager)} returned null client"); ;
             _diskIOService = diskIOService ?? throw new ArgumentNullException(nameof(diskIOService));
             _engineConverter = engineConverter ?? throw new ArgumentNullException(nameof(engineConverter));
             _parameterService = parameterService ?? throw new ArgumentNullException(nameof(parameterService));
@@ -56,7 +57,7 @@ namespace BrabeZa.AppService.Implementation.Services.Migration
         {
             // Runs asynchronously; Start returns immediately and TryMigrate runs on a continuation
             // after the state leaves UNKNOWN.
-            _client.WaitForState(x => x != ActivationState.UNKNOWN)
+            _client.WaitForState(x => x != ActivationState.Uninitialized)
                 .ContinueWith(state =>
                 {
                     TryMigrate(state.Result);
@@ -95,7 +96,7 @@ namespace BrabeZa.AppService.Implementation.Services.Migration
 
             // Favourites are migrated only for a registered client; otherwise the file is left in
             // place for a later start.
-            if (_diskIOService.IsFileExists(_favoriteCountriesFile) && state == ActivationState.REGISTERED)
+            if (_diskIOService.IsFileExists(_favoriteCountriesFile) && state == ActivationState.Activated)
             {
                 ScheduleFavoriteCountriesMigration();
             }

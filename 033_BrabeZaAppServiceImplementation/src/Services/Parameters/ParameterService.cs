@@ -113,7 +113,7 @@ namespace BrabeZa.AppService.Implementation.Services.Parameters
             try
             {
                 // Applies only when stored settings exist and Lightway Turbo is enabled in them.
-                if (parameters.Any() && _parameters == null && GetParameterByName(ParameterName.FeaturesLightwayTurbo, parameters).EnableLightwayTurbo)
+                if (parameters.Any() && _parameters == null && GetParameterByName(ParameterName.EnableLightwayTurbo, parameters).EnableLightwayTurbo)
                 {
                     if (parameters.All(x => x.ParameterCase != Parameter.ParameterOneofCase.PkfTunnels))
                     {

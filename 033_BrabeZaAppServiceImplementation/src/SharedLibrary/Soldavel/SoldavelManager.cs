@@ -96,7 +96,7 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary.Soldavel
 
         /// <summary>
         /// Rebinds to a new client. Reporting pauses until that client reports
-        /// ACTIVATION_STATE_YES. newClient must not be null, and oldClient may be null on the first
+        /// Activated. newClient must not be null, and oldClient may be null on the first
         /// switch.
         /// </summary>
         public void SwitchClient(IClient oldClient, IClient newClient)
@@ -367,7 +367,7 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary.Soldavel
         {
             // Initialises only on the first transition to activated. Later activation events are
             // ignored until SwitchClient resets _initialized.
-            if (!_initialized && state == ActivationState.ACTIVATION_STATE_YES)
+            if (!_initialized && state == ActivationState.Activated)
             {
                 Initialize();
             }

@@ -41,7 +41,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Connection
         public PkfNetworkLockMode RetrieveNetworkLockConfig()
         {
             var networkLockIsOn = _parameterService.GetParameter(ParameterName.NetworkLockEnabled).NetworkLockEnabled;
-            var networkLockAllowLocalTraffic = _parameterService.GetParameter(ParameterName.NetworkLockAllowLan).NetworkLockAllowLocal;
+            var networkLockAllowLocalTraffic = _parameterService.GetParameter(ParameterName.NetworkLockAllowLocal).NetworkLockAllowLocal;
 
             return networkLockIsOn
                 ? networkLockAllowLocalTraffic

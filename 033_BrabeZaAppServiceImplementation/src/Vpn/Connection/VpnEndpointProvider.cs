@@ -1,3 +1,4 @@
+using BrabeZa.AppService.Implementation.KapeTokenLibrary;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -51,7 +52,7 @@ internal class VpnEndpointProvider : IVpnEndpointProvider
     /// </summary>
     public async Task<List<IVpnEndpoint>> GetEndpointsAsync(IPlace place, CancellationToken cancellationToken)
     {
-        var protocol = _parameterService.GetParameter(ParameterName.ProtocolToUse)?.Protocol;
+        var protocol = _parameterService.GetParameter(ParameterName.Protocol)?.Protocol;
         // Split tunnelling counts as on for every mode except None and Autoexclude.
         var isSplitTunnelingEnabled = !_parameterService.GetParameter(ParameterName.SplitTunnelMode).SplitTunnelMode.IsOneOf(SplitTunnelMode.None, SplitTunnelMode.Autoexclude);
         if (place is XvPlace xvPlace && xvPlace.IsDip)
@@ -174,7 +175,7 @@ internal class VpnEndpointProvider : IVpnEndpointProvider
     /// </summary>
     private IEnumerable<IVpnEndpoint>? GetClientSdkEndpoints(uint placeId)
     {
-        var protocol = _parameterService.GetParameter(ParameterName.ProtocolToUse).Protocol;
+        var protocol = _parameterService.GetParameter(ParameterName.Protocol).Protocol;
         if (protocol is Protocol.Auto or Protocol.BrabeZaClientApi)
         {
             _logger.LogInformation("Retrieving information from client sdk");

@@ -10,6 +10,8 @@ using BrabeZa.Common.Shared.Persistence;
 using KAPE.Updater.Extensions;
 
 using Xc;
+using Location = BrabeZa.AppService.Grpc.Location;
+using Country = BrabeZa.AppService.Grpc.Country;
 
 namespace BrabeZa.AppService.Implementation.Vpn.RecentLocation
 {

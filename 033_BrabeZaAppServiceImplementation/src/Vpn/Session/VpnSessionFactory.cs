@@ -55,8 +55,8 @@ namespace BrabeZa.AppService.Implementation.Vpn.Session
             // Lock settings are read at creation, so a parameter change applies only to sessions
             // created afterwards.
             var nls = new NetworkLockSession(
-                _parameterService.GetParameter(ParameterName.PropertyNetworkLock).NetworkLockEnabled,
-                _parameterService.GetParameter(ParameterName.PropertyNetworkLockAllowLocal).NetworkLockAllowLocal,
+                _parameterService.GetParameter(ParameterName.NetworkLockEnabled).NetworkLockEnabled,
+                _parameterService.GetParameter(ParameterName.NetworkLockAllowLocal).NetworkLockAllowLocal,
                 _networkLockService, _pkfNetworkLockService);
             var deviceConnectLimitHelper =  new DeviceConnectionLimitHelper(
                 _loggerFactory.CreateLogger<DeviceConnectionLimitHelper>(),

@@ -1,7 +1,7 @@
 using System;
 using Common.Logging;
 using BrabeZa.AppService.Grpc;
-using BrabeZa.Client.Installer;
+using BrabeZa.Client.Engine.Errors;
 using BrabeZa.Common.Shared.Configuration;
 using BrabeZa.Common.Shared.IO;
 using BrabeZa.Utils.Persistance;
@@ -16,38 +16,41 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport
         private readonly IDiskIOService _diskIoService;
         private readonly ITypedStorage<AppServicePortConfiguration> _jsonStorage;
         private static string _accessToken;
-        private Lazy<AppServiceClient> _client;
+        private readonly object _lock = new object();
+        private AppServiceClient _client;
+        private const int MaxAttempts = 3;
         private static readonly ILog Log = LogManager.GetLogger<AppServiceClientFactory>();
 
         public NetFrameworkAppServiceClientFactory(IDiskIOService diskIoService, ITypedStorage<AppServicePortConfiguration> jsonStorage)
         {
             _diskIoService = diskIoService;
             _jsonStorage = jsonStorage;
-            // Thread-safe lazy creation means concurrent first callers share one connection
-            // attempt and the rest block until it finishes.
-            _client = new Lazy<AppServiceClient>(LoadClient, true);
         }
 
         /// <summary>
-        /// True only after a connection succeeded; a failed attempt leaves it false because
-        /// LoadClient never returns without connecting.
+        /// True only after a connection succeeded; a failed attempt leaves it false.
         /// </summary>
-        public bool IsClientReady => _client.IsValueCreated;
+        public bool IsClientReady => _client != null;
 
         /// <summary>
-        /// The flag is ignored; both overloads block until connected.
+        /// Concurrent first callers share one connection attempt and the rest block until it
+        /// finishes. A failure is not kept: the next call tries again. With waitForSuccess the
+        /// attempt is repeated up to MaxAttempts times, else it is made once.
         /// </summary>
         public AppServiceClient GetClient(bool waitForSuccess)
         {
-            return _client.Value;
+            lock (_lock)
+            {
+                return _client ?? (_client = LoadClient(waitForSuccess ? MaxAttempts : 1));
+            }
         }
 
         public AppServiceClient GetClient()
         {
-            return _client.Value;
+            return GetClient(true);
         }
 
-        private AppServiceClient LoadClient()
+        private AppServiceClient LoadClient(int maxAttempts)
         {
             var diskLocation = new DiskLocation(DiskArea.Public, "AccessTokens", "AppService_AccessToken");
             if (!_diskIoService.IsFileExists(diskLocation.ToString()))
@@ -60,8 +63,8 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport
             Channel channel = null;
             bool connected = false;
             
-            // keep trying until the grpc server loads and we can connect
-            while (!connected)
+            // keep trying until the grpc server loads and we can connect, or the attempts run out
+            for (var attempt = 1; !connected; attempt++)
             {
                 try
                 {
@@ -73,11 +76,15 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport
                     channel.ConnectAsync(DateTime.UtcNow.AddSeconds(20)).Wait();
                     connected = true;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     Log.Info("Unable to connect to server. Refreshing channel and port");
                     // Shutdown is not awaited; the failed channel is released in the background.
                     channel?.ShutdownAsync();
+                    if (attempt >= maxAttempts)
+                    {
+                        throw new XvEngineUnavailableException("Cannot connect to the App Service.", ex);
+                    }
                 }
             }
 
@@ -96,9 +103,10 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport
 
         private SslCredentials GetCredentials()
         {
-            var caTxt = _diskIoService.ReadAllText(ServiceCertPathProvider.LocalServiceCAFile);
-            var cert = _diskIoService.ReadAllText(ServiceCertPathProvider.UnprivilegedCertFile);
-            var key = _diskIoService.ReadAllText(ServiceCertPathProvider.UnprivilegedKeyFile);
+            var certPaths = new ServiceCertPathProvider(ServiceType.AppService);
+            var caTxt = _diskIoService.ReadAllText(certPaths.ServiceCACert);
+            var cert = _diskIoService.ReadAllText(certPaths.ClientCert);
+            var key = _diskIoService.ReadAllText(certPaths.ClientKey);
             return new SslCredentials(caTxt, new KeyCertificatePair(cert, key));
         }
     }

@@ -10,6 +10,8 @@ using BrabeZa.Common.Shared.FeatureFlags;
 
 namespace BrabeZa.Client.Proteus.Adapter.Services.Features
 {
+    using Features = BrabeZa.Common.Shared.Features;
+
     public class FeatureProvider : IClientFeatureProvider
     {
         private static readonly ILog Log = LogManager.GetLogger<FeatureProvider>();

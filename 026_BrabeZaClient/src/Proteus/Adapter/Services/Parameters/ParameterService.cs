@@ -53,7 +53,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Services.Parameters
         /// </summary>
         private IEnumerable<Parameter> UpdateParameters(IEnumerable<Parameter> currentParams,
                                                         IEnumerable<Parameter> newParams) =>
-            newParams.UnionBy(currentParams, x => x.ParameterCase);
+            LinqExtensions.UnionBy(newParams, currentParams, x => x.ParameterCase);
 
     }
 

@@ -5,7 +5,6 @@ using Common.Logging;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
-using BrabeZa.Client.Engine.Interfaces;
 using BrabeZa.Common.Shared;
 using BrabeZa.Common.Shared.Extensions;
 using BrabeZa.Utils;
@@ -13,6 +12,7 @@ using Google.Protobuf.Collections;
 using BrabeZa.Client.Proteus.Adapter.Transport.Extensions;
 using ObjectExtensions = BrabeZa.Utils.ObjectExtensions;
 using PaymentMethod = BrabeZa.Client.Engine.Dto.PaymentMethod;
+using Preferences = BrabeZa.Client.Engine.Preferences;
 using Subscription = BrabeZa.Client.Engine.Dto.Subscription;
 
 namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
@@ -51,8 +51,8 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
                 Status = GetSubscriptionStatus(subscription, activationState),
                 SubscriptionFreeTrialType = subscription.FreeTrialStatus switch
                 {
-                    AppService.Grpc.Subscription.Types.FreeTrialStatus.Single => SubscriptionFreeTrialType.SINGLE_DEVICE,
-                    AppService.Grpc.Subscription.Types.FreeTrialStatus.Multi => SubscriptionFreeTrialType.MULTI_DEVICE,
+                    AppService.Grpc.Subscription.Types.FreeTrialStatus.SingleDevice => SubscriptionFreeTrialType.SINGLE_DEVICE,
+                    AppService.Grpc.Subscription.Types.FreeTrialStatus.MultiDevice => SubscriptionFreeTrialType.MULTI_DEVICE,
                     _ => SubscriptionFreeTrialType.NONE
                 },
                 PlanType = subscription.IsBusiness ? SubscriptionPlanType.BUSINESS : SubscriptionPlanType.RETAIL,
@@ -66,7 +66,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
                 WebsiteUrl = subscription.WebsiteUrl,
                 PaymentMethod = subscription.CurrentPaymentMethod switch
                 {
-                    AppService.Grpc.Subscription.Types.PaymentMethod.AppStoreRenewable => PaymentMethod.App_Store_Auto_Renewable,
+                    AppService.Grpc.Subscription.Types.PaymentMethod.AppStoreAutoRenewable => PaymentMethod.App_Store_Auto_Renewable,
                     AppService.Grpc.Subscription.Types.PaymentMethod.Unknown => PaymentMethod.Unknown,
                     AppService.Grpc.Subscription.Types.PaymentMethod.CreditCard => PaymentMethod.Credit_Card,
                     AppService.Grpc.Subscription.Types.PaymentMethod.Paypal => PaymentMethod.PayPal,
@@ -74,7 +74,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
                     AppService.Grpc.Subscription.Types.PaymentMethod.Android => PaymentMethod.Android,
                     AppService.Grpc.Subscription.Types.PaymentMethod.AppStoreNonRenewable => PaymentMethod.App_Store_Non_Renewable,
                     AppService.Grpc.Subscription.Types.PaymentMethod.Paymentwall => PaymentMethod.PaymentWall,
-                    AppService.Grpc.Subscription.Types.PaymentMethod.ChargebeeCreditCard => PaymentMethod.Chargebee,
+                    AppService.Grpc.Subscription.Types.PaymentMethod.ChargebeeCredit => PaymentMethod.Chargebee,
                     AppService.Grpc.Subscription.Types.PaymentMethod.ChargebeePaypal => PaymentMethod.Chargebee,
                     _ => PaymentMethod.Unknown
                 },
@@ -120,16 +120,14 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             }).ToArray();
 
             // Maps a recent place to a location id: a country yields its first location's id or
-            // null when it has none, which the caller filters out; a smart location yields an
-            // empty string, which is kept in the list. Any other case throws and aborts the whole
-            // conversion.
+            // null when it has none, which the caller filters out. Any other case throws and
+            // aborts the whole conversion.
             static string FindPlace(Place x, int y)
             {
                 return x switch
                 {
                     {PlaceCase: Place.PlaceOneofCase.Country} => x.Country.Locations.FirstOrDefault()?.Id.ToString(),
                     {PlaceCase: Place.PlaceOneofCase.Location} => x.Location.Id.ToString(),
-                    {PlaceCase: Place.PlaceOneofCase.SmartLocation} => string.Empty,
                     _ => throw new ArgumentOutOfRangeException($"Unknown place: {x}")
                 };
             }
@@ -278,6 +276,15 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             }
 
             return SubscriptionStatusType.NONE;
+        }
+
+        private static bool HasSubscription(AppService.Grpc.Subscription subscription, ActivationStateReply.Types.ActivationState activationState)
+        {
+            // Subscription data counts only in the states GetSubscriptionStatus maps.
+            return subscription != null &&
+                   activationState.IsOneOf(ActivationStateReply.Types.ActivationState.Activated,
+                                           ActivationStateReply.Types.ActivationState.Revoked,
+                                           ActivationStateReply.Types.ActivationState.ExpiredSubscription);
         }
 
         private bool GetRenewable(AppService.Grpc.Subscription subscription, ActivationStateReply.Types.ActivationState activationState)

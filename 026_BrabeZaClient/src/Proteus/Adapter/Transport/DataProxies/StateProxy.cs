@@ -52,7 +52,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
 
             // Needs at least one activation and one connection event before any state is produced.
             var combo = activationStateObservable
-                .CombineLatest(connectionStateObservable)
+                .CombineLatest(connectionStateObservable, (a, b) => (a, b))
                 .Select(x => new StateData(x.Item1.ActivationState, x.Item1.Reason, x.Item2.State.Status, x.Item2.State.Reason));
 
             // For each combined state, switch to a stream that replays it on every reset; merged
@@ -64,7 +64,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             // transition.
             var state = mergedState.CombineWithPrevious()
                 .Select(x => _converter.GetState(x.Item1, x.Item2))
-                .CombineLatest(_subscriptionProxy.Subscription)
+                .CombineLatest(_subscriptionProxy.Subscription, (a, b) => (a, b))
                 .SwitchTo(x => x.Item1.Newstate.IsOneOf(ServiceStatusEnum.ServiceStateSubscriptionExpired,
                                                         ServiceStatusEnum.ServiceStateLicenseRevoked,
                                                         ServiceStatusEnum.ServiceStateActivated,
@@ -75,9 +75,9 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
                                                         ServiceStatusEnum.ServiceStateConnected,
                                                         ServiceStatusEnum.ServiceStateDisconnecting,
                                                         ServiceStatusEnum.ServiceStateConnectionErrorDipServerOffline)
-                               && x.Item2.Status == SubscriptionStatusEnum.SubscriptionStatusUnknown
+                               && x.Item2.Status == SubscriptionStatusType.NONE
                                 ? _subscriptionProxy.Subscription
-                                    .FirstOrEmpty(subscr => subscr.Status != SubscriptionStatusEnum.SubscriptionStatusUnknown)
+                                    .FirstOrEmpty(subscr => subscr.Status != SubscriptionStatusType.NONE)
                                     .Select(_ => x.Item1)
                                 : Observable.Return(x.Item1))
                 .StartWith(new ServiceStateChangedData

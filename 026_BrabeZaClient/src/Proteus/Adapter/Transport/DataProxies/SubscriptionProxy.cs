@@ -3,6 +3,7 @@ using System.Reactive.Linq;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Utils.Reactive;
+using Subscription = BrabeZa.Client.Engine.Dto.Subscription;
 
 namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
 {
@@ -36,7 +37,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             // CombineLatest emits nothing until both the subscription and the activation events
             // have fired at least once, so the StartWith value is what observers see until then.
             return getSubscriptionObservable
-                .CombineLatest(activationStateObservable)
+                .CombineLatest(activationStateObservable, (a, b) => (a, b))
                 .Select(x => _converter.GetSubscription(x.Item1.Subscription,
                                                         x.Item2.ActivationState))
                 .StartWith(new Subscription {Status = SubscriptionStatusType.NONE});

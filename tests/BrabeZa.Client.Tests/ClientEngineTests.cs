@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using BrabeZa.AppService.Grpc;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Common.Shared.FeatureFlags;
+using BrabeZa.Common.Shared.IO;
+using BrabeZa.Utils;
+using Xunit;
+using Location = BrabeZa.Client.Engine.Services.Location;
+
+namespace BrabeZa.Client.Tests
+{
+    /// <summary>
+    /// The client engine's jobs, through the objects the WPF client's container creates, against an
+    /// App Service on 127.0.0.1. One class: the tests share the port file, so they run one by one.
+    /// </summary>
+    public class ClientEngineTests
+    {
+        private static IApplicationCoreService Start(EngineHarness harness)
+        {
+            var core = harness.Get<IApplicationCoreService>();
+            core.Initialize();
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
+            return core;
+        }
+
+        private static Location Find(EngineHarness harness, uint id)
+        {
+            var locations = harness.Get<ILocationsService>();
+            Location found = null;
+            EngineHarness.WaitFor(() => (found = locations.RootLocations?.Flatten(x => x.Children)
+                                                        .FirstOrDefault(x => x.Id == id.ToString())) != null, "location " + id);
+            return found;
+        }
+
+        [Fact]
+        public void StatusFollowsTheServiceActivationAndConnectionState()
+        {
+            using var harness = new EngineHarness();
+            var core = Start(harness);
+
+            harness.Service.Connection.Value = TestAppService.InState(ConnectionState.Types.Status.Connected);
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.Connected, "Connected");
+
+            // Activation refused by the service: the status becomes an activation error.
+            harness.Get<ILicensingService>().ActivateWithCode("ABCDEF");
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.ActivationError, "ActivationError");
+
+            harness.Service.Activation.Value = new ActivationStateReply
+            {
+                ActivationState = ActivationStateReply.Types.ActivationState.Error,
+                Reason = ActivationStateReply.Types.Reason.Success
+            };
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotActivated, "NotActivated");
+        }
+
+        [Fact]
+        public void SelectingALocationSetsTheServiceCurrentLocation()
+        {
+            using var harness = new EngineHarness();
+            Start(harness);
+            var london = Find(harness, TestAppService.LondonId);
+
+            var locations = harness.Get<ILocationsService>();
+            locations.SetSelectedLocation(london);
+
+            EngineHarness.WaitFor(() => harness.Service.CurrentLocation.Value.Place.Location?.Id == TestAppService.LondonId, "service location");
+            EngineHarness.WaitFor(() => locations.SelectedLocation?.Id == london.Id, "selected location");
+        }
+
+        [Fact]
+        public void PreferencesRoundTripThroughTheService()
+        {
+            using var harness = new EngineHarness();
+            Start(harness);
+            var preferences = harness.Get<IPreferencesService>();
+            EngineHarness.WaitFor(() => preferences.Preferences?.Protocol == VpnProtocol.Automatic, "preferences");
+
+            var changed = ObjectExtensions.CloneJson(preferences.Preferences);
+            changed.Protocol = VpnProtocol.LightwayUdp;
+            changed.TrafficGuardLevel = 0;
+            preferences.SetPreferences(changed);
+
+            EngineHarness.WaitFor(() => preferences.Preferences?.Protocol == VpnProtocol.LightwayUdp, "protocol read back");
+            Assert.Equal(0, preferences.Preferences.TrafficGuardLevel);
+            Assert.Contains(harness.Service.Parameters.Value.Parameters, x => x.ProtocolCase() == Protocol.LightwayUdp);
+        }
+
+        [Fact]
+        public void ConnectsToTheChosenLocationAndDisconnects()
+        {
+            using var harness = new EngineHarness();
+            var core = Start(harness);
+            var london = Find(harness, TestAppService.LondonId);
+            var vpn = harness.Get<IVpnService>();
+
+            vpn.Connect(london);
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.Connected, "Connected");
+            Assert.Equal(TestAppService.LondonId, harness.Service.ConnectRequests.Single().Location.Id);
+
+            vpn.Disconnect();
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
+        }
+
+        [Fact]
+        public void FeatureFlagsFollowTheService()
+        {
+            using var harness = new EngineHarness();
+            var features = harness.Get<IFeatureProvider>();
+            Assert.False(features.HasFeature(Common.Shared.Features.AutoUpdate));
+
+            Start(harness);
+
+            EngineHarness.WaitFor(() => features.HasFeature(Common.Shared.Features.AutoUpdate), "feature flag");
+        }
+
+        [Fact]
+        public void ClientFactoryTriesAgainAfterAFailureAndSetPasswordEmailReportsFailure()
+        {
+            using var harness = new EngineHarness();
+            var io = new DiskIOService();
+            var tokenFile = new DiskLocation(DiskArea.Public, "AccessTokens", "AppService_AccessToken");
+            var token = io.ReadAllText(tokenFile);
+            var factory = harness.Get<IAppServiceClientFactory>();
+
+            io.DeleteFile(tokenFile);
+            try
+            {
+                Assert.Throws<InvalidOperationException>(() => factory.GetClient());
+            }
+            finally
+            {
+                io.WriteAllText(tokenFile, token);
+            }
+
+            Assert.NotNull(factory.GetClient());
+            Assert.True(factory.IsClientReady);
+            // The App Service offers no set-password e-mail.
+            Assert.False(harness.Get<ISupportService>().SendSetPasswordEmail());
+        }
+    }
+
+    internal static class ParameterExtensions
+    {
+        public static Protocol? ProtocolCase(this Parameter parameter) =>
+            parameter.ParameterCase == Parameter.ParameterOneofCase.Protocol ? parameter.Protocol : (Protocol?)null;
+    }
+}
