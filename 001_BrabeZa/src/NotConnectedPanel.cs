@@ -250,7 +250,7 @@ namespace BrabeZa
 			_speedTestButton.BackColor = Color.FromArgb(192, 208, 208);
 			_speedTestButton.CornerRadius = 5;
 			_speedTestButton.DisabledImage = Resource.stb_disabled;
-			_speedTestButton.DisabledImageLayer2 = ((Image)(resources.GetObject("_speedTestButton.DisabledImageLayer2")));
+			_speedTestButton.DisabledImageLayer2 = Resource.stb_disabledl2;
 			_speedTestButton.Enabled = false;
 			_speedTestButton.HoverImage = Resource.stb_hovered;
 			_speedTestButton.Location = new Point(9, 68);
@@ -289,7 +289,7 @@ namespace BrabeZa
 			_recentButton1.BackColor = Color.FromArgb(192, 208, 208);
 			_recentButton1.CornerRadius = 5;
 			_recentButton1.DisabledImage = global::BrabeZa.Properties.Resources.s_disabled;
-			_recentButton1.DisabledImageLayer2 = ((Image)(resources.GetObject("_recentButton1.DisabledImageLayer2")));
+			_recentButton1.DisabledImageLayer2 = Properties.Resources.s_disabledl2;
 			_recentButton1.HoverImage = global::BrabeZa.Properties.Resources.s_hovered;
 			_recentButton1.Location = new System.Drawing.Point(9, 129);
 			_recentButton1.Name = "_recentButton1";
@@ -310,7 +310,7 @@ namespace BrabeZa
 			_recentButton2.BackColor = Color.FromArgb(192, 208, 208);
 			_recentButton2.CornerRadius = 5;
 			_recentButton2.DisabledImage = global::BrabeZa.Properties.Resources.s_disabled;
-			_recentButton2.DisabledImageLayer2 = ((Image)(resources.GetObject("_recentButton2.DisabledImageLayer2")));
+			_recentButton2.DisabledImageLayer2 = Properties.Resources.s_disabledl2;
 			_recentButton2.HoverImage = global::BrabeZa.Properties.Resources.s_hovered;
 			_recentButton2.Location = new System.Drawing.Point(9, 163);
 			_recentButton2.Name = "_recentButton2";
@@ -331,7 +331,7 @@ namespace BrabeZa
 			_recentButton3.BackColor = Color.FromArgb(192, 208, 208);
 			_recentButton3.CornerRadius = 5;
 			_recentButton3.DisabledImage = global::BrabeZa.Properties.Resources.s_disabled;
-			_recentButton3.DisabledImageLayer2 = ((Image)(resources.GetObject("_recentButton3.DisabledImageLayer2")));
+			_recentButton3.DisabledImageLayer2 = Properties.Resources.s_disabledl2;
 			_recentButton3.HoverImage = global::BrabeZa.Properties.Resources.s_hovered;
 			_recentButton3.Location = new System.Drawing.Point(9, 197);
 			_recentButton3.Name = "_recentButton3";

@@ -31,7 +31,7 @@ using ConnectionState = BrabeZa.AppService.Grpc.ConnectionState;
 
 namespace BrabeZa.AppService.Implementation
 {
-    public class AppService : BrabeZa.AppService.Grpc.AppService.AppServiceBase, IAppService
+    public partial class AppService : BrabeZa.AppService.Grpc.AppService.AppServiceBase, IAppService
     {
         private readonly ILogger<AppService> _logger;
         private readonly IVpnConnectionManager _vpnConnectionManager;
@@ -69,7 +69,17 @@ namespace BrabeZa.AppService.Implementation
             IVpnConnectionStateManager vpnConnectionStateManager,
             IVpnReconnectionManager reconnectionManager,
             ISharedLibraryTokenService pwmTokenService,
-            IServicesMonitor servicesMonitor)
+            IServicesMonitor servicesMonitor,
+            Services.FeatureFlags.IFeatureFlagService featureFlagService,
+            Common.Shared.FeatureFlags.IFeatureProvider featureProvider,
+            Services.FeatureFlags.IFeatureProviderOverride featureProviderOverride,
+            Services.Braze.IBrazeService brazeService,
+            KAPE.Updater.Interfaces.IUpdateProvider updateProvider,
+            Updater.IAppActivityManager appActivityManager,
+            IMfaCodeService mfaCodeService,
+            Logging.ICsiReporter csiReporter,
+            Services.Dip.IDipService dipService,
+            NorvalinTokenLibrary.INorvalinSdk norvalinSdk)
         {
             _logger = logger;
             _vpnConnectionManager = vpnConnectionManager;
@@ -88,6 +98,16 @@ namespace BrabeZa.AppService.Implementation
             _vpnConnectionStateManager = vpnConnectionStateManager;
             _pwmTokenService = pwmTokenService;
             _servicesMonitor = servicesMonitor;
+            _featureFlagService = featureFlagService;
+            _featureProvider = featureProvider;
+            _featureProviderOverride = featureProviderOverride;
+            _brazeService = brazeService;
+            _updateProvider = updateProvider;
+            _appActivityManager = appActivityManager;
+            _mfaCodeService = mfaCodeService;
+            _csiReporter = csiReporter;
+            _dipService = dipService;
+            _norvalinSdk = norvalinSdk;
 
             reconnectionManager.Start(_vpnConnectionManager);
         }

@@ -88,7 +88,7 @@ namespace BrabeZa.Client.Tests
 
         public readonly Feed<GetAllFeaturesReply> Features = new Feed<GetAllFeaturesReply>(new GetAllFeaturesReply
         {
-            Features = { new Feature { Type = Common.Shared.Features.SplitTunneling, IsEnabled = true } }
+            Features = { new Feature { Type = Common.Shared.Features.AutoUpdate, IsEnabled = true } }
         });
 
         private readonly Feed<VpnRootReply> _vpnRoot = new Feed<VpnRootReply>(new VpnRootReply { VpnRoot = Root() });

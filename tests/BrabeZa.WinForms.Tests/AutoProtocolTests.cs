@@ -12,7 +12,8 @@ namespace BrabeZa.WinForms.Tests
     /// <summary>
     /// Auto mode walks the protocols in order, each with its number of attempts. The main form
     /// runs its own connect loop (PrimaryConnect); the OpenVPN attempts are ended through the
-    /// proxy's automatic-protocol test mode, and the RAS dials fail at a closed local address.
+    /// proxy's automatic-protocol test mode, and the RAS dials fail at a closed local address, which the form's
+    /// connection watcher reports.
     /// </summary>
     public class AutoProtocolTests
     {
@@ -60,11 +61,8 @@ namespace BrabeZa.WinForms.Tests
                     semaphore.Set();
                 };
                 var dialer = (RasDialer)get("rasDialer");
-                dialer.DialCompleted += (s, e) =>
-                {
-                    attempts.Add(((RasPhoneBook)get("phoneBook")).Entries.Single().VpnStrategy.ToString());
-                    semaphore.Set();
-                };
+                // The form's own watcher of RAS connections ends each failed dial.
+                dialer.DialCompleted += (s, e) => attempts.Add(((RasPhoneBook)get("phoneBook")).Entries.Single().VpnStrategy.ToString());
 
                 var worker = new Thread(() => typeof(MainForm).GetMethod("PrimaryConnect", Any).Invoke(form, null));
                 worker.Start();

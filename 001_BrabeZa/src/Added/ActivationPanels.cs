@@ -102,7 +102,7 @@ namespace BrabeZa
             _header.ForeColor = Color.FromArgb(32, 32, 32);
             _header.Location = new Point(40, 30);
             _header.Name = "_header";
-            _header.Text = "Your BrabeZa account is activated on this computer.";
+            _header.Text = "Your BrabeZa account is activated.";
             _okButton.BackColor = Color.Transparent;
             _okButton.ButtonType = CustomButton.BtnType.MediumGreen;
             _okButton.ForeColor = Color.White;
@@ -149,11 +149,11 @@ namespace BrabeZa
             _exitButton = new CustomButton();
             _tryAgainButton = new CustomButton();
             SuspendLayout();
-            _messageLabel.AutoSize = true;
+            _messageLabel.AutoSize = false;
             _messageLabel.EnableShadow = false;
             _messageLabel.ForeColor = Color.FromArgb(178, 0, 0);
-            _messageLabel.Location = new Point(20, 15);
-            _messageLabel.MaximumSize = new Size(343, 0);
+            _messageLabel.Location = new Point(20, 10);
+            _messageLabel.Size = new Size(343, 75);
             _messageLabel.Name = "_messageLabel";
             _messageLabel.Text = "Sorry, we ran into an error trying to configure your account on this computer.";
             _exitButton.BackColor = Color.Transparent;

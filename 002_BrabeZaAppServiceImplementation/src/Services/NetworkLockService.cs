@@ -8,6 +8,8 @@ using System;
 using System.Collections.Generic;
 using Xc;
 using ConnectionState = BrabeZa.VpnService.Grpc.ConnectionState;
+using AdapterType = BrabeZa.Common.Networking.AdapterType;
+using VpnProtocol = Xc.VpnProtocol;
 
 namespace BrabeZa.AppService.Implementation.Services
 {
@@ -23,9 +25,9 @@ namespace BrabeZa.AppService.Implementation.Services
         /// </summary>
         private readonly Dictionary<int, int> _fdFilterMap = new Dictionary<int, int>();
         private ConnectionState _connectionState;
-        private int? _allowIpFilter = null;
+        private List<int> _allowIpFilters = new List<int>();
         private int? _allowTunnelFilter = null;
-        private AdapterType _currentConnectionAdapterType = AdapterType.Ethernet;
+        private AdapterType _currentConnectionAdapterType = AdapterType.Internet;
         private List<RouteRequest> _addedRoutes = new List<RouteRequest>();
 
         /// <summary>
@@ -62,35 +64,51 @@ namespace BrabeZa.AppService.Implementation.Services
             eventSink.VpnConnectionStateChanged += (reply) => _connectionState = reply.State;
         }
 
-        public void SessionStart()
+        public bool IsActive { get; private set; }
+
+        public bool SessionStart()
         {
             // Starts the session by clearing every filter and blocking all traffic. The later
             // Allow calls add exceptions on top of this block.
             var result = _systemServiceClient.ClearAndBlockAll(new Empty());
             _logger.LogInformation($"NETWORKLOCK: Adding BlockAll filter. Handle: {result.FilterHandle}");
+            IsActive = result.ErrorCode == 0;
+            return IsActive;
         }
 
-        public void ConnectionAttemptStart(IVpnEndpoint vpnEndpoint)
+        public bool ConnectionAttemptStart(List<IVpnEndpoint> vpnEndpoints)
         {
-            // This is stored here so that sockets created during the attempt look up the right
-            // adapter type.
-            _currentConnectionAdapterType = ProtocolAdapterMapping.ProtocolToAdapterType(vpnEndpoint.Protocol);
-            var result = _systemServiceClient.AllowSpecificIp(new AllowSpecificIpRequest() { Ip = vpnEndpoint.IP });
-            _logger.LogInformation($"NETWORKLOCK: Adding AllowSpecificIp filter to allow traffic to {vpnEndpoint.IP}. Handle: {result.FilterHandle}");
-            // Only one server exception is tracked. A second attempt without a fail or end in
-            // between overwrites this handle, and the earlier filter is left in place.
-            _allowIpFilter = result.FilterHandle;
+            var success = true;
+            foreach (var vpnEndpoint in vpnEndpoints)
+            {
+                // This is stored here so that sockets created during the attempt look up the right
+                // adapter type.
+                _currentConnectionAdapterType = ProtocolAdapterMapping.ProtocolToAdapterType(vpnEndpoint.Protocol);
+                var result = _systemServiceClient.AllowSpecificIp(new AllowSpecificIpRequest() { Ip = vpnEndpoint.IP });
+                _logger.LogInformation($"NETWORKLOCK: Adding AllowSpecificIp filter to allow traffic to {vpnEndpoint.IP}. Handle: {result.FilterHandle}");
+                // Every server exception of the attempt is tracked, so a fail or end removes them all.
+                _allowIpFilters.Add(result.FilterHandle);
+                success &= result.ErrorCode == 0;
+            }
+            return success;
         }
 
-        public void ConnectionAttemptFail()
+        public bool ConnectionAttemptFail()
         {
-            // When no attempt is active, GetValueOrDefault asks to remove handle 0.
-            var result = _systemServiceClient.RemoveFilter(new RemoveFilterRequest() { FilterHandle = _allowIpFilter.GetValueOrDefault() });
-            _logger.LogInformation($"ConnectionAttemptEnd: Connection failed, let's remove the AllowSpecificIp filter for handle {_allowIpFilter}. Result: {result.Success}");
-            _allowIpFilter = null;
+            // With no attempt active there is nothing to remove.
+            if (_allowIpFilters.Count == 0)
+            {
+                return true;
+            }
+            var request = new RemoveFiltersRequest();
+            request.FilterHandles.AddRange(_allowIpFilters);
+            var result = _systemServiceClient.RemoveFilters(request);
+            _logger.LogInformation($"ConnectionAttemptEnd: Connection failed, let's remove the AllowSpecificIp filters for handles {string.Join(",", _allowIpFilters)}. Result: {result.Success}");
+            _allowIpFilters.Clear();
+            return result.Success;
         }
 
-        public void ConnectionAttemptSuccess(VpnProtocol endpointProtocol)
+        public bool ConnectionAttemptSuccess(VpnProtocol endpointProtocol)
         {
             _currentConnectionAdapterType = ProtocolAdapterMapping.ProtocolToAdapterType(endpointProtocol);
             var adapterId = _networkHelperService.GetAdapterId(_currentConnectionAdapterType);
@@ -114,19 +132,43 @@ namespace BrabeZa.AppService.Implementation.Services
 
             _logger.LogInformation($"ConnectionAttemptSuccess: Adding AllowTunnel filter to allow traffic to adapter {adapterId}. Handle: {result.FilterHandle}");
             _allowTunnelFilter = result.FilterHandle;
+            return result.FilterHandle != 0;
         }
 
-        public void ConnectionEnd()
+        public bool AllowXvDns(VpnProtocol endpointProtocol)
+        {
+            var adapterType = ProtocolAdapterMapping.ProtocolToAdapterType(endpointProtocol);
+            var result = _systemServiceClient.AllowXvDns(new AllowXvDnsRequest { AdapterType = adapterType.ToGrpcAdapterType() });
+            _logger.LogInformation($"NETWORKLOCK: Allowing XV DNS on {adapterType}. Handles: {result.DnsFilter1}, {result.DnsFilter2}");
+            return result.ErrorCode == 0;
+        }
+
+        public bool BlockXvDns()
+        {
+            var result = _systemServiceClient.BlockXvDns(new Empty());
+            _logger.LogInformation($"NETWORKLOCK: Removing XV DNS exceptions. Result: {result.Success}");
+            return result.Success;
+        }
+
+        public bool BlockAllDns()
+        {
+            var result = _systemServiceClient.BlockAllDns(new Empty());
+            _logger.LogInformation($"NETWORKLOCK: Adding BlockAllDns filter. Handle: {result.FilterHandle}");
+            return result.ErrorCode == 0;
+        }
+
+        public bool ConnectionEnd()
         {
             // This also drops the server exception, so a completed connection leaves neither of
             // its filters behind.
             ConnectionAttemptFail();
-            _systemServiceClient.RemoveFilters(new RemoveFiltersRequest() { FilterHandles = { _allowTunnelFilter.GetValueOrDefault() } });
+            var result = _systemServiceClient.RemoveFilters(new RemoveFiltersRequest() { FilterHandles = { _allowTunnelFilter.GetValueOrDefault() } });
             _allowTunnelFilter = null;
             _logger.LogInformation("ConnectionEnd: Removed tunnel.");
             // The route list is not cleared after deletion, so a later call to AddLanRoutes adds
             // to the same list, and earlier entries are deleted again at the next end.
             DeleteAddedRoutes();
+            return result.Success;
         }
 
         public void UnblockLocalLan()
@@ -142,7 +184,8 @@ namespace BrabeZa.AppService.Implementation.Services
         {
             var result = _systemServiceClient.RemoveAllFilters(new Empty());
             _logger.LogInformation($"SessionEnd: Session ended. Removing all filters. Result: {result.Success}");
-            _allowIpFilter = null;
+            IsActive = false;
+            _allowIpFilters.Clear();
             _allowTunnelFilter = null;
             // The added routes are not touched here. Only ConnectionEnd deletes them.
             _fdFilterMap.Clear();
@@ -236,10 +279,10 @@ namespace BrabeZa.AppService.Implementation.Services
 
                 var adapterId = _networkHelperService.GetAdapterId(_currentConnectionAdapterType);
 
-                // A socket of a single address family can use the tunnel only when connected and
-                // when the adapter id is known. Every other socket is bound to the default
-                // interface and given its own exception.
-                if (obj.SocketType != SocketType.IPv4IPv6 &&
+                // A socket the library does not mark as outside-VPN can use the tunnel only when
+                // connected and when the adapter id is known. Every other socket is bound to the
+                // default interface and given its own exception.
+                if (obj.SocketType != SocketType.OutsideVPN &&
                     !string.IsNullOrWhiteSpace(adapterId) &&
                     _connectionState?.Status == ConnectionState.Types.Status.Connected)
                 {

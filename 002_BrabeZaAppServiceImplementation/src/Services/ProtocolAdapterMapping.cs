@@ -1,4 +1,4 @@
-using BrabeZa.Common.Extensions;
+using BrabeZa.Common.Shared.Extensions;
 using BrabeZa.Common.Networking;
 using Xc;
 
@@ -9,8 +9,8 @@ namespace BrabeZa.AppService.Implementation.Services
         public static AdapterType ProtocolToAdapterType(VpnProtocol protocol)
         {
             // Openvpn and Lightway run over the tunnel adapter type, and every other protocol maps
-            // to Ethernet.
-            return protocol.IsOneOf(VpnProtocol.Openvpn, VpnProtocol.Lightway) ? AdapterType.Tunnel : AdapterType.Ethernet;
+            // to the internet adapter.
+            return protocol.IsOneOf(VpnProtocol.OpenVpnUdp, VpnProtocol.OpenVpnTcp, VpnProtocol.HeliumUdp, VpnProtocol.HeliumTcp) ? AdapterType.TUN : AdapterType.Internet;
         }
     }
 }

@@ -205,7 +205,7 @@ namespace BrabeZa.Client.Installer.Installers
         // result.
         var started = IsInstalled() && serviceControllers.Any(controller => controller.ServiceName.ToLower() == ServiceName.ToLower() && controller.Status == ServiceControllerStatus.Running);
 
-        Log.Info($"IsInstalled = {started}");
+        Log.Info($"IsStarted = {started}");
 
         return started;
       }

@@ -134,7 +134,7 @@ namespace BrabeZa.Client.EngineProxy
             // Connected only when the service is available and both the VPN and system services
             // report up; any other combination counts as Connecting.
             var connectionStatus = serverAvailabilityChanges
-                .CombineLatest(servicesStatusChanges, (a, b) => (a, b))
+                .CombineLatest(servicesStatusChanges)
                 .Select(evt => evt.Item1 && evt.Item2.VpnServiceUp && evt.Item2.SysServiceUp
                     ? EventListenerStatus.Connected
                     : EventListenerStatus.Connecting);

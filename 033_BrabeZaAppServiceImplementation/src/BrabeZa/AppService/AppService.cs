@@ -2,6 +2,7 @@ using BrabeZa.AppService.Grpc;
 using BrabeZa.AppService.Grpc.Parameters;
 using BrabeZa.AppService.Implementation;
 using BrabeZa.AppService.Implementation.Encryption;
+using BrabeZa.AppService.Platform;
 using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
 using BrabeZa.AppService.Implementation.KapeTokenLibrary;
 using BrabeZa.AppService.Implementation.Logging;
@@ -315,6 +316,12 @@ namespace BrabeZa.AppService
             // registration is the one resolved for a single ICsiClient.
             services.AddSingleton<ICsiClient, CsiClient>();
             services.AddHttpClient<ICsiClient, CsiClient>();
+
+            if (!OperatingSystem.IsWindows())
+            {
+                // No DPAPI or file ACLs here: the stand-ins in stubs/AppServicePlatform.
+                services.AddAppServicePlatformStandIns();
+            }
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             // CombineLatest emits nothing until all four events have fired at least once; after
             // that, any one of them rebuilds the whole reply from the latest of each.
             return vpnRootObservable
-                .CombineLatest(recentLocationsObservable, favoriteLocationsObservable, smartLocationObservable, (a, b, c, d) => (a, b, c, d))
+                .CombineLatest(recentLocationsObservable, favoriteLocationsObservable, smartLocationObservable)
                 .Select(x => _converter.GetLocations(x.Item1.VpnRoot, x.Item2.Places, x.Item3.Places, x.Item4.Location));
         }
 

@@ -52,7 +52,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
 
             // Needs at least one activation and one connection event before any state is produced.
             var combo = activationStateObservable
-                .CombineLatest(connectionStateObservable, (a, b) => (a, b))
+                .CombineLatest(connectionStateObservable)
                 .Select(x => new StateData(x.Item1.ActivationState, x.Item1.Reason, x.Item2.State.Status, x.Item2.State.Reason));
 
             // For each combined state, switch to a stream that replays it on every reset; merged
@@ -64,7 +64,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             // transition.
             var state = mergedState.CombineWithPrevious()
                 .Select(x => _converter.GetState(x.Item1, x.Item2))
-                .CombineLatest(_subscriptionProxy.Subscription, (a, b) => (a, b))
+                .CombineLatest(_subscriptionProxy.Subscription)
                 .SwitchTo(x => x.Item1.Newstate.IsOneOf(ServiceStatusEnum.ServiceStateSubscriptionExpired,
                                                         ServiceStatusEnum.ServiceStateLicenseRevoked,
                                                         ServiceStatusEnum.ServiceStateActivated,

@@ -37,7 +37,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             // CombineLatest emits nothing until both the subscription and the activation events
             // have fired at least once, so the StartWith value is what observers see until then.
             return getSubscriptionObservable
-                .CombineLatest(activationStateObservable, (a, b) => (a, b))
+                .CombineLatest(activationStateObservable)
                 .Select(x => _converter.GetSubscription(x.Item1.Subscription,
                                                         x.Item2.ActivationState))
                 .StartWith(new Subscription {Status = SubscriptionStatusType.NONE});
