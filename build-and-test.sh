@@ -5,4 +5,5 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build BrabeZa.sln -c Release
-dotnet test BrabeZa.sln -c Release --no-build
+# The WinForms tests (001, net48 under Mono) need a display: Xvfb gives one.
+xvfb-run -a dotnet test BrabeZa.sln -c Release --no-build

@@ -473,6 +473,8 @@ namespace BrabeZa
             // Coefficient of variation: population std dev divided by the mean. {40, 42, 80} has
             // mean 54 and std dev about 18.4, so r is about 0.34 and the data is split further.
             // {40, 41, 42} gives about 0.02 and counts as tight.
+            // K-means can leave a cluster empty; it has no spread (Average would throw on it).
+            if (data.Count == 0) return false;
             var dataArray = data.Select(i => i.Input[0]).ToArray();
             var dataAvg = dataArray.Average();
             var dataStdDev = Math.Sqrt(dataArray.Select(i => (i - dataAvg) * (i - dataAvg)).Sum() / dataArray.Count());

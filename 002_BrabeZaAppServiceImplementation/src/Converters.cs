@@ -367,8 +367,8 @@ namespace BrabeZa.AppService.Implementation
         }
 
         /// <summary>
-        /// Disconnecting is reported to the app as Disconnected, so the app never sees a separate
-        /// disconnecting status.
+        /// Disconnected is reported to the app as NotConnected: for the app both mean the tunnel is
+        /// down.
         /// </summary>
         private static ConnectionState.Types.Status ToAppGrpcObject(this global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status status)
             => status switch
@@ -376,8 +376,8 @@ namespace BrabeZa.AppService.Implementation
                 global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Connected => ConnectionState.Types.Status.Connected,
                 global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Connecting => ConnectionState.Types.Status.Connecting,
                 global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.NotConnected => ConnectionState.Types.Status.NotConnected,
-                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disconnected => ConnectionState.Types.Status.Disconnected,
-                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disconnecting => ConnectionState.Types.Status.Disconnected,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disconnecting => ConnectionState.Types.Status.Disconnecting,
+                global::BrabeZa.VpnService.Grpc.ConnectionState.Types.Status.Disconnected => ConnectionState.Types.Status.NotConnected,
                 _ => throw new ArgumentOutOfRangeException(nameof(status), status, "Invalid state")
             };
 

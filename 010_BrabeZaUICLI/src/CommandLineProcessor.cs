@@ -130,9 +130,9 @@ namespace BrabeZa.UI.CLI
 
             var setLightwayTurboCommand = new Command("set_lightway_turbo");
             var setLightwayTurboArgument = new Argument("value");
-            // The default here is the bool false, but the handler takes a string, so the value is
-            // converted when it is bound.
-            setLightwayTurboArgument.SetDefaultValue(false);
+            // A null default lets "set_lightway_turbo" with no value reach the handler, which then
+            // only reports the current settings.
+            setLightwayTurboArgument.SetDefaultValue(null);
             setLightwayTurboCommand.AddArgument(setLightwayTurboArgument);
             setLightwayTurboCommand.Handler = CommandHandler.Create<string>(_lightwayTurboHandler.Handle);
 

@@ -13,6 +13,7 @@ using BrabeZa.Common.Shared.Service;
 using BrabeZa.UI.CLI.Handlers;
 using BrabeZa.UI.CLI.Handlers.LaunchOnStartup;
 using BrabeZa.UI.CLI.Handlers.Preferences;
+using BrabeZa.UI.CLI.StandIns;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -132,7 +133,9 @@ namespace BrabeZa.UI.CLI
                 .AddSingleton<IAppServiceEventSink, AppServiceEventSink>()
                 .AddSingleton<ISetSoldavelHandler, SetSoldavelHandler>()
                 .AddSingleton<IClientPathProvider, ClientPathProvider>()
-                .AddSingleton<IUserRunRegistryStorage, UserRunRegistryStorage>()
+                .AddSingleton<IUserRunRegistryStorage>(c => OperatingSystem.IsWindows()
+                    ? ActivatorUtilities.CreateInstance<UserRunRegistryStorage>(c)
+                    : ActivatorUtilities.CreateInstance<UserRunFileStorage>(c))
                 .AddSingleton<ILaunchOnStartupHandler, LaunchOnStartupHandler>()
                 .AddSingleton<ILaunchOnStartUpSettingService, LaunchOnStartUpSettingService>()
                 .AddSingleton<ILaunchOnStartupRegistryService, LaunchOnStartupRegistryService>();

@@ -43,15 +43,15 @@ namespace BrabeZa.Client.Tests
             harness.Service.Connection.Value = TestAppService.InState(ConnectionState.Types.Status.Connected);
             EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.Connected, "Connected");
 
-            // Activation refused by the service: the status becomes an activation error.
-            harness.Get<ILicensingService>().ActivateWithCode("ABCDEF");
-            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.ActivationError, "ActivationError");
-
             harness.Service.Activation.Value = new ActivationStateReply
             {
-                ActivationState = ActivationStateReply.Types.ActivationState.Error,
+                ActivationState = ActivationStateReply.Types.ActivationState.SubscriptionExpired,
                 Reason = ActivationStateReply.Types.Reason.Success
             };
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.SubscriptionExpiredError, "SubscriptionExpiredError");
+
+            // Activation refused by the service: not activated.
+            harness.Get<ILicensingService>().ActivateWithCode("ABCDEF");
             EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotActivated, "NotActivated");
         }
 
@@ -85,6 +85,12 @@ namespace BrabeZa.Client.Tests
             EngineHarness.WaitFor(() => preferences.Preferences?.Protocol == VpnProtocol.LightwayUdp, "protocol read back");
             Assert.Equal(0, preferences.Preferences.TrafficGuardLevel);
             Assert.Contains(harness.Service.Parameters.Value.Parameters, x => x.ProtocolCase() == Protocol.LightwayUdp);
+
+            // A custom (dialog) preference is kept by the service as a UI parameter.
+            const string key = "BrabeZa.Client.Windows.Managers.DialogService==HideWhenMinimized";
+            preferences.Custom.SaveCustomProperty(key, UiAction.Send);
+            Assert.True(preferences.Custom.LoadCustomProperty<UiAction>(key, out var action));
+            Assert.Equal(UiAction.Send, action);
         }
 
         [Fact]

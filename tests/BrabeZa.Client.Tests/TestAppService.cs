@@ -61,8 +61,8 @@ namespace BrabeZa.Client.Tests
 
     /// <summary>
     /// An App Service built on the contract's generated base: the activation and connection state,
-    /// locations, parameters and features the client engine follows, and the calls that change them.
-    /// Activation is refused.
+    /// locations, parameters and features the client engine follows, and the calls that change them,
+    /// with the values the App Service writes. Activation is refused.
     /// </summary>
     internal sealed class TestAppService : AppService.Grpc.AppService.AppServiceBase
     {
@@ -113,7 +113,7 @@ namespace BrabeZa.Client.Tests
 
         public static ConnectionStateReply Disconnected() => new ConnectionStateReply
         {
-            State = new ConnectionState { Status = ConnectionState.Types.Status.Disconnected, Reason = ConnectionState.Types.Reason.Success }
+            State = new ConnectionState { Status = ConnectionState.Types.Status.NotConnected, Reason = ConnectionState.Types.Reason.AdUserRequest }
         };
 
         public static ConnectionStateReply InState(ConnectionState.Types.Status status) => new ConnectionStateReply
@@ -171,6 +171,15 @@ namespace BrabeZa.Client.Tests
             return Task.FromResult(new SetCurrentLocationReply());
         }
 
+        public override Task<GetParametersReply> GetParameters(GetParametersRequest request, ServerCallContext context)
+        {
+            var names = request.Parameters.Select(x => x.ToString()).ToList();
+            return Task.FromResult(new GetParametersReply
+            {
+                Parameters = { Parameters.Value.Parameters.Where(x => names.Contains(x.ParameterCase.ToString())) }
+            });
+        }
+
         public override Task<SetParametersReply> SetParameters(SetParametersRequest request, ServerCallContext context)
         {
             // Parameters not in the request keep their value.
@@ -184,7 +193,7 @@ namespace BrabeZa.Client.Tests
         {
             Activation.Value = new ActivationStateReply
             {
-                ActivationState = ActivationStateReply.Types.ActivationState.Error,
+                ActivationState = ActivationStateReply.Types.ActivationState.NotActivated,
                 Reason = ActivationStateReply.Types.Reason.AuthenticationFailed
             };
             return Task.FromResult(new ActivateReply { ErrorMessage = "activation refused" });

@@ -2,10 +2,39 @@
 // the connection error view, whose files are missing, written from their callers in the style of
 // ConfigDownloadPanel and DefaultErrorMessage.
 using System.Drawing;
+using static BrabeZa.ActivationCardControls;
 using System.Windows.Forms;
 
 namespace BrabeZa
 {
+    /// <summary>
+    /// The button and label set-up the activation cards share.
+    /// </summary>
+    internal static class ActivationCardControls
+    {
+        public static void SetUp(CustomButton button, string name, string text, CustomButton.BtnType type, Point location, int tabIndex)
+        {
+            button.BackColor = Color.Transparent;
+            button.ButtonType = type;
+            button.ForeColor = Color.White;
+            button.Location = location;
+            button.Name = name;
+            button.Size = new Size(110, 32);
+            button.TabIndex = tabIndex;
+            button.Text = text;
+        }
+
+        public static void SetUp(CustomLabel label, string name, string text, Color color, Point location)
+        {
+            label.AutoSize = true;
+            label.EnableShadow = false;
+            label.ForeColor = color;
+            label.Location = location;
+            label.Name = name;
+            label.Text = text;
+        }
+    }
+
     /// <summary>
     /// Card for entering the activation code.
     /// </summary>
@@ -39,32 +68,13 @@ namespace BrabeZa
             _backButton = new CustomButton();
             _nextButton = new CustomButton();
             SuspendLayout();
-            _header.AutoSize = true;
-            _header.EnableShadow = false;
-            _header.ForeColor = Color.FromArgb(32, 32, 32);
-            _header.Location = new Point(40, 10);
-            _header.Name = "_header";
-            _header.Text = "Please enter your activation code:";
+            SetUp(_header, "_header", "Please enter your activation code:", Color.FromArgb(32, 32, 32), new Point(40, 10));
             _codeTextBox.Location = new Point(40, 45);
             _codeTextBox.Name = "_codeTextBox";
             _codeTextBox.Size = new Size(303, 24);
             _codeTextBox.TabIndex = 0;
-            _backButton.BackColor = Color.Transparent;
-            _backButton.ButtonType = CustomButton.BtnType.MediumGray;
-            _backButton.ForeColor = Color.White;
-            _backButton.Location = new Point(40, 95);
-            _backButton.Name = "_backButton";
-            _backButton.Size = new Size(110, 32);
-            _backButton.TabIndex = 2;
-            _backButton.Text = "Back";
-            _nextButton.BackColor = Color.Transparent;
-            _nextButton.ButtonType = CustomButton.BtnType.MediumGreen;
-            _nextButton.ForeColor = Color.White;
-            _nextButton.Location = new Point(233, 95);
-            _nextButton.Name = "_nextButton";
-            _nextButton.Size = new Size(110, 32);
-            _nextButton.TabIndex = 1;
-            _nextButton.Text = "Next";
+            SetUp(_backButton, "_backButton", "Back", CustomButton.BtnType.MediumGray, new Point(40, 95), 2);
+            SetUp(_nextButton, "_nextButton", "Next", CustomButton.BtnType.MediumGreen, new Point(233, 95), 1);
             Controls.Add(_header);
             Controls.Add(_codeTextBox);
             Controls.Add(_backButton);
@@ -97,20 +107,8 @@ namespace BrabeZa
             _header = new CustomLabel();
             _okButton = new CustomButton();
             SuspendLayout();
-            _header.AutoSize = true;
-            _header.EnableShadow = false;
-            _header.ForeColor = Color.FromArgb(32, 32, 32);
-            _header.Location = new Point(40, 30);
-            _header.Name = "_header";
-            _header.Text = "Your BrabeZa account is activated.";
-            _okButton.BackColor = Color.Transparent;
-            _okButton.ButtonType = CustomButton.BtnType.MediumGreen;
-            _okButton.ForeColor = Color.White;
-            _okButton.Location = new Point(136, 90);
-            _okButton.Name = "_okButton";
-            _okButton.Size = new Size(110, 32);
-            _okButton.TabIndex = 0;
-            _okButton.Text = "OK";
+            SetUp(_header, "_header", "Your BrabeZa account is activated.", Color.FromArgb(32, 32, 32), new Point(40, 30));
+            SetUp(_okButton, "_okButton", "OK", CustomButton.BtnType.MediumGreen, new Point(136, 90), 0);
             Controls.Add(_header);
             Controls.Add(_okButton);
             Name = "ActivationSuccessPanel";
@@ -156,22 +154,8 @@ namespace BrabeZa
             _messageLabel.Size = new Size(343, 75);
             _messageLabel.Name = "_messageLabel";
             _messageLabel.Text = "Sorry, we ran into an error trying to configure your account on this computer.";
-            _exitButton.BackColor = Color.Transparent;
-            _exitButton.ButtonType = CustomButton.BtnType.MediumGray;
-            _exitButton.ForeColor = Color.White;
-            _exitButton.Location = new Point(40, 95);
-            _exitButton.Name = "_exitButton";
-            _exitButton.Size = new Size(110, 32);
-            _exitButton.TabIndex = 1;
-            _exitButton.Text = "Exit";
-            _tryAgainButton.BackColor = Color.Transparent;
-            _tryAgainButton.ButtonType = CustomButton.BtnType.MediumGreen;
-            _tryAgainButton.ForeColor = Color.White;
-            _tryAgainButton.Location = new Point(233, 95);
-            _tryAgainButton.Name = "_tryAgainButton";
-            _tryAgainButton.Size = new Size(110, 32);
-            _tryAgainButton.TabIndex = 0;
-            _tryAgainButton.Text = "Try again";
+            SetUp(_exitButton, "_exitButton", "Exit", CustomButton.BtnType.MediumGray, new Point(40, 95), 1);
+            SetUp(_tryAgainButton, "_tryAgainButton", "Try again", CustomButton.BtnType.MediumGreen, new Point(233, 95), 0);
             Controls.Add(_messageLabel);
             Controls.Add(_exitButton);
             Controls.Add(_tryAgainButton);
@@ -201,18 +185,8 @@ namespace BrabeZa
             _messageLabel1 = new CustomLabel();
             _messageLabel2 = new CustomLabel();
             SuspendLayout();
-            _messageLabel1.AutoSize = true;
-            _messageLabel1.EnableShadow = false;
-            _messageLabel1.ForeColor = Color.FromArgb(34, 34, 34);
-            _messageLabel1.Location = new Point(160, 20);
-            _messageLabel1.Name = "_messageLabel1";
-            _messageLabel1.Text = " \u2022 Your computer is not connected to the Internet.";
-            _messageLabel2.AutoSize = true;
-            _messageLabel2.EnableShadow = false;
-            _messageLabel2.ForeColor = Color.FromArgb(34, 34, 34);
-            _messageLabel2.Location = new Point(160, 50);
-            _messageLabel2.Name = "_messageLabel2";
-            _messageLabel2.Text = " \u2022 Please check your network connection and try again.";
+            SetUp(_messageLabel1, "_messageLabel1", " \u2022 Your computer is not connected to the Internet.", Color.FromArgb(34, 34, 34), new Point(160, 20));
+            SetUp(_messageLabel2, "_messageLabel2", " \u2022 Please check your network connection and try again.", Color.FromArgb(34, 34, 34), new Point(160, 50));
             Controls.Add(_messageLabel1);
             Controls.Add(_messageLabel2);
             Name = "NetworkNotAvailableMessage";

@@ -309,7 +309,7 @@ namespace BrabeZa.AppService.Implementation.Services
                 var filterWhitelistResult = _systemServiceClient.AllowSpecificSource(new AllowSpecificSourceRequest()
                 {
                     SourceIp = localEndpoint.Address.ToString(),
-                    SourcePort = localEndpoint.Port,
+                    SourcePort = (uint)localEndpoint.Port,
                 });
 
                 if (filterWhitelistResult.ErrorCode == 0)

@@ -117,11 +117,12 @@ namespace BrabeZa.AppService.Implementation.Vpn
                     // below.
                     if (await updateReceived.WaitAsync((int)_timeout.TotalMilliseconds, cancellationToken))
                     {
-                        // Only NotConnected and Connected end the attempt. Other states, or a
-                        // reply with no state, keep waiting.
+                        // Only NotConnected (or Disconnected) and Connected end the attempt. Other
+                        // states, or a reply with no state, keep waiting.
                         switch (connectionStateReply.State?.Status)
                         {
                             case ConnectionState.Types.Status.NotConnected:
+                            case ConnectionState.Types.Status.Disconnected:
                                 finished = true;
                                 _logger.LogInformation($"SOLDAVEL: Attempt end, {AttemptResult.ProviderExited}");
                                 _client.SoldavelManager.AttemptEnd(_connectionAttemptId, AttemptResult.ProviderExited, 0, string.Empty);

@@ -28,6 +28,16 @@ namespace BrabeZa.Common.Networking
         NetworkInterface[] GetAllNetworkInterfaces(bool reloadInterface);
         bool AddRoute(string ip, string subnet, string gateway);
         bool DeleteRoute(string ip, string subnet, string gateway);
+
+        /// <summary>
+        /// Makes the socket send through the interface with that id (outside the VPN).
+        /// </summary>
+        bool BindSocket(int socket, string interfaceId);
+
+        /// <summary>
+        /// The socket's local address and port, or null.
+        /// </summary>
+        IPEndPoint GetLocalEndPoint(int socket);
     }
 
     /// <summary>

@@ -247,6 +247,24 @@ namespace BrabeZa.Common.Networking
             return _networkInteropService.DeleteRoute(CreateRoute(ip, subnet, gateway));
         }
 
+        public bool BindSocket(int socket, string interfaceId)
+        {
+            var netInterface = GetAllNetworkInterfaces(false)?.FirstOrDefault(x => x.Id == interfaceId);
+            if (netInterface == null)
+            {
+                _logger.LogError($"BindSocket: no interface with id {interfaceId}");
+                return false;
+            }
+
+            var index = netInterface.GetIPProperties().GetIPv4Properties()?.Index ?? 0;
+            return SocketInterop.BindToInterface(socket, index, netInterface.Name);
+        }
+
+        public IPEndPoint GetLocalEndPoint(int socket)
+        {
+            return SocketInterop.GetLocalEndPoint(socket);
+        }
+
         private RouteInformation CreateRoute(string ip, string subnet, string gateway)
         {
             var defaultRoute = _networkInteropService.GetLowestMetricRoute();

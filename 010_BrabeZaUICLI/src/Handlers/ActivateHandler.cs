@@ -40,15 +40,16 @@ namespace BrabeZa.UI.CLI.Handlers
             _clientFactory = clientFactory;
             _appServiceEventSink = appServiceEventSink;
             _logger = logger;
-
-            // Subscribed before Start so no state change pushed right after starting is missed.
-            _appServiceEventSink.ActivationStateChanged += ActivationStateChanged;
-            _appServiceEventSink.Start();
         }
 
         public async Task<int> Handle(string activationCode)
         {
             _logger.LogInformation("\nStarting Activation");
+
+            // Subscribed before Start so no state change pushed right after starting is missed.
+            // Started here rather than in the constructor, so only this verb opens the streams.
+            _appServiceEventSink.ActivationStateChanged += ActivationStateChanged;
+            _appServiceEventSink.Start();
 
             //say if the key contains an @
             return _emailValidationRegex.IsMatch(activationCode)

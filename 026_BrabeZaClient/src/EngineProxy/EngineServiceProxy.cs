@@ -211,9 +211,7 @@ namespace BrabeZa.Client.EngineProxy
                 }
                 catch (AppServiceException ex)
                 {
-                    // The wrapped exception is labelled "GetPreference" even though it is raised
-                    // from SetPreference.
-                    throw new XvEngineException(ex, "GetPreference");
+                    throw new XvEngineException(ex, "SetPreference");
                 }
             }
 

@@ -1,6 +1,6 @@
 namespace BrabeZa.Common.Shared.BuildConfig {
     /// <summary>
-    /// Members are numbered 0 to 5 in declaration order, so reordering changes any stored or
+    /// Members are numbered from 0 in declaration order, so reordering changes any stored or
     /// compared numeric value.
     /// </summary>
     public enum BuildConfiguration {
@@ -10,6 +10,20 @@ namespace BrabeZa.Common.Shared.BuildConfig {
         QaBeta,
         QaRelease,
         Release,
+        // Kinds the App Service and the UI also name (Braze project, feature flag keys, store builds).
+        LocalDebug,
+        ProductionRelease,
+        ProductionBeta,
+        Storebuilds,
+        CI,
+        IntTest,
+        IntTestProd,
+        Store,
+        StoreWindows,
+        StoreUWP,
+        Inspection,
+        Live,
+        Staging,
     }
 
     public interface IBuildConfigurationHelper {

@@ -1,11 +1,13 @@
+using System;
 using BrabeZa.Common.Shared.IO;
 using Newtonsoft.Json;
 
 namespace BrabeZa.Common.Shared.Persistence {
     /// <summary>
-    /// Keeps one value as JSON in a file. A missing or empty file loads as a new T.
+    /// Keeps one value as JSON in a file. A missing or empty file loads as a new T (default(T) when T
+    /// has no parameterless constructor, e.g. a sequence interface).
     /// </summary>
-    public class JsonFileStorage<T> : IStorage<T> where T : new() {
+    public class JsonFileStorage<T> : IStorage<T> {
         private readonly IDiskIOService _diskIoService;
         private readonly DiskLocation _file;
         private readonly JsonSerializerSettings _settings;
@@ -20,12 +22,18 @@ namespace BrabeZa.Common.Shared.Persistence {
         public virtual T Load() {
             lock (_lock) {
                 if (!_diskIoService.IsFileExists(_file)) {
-                    return new T();
+                    return Empty();
                 }
 
                 var json = _diskIoService.ReadAllText(_file);
-                return string.IsNullOrWhiteSpace(json) ? new T() : JsonConvert.DeserializeObject<T>(json, _settings);
+                return string.IsNullOrWhiteSpace(json) ? Empty() : JsonConvert.DeserializeObject<T>(json, _settings);
             }
+        }
+
+        private static T Empty() {
+            return typeof(T).IsValueType || typeof(T).GetConstructor(Type.EmptyTypes) != null
+                ? Activator.CreateInstance<T>()
+                : default(T);
         }
 
         public virtual void Save(T value) {

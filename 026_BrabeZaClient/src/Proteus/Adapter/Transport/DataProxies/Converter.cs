@@ -179,19 +179,21 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
                     ActivationStateReply.Types.Reason.AccountManagerInitializing => ServiceStatusEnum.ServiceStateNotActivated,
                     _ => ServiceStatusEnum.ServiceStateActivationError
                 },
-                ActivationStateReply.Types.ActivationState.ExpiredSubscription => ServiceStatusEnum.ServiceStateSubscriptionExpired,
+                ActivationStateReply.Types.ActivationState.NotActivated => ServiceStatusEnum.ServiceStateNotActivated,
+                ActivationStateReply.Types.ActivationState.ExpiredSubscription or ActivationStateReply.Types.ActivationState.SubscriptionExpired => ServiceStatusEnum.ServiceStateSubscriptionExpired,
                 ActivationStateReply.Types.ActivationState.Revoked => ServiceStatusEnum.ServiceStateLicenseRevoked,
                 ActivationStateReply.Types.ActivationState.Fraudster => ServiceStatusEnum.ServiceStateFraudster,
                 ActivationStateReply.Types.ActivationState.Activated => oldData?.ActivationState == ActivationStateReply.Types.ActivationState.Activating
                     ? ServiceStatusEnum.ServiceStateActivated
                     : newData.ConnectionStatus switch
                     {
-                        ConnectionState.Types.Status.Disconnected => newData.ConnectionReason switch
+                        // The App Service reports NotConnected with its own reasons for the same cases.
+                        ConnectionState.Types.Status.Disconnected or ConnectionState.Types.Status.NotConnected => newData.ConnectionReason switch
                         {
                             ConnectionState.Types.Reason.ForcedForgotPassword => ServiceStatusEnum.ServiceStateReady,
-                            ConnectionState.Types.Reason.Success => ServiceStatusEnum.ServiceStateReady,
-                            ConnectionState.Types.Reason.Connectionerror => ServiceStatusEnum.ServiceStateConnectionError,
-                            ConnectionState.Types.Reason.DuplicateLicenseUsed => ServiceStatusEnum.ServiceStateDuplicateLicenseUsed,
+                            ConnectionState.Types.Reason.Success or ConnectionState.Types.Reason.AdUserRequest => ServiceStatusEnum.ServiceStateReady,
+                            ConnectionState.Types.Reason.Connectionerror or ConnectionState.Types.Reason.AdCannotconnect or ConnectionState.Types.Reason.Error => ServiceStatusEnum.ServiceStateConnectionError,
+                            ConnectionState.Types.Reason.DuplicateLicenseUsed or ConnectionState.Types.Reason.AdErrorRestrictionDeviceLimit => ServiceStatusEnum.ServiceStateDuplicateLicenseUsed,
                             ConnectionState.Types.Reason.Connectionsetuperror => ServiceStatusEnum.ServiceStateConnectionSetupError,
                             ConnectionState.Types.Reason.ConnectionErrorDiaServerOffline => ServiceStatusEnum.ServiceStateConnectionErrorDipServerOffline,
                             _ => throw new InvalidOperationException()
@@ -268,7 +270,7 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
 
             // An expired subscription without a free trial maps to REVOKED rather than an expired
             // status; with a free trial it maps to FREE_TRIAL_EXPIRED.
-            if (activationState == ActivationStateReply.Types.ActivationState.ExpiredSubscription)
+            if (activationState.IsOneOf(ActivationStateReply.Types.ActivationState.ExpiredSubscription, ActivationStateReply.Types.ActivationState.SubscriptionExpired))
             {
                 return subscription.FreeTrialStatus == AppService.Grpc.Subscription.Types.FreeTrialStatus.None
                     ? SubscriptionStatusType.REVOKED
@@ -284,7 +286,8 @@ namespace BrabeZa.Client.Proteus.Adapter.Transport.DataProxies
             return subscription != null &&
                    activationState.IsOneOf(ActivationStateReply.Types.ActivationState.Activated,
                                            ActivationStateReply.Types.ActivationState.Revoked,
-                                           ActivationStateReply.Types.ActivationState.ExpiredSubscription);
+                                           ActivationStateReply.Types.ActivationState.ExpiredSubscription,
+                                           ActivationStateReply.Types.ActivationState.SubscriptionExpired);
         }
 
         private bool GetRenewable(AppService.Grpc.Subscription subscription, ActivationStateReply.Types.ActivationState activationState)

@@ -1,0 +1,70 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+using BrabeZa.AppService.Grpc;
+using BrabeZa.AppService.Implementation.SharedLibrary;
+using BrabeZa.Common.Shared.Configuration;
+using BrabeZa.Common.Shared.Grpc;
+using BrabeZa.Common.Shared.IO;
+using BrabeZa.Common.Shared.Persistence;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using Xunit;
+
+namespace BrabeZa.AppService.Tests;
+
+/// <summary>
+/// Starts the App Service as its program does (host, registrations, hosted controller, gRPC server with TLS and
+/// access token) and reaches it through the contract's own client factory, which reads the port file it writes.
+/// The VPN and System services are not running.
+/// </summary>
+public sealed class AppServiceFixture : IDisposable
+{
+    private readonly CancellationTokenSource _stop = new();
+    private readonly Thread _thread;
+    private readonly BrabeZa.AppService.AppService _service = new();
+
+    public AppServiceFixture()
+    {
+        _ = TestServices.DataRoot;
+        _thread = new Thread(() => _service.RunAsIntTests(_stop.Token)) { IsBackground = true };
+        _thread.Start();
+
+        var disk = TestServices.Disk;
+        var ports = new ServerPortHelper(
+            new JsonFileStorage<AppServicePortConfiguration>(disk, new DiskFile(DiskArea.AllUsers, "Ports", "BrabeZa.AppService.port.json")),
+            new JsonFileStorage<VpnServicePortConfiguration>(disk, new DiskFile(DiskArea.AllUsers, "Ports", "BrabeZa.VpnService.port.json")),
+            new JsonFileStorage<SystemServicePortConfiguration>(disk, new DiskFile(DiskArea.AllUsers, "Ports", "BrabeZa.SystemService.port.json")));
+        var factory = new AppServiceClientFactory(disk, ports, new GrpcChannelFactory(), new GrpcCredentialProvider(disk),
+            NullLogger<Grpc.AppService.AppServiceClient>.Instance);
+        Client = Task.Run(() => factory.GetClient(true)).WaitAsync(TimeSpan.FromSeconds(60)).GetAwaiter().GetResult();
+    }
+
+    public Grpc.AppService.AppServiceClient Client { get; }
+
+    public IServiceProvider Services => _service.ServiceProvider;
+
+    // Not part of the library's API: the stand-in's hook that only a test calls.
+    [DllImport("libxvclient.dll", EntryPoint = "xc_stub_test_set_activated")]
+    private static extern void SetActivated(IntPtr client);
+
+    /// <summary>The test's own call puts the shared library stand-in into the activated state.</summary>
+    public void ActivateForTest()
+    {
+        var adapter = (WindowsClientAdapter)Services.GetRequiredService<IXcClientManager>().GetClient();
+        var client = (Xc.Client)typeof(WindowsClientAdapter).GetField("_client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(adapter);
+        var impl = (XcImpl.XcClient)typeof(Xc.Client).GetField("impl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+        SetActivated(impl.__Instance);
+    }
+
+    public void Dispose()
+    {
+        _stop.Cancel();
+        _thread.Join(TimeSpan.FromSeconds(30));
+    }
+}
+
+[CollectionDefinition(Name)]
+public class AppServiceCollection : ICollectionFixture<AppServiceFixture>
+{
+    public const string Name = "App Service";
+}

@@ -1,0 +1,145 @@
+using BrabeZa.AppService.Grpc;
+using BrabeZa.AppService.Grpc.Parameters;
+using BrabeZa.AppService.Implementation.Services;
+using BrabeZa.AppService.Implementation.Services.Parameters;
+using BrabeZa.AppService.Implementation.Vpn;
+using BrabeZa.Common.Shared.BuildConfig;
+using BrabeZa.Common.Shared.Persistence;
+using BrabeZa.SystemService.Grpc;
+using Microsoft.Extensions.Logging.Abstractions;
+using Xc.Soldavel;
+using Xunit;
+using VpnConnectionState = BrabeZa.VpnService.Grpc.ConnectionState;
+using VpnConnectionStateReply = BrabeZa.VpnService.Grpc.ConnectionStateReply;
+
+namespace BrabeZa.AppService.Tests;
+
+/// <summary>
+/// The rules the jobs rest on: settings over their defaults, the connection state machine between the VPN
+/// service's states and the UI's, and the reasons a dropped tunnel is reconnected with.
+/// </summary>
+public class RulesTests
+{
+    [Fact]
+    public void StoredSettingsWinOverDefaultsAndASetKeepsTheOthers()
+    {
+        var storage = new MemoryStorage { Value = new[] { new Parameter { Protocol = Protocol.OpenvpnTcp } } };
+        var defaults = new DefaultParametersProvider(new BuildConfigurationHelper());
+        var service = new ParameterService(NullLogger<ParameterService>.Instance, storage, defaults);
+
+        Assert.Equal(Protocol.OpenvpnTcp, service.GetParameter(ParameterName.Protocol).Protocol);
+        var defaultLogging = defaults.Parameters.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.EnableLogging).EnableLogging;
+        Assert.Equal(defaultLogging, service.GetParameter(ParameterName.EnableLogging).EnableLogging);
+
+        service.SetParameters(new[] { new Parameter { EnableLogging = !defaultLogging } });
+
+        Assert.Equal(Protocol.OpenvpnTcp, storage.Value.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.Protocol).Protocol);
+        Assert.Equal(!defaultLogging, storage.Value.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.EnableLogging).EnableLogging);
+        Assert.Equal(defaults.Parameters.Count, storage.Value.Count());
+    }
+
+    [Fact]
+    public void ConnectingHidesEndpointCyclingAndAManualDisconnectEndsNotConnected()
+    {
+        var sink = new FakeVpnEventSink();
+        var states = new List<ConnectionState.Types.Status>();
+        var manager = new VpnConnectionStateManager(NullLogger<VpnConnectionStateManager>.Instance, sink);
+        manager.AppServiceStateChanged += s => states.Add(s.Status);
+
+        manager.SetState(ManagerState.StartingConnection);
+        sink.Raise(VpnConnectionState.Types.Status.Connecting);
+        sink.Raise(VpnConnectionState.Types.Status.Disconnected);
+        sink.Raise(VpnConnectionState.Types.Status.Connected);
+        Assert.Equal(ManagerState.Connected, manager.GetManagerState());
+
+        manager.SetState(ManagerState.BeginManualDisconnecting);
+        sink.Raise(VpnConnectionState.Types.Status.Disconnecting);
+        sink.Raise(VpnConnectionState.Types.Status.Disconnected);
+
+        Assert.Equal(ManagerState.NotConnected, manager.GetManagerState());
+        Assert.Equal(new[] { ConnectionState.Types.Status.Connecting, ConnectionState.Types.Status.Connected,
+            ConnectionState.Types.Status.Disconnecting, ConnectionState.Types.Status.NotConnected }, states);
+    }
+
+    [Theory]
+    [InlineData(VpnConnectionState.Types.Reason.Error, DisconnectReason.OtherError)]
+    [InlineData(VpnConnectionState.Types.Reason.ServerGoodbye, DisconnectReason.KapeExpired)]
+    public void ATunnelErrorWhileConnectedReconnectsWithTheMappedReason(VpnConnectionState.Types.Reason vpnReason, DisconnectReason expected)
+    {
+        var sink = new FakeVpnEventSink();
+        var stateManager = new VpnConnectionStateManager(NullLogger<VpnConnectionStateManager>.Instance, sink);
+        var connectionManager = new FakeConnectionManager();
+        var reconnection = new VpnReconnectionManager(sink, new FakeSystemEvents(), null, new FakeNetworkChanges(), stateManager,
+            new VpnReconnectionReasonMapping(), NullLogger<VpnReconnectionManager>.Instance);
+        reconnection.Start(connectionManager);
+        stateManager.SetState(ManagerState.StartingConnection);
+        sink.Raise(VpnConnectionState.Types.Status.Connected);
+
+        sink.Raise(VpnConnectionState.Types.Status.Disconnected, vpnReason);
+
+        if (vpnReason == VpnConnectionState.Types.Reason.Error)
+        {
+            Assert.Equal((DisconnectReason.OtherError, string.Empty), Assert.Single(connectionManager.Restarts));
+            Assert.Equal(ManagerState.Reconnecting, stateManager.GetManagerState());
+        }
+        else
+        {
+            // Only an error reconnects; the mapping still names the reason a goodbye ends with.
+            Assert.Empty(connectionManager.Restarts);
+            var state = new VpnConnectionState { Status = VpnConnectionState.Types.Status.Disconnected, Reason = vpnReason };
+            Assert.Equal(expected, new VpnReconnectionReasonMapping().GetReconnectReasonAndDetails(state).disconnectReason);
+        }
+    }
+
+    private sealed class MemoryStorage : IStorage<IEnumerable<Parameter>>
+    {
+        public IEnumerable<Parameter> Value { get; set; }
+
+        public IEnumerable<Parameter> Load() => Value;
+
+        public void Save(IEnumerable<Parameter> value) => Value = value.ToArray();
+    }
+
+    private sealed class FakeVpnEventSink : BrabeZa.VpnService.Grpc.IVpnServiceEventSink
+    {
+        public event Action<VpnConnectionStateReply> VpnConnectionStateChanged;
+        public event Action<BrabeZa.VpnService.Grpc.DiagnosticsReply> NewDiagnosticsMessage;
+        public event Action<bool> ServiceAvailableChanged;
+
+        public void Start()
+        {
+        }
+
+        public void Raise(VpnConnectionState.Types.Status status, VpnConnectionState.Types.Reason reason = VpnConnectionState.Types.Reason.Success) =>
+            VpnConnectionStateChanged?.Invoke(new VpnConnectionStateReply { State = new VpnConnectionState { Status = status, Reason = reason } });
+    }
+
+    private sealed class FakeConnectionManager : IVpnConnectionManager
+    {
+        public List<(DisconnectReason, string)> Restarts { get; } = new();
+
+        public ConnectReply Connect(ConnectRequest request) => new();
+        public ConnectReply RetryConnect(ConnectRequest request) => new();
+        public DisconnectReply Disconnect(DisconnectRequest request) => new();
+
+        public ConnectReply Restart(DisconnectReason restartReason, string reasonDetails)
+        {
+            Restarts.Add((restartReason, reasonDetails));
+            return new ConnectReply();
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    private sealed class FakeSystemEvents : ISystemEventSource
+    {
+        public event Action SystemWake;
+    }
+
+    private sealed class FakeNetworkChanges : INetworkChangeUpdateService
+    {
+        public event Action<GetNetworkChangeUpdateReply> NetworkChanged;
+    }
+}

@@ -1,0 +1,60 @@
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using BrabeZa.Common.Shared.IO;
+
+namespace BrabeZa.AppService.Tests;
+
+/// <summary>
+/// One data folder for the whole run (the disk areas are process-wide), holding what the installer would write:
+/// the App Service's access token, its TLS pair and the pair its clients present, and the shared library's
+/// location list.
+/// </summary>
+public static class TestServices
+{
+    public static readonly IDiskIOService Disk = new DiskIOService();
+
+    static TestServices()
+    {
+        DiskAreaPaths.DataRoot = Path.Combine(Path.GetTempPath(), "brabeza-app-tests-" + Guid.NewGuid().ToString("N"));
+        var tokens = Path.Combine(DiskAreaPaths.DataRoot, "AccessTokens");
+        Directory.CreateDirectory(tokens);
+        File.WriteAllText(Path.Combine(tokens, "AppService_AccessToken"), Guid.NewGuid().ToString("N"));
+
+        using var caKey = RSA.Create(2048);
+        var caRequest = new CertificateRequest("CN=Test CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        caRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+        var now = DateTimeOffset.UtcNow;
+        using var ca = caRequest.CreateSelfSigned(now.AddDays(-1), now.AddDays(2));
+        foreach (var name in new[] { "local-service-ca.cert", "unprivileged-ca.cert", "system-service-ca.cert" })
+        {
+            File.WriteAllText(Path.Combine(tokens, name), ca.ExportCertificatePem());
+        }
+
+        foreach (var pair in new[] { "local-service", "unprivileged" })
+        {
+            using var key = RSA.Create(2048);
+            var request = new CertificateRequest($"CN={pair}", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var names = new SubjectAlternativeNameBuilder();
+            names.AddIpAddress(System.Net.IPAddress.Loopback);
+            names.AddDnsName("localhost");
+            request.CertificateExtensions.Add(names.Build());
+            using var cert = request.Create(ca, now.AddDays(-1), now.AddDays(1), Guid.NewGuid().ToByteArray());
+            File.WriteAllText(Path.Combine(tokens, pair + ".cert"), cert.ExportCertificatePem());
+            File.WriteAllText(Path.Combine(tokens, pair + ".key"), key.ExportPkcs8PrivateKeyPem());
+        }
+
+        // The stand-in of the shared library serves this location list once activated.
+        var xvClient = Path.Combine(DiskAreaPaths.DataRoot, "XvClient");
+        Directory.CreateDirectory(xvClient);
+        File.WriteAllText(Path.Combine(xvClient, "vpn_root.txt"), string.Join("\n",
+            "continent|eu|Europe",
+            "country|de|DE|Germany",
+            "location|11|Germany - Berlin",
+            "endpoint|helium_udp|berlin.example|127.0.0.2|443",
+            "location|12|Germany - Frankfurt",
+            "endpoint|openvpn_udp|fra.example|127.0.0.3|1194||user|pass",
+            "recommended|DE", ""));
+    }
+
+    public static string DataRoot => DiskAreaPaths.DataRoot;
+}
