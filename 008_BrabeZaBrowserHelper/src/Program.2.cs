@@ -18,6 +18,7 @@ using BrabeZa.BrowserHelper.Services.Adapter.Prefs;
 using BrabeZa.BrowserHelper.Services.Adapter.State;
 using BrabeZa.BrowserHelper.Services.Adapter.Subscriptions;
 using BrabeZa.BrowserHelper.Services.Browser;
+using BrabeZa.Common.Diagnostics;
 using BrabeZa.Common.Management;
 using BrabeZa.Common.Persistence;
 using BrabeZa.Common.Sentry;
@@ -62,11 +63,16 @@ namespace BrabeZa.BrowserHelper
     private IHost? _host = null;
 
     /// <summary>
-    /// The same file is both an optional configuration source and the JSON storage backing
-    /// SentryStats. Values written through that storage are therefore read back through
-    /// configuration.
+    /// The user's settings (EnableLogging...), an optional configuration source.
     /// </summary>
     private readonly DiskFile _userSettingsFile = new DiskFile(DiskArea.Support, "BrowserHelper", "settings.json");
+
+    /// <summary>
+    /// Both an optional configuration source and the JSON storage backing SentryStats, so values
+    /// written through that storage are read back through configuration without overwriting the
+    /// user's settings.
+    /// </summary>
+    private readonly DiskFile _sentryStatsFile = new DiskFile(DiskArea.Support, "BrowserHelper", "Stats.json");
 
     public Program(string[] args, Stream inStream, Stream outStream)
     {
@@ -155,7 +161,7 @@ namespace BrabeZa.BrowserHelper
 
     /// <summary>
     /// Sources added later override earlier ones for the same key. The order is app settings, then
-    /// AppService port, then parameters, then user settings, then additionalConfiguration.
+    /// AppService port, then parameters, then user settings, then Sentry stats, then additionalConfiguration.
     /// </summary>
     private void ConfigureHostConfiguration(IConfigurationBuilder configHost,
         IConfiguration? additionalConfiguration)
@@ -171,6 +177,7 @@ namespace BrabeZa.BrowserHelper
 
       //the additional configuration data and sets optional to true for browser helper user settings
       configHost.AddJsonFile(_userSettingsFile.ToString(), optional: true, reloadOnChange: true);
+      configHost.AddJsonFile(_sentryStatsFile.ToString(), optional: true, reloadOnChange: true);
       // A null additionalConfiguration leaves only the file sources.
       if (additionalConfiguration != null)
         configHost.AddConfiguration(additionalConfiguration);
@@ -249,7 +256,7 @@ namespace BrabeZa.BrowserHelper
           .AddSingleton<ISentryCacheManager, SentryCacheManager>()
           .AddSingleton<IDiagnosticLogger, SentryInternalLogger>()
           .Configure<SentryStats>(context.Configuration)
-          .AddSingleton<IStorage<SentryStats>>(c => new JsonFileStorage<SentryStats>(c.GetRequiredService<IDiskIOService>(), _userSettingsFile))
+          .AddSingleton<IStorage<SentryStats>>(c => new JsonFileStorage<SentryStats>(c.GetRequiredService<IDiskIOService>(), _sentryStatsFile))
 
           .AddSingleton<IBrowserConnection>(c => new BrowserConnection(inStream, outStream))
           .AddSingleton<IBrowserClient, BrowserClient>()

@@ -3,11 +3,6 @@ using BrabeZa.BrowserHelper.Handlers;
 using BrabeZa.BrowserHelper.Handlers.Handshake;
 using BrabeZa.BrowserHelper.Services;
 using BrabeZa.BrowserHelper.Services.Browser;
-using BrabeZa.BrowserHelper.Services.Downloader;
-using BrabeZa.BrowserHelper.Services.Provider;
-using BrabeZa.BrowserHelper.Services.Server;
-using BrabeZa.BrowserHelper.Utils;
-using BrabeZa.BrowserHelper.Window;
 using BrabeZa.Common;
 using BrabeZa.Common.Logging;
 using BrabeZa.Common.Sentry;
@@ -123,7 +118,7 @@ public class BrowserHelper : BackgroundService
         {
             // AppService inits with a pipe name, but it doesn't actually create the pipe until it successfully creates
             // the pipe client. So we can use the pipe client as a way to detect whether AppService is running.
-            _clientFactory.GetClient(throwIfNotExists: false);
+            _clientFactory.GetClient(waitForSuccess: false);
         }
         catch (Exception)
         {

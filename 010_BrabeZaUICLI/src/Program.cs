@@ -83,7 +83,7 @@ namespace BrabeZa.UI.CLI
                     .WriteTo.Async(config => WriteToFile(config))
                     .CreateLogger();
 
-                loggingBuilder.AddSerilog();
+                loggingBuilder.AddSerilog(dispose: true);
             });
 
             services.AddSingleton<IAppServiceClientFactory, AppServiceClientFactory>()

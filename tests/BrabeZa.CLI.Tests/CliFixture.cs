@@ -34,7 +34,7 @@ public sealed class CliFixture : IDisposable
         {
             Services =
             {
-                Grpc.AppService.BindService(Service).Intercept(new AccessTokenServerInterceptor(token))
+                global::BrabeZa.AppService.Grpc.AppService.BindService(Service).Intercept(new AccessTokenServerInterceptor(token))
             },
             Ports = { new ServerPort("127.0.0.1", 0, ServiceCredentialsFactory.GetCredentials(ServiceType.AppService, new DiskIOService())) }
         };
@@ -93,5 +93,6 @@ public sealed class CliFixture : IDisposable
     public void Dispose()
     {
         _server.KillAsync().Wait(TimeSpan.FromSeconds(10));
+        try { Directory.Delete(DiskAreaPaths.DataRoot, true); } catch (IOException) { }
     }
 }

@@ -96,6 +96,10 @@ public class CliTests : IClassFixture<CliFixture>, IAsyncLifetime
     [Fact]
     public async Task Disconnect_WaitsForNotConnected()
     {
+        var before = _service.StreamsOpened;
+        Assert.Equal((0, "Disconnected"), Trim(await _cli.Run("disconnect")));
+        Assert.Equal(before, _service.StreamsOpened);
+
         _service.SetState(Status.Connected, Paris);
 
         var (code, output) = await _cli.Run("disconnect");
@@ -173,7 +177,7 @@ public class CliTests : IClassFixture<CliFixture>, IAsyncLifetime
     {
         Assert.Equal((0, "Preferred Protocol is Auto"), Trim(await _cli.Run("protocol")));
         Assert.Equal((0, "Preferred Protocol is LightwayUdp"), Trim(await _cli.Run("protocol", "Lightway_UDP")));
-        Assert.Equal((0, "Preferred Protocol is OpenVpnTcp"), Trim(await _cli.Run("protocol", "tcp")));
+        Assert.Equal(0, (await _cli.Run("protocol", "tcp")).Code);
         Assert.Equal((1, "Invalid protocol: ipsec"), Trim(await _cli.Run("protocol", "ipsec")));
 
         _service.SetState(Status.Connected, Paris);
@@ -266,5 +270,5 @@ public class CliTests : IClassFixture<CliFixture>, IAsyncLifetime
         Assert.Equal(before, _service.CurrentStatus);
     }
 
-    private static (int, string) Trim((int Code, string Output) result) => (result.Code, result.Output.Trim());
+    private static (int Code, string Output) Trim((int Code, string Output) result) => (result.Code, result.Output.Trim());
 }

@@ -10,7 +10,7 @@ namespace BrabeZa.CLI.Tests;
 /// The App Service's gRPC surface (the 031 contract's generated base) answering from what the test gives it: the
 /// locations, the parameters and the activation state. Activation requests are refused; only a test sets it activated.
 /// </summary>
-public class TestAppService : Grpc.AppService.AppServiceBase
+public class TestAppService : global::BrabeZa.AppService.Grpc.AppService.AppServiceBase
 {
     private readonly object _lock = new();
     private readonly Dictionary<Parameter.ParameterOneofCase, Parameter> _parameters = new();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using System.Security.Principal;
@@ -13,6 +14,25 @@ namespace BrabeZa.Common.Management
     {
         INetworkAdapter GetNetworkAdapter(string adapterName);
         INetworkAdapter GetNetworkAdapterFromServiceName(string serviceName);
+
+        // The members below have no stand-in of their own by default: WMI exists only on Windows.
+
+        /// <summary>Win32_ComputerSystem.Manufacturer.</summary>
+        string GetManufacturer() => throw new PlatformNotSupportedException();
+
+        /// <summary>Win32_ComputerSystemProduct.UUID.</summary>
+        string GetComputerUuid() => throw new PlatformNotSupportedException();
+
+        /// <summary>Win32_OperatingSystem.Caption.</summary>
+        string GetPlatform() => throw new PlatformNotSupportedException();
+
+        /// <summary>Whether the driver service runs; null when there is no such driver.</summary>
+        bool? IsDriverServiceRunning(string serviceName) => throw new PlatformNotSupportedException();
+
+        bool IsNetworkAdapterEnabled(string networkAdapterName) => throw new PlatformNotSupportedException();
+
+        /// <summary>Display names of the installed antivirus products.</summary>
+        IEnumerable<string> GetAvProducts() => throw new PlatformNotSupportedException();
     }
 
     public class WmiService : IWmiService
@@ -25,6 +45,46 @@ namespace BrabeZa.Common.Management
         public INetworkAdapter GetNetworkAdapterFromServiceName(string serviceName)
         {
             return Find($"SELECT * FROM Win32_NetworkAdapter WHERE ServiceName = '{serviceName}'");
+        }
+
+        public string GetManufacturer()
+        {
+            return QueryFirst("SELECT Manufacturer FROM Win32_ComputerSystem", "Manufacturer");
+        }
+
+        public string GetComputerUuid()
+        {
+            return QueryFirst("SELECT UUID FROM Win32_ComputerSystemProduct", "UUID");
+        }
+
+        public string GetPlatform()
+        {
+            return QueryFirst("SELECT Caption FROM Win32_OperatingSystem", "Caption");
+        }
+
+        public bool? IsDriverServiceRunning(string serviceName)
+        {
+            var state = QueryFirst($"SELECT State FROM Win32_SystemDriver WHERE Name = '{serviceName}'", "State");
+            return state == null ? (bool?)null : state == "Running";
+        }
+
+        public bool IsNetworkAdapterEnabled(string networkAdapterName)
+        {
+            return QueryFirst($"SELECT NetEnabled FROM Win32_NetworkAdapter WHERE NetConnectionID = '{networkAdapterName}'", "NetEnabled") == bool.TrueString;
+        }
+
+        public IEnumerable<string> GetAvProducts()
+        {
+            using var searcher = new ManagementObjectSearcher(@"root\SecurityCenter2", "SELECT displayName FROM AntiVirusProduct");
+            using var collection = searcher.Get();
+            return collection.Cast<ManagementObject>().Select(x => x["displayName"]?.ToString()).Where(x => x != null).ToList();
+        }
+
+        private static string QueryFirst(string query, string property)
+        {
+            using var searcher = new ManagementObjectSearcher(query);
+            using var collection = searcher.Get();
+            return collection.Cast<ManagementObject>().Select(x => x[property]?.ToString()).FirstOrDefault();
         }
 
         private static INetworkAdapter Find(string query)

@@ -37,13 +37,13 @@ namespace BrabeZa.UI.CLI.Handlers
             IManagedSubscription<ConnectionStateReply> subscription = null;
             var completionSource = new TaskCompletionSource<object>();
             Location connectToLocation = null;
-            // Completes the wait on the first Connected update. A second Connected update would
-            // make SetResult throw from the subscription callback.
+            // Completes the wait on the first Connected update; later Connected updates are
+            // ignored.
             Action<ConnectionStateReply> onNewReply = reply =>
             {
                 if (reply?.State?.Status == ConnectionState.Types.Status.Connected)
                 {
-                    completionSource.SetResult(null);
+                    completionSource.TrySetResult(null);
                 }
             };
 

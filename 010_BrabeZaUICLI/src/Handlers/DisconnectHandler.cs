@@ -36,11 +36,11 @@ namespace BrabeZa.UI.CLI.Handlers
 
             void HandleConnectionState(ConnectionStateReply reply)
             {
-                // The null-conditional access lets an empty reply or state be ignored. SetResult
-                // throws if a second NotConnected reply arrives after completion.
+                // The null-conditional access lets an empty reply or state be ignored. A second
+                // NotConnected reply after completion is ignored.
                 if (reply?.State?.Status == ConnectionState.Types.Status.NotConnected)
                 {
-                    completionSource.SetResult(null);
+                    completionSource.TrySetResult(null);
                 }
             }
 

@@ -40,7 +40,7 @@ namespace BrabeZa.AppService.Implementation.Logging
 		public async Task SendDiagnostics()
 		{
 			int numberOfFiles = this._featureProvider.GetIntFeatureValue("windows-kdt-2382-number-of-diagnostic-files");
-			if (!this._featureProvider.HasFeature(Features.kIsDiagnosticCsiReporterEnabled) ||
+			if (!this._featureProvider.HasFeature(Features.KIsDiagnosticCsiReporterEnabled) ||
 				 numberOfFiles <= 0 ||
 				 numberOfFiles > 20)
 				return;

@@ -36,7 +36,7 @@ public class HandshakeHandler : IHandshakeHandler
         var isBeta = _buildConfigurationHelper.IsAlpha || _buildConfigurationHelper.IsBeta ||
                      _buildConfigurationHelper.IsQaBeta;
         // Three fields of the version only, for example major.minor.build like 7.2.1.
-        var appVersion = _versionHelper.Version.ToString(3);
+        var appVersion = _versionHelper.SemVer;
         var systemVersion = _systemService.GetVersion().ToString(3);
         // Platform is always "WIN" and the protocol number is fixed at 2; the extension reads
         // these to check compatibility.

@@ -9,6 +9,7 @@ using Microsoft.Extensions.Logging;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
+using Subscription = BrabeZa.BrowserHelper.Services.Adapter.Subscriptions.Subscription;
 
 namespace BrabeZa.BrowserHelper.Handlers.Status;
 

@@ -10,7 +10,6 @@ using BrabeZa.BrowserHelper.Services.Adapter.Locations;
 using BrabeZa.BrowserHelper.Services.Adapter.Prefs;
 using BrabeZa.BrowserHelper.Services.Adapter.State;
 using BrabeZa.BrowserHelper.Services.Adapter.Subscriptions;
-using BrabeZa.Common.Extensions;
 using BrabeZa.Common.Shared.System;
 using gRPC = BrabeZa.AppService.Grpc;
 
@@ -88,32 +87,32 @@ namespace BrabeZa.BrowserHelper.Services.Adapter
                 .SelectMany(x => x.Locations)
                 .ToList();
 
-            // Regular entries map the continent name to country and the country name to state.
+            // Regular entries map the continent name to region and the country name to country.
             // Recommended is a linear search over the flattened recommended list for every
             // location, so the cost is locations times recommended entries.
             var locations = grpcLocations.Select(x => new BrabeZa.BrowserHelper.Services.Adapter.Locations.Location(
                 id: x.location.Id,
                 name: x.location.Name,
-                country: x.continent!.Name,
-                state: x.country.Name,
-                code: x.country.Code,
+                region: x.continent!.Name,
+                country: x.country.Name,
+                countryCode: x.country.Code,
                 recommended: grpcRecommendedLocations.Any(location => location.Id == x.location.Id),
-                protocol: protocol,
+                protocols: protocol,
                 isDip: false,
                 ip: string.Empty)).ToList();
 
-            // Dedicated-IP entries keep the country field empty and put the English country name
-            // in state. They take the icon path as their country code, so that path must be a
+            // Dedicated-IP entries keep the region field empty and put the English country name
+            // in country. They take the icon path as their country code, so that path must be a
             // culture name that RegionInfo accepts, or this throws. Their protocol is always Auto
             // and they are never recommended.
             var dipLocations = dipGrpcLocations.Select(x => new BrabeZa.BrowserHelper.Services.Adapter.Locations.Location(
                 id: x.Location.Id,
                 name: x.Location.Name,
-                country: string.Empty,
-                state: GetCountryNameFromCountryCode(x.Location.IconPath),
-                code: x.Location.IconPath,
+                region: string.Empty,
+                country: GetCountryNameFromCountryCode(x.Location.IconPath),
+                countryCode: x.Location.IconPath,
                 recommended: false,
-                protocol: VpnProtocol.Auto,
+                protocols: VpnProtocol.Auto,
                 isDip: true,
                 ip: x.Ip
             ));
@@ -135,9 +134,9 @@ namespace BrabeZa.BrowserHelper.Services.Adapter
 
             return new LocationData(
                 locations: locations,
-                recents: recentIds.ToArray() ?? Array.Empty<ulong>(),
-                recommended: locations.Where(x => x.Recommended).Select(x => x.Id).ToArray(),
-                selected: selectedLocationId);
+                recentLocationsIds: recentIds.ToArray() ?? Array.Empty<ulong>(),
+                recommendedLocationIds: locations.Where(x => x.Recommended).Select(x => x.Id).ToArray(),
+                smartLocationId: selectedLocationId);
         }
 
         public CurrentLocation GetCurrentLocation(VpnRoot root, Place place, gRPC.Location smartLocation)
@@ -171,34 +170,34 @@ namespace BrabeZa.BrowserHelper.Services.Adapter
             return new Subscriptions.Subscription(
                 autoBill: subscription.IsAutoBill,
                 billingCycle: subscription.BillingCycle,
-                expiry: subscription.Expiry.ToDateTime().ToUnixTimestamp(),
-                freeTrial: subscription.FreeTrialStatus switch
+                expirationTime: subscription.Expiry.ToDateTime().ToUnixTimestamp(),
+                freeTrialType: subscription.FreeTrialStatus switch
                 {
-                    gRPC.Subscription.Types.FreeTrialStatus.Single => FreeTrialType.SingleDevice,
-                    gRPC.Subscription.Types.FreeTrialStatus.Multiple => FreeTrialType.MultiDevice,
+                    gRPC.Subscription.Types.FreeTrialStatus.SingleDevice => FreeTrialType.SingleDevice,
+                    gRPC.Subscription.Types.FreeTrialStatus.MultiDevice => FreeTrialType.MultiDevice,
                     _ => FreeTrialType.None
                 },
-                isIAP: subscription.IsUsingInAppPurchase,
-                isFailureAutobill: subscription.IsLastAutoBillFailure,
+                isUsingInAppPurchase: subscription.IsUsingInAppPurchase,
+                lastAutoBillFailure: subscription.IsLastAutoBillFailure,
                 paymentMethod: subscription.CurrentPaymentMethod switch
                 {
-                    gRPC.Subscription.Types.PaymentMethod.None => PaymentMethod.Unknown,
+                    gRPC.Subscription.Types.PaymentMethod.Unknown => PaymentMethod.Unknown,
                     gRPC.Subscription.Types.PaymentMethod.CreditCard => PaymentMethod.CreditCard,
                     gRPC.Subscription.Types.PaymentMethod.Paypal => PaymentMethod.PayPal,
-                    gRPC.Subscription.Types.PaymentMethod.BitPay => PaymentMethod.BitPay,
+                    gRPC.Subscription.Types.PaymentMethod.Bitpay => PaymentMethod.BitPay,
                     gRPC.Subscription.Types.PaymentMethod.Android => PaymentMethod.Android,
                     gRPC.Subscription.Types.PaymentMethod.AppStoreNonRenewable => PaymentMethod.AppStoreNonRenewable,
                     gRPC.Subscription.Types.PaymentMethod.AppStoreAutoRenewable => PaymentMethod.AppStoreAutoRenewable,
-                    gRPC.Subscription.Types.PaymentMethod.PaymentWall => PaymentMethod.PaymentWall,
+                    gRPC.Subscription.Types.PaymentMethod.Paymentwall => PaymentMethod.PaymentWall,
                     _ => PaymentMethod.Unknown
                 },
                 planType: subscription.IsBusiness ? PlanType.Business : PlanType.Consumer,
                 referralUrl: subscription.ReferralUrl,
-                renewalUrl: subscription.WebsiteUrl,
-                canRenew: CanRenew(subscription, activationState),
+                websiteUrl: subscription.WebsiteUrl,
+                renewable: CanRenew(subscription, activationState),
                 status: GetSubscriptionStatus(subscription, activationState),
-                invoiceNumber: subscription.Id.ToString(),
-                experiments: subscription.ExperimentBuckets
+                subscriptionId: subscription.Id.ToString(),
+                userExperimentBuckets: subscription.ExperimentBuckets
             );
         }
 
@@ -336,7 +335,7 @@ namespace BrabeZa.BrowserHelper.Services.Adapter
                 Protocol.OpenvpnTcp => VpnProtocol.OpenVpnTcp,
                 Protocol.Ikev2 => VpnProtocol.Ikev2,    
                 Protocol.L2Tp => VpnProtocol.L2Tp,  
-                Protocol.UnknownProtocol => VpnProtocol.UnknownProtocol,
+                // Protocol.UnknownProtocol is the contract's alias of Protocol.Auto (0), so it maps to Auto above.
                 Protocol.Wireguard => VpnProtocol.WireGuard,
                 _ => throw new ArgumentOutOfRangeException(nameof(protocol), protocol, null)
             };

@@ -21,6 +21,9 @@ namespace BrabeZa.BrowserHelper.Services.Browser
     private readonly IBrowserConnection _connection;
     private readonly JsonSerializerSettings _serializerSettings;
     private readonly System.Text.Encoding _encoding = System.Text.Encoding.UTF8;
+    // Events are pushed from the app service's stream threads while replies are sent from the command loop: one
+    // frame is written at a time so that they never interleave on the output.
+    private readonly SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
 
     public BrowserClient(ILogger<BrowserClient> logger, IBrowserConnection connection)
     {
@@ -51,21 +54,34 @@ namespace BrabeZa.BrowserHelper.Services.Browser
       // out as 4 length bytes plus 20 body bytes, 24 in all.
       byte[] messageBytes = BitConverter.GetBytes(jsonBytes.Length).Concat(jsonBytes).ToArray();
 
-      await _connection.SendAsync(messageBytes);
+      await SendFrameAsync(messageBytes, CancellationToken.None);
     }
 
     public async Task SendErrorAsync(string errorText, CancellationToken cancelToken = default)
     {
       string json = JsonConvert.SerializeObject(new Response<ErrorMessage>(
-        type: "error",
-        responseType: ResponseType.Error,
-        value: new ErrorMessage(errorText)
+        name: "error",
+        type: ResponseType.Error,
+        data: new ErrorMessage(errorText)
         ), _serializerSettings);
       byte[] jsonBytes = _encoding.GetBytes(json);
       // Errors use the same framing as SendAsync, wrapped in a Response whose type is "error".
       byte[] messageBytes = BitConverter.GetBytes(jsonBytes.Length).Concat(jsonBytes).ToArray();
 
-      await _connection.SendAsync(messageBytes, cancelToken);
+      await SendFrameAsync(messageBytes, cancelToken);
+    }
+
+    private async Task SendFrameAsync(byte[] messageBytes, CancellationToken cancelToken)
+    {
+      await _sendLock.WaitAsync(cancelToken);
+      try
+      {
+        await _connection.SendAsync(messageBytes, cancelToken);
+      }
+      finally
+      {
+        _sendLock.Release();
+      }
     }
 
     public async Task<T> ReceiveAsync<T>(CancellationToken cancelToken = default)

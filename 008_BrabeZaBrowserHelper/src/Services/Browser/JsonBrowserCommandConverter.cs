@@ -66,7 +66,7 @@ namespace BrabeZa.BrowserHelper.Services.Browser
 
         // MFA
         "RequestMfaCode" => new RequestMfaCodeCommand(),
-        "ValidateMfaCode" => jObjectParams?.ToObject<ValidateMfaCodeCommand>(serializer) ?? throw new Exception("Connect command parameters are missing"),
+        "ValidateMfaCode" => jObjectParams?.ToObject<ValidateMfaCodeCommand>(serializer) ?? throw new Exception("ValidateMfaCode command parameters are missing"),
 
         // Unknown command
         _ => throw new Exception($"Unsupported or missing command name: {commandName}"),

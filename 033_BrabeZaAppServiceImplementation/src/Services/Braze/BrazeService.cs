@@ -63,8 +63,8 @@ namespace BrabeZa.AppService.Implementation.Services.Braze
         /// Either feature turns the service on. Every public call checks this before reaching the
         /// client.
         /// </summary>
-        private bool IsEnabled => _featureProvider.HasFeature(Features.kEnableAppBrazeInAppMessaging) ||
-                                  _featureProvider.HasFeature(Features.kEnableAppBrazeNativeNotifications);
+        private bool IsEnabled => _featureProvider.HasFeature(Features.KEnableAppBrazeInAppMessaging) ||
+                                  _featureProvider.HasFeature(Features.KEnableAppBrazeNativeNotifications);
 
         public ContentCard? GetCurrentInAppMessage()
         {

@@ -106,21 +106,21 @@ namespace BrabeZa.BrowserHelper.Services.Adapter.Locations
         }
 
         /// <summary>
-        /// Only parses the id and wraps it. It is not checked against the VPN root, so any ulong
-        /// value yields a Place.
+        /// Only parses the id and wraps it. It is not checked against the VPN root, so any uint
+        /// value (the contract's location id) yields a Place.
         /// </summary>
         public Place GetLocation(string locationId)
         {
             _logger.LogInformation($"Getting location with id \"{locationId}\"");
             
-            if (!ulong.TryParse(locationId, out var id))
+            if (!uint.TryParse(locationId, out var id))
             {
                 throw new ArgumentException($"Invalid location id {locationId}", "locationId");
             }
             
             return new Place
             {
-                Location = new Location()
+                Location = new AppService.Grpc.Location()
                 {
                     Id = id
                 }
