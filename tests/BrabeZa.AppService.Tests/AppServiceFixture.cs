@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using BrabeZa.AppService.Grpc;
@@ -15,17 +16,20 @@ namespace BrabeZa.AppService.Tests;
 /// <summary>
 /// Starts the App Service as its program does (host, registrations, hosted controller, gRPC server with TLS and
 /// access token) and reaches it through the contract's own client factory, which reads the port file it writes.
-/// The VPN and System services are not running.
+/// The System and VPN Service programs it waits for run first, as the README starts them, in the same data folder.
 /// </summary>
 public sealed class AppServiceFixture : IDisposable
 {
     private readonly CancellationTokenSource _stop = new();
     private readonly Thread _thread;
     private readonly BrabeZa.AppService.AppService _service = new();
+    private readonly List<Process> _services = new();
 
     public AppServiceFixture()
     {
-        _ = TestServices.DataRoot;
+        Environment.SetEnvironmentVariable(DiskAreaPaths.DataDirVariable, TestServices.DataRoot);
+        _services.Add(StartProgram("017_BrabeZaSystemService", "BrabeZa.SystemService.dll"));
+        _services.Add(StartProgram("029_BrabeZaVpnServiceImplementation", "BrabeZa.VpnService.Implementation.dll"));
         _thread = new Thread(() => _service.RunAsIntTests(_stop.Token)) { IsBackground = true };
         _thread.Start();
 
@@ -60,6 +64,39 @@ public sealed class AppServiceFixture : IDisposable
     {
         _stop.Cancel();
         _thread.Join(TimeSpan.FromSeconds(30));
+        foreach (var process in _services)
+        {
+            process.Kill(true);
+            process.WaitForExit(10000);
+        }
+    }
+
+    /// <summary>
+    /// tests/BrabeZa.AppService.Tests/bin/&lt;Configuration&gt;/net10.0 -> &lt;part&gt;/bin/&lt;Configuration&gt;/net10.0, with no
+    /// standard input.
+    /// </summary>
+    private static Process StartProgram(string part, string dll)
+    {
+        var testDirectory = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+        var root = testDirectory.Parent.Parent.Parent.Parent.Parent.FullName;
+        var directory = Path.Combine(root, part, "bin", testDirectory.Parent.Name, testDirectory.Name);
+        var start = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = directory,
+        };
+        start.ArgumentList.Add("exec");
+        start.ArgumentList.Add(Path.Combine(directory, dll));
+        start.Environment[DiskAreaPaths.DataDirVariable] = TestServices.DataRoot;
+        var process = Process.Start(start);
+        process.StandardInput.Close();
+        process.OutputDataReceived += (_, _) => { };
+        process.ErrorDataReceived += (_, _) => { };
+        process.BeginOutputReadLine();
+        process.BeginErrorReadLine();
+        return process;
     }
 }
 

@@ -22,14 +22,14 @@ public class AppServiceJobsTests
     private Grpc.AppService.AppServiceClient Client => _fixture.Client;
 
     [Fact]
-    public void HealthAnswersPingAndSeesTheOtherServicesDown()
+    public void HealthAnswersPingAndSeesTheOtherServicesUp()
     {
         Assert.False(string.IsNullOrEmpty(Client.Ping(new AppPingRequest { Message = "hello" }).Message));
 
-        var status = Client.GetServicesStatus(new GetServicesStatusRequest());
+        var status = WaitFor(() => Client.GetServicesStatus(new GetServicesStatusRequest()), s => s.VpnServiceUp && s.SysServiceUp);
         Assert.True(status.AppServiceUp);
-        Assert.False(status.VpnServiceUp);
-        Assert.False(status.SysServiceUp);
+        Assert.True(status.VpnServiceUp);
+        Assert.True(status.SysServiceUp);
     }
 
     [Fact]

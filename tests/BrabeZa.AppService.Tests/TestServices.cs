@@ -6,8 +6,8 @@ namespace BrabeZa.AppService.Tests;
 
 /// <summary>
 /// One data folder for the whole run (the disk areas are process-wide), holding what the installer would write:
-/// the App Service's access token, its TLS pair and the pair its clients present, and the shared library's
-/// location list.
+/// the access tokens and TLS pairs of the three services and of the App Service's clients, and the shared
+/// library's location list.
 /// </summary>
 public static class TestServices
 {
@@ -18,7 +18,10 @@ public static class TestServices
         DiskAreaPaths.DataRoot = Path.Combine(Path.GetTempPath(), "brabeza-app-tests-" + Guid.NewGuid().ToString("N"));
         var tokens = Path.Combine(DiskAreaPaths.DataRoot, "AccessTokens");
         Directory.CreateDirectory(tokens);
-        File.WriteAllText(Path.Combine(tokens, "AppService_AccessToken"), Guid.NewGuid().ToString("N"));
+        foreach (var token in new[] { "AppService_AccessToken", "VpnService_AccessToken", "SysService_AccessToken" })
+        {
+            File.WriteAllText(Path.Combine(tokens, token), Guid.NewGuid().ToString("N"));
+        }
 
         using var caKey = RSA.Create(2048);
         var caRequest = new CertificateRequest("CN=Test CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -30,7 +33,7 @@ public static class TestServices
             File.WriteAllText(Path.Combine(tokens, name), ca.ExportCertificatePem());
         }
 
-        foreach (var pair in new[] { "local-service", "unprivileged" })
+        foreach (var pair in new[] { "system-service", "local-service", "unprivileged" })
         {
             using var key = RSA.Create(2048);
             var request = new CertificateRequest($"CN={pair}", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);

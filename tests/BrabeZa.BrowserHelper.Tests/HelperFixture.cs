@@ -1,6 +1,4 @@
 using System.IO.Pipes;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Common.Grpc;
@@ -10,7 +8,7 @@ using Google.Protobuf.WellKnownTypes;
 using Grpc.Core;
 using Grpc.Core.Interceptors;
 using Newtonsoft.Json.Linq;
-using static BrabeZa.AppService.Grpc.ActivationStateReply.Types;
+using Xunit;
 
 namespace BrabeZa.BrowserHelper.Tests;
 
@@ -29,11 +27,8 @@ public sealed class HelperFixture : IDisposable
         DiskAreaPaths.DataRoot = Path.Combine(Path.GetTempPath(), "brabeza-helper-tests-" + Guid.NewGuid().ToString("N"));
         StubsOut = Path.Combine(DiskAreaPaths.DataRoot, "stubs-out");
         Environment.SetEnvironmentVariable("BRABEZA_STUBS_OUT", StubsOut);
-        var tokens = Path.Combine(DiskAreaPaths.DataRoot, "AccessTokens");
-        Directory.CreateDirectory(tokens);
-        var token = Guid.NewGuid().ToString("N");
-        File.WriteAllText(Path.Combine(tokens, "AppService_AccessToken"), token);
-        WriteTlsFiles(tokens);
+        WriteSecrets();
+        var token = File.ReadAllText(Path.Combine(DiskAreaPaths.DataRoot, "AccessTokens", "AppService_AccessToken"));
         Seed();
 
         _server = new Server
@@ -101,28 +96,25 @@ public sealed class HelperFixture : IDisposable
         Service.SetActivated(true);
     }
 
-    private static void WriteTlsFiles(string folder)
+    /// <summary>
+    /// The App Service's tools/dev-secrets.sh, as for the README start: the access token and the TLS files in
+    /// BRABEZA_DATA_DIR/AccessTokens.
+    /// </summary>
+    private static void WriteSecrets()
     {
-        using var caKey = RSA.Create(2048);
-        var caRequest = new CertificateRequest("CN=Test CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-        caRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
-        var now = DateTimeOffset.UtcNow;
-        using var ca = caRequest.CreateSelfSigned(now.AddDays(-1), now.AddDays(2));
-        foreach (var name in new[] { "local-service-ca.cert", "unprivileged-ca.cert" })
-            File.WriteAllText(Path.Combine(folder, name), ca.ExportCertificatePem());
-
-        foreach (var pair in new[] { "local-service", "unprivileged" })
+        var repo = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(repo.FullName, "033_BrabeZaAppServiceImplementation")))
+            repo = repo.Parent;
+        var start = new System.Diagnostics.ProcessStartInfo("bash",
+            Path.Combine(repo.FullName, "033_BrabeZaAppServiceImplementation", "tools", "dev-secrets.sh"))
         {
-            using var key = RSA.Create(2048);
-            var request = new CertificateRequest($"CN={pair}", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            var names = new SubjectAlternativeNameBuilder();
-            names.AddIpAddress(System.Net.IPAddress.Loopback);
-            names.AddDnsName("localhost");
-            request.CertificateExtensions.Add(names.Build());
-            using var cert = request.Create(ca, now.AddDays(-1), now.AddDays(1), Guid.NewGuid().ToByteArray());
-            File.WriteAllText(Path.Combine(folder, pair + ".cert"), cert.ExportCertificatePem());
-            File.WriteAllText(Path.Combine(folder, pair + ".key"), key.ExportPkcs8PrivateKeyPem());
-        }
+            RedirectStandardOutput = true,
+            Environment = { ["BRABEZA_DATA_DIR"] = DiskAreaPaths.DataRoot }
+        };
+        using var script = System.Diagnostics.Process.Start(start)!;
+        script.StandardOutput.ReadToEnd();
+        script.WaitForExit();
+        Assert.Equal(0, script.ExitCode);
     }
 
     public void Dispose()
