@@ -1,6 +1,7 @@
 // Stand-in for WMI (Win32_ComputerSystem, Win32_ComputerSystemProduct, Win32_OperatingSystem, Win32_SystemDriver,
 // Win32_NetworkAdapter, SecurityCenter2 AntiVirusProduct, behind IWmiService): the same facts read from this
-// machine (DMI data, OS description, kernel modules, network interfaces); there is no antivirus registry here.
+// machine (DMI data, OS description, kernel modules, network interfaces); there is no antivirus registry here. The
+// product's virtual adapters are the VPN Service's stand-in ones (riding on the loopback interface).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,17 +9,12 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using BrabeZa.Common.Management;
-using BrabeZa.Common.Networking;
 
 namespace BrabeZa.AppService.Platform;
 
-public class WmiServiceStandIn : IWmiService
+public class WmiServiceStandIn : BrabeZa.VpnService.Platform.WmiServiceStandIn, IWmiService
 {
     private const string DmiFolder = "/sys/class/dmi/id";
-
-    public INetworkAdapter GetNetworkAdapter(string adapterName) => null;
-
-    public INetworkAdapter GetNetworkAdapterFromServiceName(string serviceName) => null;
 
     public string GetManufacturer() => ReadFirst(Path.Combine(DmiFolder, "sys_vendor")) ?? string.Empty;
 

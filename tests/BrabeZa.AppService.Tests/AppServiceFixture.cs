@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Net;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using BrabeZa.AppService.Grpc;
@@ -24,9 +25,15 @@ public sealed class AppServiceFixture : IDisposable
     private readonly Thread _thread;
     private readonly BrabeZa.AppService.AppService _service = new();
     private readonly List<Process> _services = new();
+    private readonly HttpListener _ncsi = new();
 
     public AppServiceFixture()
     {
+        // The System Service's connectivity check (its settings file's CheckUrl) finds the internet here.
+        _ncsi.Prefixes.Add("http://127.0.0.1:58080/");
+        _ncsi.Start();
+        _ = Task.Run(ServeNcsiAsync);
+
         Environment.SetEnvironmentVariable(DiskAreaPaths.DataDirVariable, TestServices.DataRoot);
         _services.Add(StartProgram("017_BrabeZaSystemService", "BrabeZa.SystemService.dll"));
         _services.Add(StartProgram("029_BrabeZaVpnServiceImplementation", "BrabeZa.VpnService.Implementation.dll"));
@@ -68,6 +75,24 @@ public sealed class AppServiceFixture : IDisposable
         {
             process.Kill(true);
             process.WaitForExit(10000);
+        }
+        _ncsi.Close();
+    }
+
+    private async Task ServeNcsiAsync()
+    {
+        while (_ncsi.IsListening)
+        {
+            try
+            {
+                var context = await _ncsi.GetContextAsync();
+                var body = System.Text.Encoding.ASCII.GetBytes("Microsoft NCSI");
+                context.Response.OutputStream.Write(body);
+                context.Response.Close();
+            }
+            catch (Exception) when (!_ncsi.IsListening)
+            {
+            }
         }
     }
 

@@ -52,9 +52,9 @@ public class AppServiceJobsTests
         Assert.Equal(germany.Locations[1].Id, favourite.Location.Id);
     }
 
-    private static T WaitFor<T>(Func<T> read, Func<T, bool> done)
+    private static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = 10)
     {
-        var deadline = DateTime.UtcNow.AddSeconds(10);
+        var deadline = DateTime.UtcNow.AddSeconds(seconds);
         var value = read();
         while (!done(value) && DateTime.UtcNow < deadline)
         {
@@ -72,8 +72,25 @@ public class AppServiceJobsTests
         var reply = Client.GetParameters(new GetParametersRequest { Parameters = { ParameterName.Protocol, ParameterName.EnableLogging } });
         Assert.Equal(Protocol.LightwayTcp, reply.Parameters.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.Protocol).Protocol);
         Assert.True(reply.Parameters.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.EnableLogging).EnableLogging);
-        var file = File.ReadAllText(Path.Combine(TestServices.DataRoot, "Parameters", "Parameters.json"));
-        Assert.Contains("LightwayTcp", file, StringComparison.OrdinalIgnoreCase);
+        using var file = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(TestServices.DataRoot, "Parameters", "Parameters.json")));
+        Assert.Equal((int)Protocol.LightwayTcp, file.RootElement.GetProperty("Protocol").GetInt32());
+        Assert.True(file.RootElement.GetProperty("EnableLogging").GetBoolean());
+    }
+
+    [Fact]
+    public void ConnectsThroughTheVpnServiceAndDisconnects()
+    {
+        _fixture.ActivateForTest();
+        var root = WaitFor(() => Client.GetVpnRoot(new VpnRootRequest()).VpnRoot, r => r != null);
+        var berlin = root.Continents.Single().Countries.Single().Locations[0];
+
+        Client.Connect(new ConnectRequest { Place = new Place { Location = berlin } });
+        var connected = WaitFor(() => Client.GetConnectionState(new ConnectionStateRequest()).State,
+            s => s?.Status == ConnectionState.Types.Status.Connected, 40);
+        Assert.Equal(ConnectionState.Types.Status.Connected, connected?.Status);
+
+        Client.Disconnect(new DisconnectRequest());
+        Assert.Equal(ConnectionState.Types.Status.NotConnected, Client.GetConnectionState(new ConnectionStateRequest()).State.Status);
     }
 
     [Fact]

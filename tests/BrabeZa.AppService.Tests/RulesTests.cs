@@ -9,6 +9,7 @@ using BrabeZa.SystemService.Grpc;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xc.Soldavel;
 using Xunit;
+using Protocol = BrabeZa.AppService.Grpc.Protocol;
 using VpnConnectionState = BrabeZa.VpnService.Grpc.ConnectionState;
 using VpnConnectionStateReply = BrabeZa.VpnService.Grpc.ConnectionStateReply;
 
