@@ -120,6 +120,7 @@ public class HelperTests : IClassFixture<HelperFixture>
         {
             var reply = await Command("Connect", "Connect", new { id = "11" });
             Assert.False((bool)reply["data"]["status"]);
+            Assert.Equal("not_activated", (string)(await Command("GetStatus", "status"))["data"]["info"]["state"]);
         }
         finally
         {

@@ -74,7 +74,7 @@ public class TestAppService : global::BrabeZa.AppService.Grpc.AppService.AppServ
     public void SetActivated(bool activated) =>
         Activation.Set(new ActivationStateReply
         {
-            ActivationState = activated ? ActivationState.Activated : ActivationState.ActivationFailed,
+            ActivationState = activated ? ActivationState.Activated : ActivationState.NotActivated,
             Reason = activated ? ActivationStateReply.Types.Reason.NoFailure : ActivationStateReply.Types.Reason.Unknown
         });
 

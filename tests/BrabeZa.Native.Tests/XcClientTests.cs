@@ -78,6 +78,9 @@ namespace BrabeZa.Native.Tests
             Assert.Contains((ActivationState.Activating, Reason.Success), _states);
             Assert.Equal(ActivationState.NotActivated, client.ActivationState());
             Assert.Null(client.VpnRoot);
+            var places = new List<IPlace>();
+            client.IteratePlaces(client.Favourites, client.VpnRoot, -1, places.Add);
+            Assert.Empty(places);
         }
 
         [Fact]

@@ -10,11 +10,12 @@ namespace BrabeZa.Common.Shared.BuildConfig {
         QaBeta,
         QaRelease,
         Release,
-        // Kinds the App Service and the UI also name (Braze project, feature flag keys, store builds).
-        LocalDebug,
-        ProductionRelease,
-        ProductionBeta,
-        Storebuilds,
+        // Kinds the App Service and the UI also name (Braze project, feature flag keys, store builds);
+        // the first three are other names of Debug, Release and Beta.
+        LocalDebug = Debug,
+        ProductionRelease = Release,
+        ProductionBeta = Beta,
+        Storebuilds = Release + 1,
         CI,
         IntTest,
         IntTestProd,

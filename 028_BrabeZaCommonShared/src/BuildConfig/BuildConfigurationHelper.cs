@@ -18,8 +18,20 @@ namespace BrabeZa.Common.Shared.BuildConfig {
         public bool IsPreReleaseBuild => IsAlpha || IsBeta || IsQaBeta;
         public bool IsMsStore => false;
 
+        /// <summary>
+        /// The kind's first name (Debug, Release, Beta rather than their other names).
+        /// </summary>
         public string GetEnvironmentName() {
-            return BuildConfig.ToString();
+            switch (BuildConfig) {
+                case BuildConfiguration.Debug:
+                    return nameof(BuildConfiguration.Debug);
+                case BuildConfiguration.Release:
+                    return nameof(BuildConfiguration.Release);
+                case BuildConfiguration.Beta:
+                    return nameof(BuildConfiguration.Beta);
+                default:
+                    return BuildConfig.ToString();
+            }
         }
     }
 

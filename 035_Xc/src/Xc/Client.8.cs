@@ -38,8 +38,9 @@ public partial class Client : IClient {
 		var callbacks = new XcClientIteratePlacesCb();
 		callbacks.XcClientIterateCountryCb = callCountry;
 		callbacks.XcClientIterateLocationCb = callLocation;
-		// pl and v must be the library's own PlaceList and VpnRoot types or the casts throw.
-		XcImpl.client.XcClientIteratePlaces(this.impl, ((PlaceList)pl).impl, ((Xc.VpnRoot)v).impl, max, IntPtr.Zero, callbacks);
+		// pl and v must be the library's own PlaceList and VpnRoot types or the casts throw. A null v
+		// (no VPN root yet) goes to the native side as a null root, which yields no places.
+		XcImpl.client.XcClientIteratePlaces(this.impl, ((PlaceList)pl).impl, ((Xc.VpnRoot)v)?.impl, max, IntPtr.Zero, callbacks);
 		// Keeps the callback struct and its delegates alive for the whole synchronous native
 		// iteration.
 		GC.KeepAlive(callbacks); // Make sure callbacks aren't deleted until the end of this scope

@@ -35,6 +35,8 @@ namespace BrabeZa.BrowserHelper.Services.Adapter
             {
                 ActivationStateReply.Types.ActivationState.Unknown => ServiceStatus.Unknown,
                 ActivationStateReply.Types.ActivationState.Activating => ServiceStatus.Activating,
+                // The App Service reports the signed-out state as NotActivated.
+                ActivationStateReply.Types.ActivationState.NotActivated => ServiceStatus.NotActivated,
                 ActivationStateReply.Types.ActivationState.ActivationFailed => newData.Activation.Reason switch
                 {
                     ActivationStateReply.Types.Reason.Unknown => ServiceStatus.NotActivated,

@@ -343,7 +343,7 @@ namespace BrabeZa.AppService
             // ArgumentOutOfRangeException.
             options.Project = buildConfig switch
             {
-                BuildConfiguration.LocalDebug or BuildConfiguration.Debug => BrazeProject.Local,
+                BuildConfiguration.LocalDebug => BrazeProject.Local,
                 BuildConfiguration.QaBeta or BuildConfiguration.QaRelease => BrazeProject.Qa,
                 BuildConfiguration.ProductionRelease => BrazeProject.Release,
                 BuildConfiguration.ProductionBeta => BrazeProject.Beta,
