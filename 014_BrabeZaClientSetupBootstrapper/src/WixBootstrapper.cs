@@ -6,6 +6,7 @@ using BrabeZa.Client.Setup.Shared;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System;
+using LogLevel = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel;
 
 namespace BrabeZa.Client.Setup.Bootstrapper
 {

@@ -155,6 +155,8 @@ public sealed class Helper : IDisposable
         {
             await _toHelper.WriteAsync(part);
             await _toHelper.FlushAsync();
+            // Each part arrives on its own when the frame is sent in pieces.
+            if (parts.Length > 1) await Task.Delay(100);
         }
     }
 

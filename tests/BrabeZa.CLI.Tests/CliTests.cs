@@ -123,6 +123,9 @@ public class CliTests : IClassFixture<CliFixture>, IAsyncLifetime
         _service.SetActivated(false);
 
         Assert.Equal((1, "Unable to activate, please try again"), Trim(await _cli.Run("activate", "ABCD-1234")));
+
+        // The handler takes the first settled state its stream brings, so the last refusal is cleared first.
+        _service.SetActivated(false);
         Assert.Equal((1, "Free trial email seen"), Trim(await _cli.Run("activate", "user@example.com")));
         Assert.Equal((0, "UnrecoverableFailure"), Trim(await _cli.Run("activation_status")));
     }

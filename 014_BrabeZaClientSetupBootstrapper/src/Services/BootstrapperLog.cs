@@ -8,9 +8,9 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Services
     /// </summary>
     public class BootstrapperLog : ILog
     {
-        private readonly Engine _engine;
+        private readonly IWixBootstrapper _engine;
 
-        public BootstrapperLog(Engine engine)
+        public BootstrapperLog(IWixBootstrapper engine)
         {
             _engine = engine ?? throw new ArgumentNullException(nameof(engine));
         }

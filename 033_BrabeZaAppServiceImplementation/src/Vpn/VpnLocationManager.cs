@@ -186,7 +186,6 @@ namespace BrabeZa.AppService.Implementation.Vpn
         private IReadOnlyCollection<IPlace> GetFavorites()
         {
             var favorites = new List<IPlace>();
-            if (_clientAdapter.VpnRoot == null) return favorites; // TEMPDEBUG
             // Collects the favourite places found under the current VPN root; -1 is passed through
             // as given.
             _clientAdapter.IteratePlaces(

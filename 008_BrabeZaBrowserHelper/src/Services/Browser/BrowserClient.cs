@@ -88,6 +88,12 @@ namespace BrabeZa.BrowserHelper.Services.Browser
     {
       // First, read the length of the message
       var lengthBytesResult = await _connection.ReceiveAsync(sizeof(int), cancelToken);
+      // The length prefix may arrive in pieces too: read on until all four bytes are in.
+      while (lengthBytesResult.Length < sizeof(int))
+      {
+        var rest = await _connection.ReceiveAsync(sizeof(int) - lengthBytesResult.Length, cancelToken);
+        lengthBytesResult = lengthBytesResult.ToArray().Concat(rest.ToArray()).ToArray();
+      }
       // The length is decoded in the machine's byte order, matching how SendAsync writes it.
       int msgLength = BitConverter.ToInt32(lengthBytesResult.Span);
       // A zero or negative length stops here, before any buffer is allocated.

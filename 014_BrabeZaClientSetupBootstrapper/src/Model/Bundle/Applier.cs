@@ -9,6 +9,7 @@ using BrabeZa.Client.Setup.Bootstrapper.Services.Logging;
 using BrabeZa.Client.Setup.Bootstrapper.UI;
 
 using BrabeZa.Common.Shared.IO;
+using IDiskIOService = BrabeZa.Client.Setup.Bootstrapper.Services.IDiskIOService;
 
 namespace BrabeZa.Client.Setup.Bootstrapper.Model.Bundle
 {

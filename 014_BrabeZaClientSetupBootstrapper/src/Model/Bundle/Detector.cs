@@ -46,6 +46,29 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Model.Bundle
             _log = log;
         }
 
+        /// <summary>
+        /// Subscribes to the detect events, records the command and its switches, and asks the
+        /// engine to detect; the rest follows from OnDetectComplete.
+        /// </summary>
+        public void Detect()
+        {
+            _bootstrapper.DetectBegin += OnDetectBegin;
+            _bootstrapper.DetectRelatedBundle += OnDetectRelatedBundle;
+            _bootstrapper.DetectComplete += OnDetectComplete;
+
+            _stateService.State.CommandAction = _bootstrapper.Command.Action;
+            SetCmdLineVariables();
+            SetRestartPackageId();
+
+            // The --crash testing switch checks that a crash of the application is reported.
+            if (_stateService.State.Testing.Crash)
+            {
+                throw new Exception("Testing crash (--crash)");
+            }
+
+            _bootstrapper.Detect();
+        }
+
         private void OnDetectBegin(object sender, DetectBeginEventArgs e)
         {
             // The state is recorded during detection so that OnDetectComplete can pick between
@@ -177,7 +200,7 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Model.Bundle
 
             // These testing switches must match the exact raw argument, with no stripping and no
             // case folding.
-            if (Config.Build.IsTesting())
+            if (Shared.Config.Build.IsTesting())
             {
                 if (cmdLineArgs.Contains("--crash-ca"))
                 {
@@ -196,7 +219,7 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Model.Bundle
                 }
             }
 
-            if (Config.Build.IsDebug())
+            if (Shared.Config.Build.IsDebug())
             {
                 // "--launch-debugger-ca=name" targets one process, and the bare switch targets
                 // "ALL". If the switch ends in "=" with nothing after it, the variable is set to

@@ -1,0 +1,1 @@
+[assembly: Microsoft.Tools.WindowsInstallerXml.Bootstrapper.BootstrapperApplication(typeof(BrabeZa.Client.Setup.Bootstrapper.WixBootstrapper))]
