@@ -10,6 +10,7 @@ using BrabeZa.Client.Setup.Bootstrapper.UI.Errors;
 using BrabeZa.Client.Setup.Bootstrapper.UI.Helpers;
 using BrabeZa.Common.Shared.IO;
 using IDiskIOService = BrabeZa.Client.Setup.Bootstrapper.Services.IDiskIOService;
+using DiskIOService = BrabeZa.Client.Setup.Bootstrapper.Services.DiskIOService;
 using BrabeZa.Common.Shared.Sentry;
 using BrabeZa.Utils.Services;
 using BrabeZa.Utils.Services.Localization;

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
-namespace BrabeZa.Client.Setup.Shared;
+namespace BrabeZa.Client.Setup.Shared.MsiMessages;
 
 /// <summary>
 /// Serialized as the member name, so renaming a member changes the JSON.
@@ -9,7 +9,8 @@ namespace BrabeZa.Client.Setup.Shared;
 [JsonConverter(typeof(StringEnumConverter))]
 public enum XvMsiMessageType
 {
-  DisconnectError
+  DisconnectError,
+  Error
 }
 
 public class XvMsiMessage

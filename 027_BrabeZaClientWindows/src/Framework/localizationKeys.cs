@@ -3,11 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media.Animation;
 using Caliburn.Micro;
-using BrabeZa.Client.Shared.Model;
-using BrabeZa.Client.Windows.Framework.BrandFramework;
-using BrabeZa.Client.Windows.Models.Options;
-using BrabeZa.Client.Windows.Models.ServerList;
-using BrabeZa.Client.Windows.Resources;
 
 namespace BrabeZa.Client.Windows.Framework
 {

@@ -6,7 +6,6 @@ namespace BrabeZa.Client.Windows.Managers
     using System.Windows.Forms;
     using System.Windows.Threading;
     using Caliburn.Micro;
-    using Caliburn.Micro.Platform.Core;
     using Common.Logging;
     using Engine;
     using Framework;

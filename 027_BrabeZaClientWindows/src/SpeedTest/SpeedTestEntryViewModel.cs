@@ -4,7 +4,6 @@ using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Utils;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
-using BrabeZa.Common.Logging;
 using BrabeZa.Common.Shared.Extensions;
 
 namespace BrabeZa.Client.Windows.SpeedTest

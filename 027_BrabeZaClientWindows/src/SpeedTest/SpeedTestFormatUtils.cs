@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrabeZa.Client.Utils;
-using BrabeZa.Common.Logging;
 
 namespace BrabeZa.Client.Windows.SpeedTest
 {

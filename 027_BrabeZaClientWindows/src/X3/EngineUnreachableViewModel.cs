@@ -1,4 +1,3 @@
-using BrabeZa.Client.Utils.Platform;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Utils.Services.Platform;
 

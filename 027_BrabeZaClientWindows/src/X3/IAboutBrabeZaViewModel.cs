@@ -1,7 +1,5 @@
 using Caliburn.Micro;
-using BrabeZa.Client.Engine.Constants;
 using BrabeZa.Client.Windows.Framework.Windows;
-using BrabeZa.Client.Windows.Managers.Components;
 using BrabeZa.Client.Windows.Properties;
 using BrabeZa.Client.Windows.X3.Telemetry;
 

@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using BrabeZa.AppService.Grpc;
-using BrabeZa.Client.Windows.Tray;
 using Microsoft.Extensions.Options;
 
 namespace BrabeZa.Client.Windows.X3

@@ -1,12 +1,6 @@
 using Caliburn.Micro;
 using BrabeZa.Client.Engine;
-using BrabeZa.Client.Engine.Constants;
-using BrabeZa.Client.Windows.Components;
 using BrabeZa.Client.Windows.Framework.Windows;
-using BrabeZa.Client.Windows.Managers.Apps;
-using BrabeZa.Client.Windows.Managers.Components;
-using BrabeZa.Client.Windows.Managers.LogCollection;
-using BrabeZa.Client.Windows.Preferences;
 using BrabeZa.Client.Windows.X3.Telemetry;
 
 namespace BrabeZa.Client.Windows.X3

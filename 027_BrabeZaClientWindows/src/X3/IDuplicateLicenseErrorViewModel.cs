@@ -1,10 +1,8 @@
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Main;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using BrabeZa.Client.Windows.Preferences;
 using BrabeZa.Client.Windows.X3.Telemetry;
 using System.Windows;
-using BrabeZa.Client.Windows.Managers.Components;
 
 namespace BrabeZa.Client.Windows.X3
 {

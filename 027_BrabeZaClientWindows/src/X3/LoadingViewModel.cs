@@ -2,7 +2,6 @@ namespace BrabeZa.Client.Windows.X3
 {
    using Caliburn.Micro;
    using BrabeZa.Client.Utils;
-   using BrabeZa.Common.Logging;
    using log4net;
 
    /// <summary>

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using System.Reactive.Windows.Threading;
 using System.Windows;
 using Caliburn.Micro;
 using Common.Logging;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Caliburn.Micro;
-using BrabeZa.Client.Windows.Framework.Extensions;
 using BrabeZa.Client.Windows.X3.SM;
 using BrabeZa.Utils;
 

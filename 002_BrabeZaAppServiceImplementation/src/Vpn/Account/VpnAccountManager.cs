@@ -24,6 +24,8 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
         private readonly IWmiService _wmiService;
         private readonly IReadOnlyClassesRegistryStorage _classesStorage;
         private readonly IVpnSignOutManager _signOutManager;
+        private readonly object _stateChangeLock = new object();
+        private Task _stateChange = Task.CompletedTask;
         public event Action<ActivationStateReply> ActivationStateChanged;
         public event Action<Subscription> SubscriptionChanged;
 
@@ -124,8 +126,10 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
             {
                 _logger.LogInformation($"Activation state changing {CurrentActivationState?.ActivationState} -> {state}, because {reason}");
                 // The work runs on a thread-pool task that nothing awaits, so exceptions inside it
-                // do not reach the catch below.
-                Task.Run(async () =>
+                // do not reach the catch below; it follows the previous change's work, so the last
+                // state reported is the one published.
+                lock (_stateChangeLock)
+                _stateChange = _stateChange.ContinueWith(async _ =>
                 {
                     // Compares against the previously published state, which is still unchanged at
                     // this point, so the refresh runs only on a transition into Activated.
@@ -142,7 +146,7 @@ namespace BrabeZa.AppService.Implementation.Vpn.Account
                     // by publishing null.
                     if (CurrentSubscription != null && CurrentActivationState.ActivationState.IsOneOf(ActivationStateReply.Types.ActivationState.Registered, ActivationStateReply.Types.ActivationState.NotActivated, ActivationStateReply.Types.ActivationState.Activating))
                         ClientSubscriptionChanged(null);
-                }).ConfigureAwait(false);
+                }).Unwrap();
             }
             catch (Exception ex)
             {

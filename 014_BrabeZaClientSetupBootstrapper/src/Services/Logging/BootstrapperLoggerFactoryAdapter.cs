@@ -20,7 +20,7 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Services.Logging
             Level = LogLevel.All;
         }
 
-        protected override Common.Logging.ILog CreateLogger(string name, LogLevel level, bool showLevel, bool showDateTime, bool showLogName, string dateTimeFormat)
+        protected override global::Common.Logging.ILog CreateLogger(string name, LogLevel level, bool showLevel, bool showDateTime, bool showLogName, string dateTimeFormat)
         {
             return new BootstrapperLogger(_bootstrapper, name, level, showLevel, showDateTime, showLogName, dateTimeFormat);
         }

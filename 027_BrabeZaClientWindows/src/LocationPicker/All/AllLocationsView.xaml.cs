@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Caliburn.Micro;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Client.Utils.Extensions;
 using BrabeZa.Client.Windows.LocationPicker.Shared;
 
 namespace BrabeZa.Client.Windows.LocationPicker.All

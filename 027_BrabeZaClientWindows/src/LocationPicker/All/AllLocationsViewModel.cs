@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Caliburn.Micro;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Logging;
 using Common.Logging;
 
 namespace BrabeZa.Client.Windows.LocationPicker.All

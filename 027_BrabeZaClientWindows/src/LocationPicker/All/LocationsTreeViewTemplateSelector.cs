@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Common.Logging;
-using BrabeZa.Logging;
 using BrabeZa.Client.Engine.Services;
 
 namespace BrabeZa.Client.Windows.LocationPicker.All

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Client.Utils.Extensions;
 using BrabeZa.Client.Windows.LocationPicker.Shared;
 // ReSharper disable CheckNamespace
 

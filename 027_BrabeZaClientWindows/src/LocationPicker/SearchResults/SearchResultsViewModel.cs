@@ -6,7 +6,6 @@ using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.LocationPicker.Favorites;
 using BrabeZa.Client.Windows.LocationPicker.Shared;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Logging;
 
 namespace BrabeZa.Client.Windows.LocationPicker.SearchResults
 {

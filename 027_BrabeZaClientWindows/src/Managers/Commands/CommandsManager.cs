@@ -8,9 +8,6 @@ using Caliburn.Micro;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Windows.Languages;
-using BrabeZa.Client.Windows.Managers.Commands.Generic;
-using BrabeZa.Client.Windows.Preferences.Generic;
-using BrabeZa.Client.Windows.Tray;
 using BrabeZa.Utils;
 
 namespace BrabeZa.Client.Windows.Managers.Commands

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Client.Windows.Managers.Commands.Generic;
-using BrabeZa.Client.Windows.Preferences.Generic;
 using BrabeZa.Client.Windows.X3.SM;
 
 namespace BrabeZa.Client.Windows.Managers.Commands

@@ -1,6 +1,5 @@
 using System;
 using BrabeZa.Client.Engine;
-using BrabeZa.Client.Windows.Managers.Commands.Generic;
 
 namespace BrabeZa.Client.Windows.Managers.Commands
 {

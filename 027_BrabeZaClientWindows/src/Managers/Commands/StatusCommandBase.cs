@@ -1,4 +1,3 @@
-using BrabeZa.Client.Windows.Managers.Commands.Generic;
 
 namespace BrabeZa.Client.Windows.Managers.Commands
 {

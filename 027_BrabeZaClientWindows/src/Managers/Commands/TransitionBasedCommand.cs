@@ -1,6 +1,5 @@
 using System;
 using System.Reactive.Linq;
-using BrabeZa.Client.Windows.Managers.Commands.Generic;
 using BrabeZa.Client.Windows.X3.SM;
 
 namespace BrabeZa.Client.Windows.Managers.Commands

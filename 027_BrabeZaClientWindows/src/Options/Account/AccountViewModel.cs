@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using BrabeZa.Client.Windows.Languages;
-using BrabeZa.Common.Logging;
 using BrabeZa.Utils;
 using System;
 using System.Linq;

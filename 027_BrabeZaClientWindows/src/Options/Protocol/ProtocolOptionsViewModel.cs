@@ -15,12 +15,10 @@ namespace BrabeZa.Client.Windows.Options.Protocol
     using BrabeZa.Client.Engine;
     using BrabeZa.Client.Windows.Main;
     using BrabeZa.Client.Windows.Managers;
-    using BrabeZa.Client.Windows.Managers.Service;
     using BrabeZa.Client.Windows.Managers.Settings;
     using BrabeZa.Client.Windows.Managers.Urls;
     using BrabeZa.Client.Windows.Platform.Browsers;
     using BrabeZa.Common.Shared;
-    using BrabeZa.Client.Proteus.Adapter.Utils;
     using BrabeZa.Client.Windows.X3;
     using BrabeZa.Client.Windows.X3.Bumps;
     using BrabeZa.Utils;

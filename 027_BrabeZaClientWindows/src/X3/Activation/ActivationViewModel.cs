@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using BrabeZa.Client.Engine;
-using BrabeZa.Client.Windows.Framework.OEM;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.X3.Boot;
 using System;

@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using BrabeZa.Client.Utils.ComponentModel;
 
 namespace BrabeZa.Client.Windows.X3.Activation
 {

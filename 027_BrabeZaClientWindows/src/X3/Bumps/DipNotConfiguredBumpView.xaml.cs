@@ -2,11 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Common.Logging;
-using BrabeZa.Client.Windows.Extensions;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.Main;
 using BrabeZa.Client.Windows.Managers;
-using BrabeZa.Client.Windows.Managers.BumpManager;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.X3.VPN.DedicatedIp;
 

@@ -1,7 +1,5 @@
 using System.Threading.Tasks;
 using Caliburn.Micro;
-using BrabeZa.Client.Windows.Managers.Dialog;
-using BrabeZa.Client.Windows.Preferences;
 
 namespace BrabeZa.Client.Windows.X3.Bumps
 {

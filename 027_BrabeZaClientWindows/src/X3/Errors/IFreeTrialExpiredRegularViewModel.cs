@@ -2,7 +2,6 @@ using Caliburn.Micro;
 using BrabeZa.Client.Windows.Main;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using BrabeZa.Client.Windows.Preferences;
 using BrabeZa.Client.Windows.X3.Shared;
 using BrabeZa.Client.Windows.X3.SM;
 

@@ -15,7 +15,6 @@ using BrabeZa.Common.Shared.FeatureFlags;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Client.Engine.Settings;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.LocationPicker;

@@ -1,10 +1,5 @@
-using BrabeZa.Client.Proteus.Services;
 using System.Windows;
 using System.Windows.Controls;
-using BrabeZa.Client.Windows.Controls;
-using BrabeZa.Client.Windows.Controls.Connection;
-using BrabeZa.Client.Windows.Framework.Easings;
-using BrabeZa.Client.Windows.Framework.Extensions;
 using BrabeZa.Client.Windows.X3.Activation.Shared;
 using BrabeZa.Client.Windows.X3.VPN.Locations;
 using BrabeZa.Utils;

@@ -8,15 +8,12 @@ using Caliburn.Micro;
 
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
-using BrabeZa.Client.Engine.Interfaces.Services;
 using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.Settings;
-using BrabeZa.Client.Windows.Managers.States;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using BrabeZa.Client.Windows.Proteus;
 using BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors;
 using BrabeZa.Client.Windows.X3.Shared;
 using BrabeZa.Client.Windows.X3.SM;

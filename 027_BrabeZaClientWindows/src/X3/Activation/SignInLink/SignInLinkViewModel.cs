@@ -5,7 +5,6 @@ using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Windows.Framework;
-using BrabeZa.Client.Windows.Logging;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.Managers.Urls;

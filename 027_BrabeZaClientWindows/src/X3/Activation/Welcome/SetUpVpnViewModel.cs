@@ -2,7 +2,6 @@ using System.Windows;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Installer.Installers;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using BrabeZa.Client.Windows.Utils;
 
 namespace BrabeZa.Client.Windows.X3.Activation.Welcome
 {

@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using Caliburn.Micro;
 using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Client.Windows.Framework;
-using BrabeZa.Client.Windows.Framework.Extensions;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
 using BrabeZa.Utils;

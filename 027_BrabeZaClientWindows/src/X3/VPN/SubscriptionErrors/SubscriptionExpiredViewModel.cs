@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using Caliburn.Micro;
 using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Client.Windows.Framework;
-using BrabeZa.Client.Windows.Framework.Extensions;
 using BrabeZa.Client.Windows.Languages.Service;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;

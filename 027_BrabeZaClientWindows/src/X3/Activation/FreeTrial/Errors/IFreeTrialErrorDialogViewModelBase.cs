@@ -1,9 +1,7 @@
 using Caliburn.Micro;
 using BrabeZa.Client.Engine.Dto;
-using BrabeZa.Client.Windows.Managers.Apps;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using BrabeZa.Client.Windows.Preferences;
 using BrabeZa.Client.Windows.X3.Telemetry;
 using BrabeZa.Client.Windows.Main;
 

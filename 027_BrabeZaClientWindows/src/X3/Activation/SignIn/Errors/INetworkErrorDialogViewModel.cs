@@ -1,6 +1,5 @@
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Main;
-using BrabeZa.Client.Windows.Managers.Components;
 using BrabeZa.Client.Windows.Platform.Browsers;
 using BrabeZa.Client.Windows.X3.Telemetry;
 

@@ -1,6 +1,5 @@
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Main;
-using BrabeZa.Client.Windows.Preferences;
 
 namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
 {

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Caliburn.Micro;
-using BrabeZa.Client.Windows.Managers.Performance;
 
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.Locations
 {

@@ -1,0 +1,53 @@
+// Stand-in for the Caliburn.Micro 3.x synchronous API (ActivateItem, TryClose, PublishOnUIThread...) that
+// the WPF client calls, written over the served Caliburn.Micro.Core 5 asynchronous members.
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Caliburn.Micro
+{
+    public static class V3ScreenExtensions
+    {
+        public static void TryClose(this IClose screen, bool? dialogResult = null)
+        {
+            screen.TryCloseAsync(dialogResult);
+        }
+
+        public static void ActivateItem(this IConductor conductor, object item)
+        {
+            conductor.ActivateItemAsync(item, CancellationToken.None);
+        }
+
+        public static void DeactivateItem(this IConductor conductor, object item, bool close)
+        {
+            conductor.DeactivateItemAsync(item, close, CancellationToken.None);
+        }
+
+        public static void Activate(this IActivate screen)
+        {
+            screen.ActivateAsync(CancellationToken.None);
+        }
+
+        public static void Deactivate(this IDeactivate screen, bool close)
+        {
+            screen.DeactivateAsync(close, CancellationToken.None);
+        }
+    }
+
+    public static class V3EventAggregatorExtensions
+    {
+        public static void PublishOnUIThread(this IEventAggregator eventAggregator, object message)
+        {
+            eventAggregator.PublishOnUIThreadAsync(message);
+        }
+
+        public static void PublishOnBackgroundThread(this IEventAggregator eventAggregator, object message)
+        {
+            eventAggregator.PublishOnBackgroundThreadAsync(message);
+        }
+
+        public static void PublishOnCurrentThread(this IEventAggregator eventAggregator, object message)
+        {
+            eventAggregator.PublishOnCurrentThreadAsync(message);
+        }
+    }
+}
