@@ -6,4 +6,4 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build BrabeZa.sln -c Release
 # The WinForms tests (001, net48 under Mono) need a display: Xvfb gives one.
-xvfb-run -a dotnet test BrabeZa.sln -c Release --no-build
+xvfb-run -a dotnet test BrabeZa.sln -c Release --no-build -m:1

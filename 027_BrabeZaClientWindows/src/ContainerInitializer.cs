@@ -74,7 +74,7 @@ namespace BrabeZa.Client.Windows
 {
   public class ContainerInitializer
   {
-    private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<ContainerInitializer>();
+    private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<ContainerInitializer>();
 
     /// <summary>
     /// Registers every service, engine link, installer, reporting, storage, view model and view.

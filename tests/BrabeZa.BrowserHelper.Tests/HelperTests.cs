@@ -78,9 +78,9 @@ public class HelperTests : IClassFixture<HelperFixture>
         Assert.Equal("us", Service.Current.Value.Place.Country.Id);
         await Browser.Event("SelectedLocationChanged", d => (bool)d["is_country"] && (string)d["name"] == "United States");
 
-        reply = await Command("SelectLocation", "SelectLocation", new { id = "12" });
+        reply = await Command("SelectLocation", "SelectLocation", new { id = "21" });
         Assert.True((bool)reply["data"]["status"]);
-        await Browser.Event("SelectedLocationChanged", d => (string)d["name"] == "Berlin" && (string)d["country"] == "Germany");
+        await Browser.Event("SelectedLocationChanged", d => (string)d["name"] == "New York" && (string)d["country"] == "United States");
     }
 
     [Fact]
@@ -107,9 +107,9 @@ public class HelperTests : IClassFixture<HelperFixture>
         Assert.Equal(12u, Service.LastConnect.Place.Location.Id);
         await Browser.Event("ServiceStateChanged", d => (string)d["newstate"] == "connected");
 
-        reply = await Command("Connect", "Connect", new { country_code = "us" });
+        reply = await Command("Connect", "Connect", new { country_code = "de" });
         Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal("us", Service.LastConnect.Place.Country.Id);
+        Assert.Equal("de", Service.LastConnect.Place.Country.Id);
     }
 
     [Fact]

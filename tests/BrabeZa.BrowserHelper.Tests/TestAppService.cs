@@ -91,7 +91,10 @@ public class TestAppService : global::BrabeZa.AppService.Grpc.AppService.AppServ
         if (request.Place != null)
             Current.Set(new GetCurrentLocationReply { Place = Resolve(request.Place) });
         SetState(Status.Connecting);
-        _ = Task.Delay(50).ContinueWith(_ => SetState(Status.Connected));
+        _ = Task.Delay(50).ContinueWith(_ =>
+        {
+            if (Connection.Value.State.Status == Status.Connecting) SetState(Status.Connected);
+        });
         return Task.FromResult(new ConnectReply());
     }
 

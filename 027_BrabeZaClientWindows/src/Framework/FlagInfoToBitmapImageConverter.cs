@@ -17,7 +17,7 @@ namespace BrabeZa.Client.Windows.Framework
     /// </summary>
     public class FlagInfoToBitmapImageConverter : IValueConverter
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<FlagInfoToBitmapImageConverter>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<FlagInfoToBitmapImageConverter>();
         private static Dictionary<string, BitmapImage> _uriImageMap = new Dictionary<string, BitmapImage>();
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

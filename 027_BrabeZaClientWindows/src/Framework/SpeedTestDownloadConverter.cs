@@ -11,7 +11,7 @@ namespace BrabeZa.Client.Windows.Framework
     /// </summary>
     public class SpeedTestDownloadConverter : IMultiValueConverter
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<SpeedTestDownloadConverter>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<SpeedTestDownloadConverter>();
 
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {

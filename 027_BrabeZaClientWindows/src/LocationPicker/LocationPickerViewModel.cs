@@ -397,13 +397,13 @@ namespace BrabeZa.Client.Windows.LocationPicker
                 .Where(x => x != null && x.Status.IsOneOf(ApplicationStatus.Disconnecting, ApplicationStatus.Stopped))
                 .Subscribe(_ =>
                 {
-                    TryClose();
+                    this.TryClose();
                 });
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             Log.Info("Activating Location Picker window");
             ActivateScreen();
@@ -412,9 +412,9 @@ namespace BrabeZa.Client.Windows.LocationPicker
         /// <summary>
         /// Leaving the window ends any active search so it reopens on the tab content.
         /// </summary>
-        protected override void OnDeactivate(bool close)
+        protected override async System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
             CloseSearch();
         }
 
@@ -489,7 +489,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
                         case ScreenType.Favorite:
                             if (favarite)
                             {
-                                ActivateItem(Favorites);
+                                this.ActivateItem(Favorites);
                                 break;
                             }
                             // With no favorites, switches to Recommended; the setter calls
@@ -501,14 +501,14 @@ namespace BrabeZa.Client.Windows.LocationPicker
                             Recommended.RefreshRecentLocations();
                             Recommended.RefreshRecommendedLocations();
                             Recommended.UpdateDedicatedIpLocations();
-                            ActivateItem(Recommended);
+                            this.ActivateItem(Recommended);
                             break;
                         default:
                             AllLocations.RefreshAllLocations();
                             // The position is read before ActivateItem, which may reset the view's
                             // scroll.
                             var scrollPostion = AllLocations.ScrollPosition;
-                            ActivateItem(AllLocations);
+                            this.ActivateItem(AllLocations);
                             //scroll the view to position where it currently was
                             if (ExpandedRegion != null)
                             {
@@ -556,7 +556,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
         /// Keeps Favorites sorted by LocalizedName after an add. If the last favorite is removed
         /// while the Favorite tab is shown, it switches to Recommended.
         /// </summary>
-        public void Handle(LocationFavoritedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(LocationFavoritedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             lock (this._locationsSyncFavorites)
             {
@@ -588,7 +588,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
             }
         }
 
-        public void Handle(ShowClustersOfTheCountryEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(ShowClustersOfTheCountryEvent message, System.Threading.CancellationToken cancellationToken)
         {
             this.VisibleContent = VisibleLocationPickerContent.Clusters;
             WindowTitle = message.Country.LocalizedName;
@@ -613,7 +613,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
             ExpandedCountry = message.Country;
         }
 
-        public void Handle(ShowChildrenOfTheRegionyEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(ShowChildrenOfTheRegionyEvent message, System.Threading.CancellationToken cancellationToken)
         {
             ExpandedRegion = message.Region;
         }
@@ -675,7 +675,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
         }
         private Engine.Services.Location _expandedCountry;
 
-        public void Handle(Framework.LocationPickedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(Framework.LocationPickedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             this.Recommended.HideHint();
         }

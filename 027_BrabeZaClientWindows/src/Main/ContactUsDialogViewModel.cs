@@ -123,12 +123,12 @@ namespace BrabeZa.Client.Windows.Main
                 Log.Error(e);
             }
 
-            TryClose();
+            this.TryClose();
         }
 
         public void Ok()
         {
-            TryClose();
+            this.TryClose();
         }
     }
 }

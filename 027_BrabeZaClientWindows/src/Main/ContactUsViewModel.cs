@@ -15,7 +15,7 @@ namespace BrabeZa.Client.Windows.Main
     /// </summary>
     public class ContactUsViewModel : DetectActiveWindowScreen, IContactUsViewModel
     {
-        [Obsolete] private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetCurrentClassLogger();
+        [Obsolete] private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetCurrentClassLogger();
 
         private readonly IEventAggregator _events;
         private readonly ISupportService _controlService;
@@ -42,9 +42,9 @@ namespace BrabeZa.Client.Windows.Main
             _attachLog = GetAttachLogState();
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // Reset on every activation, so a reused instance reopens with the checkbox reset and
             // an empty text box.
@@ -142,7 +142,7 @@ namespace BrabeZa.Client.Windows.Main
                         Details = string.Empty;
                         // Closes the form only on success. After a failure the user can retry from
                         // the same window.
-                        TryClose();
+                        this.TryClose();
                     });
                 }
                 // Runs for both outcomes, usually before the queued UI callbacks execute.
@@ -167,7 +167,7 @@ namespace BrabeZa.Client.Windows.Main
 
         public void Cancel()
         {
-            TryClose();
+            this.TryClose();
         }
 
         public bool IsBusy

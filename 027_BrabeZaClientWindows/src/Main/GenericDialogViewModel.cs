@@ -15,12 +15,12 @@ namespace BrabeZa.Client.Windows.Main
 
         public void OkButton()
         {
-            TryClose(true);
+            this.TryClose(true);
         }
 
         public void CancelButton()
         {
-            TryClose(false);
+            this.TryClose(false);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace BrabeZa.Client.Windows.Main
     /// </summary>
     public abstract class GenericDialogViewModelBase : Screen, IGenericDialogViewModelBase
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<GenericDialogViewModelBase>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<GenericDialogViewModelBase>();
 
         private readonly IPreferencesService _prefs;
         private readonly bool _allowSaveResult;
@@ -63,7 +63,7 @@ namespace BrabeZa.Client.Windows.Main
             if (_allowSaveResult && SaveResult)
                 Save(true);
 
-            TryClose(true);
+            this.TryClose(true);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace BrabeZa.Client.Windows.Main
             if (_allowSaveResult && _saveOnCancel && SaveResult)
                 Save(false);
 
-            TryClose(false);
+            this.TryClose(false);
         }
 
         private void Save(bool result)

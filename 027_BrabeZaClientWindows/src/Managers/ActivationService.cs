@@ -21,7 +21,7 @@ namespace BrabeZa.Client.Windows.Managers
 {
     public class ActivationService : IActivationService
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<ActivationService>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<ActivationService>();
 
         private readonly IApplicationCoreService _coreService;
         private readonly IAppContext _appContext;

@@ -6,7 +6,9 @@ namespace BrabeZa.Client.Windows.Managers
     using System.Windows.Forms;
     using System.Windows.Threading;
     using Caliburn.Micro;
-    using Common.Logging;
+    using global::Common.Logging;
+    using ILog = global::Common.Logging.ILog;
+    using LogManager = global::Common.Logging.LogManager;
     using Engine;
     using Framework;
     using LocationPicker;

@@ -16,7 +16,7 @@ namespace BrabeZa.Client.Windows.Managers
 {
     public class LoggingService : NotifyPropertyChangedBase, ILoggingService
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<LoggingService>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<LoggingService>();
 
         private readonly IPreferencesService _preferencesService;
         private readonly IBuildConfigurationHelper _buildConfigurationHelper;

@@ -17,13 +17,6 @@ using Image = System.Drawing.Image;
 
 namespace BrabeZa.Client.Windows.Managers
 {
-    public interface IResourceService: BrabeZa.Common.Shared.IO.IResourceService
-    {
-        public string ExtractAppIconToDisk(string appPath, DiskLocation targetIconlocation, string defaultIconPath);
-        public string PersistAResourceImageToDisk(DiskLocation targetIconlocation, string resourcePath);
-        public string PersistAResourceImageToDiskFromApplicationAssembly(DiskLocation targetIconlocation, string resourceSubFolder);
-    }
-    
     /// <summary>
     /// Every public method logs failures as warnings and returns a fallback value instead of
     /// throwing.

@@ -3,7 +3,7 @@ namespace BrabeZa.Client.Windows.Managers
     using System;
     using System.IO;
     using System.Security.Principal;
-    using Utils.Services.Wmi;
+    using BrabeZa.Utils.Services.Wmi;
 
     public class SystemService : ISystemService
     {

@@ -43,7 +43,7 @@ namespace BrabeZa.Client.Windows.Managers
             vpnService0.StatusChanges.ObserveOn(syncContext.DispatcherScheduler).Subscribe(Handle);
         }
 
-        public void Handle(VpnStatusEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(VpnStatusEvent message, System.Threading.CancellationToken cancellationToken)
         {
             _status = message.Status;
             SetTaskBarIconState();

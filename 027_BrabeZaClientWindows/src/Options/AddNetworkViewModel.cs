@@ -50,10 +50,10 @@ namespace BrabeZa.Client.Windows.Options
             {
                 TrustedNetworks.Add(NetworkName);
             }
-            TryClose(true);
+            this.TryClose(true);
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             var connectedWifiName = _wifiService.GetConnectedWifiName();
             // The connected network is suggested only when it is not trusted yet; otherwise the
@@ -67,7 +67,7 @@ namespace BrabeZa.Client.Windows.Options
                 NetworkName = string.Empty;
             }
 
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
     }

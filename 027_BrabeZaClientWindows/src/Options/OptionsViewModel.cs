@@ -122,7 +122,7 @@ namespace BrabeZa.Client.Windows.Options
             appContext.ObserveProperty(x => x.CurrentState)
                       .Where(state => state != null
                                       && state.Status.IsOneOf(ApplicationStatus.NotActivated, ApplicationStatus.SubscriptionExpired))
-                      .Subscribe(_ => TryClose());
+                      .Subscribe(_ => this.TryClose());
         }
 
         public IAccountViewModel AccountOptions { get; }
@@ -154,7 +154,7 @@ namespace BrabeZa.Client.Windows.Options
                     await _loggingService.SetLogging(Preferences.EnableLogging, false);
 
                     IsBusy = false;
-                    TryClose();
+                    this.TryClose();
                 }
                 catch (System.Exception ex)
                 {
@@ -171,7 +171,7 @@ namespace BrabeZa.Client.Windows.Options
 
         public void CancelOptions()
         {
-            TryClose();
+            this.TryClose();
         }
 
         private bool _isBusy;
@@ -258,7 +258,7 @@ namespace BrabeZa.Client.Windows.Options
             }
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Tabs edit a clone, so the preferences service is untouched until SaveOptions.
             // Cancelling just closes, and each activation re-clones, so unsaved edits are dropped.
@@ -277,24 +277,24 @@ namespace BrabeZa.Client.Windows.Options
             }
             _subViewModels[_selectedTabIndex]?.Activate();
 
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // HasThreatManagerFeature is computed on each read, so bindings refresh only when
             // notified here or in OnFeatureChanged.
             NotifyOfPropertyChange(() => HasThreatManagerFeature);
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
             for (var i = 0; i < _subViewModels.Count; i++)
             {
                 _subViewModels[_selectedTabIndex]?.Deactivate(close);
             }
 
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
         }
 
-        public async void Handle(OptionsSaveRequested message)
+        public async System.Threading.Tasks.Task HandleAsync(OptionsSaveRequested message, System.Threading.CancellationToken cancellationToken)
         {
             // SaveOptions catches its own exceptions and returns normally, so the restart runs
             // whether or not the save succeeded.

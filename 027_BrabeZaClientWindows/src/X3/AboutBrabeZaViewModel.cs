@@ -38,7 +38,7 @@ namespace BrabeZa.Client.Windows.X3
 			CopyrightYears = $"2009-{year}";
 		}
 
-		protected override void OnActivate()
+		protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
 		{
 			// Acknowledgements start hidden each time the window is activated.
 			IsAcknowledgementVisible = false;

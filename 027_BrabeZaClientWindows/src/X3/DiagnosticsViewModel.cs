@@ -153,11 +153,11 @@ namespace BrabeZa.Client.Windows.X3
 
         public void DiagnosticsContactSupport()
         {
-            TryClose(default);
+            this.TryClose(default);
             _appWindowManager.ShowHelp();
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Loads the full log before subscribing, so messages that arrive later are appended to
             // this snapshot instead of being overwritten by it.
@@ -169,13 +169,13 @@ namespace BrabeZa.Client.Windows.X3
             IsLogsChanged = true;
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
             // Unsubscribing here stops the sink from keeping this view model alive and appending
             // to a closed window.
             _eventSink.NewDiagnosticsMessage -= OnNewMessage;
             _isWindowOpen = false;
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
         }
 
         private void ShowSaveFailedMessage()

@@ -6,7 +6,6 @@ using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Platform.Browsers;
 using BrabeZa.Client.Windows.X3.SM;
-using BrabeZa.Client.Windows.X3.ViewModels;
 
 namespace BrabeZa.Client.Windows.X3
 {

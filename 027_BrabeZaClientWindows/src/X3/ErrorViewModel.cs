@@ -68,7 +68,7 @@ namespace BrabeZa.Client.Windows.X3
                 // ErrorStateViewModel is registered in the container.
                 var vm = IoC.Get<ErrorStateViewModel>();
                 vm.CurrentState = value;
-                ActivateItem(vm);
+                this.ActivateItem(vm);
             }
         }
     }

@@ -1,7 +1,6 @@
 using Caliburn.Micro;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Windows.Framework.Windows;
-using BrabeZa.Client.Windows.X3.Telemetry;
 
 namespace BrabeZa.Client.Windows.X3
 {

@@ -1,3 +1,4 @@
+using BrabeZa.Client.Engine;
 using BrabeZa.Client.Windows.X3.SM;
 
 namespace BrabeZa.Client.Windows.X3
@@ -8,5 +9,12 @@ namespace BrabeZa.Client.Windows.X3
     public interface IStateDriven<TStatus, TScreen>
     {
         IState<TStatus, TScreen> CurrentState { get; set; }
+    }
+
+    /// <summary>
+    /// The client's screens: driven by the application status, with the transition's parameters.
+    /// </summary>
+    public interface IStateDriven : IStateDriven<ApplicationStatus, StatusParams>
+    {
     }
 }

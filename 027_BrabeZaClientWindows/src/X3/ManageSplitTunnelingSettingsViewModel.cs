@@ -6,6 +6,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
+using Preferences = BrabeZa.Client.Engine.Preferences;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.Managers;
@@ -217,7 +218,7 @@ namespace BrabeZa.Client.Windows.X3
             {
                 Preferences.EnableLightwayTurbo = false;
             }
-            TryClose(true);
+            this.TryClose(true);
         }
 
         public void Cancel()
@@ -240,10 +241,10 @@ namespace BrabeZa.Client.Windows.X3
             BlacklistApps = Preferences.SplitTunneling.BlacklistedApps != null
                 ? new ObservableCollection<SplitTunnelingAppDetails>(Preferences.SplitTunneling.BlacklistedApps.ToList().ToAppDetails())
                 : new ObservableCollection<SplitTunnelingAppDetails>();
-            TryClose(false);
+            this.TryClose(false);
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // The mode is set first so the warning properties are computed against the saved mode
             // before the lists are built.
@@ -295,7 +296,7 @@ namespace BrabeZa.Client.Windows.X3
             }
 
             DeselectAllApps();
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
         /// <summary>

@@ -228,7 +228,7 @@ namespace BrabeZa.Client.Windows.X3 {
                 state => {
                     if (!state.ScreenType.IsInstanceOfType(ActiveItem)) {
                         var screen = (IScreen) IoC.GetInstance(state.ScreenType, null);
-                        ActivateItem(screen);
+                        this.ActivateItem(screen);
                     }
 
                     return ActiveItem;
@@ -594,7 +594,7 @@ namespace BrabeZa.Client.Windows.X3 {
                 Thread.Sleep(50);
                 _closeMode = ShellCloseMode.Quit;
                 Log.Debug("Closing main window");
-                TryClose();
+                this.TryClose();
             });
         }
 
@@ -642,7 +642,7 @@ namespace BrabeZa.Client.Windows.X3 {
             Execute.OnUIThreadAsync(() => {
                 Thread.Sleep(50);
                 _closeMode = ShellCloseMode.Restart;
-                TryClose();
+                this.TryClose();
             });
         }
 

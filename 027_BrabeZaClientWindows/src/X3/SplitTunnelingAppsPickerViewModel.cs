@@ -122,7 +122,7 @@ namespace BrabeZa.Client.Windows.X3
                 SelectedWhiteListApps.RemoveAll(wla => this.AppsList.Any(app => wla.AppInfo.Equals(app.AppInfo)));
             }
             SelectAll = false;
-            TryClose(false);
+            this.TryClose(false);
         }
 
         public void Save()
@@ -137,7 +137,7 @@ namespace BrabeZa.Client.Windows.X3
                     break;
             }
             SelectAll = false;
-            TryClose(true);
+            this.TryClose(true);
         }
 
         public bool TryAddNewApplication()

@@ -209,6 +209,6 @@ namespace BrabeZa.Client.Windows.Languages.Service
 
         #endregion
 
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<LanguageService>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<LanguageService>();
     }
 }

@@ -282,7 +282,7 @@ namespace BrabeZa.Client.Windows.LocationPicker.Recommended
             }
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             UpdateDedicatedIpLocations();
         }
@@ -316,6 +316,6 @@ namespace BrabeZa.Client.Windows.LocationPicker.Recommended
         static object _lockerRecent = new object();
         static object _lockerRecommended = new object();
 
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<RecommendedViewModel>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<RecommendedViewModel>();
     }
 }

@@ -12,12 +12,6 @@ using BrabeZa.Utils;
 
 namespace BrabeZa.Client.Windows.Managers.Commands
 {
-    public interface ICommandManager<TStatus>
-    {
-        IList<IOurCommand<TStatus>> AllCommands { get; }
-        void RegisterCommand(IOurCommand<TStatus> x);
-    }
-
     /// <summary>
     /// Keeps the tray command list and raises PropertyChanged("AllCommands") after every rebuild or
     /// status change, so bindings refresh the whole list rather than single items.

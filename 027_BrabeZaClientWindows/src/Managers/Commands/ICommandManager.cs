@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using BrabeZa.Client.Engine;
 
 namespace BrabeZa.Client.Windows.Managers.Commands
 {
@@ -15,5 +16,12 @@ namespace BrabeZa.Client.Windows.Managers.Commands
         /// Adds a command to AllCommands so it takes part in later status updates.
         /// </summary>
         void RegisterCommand(IOurCommand<TStatus> x);
+    }
+
+    /// <summary>
+    /// The tray's command manager, keyed on the application status.
+    /// </summary>
+    public interface ICommandManager : ICommandManager<ApplicationStatus>
+    {
     }
 }

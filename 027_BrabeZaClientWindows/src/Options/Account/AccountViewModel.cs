@@ -31,7 +31,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
 
         private readonly IUserWebBrowser _browser;
         private readonly IApplicationCoreService _coreService;
-        private readonly EngineProxy.ISubscriptionService _subscriptionService;
+        private readonly EngineProxy.Services.ISubscriptionService _subscriptionService;
         private readonly IDialogService _dialogs;
         private readonly ILanguageService _languageService;
         private readonly IShell _shell;
@@ -52,7 +52,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
         private bool _isInAppPurchase;
         private IScreen _hint;
         private ActionType? _action;
-        private EngineProxy.SubscriptionData _subscription;
+        private EngineProxy.Services.SubscriptionData _subscription;
 
         public string SubscriptionPendingDaysText {
             get => _subscriptionPendingDaysText;
@@ -102,7 +102,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
         public AccountViewModel(
             IUserWebBrowser browser,
             IApplicationCoreService coreService,
-            EngineProxy.ISubscriptionService subscriptionService,
+            EngineProxy.Services.ISubscriptionService subscriptionService,
             IDialogService dialogs,
             ILanguageService languageService,
             IShell shell,
@@ -271,7 +271,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                 if ( isDefaultLanguage ) {
                     _shell.Restart();
                 } else {
-                    TryClose();
+                    this.TryClose();
                 }
             }
         }
@@ -289,9 +289,9 @@ namespace BrabeZa.Client.Windows.Options.Account {
         /// Subscription data is loaded before the base activation completes, so the view shows
         /// current values on first display.
         /// </summary>
-        protected override void OnActivate() {
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken) {
             GetSubscriptionInfo();
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
         private void GetSubscriptionInfo() {
@@ -307,7 +307,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
             Update( subscription );
         }
 
-        private void Update( EngineProxy.SubscriptionData subscription ) {
+        private void Update( EngineProxy.Services.SubscriptionData subscription ) {
             IsInAppPurchase = subscription.IsIap;
             // The expiry date is converted to local time and formatted using both the OS culture
             // and the UI language culture.
@@ -329,7 +329,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                 default:
                     // Statuses other than Active or FreeTrial, and plan types other than Vpn or
                     // Business, have no layout here, so the screen closes.
-                    TryClose();
+                    this.TryClose();
                     break;
                 }
                 break;
@@ -337,7 +337,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                 SetBusiness( subscription );
                 break;
             default:
-                TryClose();
+                this.TryClose();
                 break;
             }
 
@@ -346,7 +346,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
             _subscription = subscription;
         }
 
-        private void SetActive( EngineProxy.SubscriptionData subscription ) {
+        private void SetActive( EngineProxy.Services.SubscriptionData subscription ) {
             IsWhyUpgradeVisible = false;
 
             // The auto-billed branch returns early. For the code below, AutoBill is therefore
@@ -408,7 +408,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
             }
         }
 
-        private void SetFreeTrialIap( EngineProxy.SubscriptionData subscription ) {
+        private void SetFreeTrialIap( EngineProxy.Services.SubscriptionData subscription ) {
             IsReferFriendVisible = false;
             IsWhyRenewVisible = false;
             if ( subscription.AutoBill ) {
@@ -435,7 +435,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
             }
         }
 
-        private void SetFreeTrialNonIap( EngineProxy.SubscriptionData subscription ) {
+        private void SetFreeTrialNonIap( EngineProxy.Services.SubscriptionData subscription ) {
             IsReferFriendVisible = false;
             IsWhyUpgradeVisible = true;
             IsWhyRenewVisible = false;
@@ -456,7 +456,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
         /// <summary>
         /// Business plans expose no action, hint or upsell; only active or expired is shown.
         /// </summary>
-        private void SetBusiness( EngineProxy.SubscriptionData subscription ) {
+        private void SetBusiness( EngineProxy.Services.SubscriptionData subscription ) {
             IsReferFriendVisible = false;
             IsWhyUpgradeVisible = false;
             IsWhyRenewVisible = false;
@@ -476,7 +476,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
         /// This picks the largest unit above 1 and rounds up. For example, 1.2 days gives Days 2,
         /// 5.5 hours gives Hours 6, and 1 hour or less, including a past date, gives Undefined 0.
         /// </summary>
-        private IExpiringHintViewModel SetExpiringTime( IExpiringHintViewModel vm, EngineProxy.SubscriptionData subscription ) {
+        private IExpiringHintViewModel SetExpiringTime( IExpiringHintViewModel vm, EngineProxy.Services.SubscriptionData subscription ) {
             if ( subscription.ExpirationDate.Subtract( _syncContext.UtcNow ).TotalDays > 1 ) {
                 vm.TimeSlot = ExpirationTimeSlot.Days;
                 vm.TimeValue = ( int ) Math.Ceiling( subscription.ExpirationDate.Subtract( _syncContext.UtcNow ).TotalDays );
@@ -497,7 +497,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
         /// This uses the same scheme with wider thresholds: more than 2 days, or more than 10
         /// hours. For example, 1.5 days (36 hours) gives Hours 36, and 8 hours gives Undefined 0.
         /// </summary>
-        private IExpiringHintViewModel SetAndroidExpiringTime( IExpiringHintViewModel vm, EngineProxy.SubscriptionData subscription ) {
+        private IExpiringHintViewModel SetAndroidExpiringTime( IExpiringHintViewModel vm, EngineProxy.Services.SubscriptionData subscription ) {
             if ( subscription.ExpirationDate.Subtract( _syncContext.UtcNow ).TotalDays > 2 ) {
                 vm.TimeSlot = ExpirationTimeSlot.Days;
                 vm.TimeValue = ( int ) Math.Ceiling( subscription.ExpirationDate.Subtract( _syncContext.UtcNow ).TotalDays );
@@ -514,7 +514,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
             return vm;
         }
 
-        private TimeSpan ExpiresIn( EngineProxy.SubscriptionData subscription ) {
+        private TimeSpan ExpiresIn( EngineProxy.Services.SubscriptionData subscription ) {
             return subscription.ExpirationDate.Subtract( _syncContext.UtcNow );
         }
 
@@ -522,7 +522,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
         /// The expiration instant itself counts as not expired, because only a negative remaining
         /// span is treated as expired.
         /// </summary>
-        private bool IsExpired( EngineProxy.SubscriptionData subscription ) {
+        private bool IsExpired( EngineProxy.Services.SubscriptionData subscription ) {
             return ExpiresIn( subscription ) < TimeSpan.Zero;
         }
 
@@ -530,7 +530,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
         /// This depends only on billing flags, not on the date. Any non-auto-billed, renewable plan
         /// is treated as expiring soon, however far off its date is.
         /// </summary>
-        private bool IsExpiring( EngineProxy.SubscriptionData subscription ) {
+        private bool IsExpiring( EngineProxy.Services.SubscriptionData subscription ) {
             return !subscription.AutoBill && subscription.Renewable;
         }
     }

@@ -165,9 +165,9 @@ namespace BrabeZa.Client.Windows.Options.AdvancedProtection
         /// </summary>
         public void OpenUrl() => _browser.OpenUrl(provider => provider.LearnMoreAdvancedProtection);
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // Re-raised on each activation because the values come from Preferences, which may
             // have been replaced or edited while the screen was inactive.

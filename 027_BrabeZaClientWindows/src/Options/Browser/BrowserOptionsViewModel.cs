@@ -42,13 +42,13 @@ namespace BrabeZa.Client.Windows.Options.Browser
             // The window is closed after a browser download link is opened. Extension links leave
             // it open.
             _browser.OpenUrl(u => u.GetChromeLink);
-            TryClose();
+            this.TryClose();
         }
 
         public void GetFirefox()
         {
             _browser.OpenUrl(u => u.GetFirefoxLink);
-            TryClose();
+            this.TryClose();
         }
 
         public void GetBrowserExtension()

@@ -210,12 +210,12 @@ namespace BrabeZa.Client.Windows.Options.General
 
         public bool SetNotificationSettingsEnabled => _settingsService.Oem.IsOem;
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // The dialog view model is given the same Preferences instance before activation, so
             // edits made in the dialog go into the object this page saves.
             _splitTunnelingSettingsViewModel.Preferences = Preferences;
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // The protocol may have changed on another page while this one was inactive, so the
             // enable state is raised again here.

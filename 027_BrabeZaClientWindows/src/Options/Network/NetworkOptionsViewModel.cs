@@ -161,10 +161,10 @@ namespace BrabeZa.Client.Windows.Options.Network
             NotifyOfPropertyChange(() => IsRemoveFromListEnabled);
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             RefreshNetworkUIControls();
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
     }
 

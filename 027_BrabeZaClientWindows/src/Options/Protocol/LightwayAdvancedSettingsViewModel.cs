@@ -1,10 +1,13 @@
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
+using Preferences = BrabeZa.Client.Engine.Preferences;
 
 namespace BrabeZa.Client.Windows.Options.Protocol
 {
     using Caliburn.Micro;
-    using Common.Logging;
+    using global::Common.Logging;
+    using ILog = global::Common.Logging.ILog;
+    using LogManager = global::Common.Logging.LogManager;
     using BrabeZa.Client.Engine.Services;
     using BrabeZa.Client.Windows.Framework;
     using BrabeZa.Client.Windows.Framework.Windows;
@@ -76,7 +79,7 @@ namespace BrabeZa.Client.Windows.Options.Protocol
             // latter is overwritten.
             Log.Info($"Changing lightway cipher to {LightwayCipher} from {_preferences.LightwayCipher}");
             Preferences.LightwayCipher = LightwayCipher;
-            TryClose();
+            this.TryClose();
         }
 
         public void CancelOptions()
@@ -89,16 +92,16 @@ namespace BrabeZa.Client.Windows.Options.Protocol
                 return;
             }
 
-            TryClose();
+            this.TryClose();
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             IsOptionsWindowCancelled = false;
             // Reloads from Preferences each time the dialog opens, so an unsaved pick from an
             // earlier opening is discarded.
             LoadCipher();
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
         private void LoadCipher()

@@ -6,7 +6,9 @@ namespace BrabeZa.Client.Windows.Options.Protocol
     using System.Threading.Tasks;
     using System.Windows;
     using Caliburn.Micro;
-    using Common.Logging;
+    using global::Common.Logging;
+    using ILog = global::Common.Logging.ILog;
+    using LogManager = global::Common.Logging.LogManager;
     using BrabeZa.Common.Shared.BuildConfig;
     using BrabeZa.Common.Shared.CircuitBreaker;
     using BrabeZa.Common.Shared.Extensions;
@@ -300,13 +302,13 @@ namespace BrabeZa.Client.Windows.Options.Protocol
 
         public bool CanShowLightwayTurboBanner => !_settingsService.LightwayTurboOptionsBannerClosed;
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Refreshes all bindings because Preferences may have been edited elsewhere while this
             // page was hidden.
             NotifyOfPropertyChange(string.Empty);
             NotifyOfPropertyChange(nameof(SelectedTunnel));
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
         private bool CheckSelectedProtocolIsWeak(VpnProtocol newProtocol, VpnProtocol currentProtocol)

@@ -55,11 +55,11 @@ namespace BrabeZa.Client.Windows.Options.Shortcut
         /// The same instance is reused for every dialog, so the link and error flag are cleared on
         /// each opening.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             IsValidWebLink = true;
             WebLink = string.Empty;
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
     }
 }

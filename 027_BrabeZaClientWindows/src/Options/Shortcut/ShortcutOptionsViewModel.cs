@@ -8,7 +8,9 @@ namespace BrabeZa.Client.Windows.Options.Shortcut
     using System.Reactive.Linq;
     using System.Reflection;
     using Caliburn.Micro;
-    using Common.Logging;
+    using global::Common.Logging;
+    using ILog = global::Common.Logging.ILog;
+    using LogManager = global::Common.Logging.LogManager;
     using BrabeZa.Common.Shared.Extensions;
     using BrabeZa.Common.Shared.IO;
     using BrabeZa.Utils;
@@ -242,7 +244,7 @@ namespace BrabeZa.Client.Windows.Options.Shortcut
             _isDirty = false;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Reloads from settings only when clean, so unsaved edits survive leaving and coming
             // back to the page.
@@ -255,14 +257,14 @@ namespace BrabeZa.Client.Windows.Options.Shortcut
                 _removedIcons.Clear();
             }
 
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
         /// <summary>
         /// A web shortcut's icon finished; its icon path is written straight into saved settings,
         /// matched by name.
         /// </summary>
-        public void Handle(CreatingWebShortcutCompletedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(CreatingWebShortcutCompletedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             if (_settingsService.Shortcuts != null)
             {

@@ -1,7 +1,6 @@
 using Caliburn.Micro;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Windows.Managers.Settings;
-using BrabeZa.Client.Windows.X3.Boot;
 using System;
 using BrabeZa.Client.Windows.X3.Activation.SignIn;
 using BrabeZa.Client.Windows.X3.SM;
@@ -55,9 +54,9 @@ namespace BrabeZa.Client.Windows.X3.Activation
             _signInLink = signInLink ?? throw new ArgumentNullException(nameof(signInLink));
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             // Cleared on each activation so the free-trial startup screen can be shown again for a
             // NotActivated status.
             IsFreeTrialStartupScreenClosed = false;
@@ -85,20 +84,20 @@ namespace BrabeZa.Client.Windows.X3.Activation
         /// The base call comes first, so the closing screen is already deactivated when the next
         /// one is activated.
         /// </summary>
-        public override void DeactivateItem(IScreen item, bool close)
+        public override async System.Threading.Tasks.Task DeactivateItemAsync(IScreen item, bool close, System.Threading.CancellationToken cancellationToken = default)
         {
-            base.DeactivateItem(item, close);
+            await base.DeactivateItemAsync(item, close, cancellationToken);
             if (item is ISignInViewModel)
             {
                 var signInModel = (ISignInViewModel)item;
                 if (signInModel.IsTransitionToSigninWithLinkScreen || _settingsService.Oem.IsNewTrialFlow)
                 {
                     _signInLink.ResetUI();
-                    ActivateItem(_signInLink);
+                    this.ActivateItem(_signInLink);
                 }
                 else
                 {
-                    ActivateItem(_freeTrialSignUp);
+                    this.ActivateItem(_freeTrialSignUp);
                 }
                 return;
             }
@@ -111,11 +110,11 @@ namespace BrabeZa.Client.Windows.X3.Activation
                 var model = (IFreeTrialStartupViewModel)item;
                 if (model.IsTransitionToFreeTrialSignupScreen && !_settingsService.Oem.IsNewTrialFlow)
                 {
-                    ActivateItem(_freeTrialSignUp);
+                    this.ActivateItem(_freeTrialSignUp);
                 }
                 else
                 {
-                    ActivateItem(_signIn);
+                    this.ActivateItem(_signIn);
                 }
                 return;
             }
@@ -126,30 +125,30 @@ namespace BrabeZa.Client.Windows.X3.Activation
 
                 if (model.IsTransitionToSigninWithKeyScreen)
                 {
-                    ActivateItem(_signIn);
+                    this.ActivateItem(_signIn);
                 }
                 else if (model.IsTransitionToSigninWithKeyScreen)
                 {
-                    ActivateItem(_signIn);
+                    this.ActivateItem(_signIn);
                 }
                 else if (_settingsService.Oem.IsNewTrialFlow)
                 {
-                    ActivateItem(_signIn);
+                    this.ActivateItem(_signIn);
                 }
                 else
                 {
-                    ActivateItem(_freeTrialSignUp);
+                    this.ActivateItem(_freeTrialSignUp);
                 }
                 return;
             }
 
             if (item is IFreeTrialSignUpViewModel)
             {
-                ActivateItem(_signIn);
+                this.ActivateItem(_signIn);
             }
             else if (item is ILaunchOnStartupViewModel)
             {
-                ActivateItem(_helpImprove);
+                this.ActivateItem(_helpImprove);
             }
             else if (item is IHelpImproveViewModel)
             {
@@ -161,7 +160,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
                 }
                 else
                 {
-                    ActivateItem(_setLogging);
+                    this.ActivateItem(_setLogging);
                 }
             }
             else if (item is ISetLoggingViewModel)
@@ -209,7 +208,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
 
             if (setStatus == ApplicationStatus.ActivationFailed)
             {
-                ActivateItem(_launchOnStartup);
+                this.ActivateItem(_launchOnStartup);
             }
             else if (_settingsService.Oem.CanActivateFreeTrial && ActiveItem != _signIn)
             {
@@ -218,11 +217,11 @@ namespace BrabeZa.Client.Windows.X3.Activation
                 if (setStatus == ApplicationStatus.NotActivated && !IsFreeTrialStartupScreenClosed
                     || _settingsService.Oem.IsNewTrialFlow)
                 {
-                    ActivateItem(_freeTrialStartupViewModel);
+                    this.ActivateItem(_freeTrialStartupViewModel);
                 }
                 else
                 {
-                    ActivateItem(_freeTrialSignUp);
+                    this.ActivateItem(_freeTrialSignUp);
                 }
             }
             else if (_signInLink.IsActive)
@@ -232,7 +231,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
                 if (_currentState.Status == ApplicationStatus.UnmigratedUser)
                 {
                     _signIn.SignInWithToken = true;
-                    ActivateItem(_signIn);
+                    this.ActivateItem(_signIn);
                     return;
                 }
             }
@@ -241,12 +240,12 @@ namespace BrabeZa.Client.Windows.X3.Activation
                 // Token sign-in being active switches back to the link screen and clears the token
                 // mode for the next visit.
                 _signIn.SignInWithToken = false;
-                ActivateItem(_signInLink);
+                this.ActivateItem(_signInLink);
             }
             else
             {
                 _signIn.SignInWithToken = false;
-                ActivateItem(_signIn);
+                this.ActivateItem(_signIn);
             }
         }
     }

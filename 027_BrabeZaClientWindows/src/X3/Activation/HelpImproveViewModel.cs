@@ -23,7 +23,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
             Log.Debug("User enabled SOLDAVEL");
             SetSOLDAVEL(true);
 
-            TryClose();
+            this.TryClose();
         }
 
         public void DontAllowHelpImprove()
@@ -31,7 +31,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
             Log.Debug("User disabled SOLDAVEL");
             SetSOLDAVEL(false);
 
-            TryClose();
+            this.TryClose();
         }
 
         /// <summary>

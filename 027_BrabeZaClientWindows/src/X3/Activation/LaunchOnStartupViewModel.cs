@@ -23,7 +23,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
             Log.Debug("User enabled launch on startup");
             SetLaunchOnStartup(true);
 
-            TryClose();
+            this.TryClose();
         }
 
         public void DontAllowLaunchOnStartup()
@@ -31,7 +31,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
             Log.Debug("User disabled launch on startup");
             SetLaunchOnStartup(false);
 
-            TryClose();
+            this.TryClose();
         }
 
         /// <summary>

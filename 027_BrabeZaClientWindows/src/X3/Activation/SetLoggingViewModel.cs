@@ -26,9 +26,9 @@ namespace BrabeZa.Client.Windows.X3.Activation
         /// <summary>
         /// Clears the in-progress flag each time the screen is shown again.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             IsSetLoggingStateInProgress = false;
         }
 
@@ -71,7 +71,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
                     return await _loggingService.SetLogging(isEnabled, true) == SetLoggingResult.Success;
                 }))
                 {
-                    TryClose();
+                    this.TryClose();
                 }
             }
             catch (Exception ex)

@@ -5,7 +5,6 @@ using Caliburn.Micro;
 
 using Common.Logging;
 
-using BrabeZa.Client.Windows.X3.Activation.Core;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.Main;

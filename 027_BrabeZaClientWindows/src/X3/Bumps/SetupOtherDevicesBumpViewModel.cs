@@ -186,16 +186,16 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         /// <summary>
         /// Publishes visibility so other parts of the UI can react while the reminder is open.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             _eventAggregator.PublishOnUIThread(new SetupOtherDevicesBumpVisibilityChangedEvent { IsVisible = true });
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
             _eventAggregator.PublishOnUIThread(new SetupOtherDevicesBumpVisibilityChangedEvent { IsVisible = false });
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
         }
     }
 }

@@ -153,7 +153,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
 
         #region IHandle implementation
 
-        public void Handle(LocationPickedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(LocationPickedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             // Only an active screen reacts, so location picks made while it is inactive never
             // start a connection.

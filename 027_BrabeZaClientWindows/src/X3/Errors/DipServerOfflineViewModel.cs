@@ -43,7 +43,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
             CurrentState.GetTransition("Back").Execute();
         }
 
-        public void Handle(LocationPickedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(LocationPickedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             // The event arrives even while this screen is inactive; only an active screen with a
             // location that must connect moves on.

@@ -61,9 +61,9 @@ namespace BrabeZa.Client.Windows.X3.Errors
             }
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // Recomputed on each activation because the subscription may change between displays;
             // a missing subscription counts as not IAP, so money-back shows.

@@ -28,9 +28,9 @@ namespace BrabeZa.Client.Windows.X3.Errors
             _paymentFailed = paymentFailed;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             var subscription = _subscriptionService.Subscription;
 
@@ -46,7 +46,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
             var shouldShowPaymentFailedDetail = subscription.IsIap && subscription.AutoBill;
 
             // The cast gives the conditional a common type for both branches.
-            ActivateItem(shouldShowPaymentFailedDetail ? _paymentFailed : (IScreen)_regular);
+            this.ActivateItem(shouldShowPaymentFailedDetail ? _paymentFailed : (IScreen)_regular);
         }
 
         public IState<ApplicationStatus, StatusParams> CurrentState

@@ -26,9 +26,9 @@ namespace BrabeZa.Client.Windows.X3.Errors
             _licenseExpiredError = licenseExpiredError;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             var subscription = _subscriptionService.Subscription;
             
             // With no subscription data, no child is activated and the view shows nothing.
@@ -48,7 +48,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
                 ? !isPaymentFailed ? _regular as IScreen : _paymentFailed
                 : _licenseExpiredError;
 
-            ActivateItem(viewModel);
+            this.ActivateItem(viewModel);
         }
 
         public IState<ApplicationStatus, StatusParams> CurrentState

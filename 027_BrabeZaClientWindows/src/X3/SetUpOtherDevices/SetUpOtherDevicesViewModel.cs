@@ -85,7 +85,7 @@ namespace BrabeZa.Client.Windows.X3.SetUpOtherDevices
                     _dialogService.ShowGenericDialog<ISetUpOtherDevicesSuccessViewModel>(_setUpOtherDevicesSuccess);
                     // Only success closes the window; on failure it stays open so the user can
                     // retry.
-                    TryClose();
+                    this.TryClose();
                 }
                 else
                 {

@@ -11,7 +11,6 @@ using BrabeZa.Client.Windows.SpeedTest;
 using BrabeZa.Client.Windows.X3.Activation;
 using BrabeZa.Client.Windows.X3.Activation.Setup;
 using BrabeZa.Client.Windows.X3.Activation.SignIn;
-using BrabeZa.Client.Windows.X3.Applications;
 using BrabeZa.Client.Windows.X3.Shared;
 using BrabeZa.Client.Windows.X3.SM;
 using BrabeZa.Client.Windows.X3.VPN;
@@ -89,7 +88,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
             StateMachine = shell.SM;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             var appClient = _clientFactory.GetClient();
             // Synchronous gRPC calls with no headers, deadline or cancellation token: activation

@@ -26,7 +26,6 @@ using BrabeZa.Client.Windows.X3.SM;
 using BrabeZa.Client.Windows.X3.VPN.Hints;
 using BrabeZa.Client.Windows.X3.VPN.Locations;
 using BrabeZa.Client.Windows.X3.VPN.ProgressBar;
-using BrabeZa.Client.Windows.X3.VPN.Trust;
 using BrabeZa.Utils;
 using BrabeZa.Utils.Reactive;
 
@@ -151,11 +150,11 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 Adapter.PresentationLayer && _featureProvider.HasFeature(Features.LightwayTurbo);
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
-            ActivateItem(ConnectionHints);
+            this.ActivateItem(ConnectionHints);
         }
 
         public IState<ApplicationStatus, StatusParams> CurrentState
@@ -273,7 +272,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
             _eventAggregator.PublishOnUIThread(new LocationPickedEvent(location.Location, true));
         }
 
-        public void Handle(LocationPickedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(LocationPickedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             var selectedLocation = _locationsService.SelectedLocation;
 
@@ -412,7 +411,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 : message.Location;
         }
 
-        public void Handle(SpeedTestProgressEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(SpeedTestProgressEvent message, System.Threading.CancellationToken cancellationToken)
         {
             _speedTestProgress.OnNext(message);
         }

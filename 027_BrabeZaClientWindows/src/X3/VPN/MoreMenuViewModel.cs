@@ -217,7 +217,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
         public void Quit() => _shell.TryQuit();
 
-        public void Handle(SetupOtherDevicesBumpVisibilityChangedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(SetupOtherDevicesBumpVisibilityChangedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             // A visible bump suppresses the "new" marker, and hiding the bump lets it show again.
             SetUpOtherDevicesNewCanBeShown = !message.IsVisible;

@@ -219,7 +219,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
                                 Log.Info("Subscribing for initialized after deactivation");
                                 SubscribeToInitialised();
                             });
-                        ActivateItem(PostUpgradeSetup);
+                        this.ActivateItem(PostUpgradeSetup);
                     }
                     else
                     {
@@ -239,7 +239,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
         #endregion
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Child panels are added on every activation, not in the constructor.
             Items.AddRange(new IScreen[] { MoreMenu, ConnectionState, Notifications, BugReport, BugReportHint });
@@ -253,16 +253,16 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 .Subscribe(_ => ToggleAds())
                 .DeferredDispose(_activeSubscriptions);
 
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
             // Closing the subscription error and disposing subscriptions before base.OnDeactivate
             // leaves no handler to fire into a deactivated screen.
             SubscriptionError.Close();
             _activeSubscriptions.Dispose();
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
         }
 
         #region Properties
@@ -436,12 +436,12 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 && _settingsService.HasPostConnectionHintBeenShown
                 && _settingsService.ShowShortcutsAfterVPNConnects)
             {
-                ActivateItem(Shortcuts);
+                this.ActivateItem(Shortcuts);
                 ConnectionState.IsShortcutsActive = true;
             }
             else
             {
-                DeactivateItem(Shortcuts, close: true);
+                this.DeactivateItem(Shortcuts, close: true);
                 ConnectionState.IsShortcutsActive = false;
             }
         }
@@ -450,7 +450,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
         /// Activated as an extra item next to the other panels, because the conductor keeps all
         /// items active.
         /// </summary>
-        public void Handle(ShowingSetLoggingHasBeenRequested message) => ActivateItem(SetLogging);
+        public async System.Threading.Tasks.Task HandleAsync(ShowingSetLoggingHasBeenRequested message, System.Threading.CancellationToken cancellationToken) => this.ActivateItem(SetLogging);
 
         #endregion
 

@@ -15,9 +15,9 @@ namespace BrabeZa.Client.Windows.Main.X2.Research {
         /// </summary>
         public void ActivateExplicitly() {
             if (ActiveItem != null) {
-                ActivateItem(null);
+                this.ActivateItem(null);
             } else {
-                ActivateItem(new ChildViewModel());
+                this.ActivateItem(new ChildViewModel());
             }
         }
     }

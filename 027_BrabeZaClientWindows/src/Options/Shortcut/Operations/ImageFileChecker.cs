@@ -2,7 +2,7 @@ namespace BrabeZa.Client.Windows.Options.Shortcut.Operations
 {
     using System;
     using System.Drawing;
-    using Common.Logging;
+    using global::Common.Logging;
     using BrabeZa.Common.Shared.IO;
 
     /// <summary>

@@ -315,7 +315,7 @@ namespace BrabeZa.Client.Windows.Options.Shortcut.Operations
 
         #region EventHandler
 
-        public void Handle(FavIconDownloadCompletedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(FavIconDownloadCompletedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             // Forwards the background completion on the UI thread so view models can update bound
             // properties.

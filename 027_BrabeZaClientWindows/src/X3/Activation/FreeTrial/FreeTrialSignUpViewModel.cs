@@ -177,7 +177,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
 
         public void SignIn()
         {
-            TryClose();
+            this.TryClose();
         }
 
         // Misc
@@ -223,7 +223,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
             if (result == true)
             {
                 ResetState();
-                TryClose();
+                this.TryClose();
                 closing = true;
             }
             else

@@ -11,7 +11,6 @@ using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using IUserWebBrowser = BrabeZa.Client.Windows.Platform.Browsers.IUserWebBrowser;
 
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
 {
@@ -92,21 +91,21 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
                 _browser.OpenUrl(urls => urls.AlririoFreeTrialPayWall);
             }
            
-            TryClose();
+            this.TryClose();
         }
 
         public void Signin()
         {
-            TryClose();
+            this.TryClose();
         }
 
         /// <summary>
         /// Clears a choice left over from an earlier showing of this screen.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             IsTransitionToFreeTrialSignupScreen = false;
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
     }
 }

@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using BrabeZa.Client.Windows.X3.Telemetry;
 
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
 {

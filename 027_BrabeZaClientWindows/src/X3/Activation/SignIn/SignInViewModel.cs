@@ -13,21 +13,6 @@ using BrabeZa.Utils;
 
 namespace BrabeZa.Client.Windows.X3.Activation.SignIn
 {
-    public interface ISignInViewModel : ISignInViewModelBase
-    {
-        string ActivationCode { get; set; }
-
-        bool SignInWithToken { get; set; }
-
-        bool IsSlowProgress { get; set; }
-
-        /// <summary>
-        /// ActivationCode with every run of whitespace removed, or an empty string when the code is
-        /// null or blank.
-        /// </summary>
-        string CleanActivationCode { get; }
-    }
-
     public class SignInViewModel : SignInViewModelBase, ISignInViewModel
     {
         private readonly ISyncContext _syncContext;
@@ -144,7 +129,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignIn
         public void SwitchToSignInWithLink()
         {
             IsTransitionToSigninWithLinkScreen = true;
-            TryClose();
+            this.TryClose();
         }
 
         public void Dashboard()
@@ -155,11 +140,11 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignIn
         /// <summary>
         /// Each activation starts with an empty code and clears the leftover link-screen flag.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             ActivationCode = null;
             IsTransitionToSigninWithLinkScreen = false;
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
 
         public void ResetSlowProgress()

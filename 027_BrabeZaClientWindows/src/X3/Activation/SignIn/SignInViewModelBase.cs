@@ -62,7 +62,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignIn
         /// </summary>
         public void SwitchToSignUp()
         {
-            TryClose();
+            this.TryClose();
         }
 
         /// <summary>

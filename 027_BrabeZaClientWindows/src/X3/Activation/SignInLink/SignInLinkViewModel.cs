@@ -203,14 +203,14 @@ public class SignInLinkViewModel : SignInViewModelBase, ISignInLinkViewModel, IS
     {
         _signInLinkPoller.StopPolling();
         IsTransitionToSigninWithKeyScreen = true;
-        TryClose();
+        this.TryClose();
     }
 
     /// <summary>
     /// async void because this is an event handler. The resend is awaited here so IsBusy is handled
     /// inside SendSignInLinkAsync.
     /// </summary>
-    public async void Handle(SignInLinkPollerTimeoutEvent message)
+    public async System.Threading.Tasks.Task HandleAsync(SignInLinkPollerTimeoutEvent message, System.Threading.CancellationToken cancellationToken)
     {
         if(IsActive)
         {
@@ -232,7 +232,7 @@ public class SignInLinkViewModel : SignInViewModelBase, ISignInLinkViewModel, IS
         }
     }
 
-    public void Handle(SignInLinkPollerUnknownError message)
+    public async System.Threading.Tasks.Task HandleAsync(SignInLinkPollerUnknownError message, System.Threading.CancellationToken cancellationToken)
     {
         if (IsActive)
         {

@@ -50,15 +50,15 @@ namespace BrabeZa.Client.Windows.X3.Activation.Welcome
             }
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             ActivateItem ( Items[0] );
         }
 
-        public override void ActivateItem( IScreen item )
+        public override async System.Threading.Tasks.Task ActivateItemAsync(IScreen item, System.Threading.CancellationToken cancellationToken = default)
         {
-            base.ActivateItem( item );
+            await base.ActivateItemAsync(item, cancellationToken);
             HasNavigation = !( item is SetUpVpnViewModel );
             NotifyOfPropertyChange( () => ActiveIndex );
         }

@@ -24,9 +24,9 @@ namespace BrabeZa.Client.Windows.X3.VPN.BugReport
         /// <summary>
         /// Shows the hint on activation only while the setting says it has not been shown.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             if (!_settingsService.HasBugReportHintBeenShown)
             {
                 Log.Debug("Showing the hint");

@@ -47,7 +47,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.BugReport
             Confirm();
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Reset first so a stale path from an earlier activation is never shown when the file
             // is gone.
@@ -76,7 +76,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.BugReport
             {
                 Log.Error($"Could not find the last collected log file path");
             }
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
         }
     }
 }

@@ -66,7 +66,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             _webBrowser = webBrowser;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             Loaded = false;
             NotifyOfPropertyChange(nameof(Loaded));
@@ -95,7 +95,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             // error check.
             if (isSuccessful == true)
             {
-                TryClose();
+                this.TryClose();
                 _windowManager.ShowLocationPicker(ScreenType.Recommended);
                 return;
             }
@@ -119,7 +119,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             }
         }
 
-        public void Close() => TryClose();
+        public void Close() => this.TryClose();
 
         public void LearnMore() => _browser.OpenUrl(x => x.DedicatedIp);
 
@@ -139,7 +139,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
         {
             if (isSetupCompleted)
             {
-                TryClose();
+                this.TryClose();
                 _windowManager.ShowLocationPicker(ScreenType.Recommended);
             }
         }
@@ -214,7 +214,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             else
             {
                 // The window closes when the user dismisses the retry dialog.
-                TryClose(null);
+                this.TryClose(null);
             }
         }
 
@@ -240,7 +240,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             }
             else
             {
-                TryClose(null);
+                this.TryClose(null);
             }
         }
 

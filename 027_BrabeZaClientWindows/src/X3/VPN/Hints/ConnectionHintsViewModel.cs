@@ -137,7 +137,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
                     // animation before the hint changes.
                     CancelAnimation = true;
                     CancelAnimation = false;
-                    ActivateItem(x);
+                    this.ActivateItem(x);
                 });
 
             // Times one attempt: starts when connecting begins, ends when Connected is reached. If
@@ -319,7 +319,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
                 .Select(x => (screen, x));
         }
 
-        public void Handle(DisconnectRequestedEvent message)
+        public async System.Threading.Tasks.Task HandleAsync(DisconnectRequestedEvent message, System.Threading.CancellationToken cancellationToken)
         {
             DisconnectRequested = true;
             Log.Debug("Disconnect requested");

@@ -16,9 +16,9 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
         /// Activating this screen is what records the post-connection hint as shown; nothing else
         /// here sets it.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             _settingsService.HasPostConnectionHintBeenShown = true;
         }
     }

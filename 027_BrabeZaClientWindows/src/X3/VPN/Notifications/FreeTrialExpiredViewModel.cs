@@ -33,7 +33,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 
             if (subscription == null)
             {
-                TryClose();
+                this.TryClose();
                 return;
             }
 

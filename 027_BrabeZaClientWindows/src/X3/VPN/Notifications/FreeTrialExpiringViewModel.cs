@@ -35,7 +35,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 
             if (subscription == null)
             {
-                TryClose();
+                this.TryClose();
                 return;
             }
 

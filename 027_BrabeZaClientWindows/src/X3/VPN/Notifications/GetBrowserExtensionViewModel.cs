@@ -65,7 +65,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
         {
             // Persisted before closing so the panel stays dismissed on later runs.
             _settingsService.IsBrowserExtensionNotificationClosed = true;
-            TryClose();
+            this.TryClose();
         }
     }
 }

@@ -174,7 +174,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
                 ? notifications[timerTick % notifications.Length]
                 : null;
 
-            ActivateItem(rotatingNotification);
+            this.ActivateItem(rotatingNotification);
         }
 
         private IScreen GetSubscriptionNotification(SubscriptionData subscription)

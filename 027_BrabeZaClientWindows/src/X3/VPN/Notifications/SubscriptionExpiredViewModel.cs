@@ -34,7 +34,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
             if (subscription == null)
             {
                 // With no subscription data, the banner just closes itself.
-                TryClose();
+                this.TryClose();
                 return;
             }
 

@@ -26,7 +26,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
             if (subscription == null)
             {
                 // With no subscription data, the banner closes itself and no page opens.
-                TryClose();
+                this.TryClose();
                 return;
             }
 

@@ -30,7 +30,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
         public void Close()
         {
             _settingsService.ShowSuccessfulUpdate = false;
-            TryClose();
+            this.TryClose();
         }
     }
 }

@@ -62,8 +62,8 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup {
             };
         }
 
-        public override void DeactivateItem(IScreen item, bool close) {
-            base.DeactivateItem(item, close);
+        public override async System.Threading.Tasks.Task DeactivateItemAsync(IScreen item, bool close, System.Threading.CancellationToken cancellationToken = default) {
+            await base.DeactivateItemAsync(item, close, cancellationToken);
 
             // Returns -1 for an item not in the list, so the search then starts from the first
             // screen.
@@ -83,26 +83,26 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup {
 
             // To next screen
             if (specificScreen != null) {
-                ActivateItem(specificScreen);
+                this.ActivateItem(specificScreen);
             } else {
                 // Close this window
                 ExecuteActions();
                 // Actions run before closing, so their results are stored by the time the window
                 // goes.
-                TryClose();
+                this.TryClose();
             }
         }
 
-        protected override void OnActivate() {
-            base.OnActivate();
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken) {
+            await base.OnActivateAsync(cancellationToken);
 
             // With no screen to show, the flow ends at once and still runs the actions.
             var specificScreen = _screens.FirstOrDefault(x => x.Condition()).Screen;
             if (specificScreen != null) {
-                ActivateItem(specificScreen);
+                this.ActivateItem(specificScreen);
             } else {
                 ExecuteActions();
-                TryClose();
+                this.TryClose();
             }
         }
 

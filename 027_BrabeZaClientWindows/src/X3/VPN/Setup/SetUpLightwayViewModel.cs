@@ -16,7 +16,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup
     /// </summary>
     public class SetUpLightwayViewModel : Screen, ISetUpLightwayViewModel, IDisposable
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<SetUpLightwayViewModel>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<SetUpLightwayViewModel>();
 
         private readonly ILocationsService _locationsService;
         private readonly IPreferencesService  _preferencesService;
@@ -45,7 +45,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup
 
         public void SetUpLightway()
         {
-            TryClose(null);
+            this.TryClose(null);
         }
 
         public void OpenLearnMoreLink()

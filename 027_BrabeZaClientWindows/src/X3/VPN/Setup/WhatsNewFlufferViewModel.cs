@@ -23,7 +23,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup
         /// </summary>
         public void Close()
         {
-            TryClose(null);
+            this.TryClose(null);
         }
         public void OpenLearnMoreLink()
         {

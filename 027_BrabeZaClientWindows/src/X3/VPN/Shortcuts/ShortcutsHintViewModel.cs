@@ -16,15 +16,15 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
     /// Marks the hint as shown as soon as it activates, so it counts as seen even if the user never
     /// closes it.
     /// </summary>
-    protected override void OnActivate()
+    protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
     {
-      base.OnActivate();
+      await base.OnActivateAsync(cancellationToken);
       _settingsService.HasShortcutsHintBeenShown = true;
     }
   
     public void Close()
     {
-      TryClose();
+      this.TryClose();
     }
   }
 }

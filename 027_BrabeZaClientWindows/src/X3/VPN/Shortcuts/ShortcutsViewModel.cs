@@ -99,7 +99,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
         /// Uninstalled apps are pruned and icon fetches retried before activation, so the hint
         /// check below sees the current list.
         /// </summary>
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Check for uninstalled apps and removed shortcuts
             _shortcutInitialiser.RemoveUninstalledAppsShortcuts();
@@ -107,7 +107,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
             // Check if there're shortcuts icons to fetch, and retry
             _shortcutInitialiser.RetryFetchFavIcons();
 
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // Show the shortcuts hint if it has not been shown yet
             if (!_settingsService.HasShortcutsHintBeenShown)
@@ -119,7 +119,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
                 if (noShortcuts)
                 {
                     // Show first time user experience tour guide
-                    ActivateItem(Hint);
+                    this.ActivateItem(Hint);
                 }
             }
         }

@@ -18,12 +18,12 @@ namespace BrabeZa.Client.Windows.X3.VPN.SubscriptionErrors
 
     public void ShowPaymentFailed()
     {
-      ActivateItem(_paymentFailed);
+      this.ActivateItem(_paymentFailed);
     }
 
     public void ShowExpired()
     {
-      ActivateItem(_subscriptionExpired);
+      this.ActivateItem(_subscriptionExpired);
     }
 
     /// <summary>

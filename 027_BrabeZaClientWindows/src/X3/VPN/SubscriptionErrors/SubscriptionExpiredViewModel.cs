@@ -50,7 +50,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.SubscriptionErrors
 
     public void Cancel()
     {
-      TryClose();
+      this.TryClose();
     }
 
     /// <summary>

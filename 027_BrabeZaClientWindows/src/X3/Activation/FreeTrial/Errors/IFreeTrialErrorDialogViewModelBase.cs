@@ -2,7 +2,6 @@ using Caliburn.Micro;
 using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using BrabeZa.Client.Windows.X3.Telemetry;
 using BrabeZa.Client.Windows.Main;
 
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors

@@ -1,7 +1,6 @@
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Common.Shared.BuildConfig;
 using BrabeZa.Client.Windows.Managers.Urls;
-using IUserWebBrowser = BrabeZa.Client.Windows.Platform.Browsers.IUserWebBrowser;
 
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
 {

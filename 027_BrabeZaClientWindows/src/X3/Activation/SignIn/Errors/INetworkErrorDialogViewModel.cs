@@ -1,7 +1,6 @@
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Main;
 using BrabeZa.Client.Windows.Platform.Browsers;
-using BrabeZa.Client.Windows.X3.Telemetry;
 
 namespace BrabeZa.Client.Windows.X3.Activation.SignIn.Errors
 {

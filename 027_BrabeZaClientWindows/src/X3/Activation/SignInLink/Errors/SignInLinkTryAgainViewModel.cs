@@ -87,13 +87,13 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
         public void ReSend()
         {
             // Closing with false asks the caller to resend the link.
-            TryClose(false);
+            this.TryClose(false);
         }
 
         public void Signin()
         {
             // Closing with true asks the caller to go to sign-in.
-            TryClose(true);
+            this.TryClose(true);
         }
     }
 }

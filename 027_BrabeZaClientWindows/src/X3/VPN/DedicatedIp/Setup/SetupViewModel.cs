@@ -50,7 +50,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup
                 _ => throw new Exception($"Unexpected screen {ActiveItem.GetType()}")
             };
 
-            ActivateItem(nextScreen);
+            this.ActivateItem(nextScreen);
         }
 
         protected override void OnActivationProcessed(IScreen item, bool success)
@@ -90,7 +90,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup
             
             // Closing the locations step without a selection ends the whole wizard instead of
             // advancing.
-            TryClose();
+            this.TryClose();
             return null;
         }
 
@@ -104,13 +104,13 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup
         {
             // Set before TryClose so the owner sees a completed setup as the window closes.
             IsSetupCompleted = true;
-            TryClose();
+            this.TryClose();
             return null;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // The subscription id is pushed to the children on every activation, so
             // DipSubscriptionId must be set before this window is activated.
@@ -120,7 +120,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup
             _accessCodeViewModel.DipSubscriptionId = DipSubscriptionId;
 
             Items.AddRange(new IScreen[] { _locationsViewModel, _accessCodeViewModel, _summaryViewModel });
-            ActivateItem(Items.First());
+            this.ActivateItem(Items.First());
         }
     }
 }

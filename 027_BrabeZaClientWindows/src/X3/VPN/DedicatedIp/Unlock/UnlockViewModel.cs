@@ -91,9 +91,9 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
             _dedicatedIpService = dedicatedIpService;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
 
             // The same instance can be shown again, so state from the last attempt is cleared on
             // every activation.
@@ -117,7 +117,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
 
                 if (reply.Success)
                 {
-                    TryClose(true);
+                    this.TryClose(true);
                     return;
                 }
 
@@ -133,7 +133,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
                     // outcome to the caller.
                     case UnlockDipReplyError.UnknownError:
                         IsUnknownError = true;
-                        TryClose(false);
+                        this.TryClose(false);
                         break;
                     default:
                         ErrorMessage = ErrorMessage = LanguageHelper.ReadKey("dedicatedip.errors.access.general.error.message.text");
@@ -156,7 +156,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
 
             if (result == true)
             {
-                TryClose(false);
+                this.TryClose(false);
             }
         }
     }

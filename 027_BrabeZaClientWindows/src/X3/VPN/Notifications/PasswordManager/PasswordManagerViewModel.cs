@@ -24,13 +24,13 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications.PasswordManager
         {
             // The manager is told first so its state is updated even if closing does not happen.
             _pwmPromoManager.GetPasswordManager();
-            TryClose();
+            this.TryClose();
         }
 
         public void Close()
         {
             _pwmPromoManager.Close();
-            TryClose();
+            this.TryClose();
         }
     }
 }

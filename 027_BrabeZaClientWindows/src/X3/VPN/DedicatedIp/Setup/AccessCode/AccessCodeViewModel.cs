@@ -120,15 +120,15 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.AccessCode
             return true;
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async System.Threading.Tasks.Task OnDeactivateAsync(bool close, System.Threading.CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
             // Cancels any running setup request so a closed screen does not act on a late reply.
             _activationCts?.Cancel();
             _activationCts = null;
         }
 
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Clears both fields each time the screen is shown again, so a previous code is not
             // reused.
@@ -172,7 +172,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.AccessCode
 
                 return;
             }
-            TryClose();
+            this.TryClose();
         }
 
         /// <summary>

@@ -58,19 +58,19 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.Locations
         }
 
         public bool Loaded { get; private set; }
-        protected override void OnActivate()
+        protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             // Reset before loading so a selection from an earlier visit cannot enable Continue.
             SelectedLocation = null;
             Loaded = false;
 
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             GetLocations();
         }
 
         public void Continue()
         {
-            TryClose();
+            this.TryClose();
         }
 
         private void GetLocations()
@@ -108,7 +108,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.Locations
                 {
                     // Choosing close on the error dialog closes this step without a selection,
                     // which makes SetupViewModel end the wizard.
-                    TryClose();
+                    this.TryClose();
                 }
             });
         }

@@ -12,7 +12,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.Summary
 
         public void Continue()
         {
-            TryClose();
+            this.TryClose();
         }
 
         public void CopyAccessCode()

@@ -1,0 +1,17 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Framework;
+
+namespace BrabeZa.Client.Windows.Main
+{
+    /// <summary>
+    /// The members of GenericDialogViewModelBase that its callers use through the container.
+    /// </summary>
+    public interface IGenericDialogViewModelBase : IScreen
+    {
+        bool SaveResult { get; set; }
+        bool? GetSavedResult();
+        void Confirm();
+        void Cancel();
+    }
+}

@@ -1,0 +1,15 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Windows.Framework;
+using BrabeZa.Client.Windows.X3.Shared;
+
+namespace BrabeZa.Client.Windows.Options.Account.Hints
+{
+    /// <summary>
+    /// The members of SubscriptionExpiringHintViewModel that its callers use through the container.
+    /// </summary>
+    public interface ISubscriptionExpiringHintViewModel : IScreen
+    {
+        ExpirationTimeSlot TimeSlot { get; set; }
+        int TimeValue { get; set; }
+    }
+}

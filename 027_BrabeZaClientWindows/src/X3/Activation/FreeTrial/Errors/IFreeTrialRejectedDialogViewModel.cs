@@ -1,0 +1,14 @@
+using Caliburn.Micro;
+using System.ComponentModel.Composition;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Common.Shared.BuildConfig;
+
+namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
+{
+    /// <summary>
+    /// The members of FreeTrialRejectedDialogViewModel that its callers use through the container.
+    /// </summary>
+    public interface IFreeTrialRejectedDialogViewModel : IScreen
+    {
+    }
+}

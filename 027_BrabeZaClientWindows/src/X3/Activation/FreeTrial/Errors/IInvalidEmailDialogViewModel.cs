@@ -1,0 +1,13 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Common.Shared.BuildConfig;
+
+namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
+{
+    /// <summary>
+    /// The members of InvalidEmailDialogViewModel that its callers use through the container.
+    /// </summary>
+    public interface IInvalidEmailDialogViewModel : IScreen
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Main;
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.Platform.Browsers;
+using System;
+
+namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
+{
+    /// <summary>
+    /// The members of SignInLinkBusinessUserDialogViewModel that its callers use through the container.
+    /// </summary>
+    public interface ISignInLinkBusinessUserDialogViewModel : IScreen
+    {
+    }
+}

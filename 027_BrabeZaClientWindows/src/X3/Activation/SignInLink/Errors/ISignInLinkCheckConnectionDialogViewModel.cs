@@ -1,0 +1,18 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Main;
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.Platform.Browsers;
+using System;
+
+namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
+{
+    /// <summary>
+    /// The members of SignInLinkCheckConnectionDialogViewModel that its callers use through the container.
+    /// </summary>
+    public interface ISignInLinkCheckConnectionDialogViewModel : IScreen, IGenericDialogShowContactUs
+    {
+        bool IsContactUsVisible { get; set; }
+        void ContactUs();
+    }
+}

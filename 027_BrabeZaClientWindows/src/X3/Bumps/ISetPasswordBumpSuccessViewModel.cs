@@ -1,0 +1,15 @@
+using Caliburn.Micro;
+using Common.Logging;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Main;
+
+namespace BrabeZa.Client.Windows.X3.Bumps
+{
+    /// <summary>
+    /// The members of SetPasswordBumpSuccessViewModel that its callers use through the container.
+    /// </summary>
+    public interface ISetPasswordBumpSuccessViewModel : IScreen
+    {
+    }
+}

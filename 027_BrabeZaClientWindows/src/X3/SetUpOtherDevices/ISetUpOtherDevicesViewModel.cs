@@ -1,0 +1,24 @@
+using System;
+using System.Threading.Tasks;
+using Common.Logging;
+using Caliburn.Micro;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Framework;
+using BrabeZa.Client.Windows.Framework.Windows;
+using BrabeZa.Client.Windows.Languages;
+using BrabeZa.Client.Windows.Managers;
+using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
+
+namespace BrabeZa.Client.Windows.X3.SetUpOtherDevices
+{
+    /// <summary>
+    /// The members of SetUpOtherDevicesViewModel that its callers use through the container.
+    /// </summary>
+    public interface ISetUpOtherDevicesViewModel : IScreen
+    {
+        string WindowTitle { get; }
+        bool IsBusy { get; set; }
+        Task SendEmailAsync();
+    }
+}

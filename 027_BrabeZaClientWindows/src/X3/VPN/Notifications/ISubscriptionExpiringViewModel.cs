@@ -1,0 +1,15 @@
+using Caliburn.Micro;
+using BrabeZa.Client.EngineProxy.Services;
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.Platform.Browsers;
+
+namespace BrabeZa.Client.Windows.X3.VPN.Notifications
+{
+    /// <summary>
+    /// The members of SubscriptionExpiringViewModel that its callers use through the container.
+    /// </summary>
+    public interface ISubscriptionExpiringViewModel : IScreen
+    {
+        void Renew();
+    }
+}

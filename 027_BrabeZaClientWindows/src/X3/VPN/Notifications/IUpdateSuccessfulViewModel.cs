@@ -1,0 +1,16 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Windows.Managers.Settings;
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.Platform.Browsers;
+
+namespace BrabeZa.Client.Windows.X3.VPN.Notifications
+{
+    /// <summary>
+    /// The members of UpdateSuccessfulViewModel that its callers use through the container.
+    /// </summary>
+    public interface IUpdateSuccessfulViewModel : IScreen
+    {
+        void SeeWhatsNew();
+        void Close();
+    }
+}

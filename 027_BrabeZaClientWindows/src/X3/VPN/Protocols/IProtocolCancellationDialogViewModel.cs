@@ -1,0 +1,16 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Framework;
+using BrabeZa.Client.Windows.Main;
+
+namespace BrabeZa.Client.Windows.X3.VPN.Protocols
+{
+    /// <summary>
+    /// The members of ProtocolCancellationDialogViewModel that its callers use through the container.
+    /// </summary>
+    public interface IProtocolCancellationDialogViewModel : IScreen
+    {
+        VpnProtocol Protocol { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Windows.Framework;
+using Common.Logging;
+
+namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
+{
+    /// <summary>
+    /// The members of ShortcutViewModel that its callers use through the container.
+    /// </summary>
+    public interface IShortcutViewModel
+    {
+        string Name { get; set; }
+        string Icon { get; set; }
+        bool CanShowName { get; set; }
+        string AppPathOrWebLink { get; set; }
+        void Open();
+    }
+}

@@ -1,0 +1,14 @@
+using Caliburn.Micro;
+using BrabeZa.Common.Shared.IO;
+using BrabeZa.Client.Windows.Managers.Settings;
+
+namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
+{
+    /// <summary>
+    /// The members of ShortcutsHintViewModel that its callers use through the container.
+    /// </summary>
+    public interface IShortcutsHintViewModel : IScreen
+    {
+        void Close();
+    }
+}
