@@ -13,7 +13,7 @@ using BrabeZa.Utils;
 namespace BrabeZa.Client.Windows
 {
     /// <summary>
-    /// The members of AppContext that its callers use through the container.
+    /// The members of AppContext, as its callers use them.
     /// </summary>
     public interface IAppContext : System.ComponentModel.INotifyPropertyChanged
     {

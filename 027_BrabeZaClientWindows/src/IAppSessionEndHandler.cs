@@ -3,7 +3,7 @@ using System.Windows;
 namespace BrabeZa.Client.Windows
 {
     /// <summary>
-    /// The members of AppSessionEndHandler that its callers use through the container.
+    /// The members of AppSessionEndHandler, as its callers use them.
     /// </summary>
     public interface IAppSessionEndHandler
     {

@@ -3,9 +3,9 @@ using System.Windows;
 namespace BrabeZa.Client.Windows.Framework
 {
     /// <summary>
-    /// The members of DefaultCase that its callers use through the container.
+    /// The members of DefaultCase, as its callers use them.
     /// </summary>
-    public interface IDefaultCase
+    public interface IDefaultCase : ISwitchElement
     {
         object Result { get; set; }
     }

@@ -47,6 +47,18 @@ namespace BrabeZa.Client.Windows.Framework
     /// <summary>
     /// Saves and restores a window's position as XML via the Win32 placement calls.
     /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public struct WINDOWPLACEMENT
+    {
+        public int length;
+        public int flags;
+        public int showCmd;
+        public POINT minPosition;
+        public POINT maxPosition;
+        public RECT normalPosition;
+    }
+
     public static class WindowPlacement
     {
         private static Encoding encoding = new UTF8Encoding();

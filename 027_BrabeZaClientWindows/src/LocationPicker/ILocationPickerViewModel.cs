@@ -35,7 +35,7 @@ using System.Threading;
 namespace BrabeZa.Client.Windows.LocationPicker
 {
     /// <summary>
-    /// The members of LocationPickerViewModel that its callers use through the container.
+    /// The members of LocationPickerViewModel, as its callers use them.
     /// </summary>
     public interface ILocationPickerViewModel : IScreen
     {

@@ -1,4 +1,5 @@
 using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.X3.VPN.Locations;
 
 namespace BrabeZa.Client.Windows.LocationPicker
 {

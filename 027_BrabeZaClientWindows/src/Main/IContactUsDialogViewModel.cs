@@ -13,7 +13,7 @@ using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
 namespace BrabeZa.Client.Windows.Main
 {
     /// <summary>
-    /// The members of ContactUsDialogViewModel that its callers use through the container.
+    /// The members of ContactUsDialogViewModel, as its callers use them.
     /// </summary>
     public interface IContactUsDialogViewModel : IScreen
     {

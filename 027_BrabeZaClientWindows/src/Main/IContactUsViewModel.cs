@@ -10,7 +10,7 @@ using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
 namespace BrabeZa.Client.Windows.Main
 {
     /// <summary>
-    /// The members of ContactUsViewModel that its callers use through the container.
+    /// The members of ContactUsViewModel, as its callers use them.
     /// </summary>
     public interface IContactUsViewModel : IScreen
     {

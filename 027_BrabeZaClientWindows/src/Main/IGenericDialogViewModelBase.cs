@@ -5,7 +5,7 @@ using BrabeZa.Client.Windows.Framework;
 namespace BrabeZa.Client.Windows.Main
 {
     /// <summary>
-    /// The members of GenericDialogViewModelBase that its callers use through the container.
+    /// The members of GenericDialogViewModelBase, as its callers use them.
     /// </summary>
     public interface IGenericDialogViewModelBase : IScreen
     {

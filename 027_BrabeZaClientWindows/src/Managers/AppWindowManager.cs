@@ -16,6 +16,7 @@ namespace BrabeZa.Client.Windows.Managers
     using Managers.Urls;
     using Options;
     using Platform.Browsers;
+    using IUserWebBrowser = Platform.Browsers.IUserWebBrowser;
     using SpeedTest;
     using X3;
     using X3.Simulation;

@@ -19,7 +19,7 @@ using BrabeZa.Utils;
 namespace BrabeZa.Client.Windows.Managers
 {
     /// <summary>
-    /// The members of ActivationService that its callers use through the container.
+    /// The members of ActivationService, as its callers use them.
     /// </summary>
     public interface IActivationService
     {

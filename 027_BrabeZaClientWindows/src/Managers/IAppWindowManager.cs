@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 using Caliburn.Micro;
 using global::Common.Logging;
-using ILog = global::Common.Logging.ILog;
-using LogManager = global::Common.Logging.LogManager;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.LocationPicker;
@@ -33,7 +31,7 @@ using BrabeZa.Common.Shared;
 namespace BrabeZa.Client.Windows.Managers
 {
     /// <summary>
-    /// The members of AppWindowManager that its callers use through the container.
+    /// The members of AppWindowManager, as its callers use them.
     /// </summary>
     public interface IAppWindowManager
     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common.Logging;
 using BrabeZa.Client.Windows.Framework;
+using BrabeZa.Common.Shared.IO;
 using BrabeZa.Utils.Services;
 
 namespace BrabeZa.Client.Windows.Platform

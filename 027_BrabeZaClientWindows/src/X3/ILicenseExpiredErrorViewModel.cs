@@ -5,7 +5,7 @@ using BrabeZa.Client.Windows.X3.SM;
 namespace BrabeZa.Client.Windows.X3
 {
     /// <summary>
-    /// The members of LicenseExpiredErrorViewModel that its callers use through the container.
+    /// The members of LicenseExpiredErrorViewModel, as its callers use them.
     /// </summary>
     public interface ILicenseExpiredErrorViewModel : IScreen
     {

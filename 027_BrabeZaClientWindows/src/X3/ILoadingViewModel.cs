@@ -5,7 +5,7 @@ using log4net;
 namespace BrabeZa.Client.Windows.X3
 {
     /// <summary>
-    /// The members of LoadingViewModel that its callers use through the container.
+    /// The members of LoadingViewModel, as its callers use them.
     /// </summary>
     public interface ILoadingViewModel : IScreen
     {

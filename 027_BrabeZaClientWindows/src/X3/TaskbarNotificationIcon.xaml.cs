@@ -1,4 +1,4 @@
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 
 namespace BrabeZa.Client.Windows.X3
 {

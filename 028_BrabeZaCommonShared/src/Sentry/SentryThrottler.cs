@@ -49,4 +49,13 @@ namespace BrabeZa.Common.Shared.Sentry {
             }
         }
     }
+
+    /// <summary>
+    /// Lets every event through (no throttling).
+    /// </summary>
+    public class NoOpSentryThrottler : ISentryThrottler {
+        public SentryEvent Throttle(SentryEvent sentryEvent) {
+            return sentryEvent;
+        }
+    }
 }

@@ -1,6 +1,7 @@
 using System;
 using Common.Logging;
 using Microsoft.Extensions.Logging;
+using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace BrabeZa.Client.Windows.Framework.Logging
 {

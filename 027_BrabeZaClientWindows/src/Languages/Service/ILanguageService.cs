@@ -10,7 +10,7 @@ using BrabeZa.Utils.Services.Localization;
 namespace BrabeZa.Client.Windows.Languages.Service
 {
     /// <summary>
-    /// The members of LanguageService that its callers use through the container.
+    /// The members of LanguageService, as its callers use them.
     /// </summary>
     public interface ILanguageService : ILocationLanguageService
     {

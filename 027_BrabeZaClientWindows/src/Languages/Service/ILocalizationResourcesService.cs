@@ -14,7 +14,7 @@ using BrabeZa.Utils.Services.Localization;
 namespace BrabeZa.Client.Windows.Languages.Service
 {
     /// <summary>
-    /// The members of LocalizationResourcesService that its callers use through the container.
+    /// The members of LocalizationResourcesService, as its callers use them.
     /// </summary>
     public interface ILocalizationResourcesService
     {

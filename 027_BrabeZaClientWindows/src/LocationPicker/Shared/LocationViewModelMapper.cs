@@ -1,5 +1,6 @@
 using Caliburn.Micro;
 using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.X3.VPN.Locations;
 using System.Collections.Concurrent;
 
 namespace BrabeZa.Client.Windows.LocationPicker.Shared

@@ -19,7 +19,7 @@ namespace BrabeZa.Client.Windows.Managers.Commands
     public class CommandsManager : INotifyPropertyChanged, ICommandManager, ICommandManager<ApplicationStatus>
     {
         [Obsolete]
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetCurrentClassLogger();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetCurrentClassLogger();
 
         /// <summary>
         /// Guards AllCommands and _recentLocationCommands, which are changed from status, location

@@ -8,7 +8,7 @@ namespace BrabeZa.Client.Windows.Managers.Commands
 {
     public static class FluentSetupExtensions
     {
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger(typeof(FluentSetupExtensions));
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger(typeof(FluentSetupExtensions));
 
         /// <summary>
         /// Registers the transition as a tray command through the manager's RegisterCommand.

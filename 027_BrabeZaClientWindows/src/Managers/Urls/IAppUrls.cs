@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace BrabeZa.Client.Windows.Managers.Urls
 {
     /// <summary>
-    /// The members of AppUrls that its callers use through the container.
+    /// The members of AppUrls, as its callers use them.
     /// </summary>
     public interface IAppUrls
     {

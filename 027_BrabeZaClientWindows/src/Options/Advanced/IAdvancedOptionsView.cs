@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace BrabeZa.Client.Windows.Options.Advanced
 {
     /// <summary>
-    /// The members of AdvancedOptionsView that its callers use through the container.
+    /// The members of AdvancedOptionsView, as its callers use them.
     /// </summary>
     public interface IAdvancedOptionsView
     {

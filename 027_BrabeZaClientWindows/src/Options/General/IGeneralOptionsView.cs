@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace BrabeZa.Client.Windows.Options.General
 {
     /// <summary>
-    /// The members of GeneralOptionsView that its callers use through the container.
+    /// The members of GeneralOptionsView, as its callers use them.
     /// </summary>
     public interface IGeneralOptionsView
     {

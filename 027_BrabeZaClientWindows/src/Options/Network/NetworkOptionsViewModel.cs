@@ -11,7 +11,6 @@ namespace BrabeZa.Client.Windows.Options.Network
     using BrabeZa.Client.Windows.Platform.Browsers;
     using BrabeZa.Utils;
     using Languages;
-    using PropertyChanged;
     using static System.Reactive.Disposables.Disposable;
 
     /// <summary>

@@ -14,7 +14,6 @@ namespace BrabeZa.Client.Windows.Options.Protocol
     using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
     using BrabeZa.Client.Windows.X3;
     using BrabeZa.Utils.Services;
-    using PropertyChanged;
 
     /// <summary>
     /// Dialog that edits the Lightway cipher on a private clone of the preferences; the choice is

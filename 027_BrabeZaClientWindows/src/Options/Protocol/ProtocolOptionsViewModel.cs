@@ -26,7 +26,6 @@ namespace BrabeZa.Client.Windows.Options.Protocol
     using BrabeZa.Utils;
     using BrabeZa.Utils.Services;
     using Languages;
-    using PropertyChanged;
 
     public partial class ProtocolOptionsViewModel : Screen, IProtocolOptionsViewModel, IPreferenceEditingViewModel
     {

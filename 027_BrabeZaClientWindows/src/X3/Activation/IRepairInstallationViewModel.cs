@@ -8,7 +8,7 @@ using BrabeZa.Common.Shared.BuildConfig;
 namespace BrabeZa.Client.Windows.X3.Activation
 {
     /// <summary>
-    /// The members of RepairInstallationViewModel that its callers use through the container.
+    /// The members of RepairInstallationViewModel, as its callers use them.
     /// </summary>
     public interface IRepairInstallationViewModel : IScreen
     {

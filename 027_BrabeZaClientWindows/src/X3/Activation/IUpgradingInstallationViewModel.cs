@@ -14,7 +14,7 @@ using BrabeZa.Client.Installer.Installers;
 namespace BrabeZa.Client.Windows.X3.Activation
 {
     /// <summary>
-    /// The members of UpgradingInstallationViewModel that its callers use through the container.
+    /// The members of UpgradingInstallationViewModel, as its callers use them.
     /// </summary>
     public interface IUpgradingInstallationViewModel : IScreen
     {

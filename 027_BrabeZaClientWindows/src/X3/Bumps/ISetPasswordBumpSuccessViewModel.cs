@@ -7,7 +7,7 @@ using BrabeZa.Client.Windows.Main;
 namespace BrabeZa.Client.Windows.X3.Bumps
 {
     /// <summary>
-    /// The members of SetPasswordBumpSuccessViewModel that its callers use through the container.
+    /// The members of SetPasswordBumpSuccessViewModel, as its callers use them.
     /// </summary>
     public interface ISetPasswordBumpSuccessViewModel : IScreen
     {

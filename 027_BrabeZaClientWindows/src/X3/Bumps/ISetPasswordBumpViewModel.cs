@@ -16,7 +16,7 @@ using BrabeZa.Utils;
 namespace BrabeZa.Client.Windows.X3.Bumps
 {
     /// <summary>
-    /// The members of SetPasswordBumpViewModel that its callers use through the container.
+    /// The members of SetPasswordBumpViewModel, as its callers use them.
     /// </summary>
     public interface ISetPasswordBumpViewModel : IScreen
     {

@@ -5,7 +5,7 @@ using BrabeZa.Client.Windows.Main;
 namespace BrabeZa.Client.Windows.X3.SetUpOtherDevices
 {
     /// <summary>
-    /// The members of SetUpOtherDevicesFailureViewModel that its callers use through the container.
+    /// The members of SetUpOtherDevicesFailureViewModel, as its callers use them.
     /// </summary>
     public interface ISetUpOtherDevicesFailureViewModel : IScreen
     {

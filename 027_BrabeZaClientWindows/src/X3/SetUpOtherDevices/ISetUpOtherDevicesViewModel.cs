@@ -13,7 +13,7 @@ using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
 namespace BrabeZa.Client.Windows.X3.SetUpOtherDevices
 {
     /// <summary>
-    /// The members of SetUpOtherDevicesViewModel that its callers use through the container.
+    /// The members of SetUpOtherDevicesViewModel, as its callers use them.
     /// </summary>
     public interface ISetUpOtherDevicesViewModel : IScreen
     {

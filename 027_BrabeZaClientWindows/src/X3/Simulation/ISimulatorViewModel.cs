@@ -6,7 +6,7 @@ using System.Windows;
 namespace BrabeZa.Client.Windows.X3.Simulation
 {
     /// <summary>
-    /// The members of SimulatorViewModel that its callers use through the container.
+    /// The members of SimulatorViewModel, as its callers use them.
     /// </summary>
     public interface ISimulatorViewModel : IScreen, IDetectActiveWindow
     {

@@ -15,6 +15,7 @@ using BrabeZa.Common.Shared.FeatureFlags;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
+using Location = BrabeZa.Client.Engine.Services.Location;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.LocationPicker;

@@ -32,7 +32,7 @@ using BrabeZa.Utils.Reactive;
 namespace BrabeZa.Client.Windows.X3.VPN
 {
     /// <summary>
-    /// The members of ConnectionStateViewModel that its callers use through the container.
+    /// The members of ConnectionStateViewModel, as its callers use them.
     /// </summary>
     public interface IConnectionStateViewModel : IScreen, IHandle<LocationPickedEvent>, IHandle<SpeedTestProgressEvent>
     {

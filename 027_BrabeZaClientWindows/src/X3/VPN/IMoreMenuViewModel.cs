@@ -26,7 +26,7 @@ using BrabeZa.Utils.Services.Localization;
 namespace BrabeZa.Client.Windows.X3.VPN
 {
     /// <summary>
-    /// The members of MoreMenuViewModel that its callers use through the container.
+    /// The members of MoreMenuViewModel, as its callers use them.
     /// </summary>
     public interface IMoreMenuViewModel : IScreen, IHandle<SetupOtherDevicesBumpVisibilityChangedEvent>
     {

@@ -32,7 +32,7 @@ using Common.Logging;
 namespace BrabeZa.Client.Windows.X3.VPN
 {
     /// <summary>
-    /// The members of VpnViewModel that its callers use through the container.
+    /// The members of VpnViewModel, as its callers use them.
     /// </summary>
     public interface IVpnViewModel : IScreen, IHandle<ShowingSetLoggingHasBeenRequested>
     {

@@ -28,6 +28,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using Caliburn.Micro;
 using Common.Logging;
+using IReportingService = BrabeZa.Utils.Services.Reporting.IReportingService;
 
 namespace BrabeZa.Client.Windows.X3.VPN
 {

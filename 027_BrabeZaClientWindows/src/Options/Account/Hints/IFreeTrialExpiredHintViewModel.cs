@@ -4,7 +4,7 @@ using BrabeZa.Client.Windows.Framework;
 namespace BrabeZa.Client.Windows.Options.Account.Hints
 {
     /// <summary>
-    /// The members of FreeTrialExpiredHintViewModel that its callers use through the container.
+    /// The members of FreeTrialExpiredHintViewModel, as its callers use them.
     /// </summary>
     public interface IFreeTrialExpiredHintViewModel : IScreen
     {

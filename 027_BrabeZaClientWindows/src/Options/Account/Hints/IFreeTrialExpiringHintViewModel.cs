@@ -5,7 +5,7 @@ using BrabeZa.Client.Windows.X3.Shared;
 namespace BrabeZa.Client.Windows.Options.Account.Hints
 {
     /// <summary>
-    /// The members of FreeTrialExpiringHintViewModel that its callers use through the container.
+    /// The members of FreeTrialExpiringHintViewModel, as its callers use them.
     /// </summary>
     public interface IFreeTrialExpiringHintViewModel : IScreen
     {

@@ -5,7 +5,7 @@ using BrabeZa.Client.Windows.X3.Shared;
 namespace BrabeZa.Client.Windows.Options.Account.Hints
 {
     /// <summary>
-    /// The members of SubscriptionExpiringHintViewModel that its callers use through the container.
+    /// The members of SubscriptionExpiringHintViewModel, as its callers use them.
     /// </summary>
     public interface ISubscriptionExpiringHintViewModel : IScreen
     {

@@ -8,7 +8,7 @@ using BrabeZa.Client.Windows.X3.VPN.BugReport;
 namespace BrabeZa.Client.Windows.X3.VPN.BugReport
 {
     /// <summary>
-    /// The members of BugReportHintViewModel that its callers use through the container.
+    /// The members of BugReportHintViewModel, as its callers use them.
     /// </summary>
     public interface IBugReportHintViewModel : IScreen
     {

@@ -21,7 +21,7 @@ using BrabeZa.Utils.Services.Processes;
 namespace BrabeZa.Client.Windows.X3.VPN.BugReport
 {
     /// <summary>
-    /// The members of BugReportViewModel that its callers use through the container.
+    /// The members of BugReportViewModel, as its callers use them.
     /// </summary>
     public interface IBugReportViewModel : IScreen
     {

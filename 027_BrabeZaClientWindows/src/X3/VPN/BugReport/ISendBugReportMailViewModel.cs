@@ -10,7 +10,7 @@ using BrabeZa.Utils;
 namespace BrabeZa.Client.Windows.X3.VPN.BugReport
 {
     /// <summary>
-    /// The members of SendBugReportMailViewModel that its callers use through the container.
+    /// The members of SendBugReportMailViewModel, as its callers use them.
     /// </summary>
     public interface ISendBugReportMailViewModel : IScreen
     {

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Client.Engine.Services;
+using Location = BrabeZa.Client.Engine.Services.Location;
+using DipLocation = BrabeZa.Client.Engine.Services.DipLocation;
 
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
 {

@@ -17,7 +17,7 @@ using LocationType = BrabeZa.Client.Engine.Services.LocationType;
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
 {
     /// <summary>
-    /// The members of DedicatedIpService that its callers use through the container.
+    /// The members of DedicatedIpService, as its callers use them.
     /// </summary>
     public interface IDedicatedIpService
     {

@@ -19,7 +19,7 @@ using DipLocation = BrabeZa.Client.Engine.Services.DipLocation;
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
 {
     /// <summary>
-    /// The members of DedicatedIpViewModel that its callers use through the container.
+    /// The members of DedicatedIpViewModel, as its callers use them.
     /// </summary>
     public interface IDedicatedIpViewModel : IScreen
     {

@@ -4,7 +4,7 @@ using BrabeZa.Client.Windows.Managers.Settings;
 namespace BrabeZa.Client.Windows.X3.VPN.Hints
 {
     /// <summary>
-    /// The members of PostConnectionHintViewModel that its callers use through the container.
+    /// The members of PostConnectionHintViewModel, as its callers use them.
     /// </summary>
     public interface IPostConnectionHintViewModel : IScreen
     {

@@ -10,7 +10,7 @@ using BrabeZa.Utils;
 namespace BrabeZa.Client.Windows.X3.VPN.Hints
 {
     /// <summary>
-    /// The members of PreConnectionHintViewModel that its callers use through the container.
+    /// The members of PreConnectionHintViewModel, as its callers use them.
     /// </summary>
     public interface IPreConnectionHintViewModel : IScreen
     {

@@ -4,7 +4,7 @@ using BrabeZa.Client.Windows.Framework;
 namespace BrabeZa.Client.Windows.X3.VPN.Hints
 {
     /// <summary>
-    /// The members of ReconnectingHintViewModel that its callers use through the container.
+    /// The members of ReconnectingHintViewModel, as its callers use them.
     /// </summary>
     public interface IReconnectingHintViewModel : IScreen
     {

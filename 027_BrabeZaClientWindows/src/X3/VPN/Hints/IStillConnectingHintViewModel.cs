@@ -4,7 +4,7 @@ using BrabeZa.Client.Windows.Framework;
 namespace BrabeZa.Client.Windows.X3.VPN.Hints
 {
     /// <summary>
-    /// The members of StillConnectingHintViewModel that its callers use through the container.
+    /// The members of StillConnectingHintViewModel, as its callers use them.
     /// </summary>
     public interface IStillConnectingHintViewModel : IScreen
     {

@@ -5,7 +5,7 @@ using BrabeZa.Client.Windows.X3.Shared;
 namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 {
     /// <summary>
-    /// The members of ExpiringViewModel that its callers use through the container.
+    /// The members of ExpiringViewModel, as its callers use them.
     /// </summary>
     public interface IExpiringViewModel : IScreen
     {

@@ -9,7 +9,7 @@ using System.Web;
 namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 {
     /// <summary>
-    /// The members of FreeTrialExpiringViewModel that its callers use through the container.
+    /// The members of FreeTrialExpiringViewModel, as its callers use them.
     /// </summary>
     public interface IFreeTrialExpiringViewModel : IScreen
     {

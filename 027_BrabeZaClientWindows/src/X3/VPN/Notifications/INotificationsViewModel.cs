@@ -24,7 +24,7 @@ using System.Web;
 namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 {
     /// <summary>
-    /// The members of NotificationsViewModel that its callers use through the container.
+    /// The members of NotificationsViewModel, as its callers use them.
     /// </summary>
     public interface INotificationsViewModel : IScreen
     {

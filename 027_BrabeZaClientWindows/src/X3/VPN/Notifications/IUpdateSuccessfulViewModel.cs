@@ -6,7 +6,7 @@ using BrabeZa.Client.Windows.Platform.Browsers;
 namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 {
     /// <summary>
-    /// The members of UpdateSuccessfulViewModel that its callers use through the container.
+    /// The members of UpdateSuccessfulViewModel, as its callers use them.
     /// </summary>
     public interface IUpdateSuccessfulViewModel : IScreen
     {

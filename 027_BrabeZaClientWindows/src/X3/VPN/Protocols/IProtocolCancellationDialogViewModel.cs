@@ -7,7 +7,7 @@ using BrabeZa.Client.Windows.Main;
 namespace BrabeZa.Client.Windows.X3.VPN.Protocols
 {
     /// <summary>
-    /// The members of ProtocolCancellationDialogViewModel that its callers use through the container.
+    /// The members of ProtocolCancellationDialogViewModel, as its callers use them.
     /// </summary>
     public interface IProtocolCancellationDialogViewModel : IScreen
     {

@@ -12,7 +12,7 @@ using BrabeZa.Client.Windows.X3.Activation;
 namespace BrabeZa.Client.Windows.X3.VPN.Setup
 {
     /// <summary>
-    /// The members of PostUpgradeSetupViewModel that its callers use through the container.
+    /// The members of PostUpgradeSetupViewModel, as its callers use them.
     /// </summary>
     public interface IPostUpgradeSetupViewModel : IScreen
     {

@@ -5,9 +5,9 @@ using BrabeZa.Client.Windows.Managers;
 namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
 {
     /// <summary>
-    /// The members of AddShortcutViewModel that its callers use through the container.
+    /// The members of AddShortcutViewModel, as its callers use them.
     /// </summary>
-    public interface IAddShortcutViewModel
+    public interface IAddShortcutViewModel : IShortcutViewModelBase
     {
         void Open();
     }

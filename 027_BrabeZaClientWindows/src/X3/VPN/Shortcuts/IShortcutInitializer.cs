@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
 {
     /// <summary>
-    /// The members of ShortcutInitializer that its callers use through the container.
+    /// The members of ShortcutInitializer, as its callers use them.
     /// </summary>
     public interface IShortcutInitializer
     {

@@ -5,9 +5,9 @@ using Common.Logging;
 namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
 {
     /// <summary>
-    /// The members of ShortcutViewModel that its callers use through the container.
+    /// The members of ShortcutViewModel, as its callers use them.
     /// </summary>
-    public interface IShortcutViewModel
+    public interface IShortcutViewModel : IShortcutViewModelBase
     {
         string Name { get; set; }
         string Icon { get; set; }

@@ -5,7 +5,7 @@ using BrabeZa.Client.Windows.Managers.Settings;
 namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
 {
     /// <summary>
-    /// The members of ShortcutsHintViewModel that its callers use through the container.
+    /// The members of ShortcutsHintViewModel, as its callers use them.
     /// </summary>
     public interface IShortcutsHintViewModel : IScreen
     {

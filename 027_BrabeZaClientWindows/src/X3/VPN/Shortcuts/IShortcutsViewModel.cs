@@ -13,7 +13,7 @@ using BrabeZa.Utils;
 namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
 {
     /// <summary>
-    /// The members of ShortcutsViewModel that its callers use through the container.
+    /// The members of ShortcutsViewModel, as its callers use them.
     /// </summary>
     public interface IShortcutsViewModel : IScreen
     {

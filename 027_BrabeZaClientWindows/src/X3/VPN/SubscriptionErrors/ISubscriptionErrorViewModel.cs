@@ -3,7 +3,7 @@ using Caliburn.Micro;
 namespace BrabeZa.Client.Windows.X3.VPN.SubscriptionErrors
 {
     /// <summary>
-    /// The members of SubscriptionErrorViewModel that its callers use through the container.
+    /// The members of SubscriptionErrorViewModel, as its callers use them.
     /// </summary>
     public interface ISubscriptionErrorViewModel : IScreen
     {

@@ -5,7 +5,7 @@ using BrabeZa.Common.Shared.BuildConfig;
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
 {
     /// <summary>
-    /// The members of FreeTrialExpiredDialogViewModel that its callers use through the container.
+    /// The members of FreeTrialExpiredDialogViewModel, as its callers use them.
     /// </summary>
     public interface IFreeTrialExpiredDialogViewModel : IScreen
     {

@@ -6,7 +6,7 @@ using BrabeZa.Common.Shared.BuildConfig;
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
 {
     /// <summary>
-    /// The members of FreeTrialRejectedDialogViewModel that its callers use through the container.
+    /// The members of FreeTrialRejectedDialogViewModel, as its callers use them.
     /// </summary>
     public interface IFreeTrialRejectedDialogViewModel : IScreen
     {

@@ -5,7 +5,7 @@ using BrabeZa.Common.Shared.BuildConfig;
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
 {
     /// <summary>
-    /// The members of InvalidEmailDialogViewModel that its callers use through the container.
+    /// The members of InvalidEmailDialogViewModel, as its callers use them.
     /// </summary>
     public interface IInvalidEmailDialogViewModel : IScreen
     {

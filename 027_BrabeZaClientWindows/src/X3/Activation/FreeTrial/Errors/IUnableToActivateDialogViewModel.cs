@@ -6,7 +6,7 @@ using BrabeZa.Client.Windows.Managers.Urls;
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
 {
     /// <summary>
-    /// The members of UnableToActivateDialogViewModel that its callers use through the container.
+    /// The members of UnableToActivateDialogViewModel, as its callers use them.
     /// </summary>
     public interface IUnableToActivateDialogViewModel : IScreen
     {

@@ -8,7 +8,7 @@ using System;
 namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
 {
     /// <summary>
-    /// The members of SignInLinkBusinessUserDialogViewModel that its callers use through the container.
+    /// The members of SignInLinkBusinessUserDialogViewModel, as its callers use them.
     /// </summary>
     public interface ISignInLinkBusinessUserDialogViewModel : IScreen
     {

@@ -8,7 +8,7 @@ using System;
 namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
 {
     /// <summary>
-    /// The members of SignInLinkCheckConnectionDialogViewModel that its callers use through the container.
+    /// The members of SignInLinkCheckConnectionDialogViewModel, as its callers use them.
     /// </summary>
     public interface ISignInLinkCheckConnectionDialogViewModel : IScreen, IGenericDialogShowContactUs
     {

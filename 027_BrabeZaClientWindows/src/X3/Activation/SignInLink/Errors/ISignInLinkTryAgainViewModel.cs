@@ -8,7 +8,7 @@ using System;
 namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
 {
     /// <summary>
-    /// The members of SignInLinkTryAgainViewModel that its callers use through the container.
+    /// The members of SignInLinkTryAgainViewModel, as its callers use them.
     /// </summary>
     public interface ISignInLinkTryAgainViewModel : IScreen, IGenericDialogShowContactUs
     {

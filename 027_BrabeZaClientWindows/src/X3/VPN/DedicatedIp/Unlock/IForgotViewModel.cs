@@ -7,7 +7,7 @@ using BrabeZa.Client.Windows.Platform.Browsers;
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
 {
     /// <summary>
-    /// The members of ForgotViewModel that its callers use through the container.
+    /// The members of ForgotViewModel, as its callers use them.
     /// </summary>
     public interface IForgotViewModel : IScreen
     {

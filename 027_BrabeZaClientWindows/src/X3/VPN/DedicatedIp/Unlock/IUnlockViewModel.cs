@@ -10,7 +10,7 @@ using BrabeZa.Client.Windows.Managers;
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
 {
     /// <summary>
-    /// The members of UnlockViewModel that its callers use through the container.
+    /// The members of UnlockViewModel, as its callers use them.
     /// </summary>
     public interface IUnlockViewModel : IScreen
     {

@@ -5,6 +5,7 @@ using System.Windows;
 using Caliburn.Micro;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Client.Engine.Services;
+using Location = BrabeZa.Client.Engine.Services.Location;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.Main;

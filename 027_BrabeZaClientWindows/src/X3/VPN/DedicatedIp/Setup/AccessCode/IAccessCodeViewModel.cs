@@ -5,6 +5,7 @@ using System.Windows;
 using Caliburn.Micro;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Client.Engine.Services;
+using Location = BrabeZa.Client.Engine.Services.Location;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.Main;
@@ -15,7 +16,7 @@ using BrabeZa.Client.Windows.Platform.Browsers;
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.AccessCode
 {
     /// <summary>
-    /// The members of AccessCodeViewModel that its callers use through the container.
+    /// The members of AccessCodeViewModel, as its callers use them.
     /// </summary>
     public interface IAccessCodeViewModel : IScreen
     {

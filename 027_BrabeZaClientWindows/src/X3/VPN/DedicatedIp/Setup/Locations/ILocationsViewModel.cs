@@ -14,7 +14,7 @@ using BrabeZa.Client.Windows.Managers;
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.Locations
 {
     /// <summary>
-    /// The members of LocationsViewModel that its callers use through the container.
+    /// The members of LocationsViewModel, as its callers use them.
     /// </summary>
     public interface ILocationsViewModel : IScreen
     {

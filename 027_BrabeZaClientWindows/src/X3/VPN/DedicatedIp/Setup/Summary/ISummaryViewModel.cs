@@ -4,7 +4,7 @@ using Caliburn.Micro;
 namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.Summary
 {
     /// <summary>
-    /// The members of SummaryViewModel that its callers use through the container.
+    /// The members of SummaryViewModel, as its callers use them.
     /// </summary>
     public interface ISummaryViewModel : IScreen
     {

@@ -1,6 +1,6 @@
 using BrabeZa.Client.Windows.X3.SM;
 
-namespace BrabeZa.Client.Windows.X3
+namespace BrabeZa.Client.Windows
 {
     /// <summary>
     /// The shell as the screens see it: the state machine, the install flag and the app's lifetime.

@@ -1,0 +1,16 @@
+using Caliburn.Micro;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.EngineProxy.Services;
+using BrabeZa.Client.Windows.Managers.Urls;
+using BrabeZa.Client.Windows.X3.SM;
+
+namespace BrabeZa.Client.Windows.X3.Errors
+{
+    /// <summary>
+    /// The members of SubscriptionExpiredViewModel, as its callers use them.
+    /// </summary>
+    public interface ISubscriptionExpiredViewModel : IScreen
+    {
+        IState<ApplicationStatus, StatusParams> CurrentState { get; set; }
+    }
+}
