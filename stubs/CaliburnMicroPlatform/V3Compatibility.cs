@@ -7,9 +7,17 @@ namespace Caliburn.Micro
 {
     public static class V3ScreenExtensions
     {
-        public static void TryClose(this IClose screen, bool? dialogResult = null)
+        public static void TryClose(this IScreen screen, bool? dialogResult = null)
         {
-            screen.TryCloseAsync(dialogResult);
+            switch (screen)
+            {
+                case Screen closable:
+                    closable.TryCloseAsync(dialogResult);
+                    break;
+                case IClose closable:
+                    closable.TryCloseAsync(dialogResult);
+                    break;
+            }
         }
 
         public static void ActivateItem(this IConductor conductor, object item)

@@ -127,12 +127,17 @@ namespace BrabeZa.Client.Windows.X3
         }
 
         /// <summary>
+        /// The screen the default transition runs against: this one, or the parent for sub-screens.
+        /// </summary>
+        protected virtual IScreen ExecutionTarget => this;
+
+        /// <summary>
         /// Assumes DefaultTransition is set; the button is disabled otherwise through
         /// CanDoDefaultTransition.
         /// </summary>
         protected void ExecuteDefaultTransition()
         {
-            DefaultTransition.Execute(this);
+            DefaultTransition.Execute(ExecutionTarget);
         }
     }
 }

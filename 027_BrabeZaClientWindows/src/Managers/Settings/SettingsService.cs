@@ -20,6 +20,7 @@ using BrabeZa.Utils;
 using BrabeZa.Utils.Persistance;
 
 namespace BrabeZa.Client.Windows.Managers.Settings {
+  using Settings = BrabeZa.Client.Windows.Properties.Settings;
   public class SettingsService : PropertyChangedBase, ISettingsService {
     private const string AppName = "BrabeZa";
     private const string AppExeName = "BrabeZa.exe";

@@ -10,7 +10,6 @@ namespace BrabeZa.Client.Windows.Options.Protocol
     using ILog = global::Common.Logging.ILog;
     using LogManager = global::Common.Logging.LogManager;
     using BrabeZa.Common.Shared.BuildConfig;
-    using BrabeZa.Common.Shared.CircuitBreaker;
     using BrabeZa.Common.Shared.Extensions;
     using BrabeZa.Common.Shared.FeatureFlags;
     using BrabeZa.Common.Shared.ThreatManager;

@@ -14,7 +14,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
     {
         private readonly IStateTransition<ApplicationStatus> _transition;
 
-        public StateStub(ApplicationStatus status, ServiceStateChangeReason reason = ServiceStateChangeReason.None)
+        public StateStub(ApplicationStatus status, ServiceStateChangeReason reason = ServiceStateChangeReason.Unknown)
             : this(status, reason, null)
         {
         }
@@ -23,7 +23,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
         /// Builds a state with Unknown status whose only job is to supply the given transition.
         /// </summary>
         public StateStub(IStateTransition<ApplicationStatus> transition)
-            : this(ApplicationStatus.Unknown, ServiceStateChangeReason.None, transition)
+            : this(ApplicationStatus.Unknown, ServiceStateChangeReason.Unknown, transition)
         {
         }
 

@@ -85,7 +85,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
 
             // A missing state counts as NotCreated with no reason.
             var status = CurrentState?.Status ?? ApplicationStatus.NotCreated;
-            var reason = CurrentState?.StatusParams?.Reason ?? ServiceStateChangeReason.ReasonNone;
+            var reason = CurrentState?.StatusParams?.Reason ?? ServiceStateChangeReason.Unknown;
 
             SetSlowProgress(status);
 
@@ -165,7 +165,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
             // any transition.
             if (String.IsNullOrWhiteSpace(Email))
             {
-                ShowFreeTrialErrorDialog(_invalidEmailDialog, ServiceStateChangeReason.ReasonNone);
+                ShowFreeTrialErrorDialog(_invalidEmailDialog, ServiceStateChangeReason.Unknown);
                 return;
             }
 

@@ -1,4 +1,4 @@
-
+using BrabeZa.Client.Windows.Framework.Accessibility;
 namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
 {
     /// <summary>

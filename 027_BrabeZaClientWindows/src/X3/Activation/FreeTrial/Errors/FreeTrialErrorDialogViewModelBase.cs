@@ -22,7 +22,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
             _buildConfigurationHelper = buildConfigurationHelper;
             // Starts with the Undefined description so ReasonText is never null before Reason is
             // set.
-            ReasonText = ServiceStateChangeReason.Undefined.GetEnumDescription();
+            ReasonText = ServiceStateChangeReason.Unknown.GetEnumDescription();
         }
 
         public ServiceStateChangeReason Reason
