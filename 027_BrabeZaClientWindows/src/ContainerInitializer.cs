@@ -39,6 +39,7 @@ using BrabeZa.Client.Utils;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Framework.Logging;
 using BrabeZa.Client.Windows.Languages.Service;
+using BrabeZa.Client.Windows.LocationPicker;
 using BrabeZa.Client.Windows.LocationPicker.Shared;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.ErrorReporting;
@@ -69,6 +70,12 @@ using BrabeZa.Utils.Services.Random;
 using BrabeZa.Utils.Services.Reporting;
 using BrabeZa.Utils.Services.Wmi;
 using BrabeZa.Client.Installer;
+using IAppUrlsProvider = BrabeZa.Client.Windows.Managers.Urls.IAppUrlsProvider;
+using AppUrlsProvider = BrabeZa.Client.Windows.Managers.Urls.AppUrlsProvider;
+using UserWebBrowserViaShellExec = BrabeZa.Client.Windows.Platform.Browsers.UserWebBrowserViaShellExec;
+using IPlatformServices = BrabeZa.Client.Windows.Platform.IPlatformServices;
+using PlatformServices = BrabeZa.Client.Windows.Platform.PlatformServices;
+using IReportingService = BrabeZa.Utils.Services.Reporting.IReportingService;
 
 namespace BrabeZa.Client.Windows
 {

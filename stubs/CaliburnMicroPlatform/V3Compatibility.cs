@@ -59,3 +59,19 @@ namespace Caliburn.Micro
         }
     }
 }
+
+namespace Caliburn.Micro
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Reflection;
+
+    public static class V3ExtensionMethods
+    {
+        /// <summary>The member's attributes of type T (3.x ExtensionMethods.GetAttributes).</summary>
+        public static IEnumerable<T> GetAttributes<T>(this MemberInfo member, bool inherit)
+        {
+            return System.Attribute.GetCustomAttributes(member, inherit).OfType<T>();
+        }
+    }
+}

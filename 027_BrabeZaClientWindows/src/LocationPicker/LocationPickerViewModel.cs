@@ -524,7 +524,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
                             var thread = new Thread(delegate ()
                             {
                                 Thread.Sleep(400);
-                                Execute.OnUIThreadAsync(() =>
+                                Execute.OnUIThreadAsync(async () =>
                                 {
                                     AllLocations.ScrollToPosition = 0;
                                     AllLocations.ScrollToPosition = scrollPostion;

@@ -108,7 +108,7 @@ namespace BrabeZa.Client.Windows.Main
 
                     // On failure the form stays open, and the typed text is handed over so the
                     // mailto fallback can include it.
-                    Execute.OnUIThreadAsync(() =>
+                    Execute.OnUIThreadAsync(async () =>
                     {
                         contactUsMessageViewModel.WindowTitle = LanguageHelper.ReadKey("contact_support.window.title");
                         contactUsMessageViewModel.Message =
@@ -125,7 +125,7 @@ namespace BrabeZa.Client.Windows.Main
                 else
                 {
                     Log.Info("Support ticket submitted: " + Details);
-                    Execute.OnUIThreadAsync(() =>
+                    Execute.OnUIThreadAsync(async () =>
                     {
                         // This is cleared inside the queued callback because the flags below may
                         // already have been reset before it runs.

@@ -95,7 +95,7 @@ namespace BrabeZa.Client.Windows.Managers
                 _licensingService.Reset();
 
             // close all secondary windows
-            Execute.OnUIThreadAsync(() => _appWindowManager.CloseSecondaryWindows());
+            Execute.OnUIThreadAsync(async () => _appWindowManager.CloseSecondaryWindows());
         }
         
         public void StartFreeTrial(string email)

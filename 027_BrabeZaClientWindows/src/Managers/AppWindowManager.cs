@@ -97,7 +97,7 @@ namespace BrabeZa.Client.Windows.Managers
                         pref =>
                         {
                             if (pref.StartUIMinimized)
-                                Execute.OnUIThreadAsync(() => MinimizeAndHide());
+                                Execute.OnUIThreadAsync(async () => MinimizeAndHide());
                         });
         }
 
@@ -440,7 +440,7 @@ namespace BrabeZa.Client.Windows.Managers
                 .Subscribe(
                     async _ =>
                     {
-                        await Execute.OnUIThreadAsync(action);
+                        await Execute.OnUIThreadAsync(async () => action());
                     });
         }
 

@@ -30,7 +30,7 @@ namespace BrabeZa.Client.Windows.Managers
             
             // Menus are WPF objects, so every rebuild is marshalled to the UI thread; each change
             // to AllCommands replaces the whole menu.
-            commandManager.ObserveProperty(c => c.AllCommands).Subscribe(c => Caliburn.Micro.Execute.OnUIThreadAsync(() => BuildMenus(c)));
+            commandManager.ObserveProperty(c => c.AllCommands).Subscribe(c => Caliburn.Micro.Execute.OnUIThreadAsync(async () => BuildMenus(c)));
 
             // The show-window item is the same command as the icon's default action, so clicking
             // the icon and choosing the item behave alike.

@@ -590,7 +590,7 @@ namespace BrabeZa.Client.Windows.X3 {
         public void Quit() {
             Log.Info("Quitting");
             _appWindowManager.CloseSecondaryWindows();
-            Execute.OnUIThreadAsync(() => {
+            Execute.OnUIThreadAsync(async () => {
                 Thread.Sleep(50);
                 _closeMode = ShellCloseMode.Quit;
                 Log.Debug("Closing main window");
@@ -639,7 +639,7 @@ namespace BrabeZa.Client.Windows.X3 {
         public void Restart() {
             Log.Info("Trying to restart");
             _appWindowManager.CloseSecondaryWindows();
-            Execute.OnUIThreadAsync(() => {
+            Execute.OnUIThreadAsync(async () => {
                 Thread.Sleep(50);
                 _closeMode = ShellCloseMode.Restart;
                 this.TryClose();

@@ -20,7 +20,7 @@ namespace BrabeZa.Client.Windows.Framework.Windows
     /// <summary>
     /// A screen whose window is registered with the idle detector while it is shown.
     /// </summary>
-    public interface IDetectActiveWindow
+    public interface IDetectActiveWindow : Caliburn.Micro.IViewAware
     {
         IActiveWindow ActiveWindow { get; set; }
     }

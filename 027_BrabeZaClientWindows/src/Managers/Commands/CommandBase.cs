@@ -48,7 +48,7 @@ namespace BrabeZa.Client.Windows.Managers.Commands
             {
                 // Raised on the UI thread because WPF command sources must re-query CanExecute
                 // there, whatever thread changed the state.
-                Caliburn.Micro.Execute.OnUIThreadAsync(() => handler(this, EventArgs.Empty));
+                Caliburn.Micro.Execute.OnUIThreadAsync(async () => handler(this, EventArgs.Empty));
             }
         }
 

@@ -9,7 +9,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
     /// <summary>
     /// The members of SetPasswordBumpSuccessViewModel, as its callers use them.
     /// </summary>
-    public interface ISetPasswordBumpSuccessViewModel : IScreen
+    public interface ISetPasswordBumpSuccessViewModel : IGenericDialogViewModelBase
     {
     }
 }

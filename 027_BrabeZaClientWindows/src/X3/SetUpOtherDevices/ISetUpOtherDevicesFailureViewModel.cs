@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.X3.SetUpOtherDevices
     /// <summary>
     /// The members of SetUpOtherDevicesFailureViewModel, as its callers use them.
     /// </summary>
-    public interface ISetUpOtherDevicesFailureViewModel : IScreen
+    public interface ISetUpOtherDevicesFailureViewModel : IGenericDialogViewModelBase
     {
     }
 }

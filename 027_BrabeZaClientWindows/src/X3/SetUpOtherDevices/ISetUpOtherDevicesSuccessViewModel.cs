@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.X3.SetUpOtherDevices
     /// <summary>
     /// The members of SetUpOtherDevicesSuccessViewModel, as its callers use them.
     /// </summary>
-    public interface ISetUpOtherDevicesSuccessViewModel : IScreen
+    public interface ISetUpOtherDevicesSuccessViewModel : IGenericDialogViewModelBase
     {
     }
 }

@@ -12,7 +12,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.BugReport
     /// <summary>
     /// The members of SendBugReportMailViewModel, as its callers use them.
     /// </summary>
-    public interface ISendBugReportMailViewModel : IScreen
+    public interface ISendBugReportMailViewModel : IGenericDialogViewModelBase
     {
         string FilePath { get; set; }
         void ShowFolder();

@@ -9,7 +9,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Protocols
     /// <summary>
     /// The members of ProtocolCancellationDialogViewModel, as its callers use them.
     /// </summary>
-    public interface IProtocolCancellationDialogViewModel : IScreen
+    public interface IProtocolCancellationDialogViewModel : IGenericDialogViewModelBase
     {
         VpnProtocol Protocol { get; set; }
     }

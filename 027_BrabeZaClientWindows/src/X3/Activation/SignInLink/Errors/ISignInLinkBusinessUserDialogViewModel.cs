@@ -10,7 +10,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
     /// <summary>
     /// The members of SignInLinkBusinessUserDialogViewModel, as its callers use them.
     /// </summary>
-    public interface ISignInLinkBusinessUserDialogViewModel : IScreen
+    public interface ISignInLinkBusinessUserDialogViewModel : IGenericDialogViewModelBase
     {
     }
 }

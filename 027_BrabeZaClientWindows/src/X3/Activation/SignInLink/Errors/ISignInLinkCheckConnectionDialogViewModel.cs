@@ -10,7 +10,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
     /// <summary>
     /// The members of SignInLinkCheckConnectionDialogViewModel, as its callers use them.
     /// </summary>
-    public interface ISignInLinkCheckConnectionDialogViewModel : IScreen, IGenericDialogShowContactUs
+    public interface ISignInLinkCheckConnectionDialogViewModel : IGenericDialogViewModelBase, IGenericDialogShowContactUs
     {
         bool IsContactUsVisible { get; set; }
         void ContactUs();

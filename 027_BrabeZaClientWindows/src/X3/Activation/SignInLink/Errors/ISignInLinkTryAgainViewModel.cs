@@ -10,7 +10,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
     /// <summary>
     /// The members of SignInLinkTryAgainViewModel, as its callers use them.
     /// </summary>
-    public interface ISignInLinkTryAgainViewModel : IScreen, IGenericDialogShowContactUs
+    public interface ISignInLinkTryAgainViewModel : IGenericDialogViewModelBase, IGenericDialogShowContactUs
     {
         bool IsContactUsVisible { get; set; }
         void ContactUs();

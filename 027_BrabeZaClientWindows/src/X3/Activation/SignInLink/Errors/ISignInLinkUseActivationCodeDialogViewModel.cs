@@ -10,7 +10,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.SignInLink.Errors
     /// <summary>
     /// The members of SignInLinkUseActivationCodeDialogViewModel, as its callers use them.
     /// </summary>
-    public interface ISignInLinkUseActivationCodeDialogViewModel : IScreen
+    public interface ISignInLinkUseActivationCodeDialogViewModel : IGenericDialogViewModelBase
     {
     }
 }

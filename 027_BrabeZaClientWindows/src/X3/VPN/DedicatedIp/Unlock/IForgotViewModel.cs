@@ -9,7 +9,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
     /// <summary>
     /// The members of ForgotViewModel, as its callers use them.
     /// </summary>
-    public interface IForgotViewModel : IScreen
+    public interface IForgotViewModel : IGenericDialogViewModelBase
     {
     }
 }

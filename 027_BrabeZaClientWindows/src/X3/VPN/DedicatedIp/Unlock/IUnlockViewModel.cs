@@ -12,7 +12,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Unlock
     /// <summary>
     /// The members of UnlockViewModel, as its callers use them.
     /// </summary>
-    public interface IUnlockViewModel : IScreen
+    public interface IUnlockViewModel : IGenericDialogViewModelBase
     {
         string AccessCode { get; set; }
         string SubscriptionId { get; set; }
