@@ -59,25 +59,25 @@ namespace BrabeZa.Client.Windows
             _descriptions = new Dictionary<Engine.ApplicationStatus, Func<string>>
             {
                 {
-                    Engine.ApplicationStatus.StatusDisconnected,
+                    Engine.ApplicationStatus.NotConnected,
                     () => LanguageHelper.ReadKey("main_screen.status_vpn_not_connected.text")
                 },
                 {
-                    Engine.ApplicationStatus.StatusConnected,
+                    Engine.ApplicationStatus.Connected,
                     () =>
                         LanguageHelper.ReadKey("systray_connected_to.button_label") + "\n" + Location.LocalizedName
                 },
                 {
-                    Engine.ApplicationStatus.StatusConnecting,
+                    Engine.ApplicationStatus.Connecting,
                     () => string.Format(LanguageHelper.ReadKey("systray_connecting_to_x_text"), Location.LocalizedName)
                 },
                 {
-                    Engine.ApplicationStatus.StatusReconnecting,
+                    Engine.ApplicationStatus.Reconnecting,
                     () =>
                         string.Format(LanguageHelper.ReadKey("systray_reconnecting_to_x_text"), Location.LocalizedName)
                 },
                 {
-                    Engine.ApplicationStatus.StatusLocked,
+                    Engine.ApplicationStatus.ConnectionSetupError,
                     () =>
                         _prefs.Preferences.TrafficGuardLevel > 0
                             ? LanguageHelper.ReadKey("notification.error_connection_failed.network_lock_on.title")
@@ -105,7 +105,7 @@ namespace BrabeZa.Client.Windows
             // On reaching Disconnected or Connected a progress of 0 is emitted so that views reset
             // their progress bar.
             var progressResetOnStates = this.ObserveProperty(x => x.CurrentState)
-                .Where(x => x != null && (x.Status == Engine.ApplicationStatus.StatusDisconnected || x.Status == Engine.ApplicationStatus.StatusConnected))
+                .Where(x => x != null && (x.Status == Engine.ApplicationStatus.NotConnected || x.Status == Engine.ApplicationStatus.Connected))
                 .Select(x => new OperationProgress() { Percentage = 0 });
 
             return _vpnService.ConnectionProgress.Merge(progressResetOnStates);
@@ -153,7 +153,7 @@ namespace BrabeZa.Client.Windows
                 });
 
             _appService.ObserveProperty(x => x.CurrentStatus)
-                .Where(x => x == Engine.ApplicationStatus.StatusActivated)
+                .Where(x => x == Engine.ApplicationStatus.Activated)
                 .ObserveOn(_syncContext.DispatcherScheduler)
                 .Subscribe(_ =>
                 {
@@ -258,7 +258,7 @@ namespace BrabeZa.Client.Windows
                     // falls back to the state title.
                     try
                     {
-                        var fn = _descriptions.TryGetValue(CurrentState.Status);
+                        var fn = _descriptions.GetValueOrDefault(CurrentState.Status);
                         if (fn != null)
                             return fn();
                     }

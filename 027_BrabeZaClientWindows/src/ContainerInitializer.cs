@@ -146,7 +146,7 @@ namespace BrabeZa.Client.Windows
       var configLocation = new DiskLocation(DiskArea.ProgramData, "Ports", "BrabeZa.AppService.port.json");
       // The file lives under ProgramData\Ports as BrabeZa.AppService.port.json. The location is
       // captured once and reused by the handler.
-      container.SyncSingletonHandler<ITypedStorage<AppServicePortConfiguration>>(c => new JsonFileStorage<AppServicePortConfiguration>(c.GetInstance<IDiskIOService>(), configLocation));
+      container.SyncSingletonHandler<ITypedStorage<AppServicePortConfiguration>>(c => new global::BrabeZa.Utils.Persistance.JsonFileStorage<AppServicePortConfiguration>(c.GetInstance<IDiskIOService>(), configLocation));
 
       # region Windows Grpc
 
@@ -335,7 +335,7 @@ namespace BrabeZa.Client.Windows
 
       // Migration storage
       container.SyncSingletonHandler<IMigrationStorage>(c =>
-              new MigrationStorage(new JsonFileStorage<MigrationData>(c.GetInstance<IDiskIOService>(), new DiskLocation(DiskArea.Local, "migration.json"))));
+              new MigrationStorage(new global::BrabeZa.Utils.Persistance.JsonFileStorage<MigrationData>(c.GetInstance<IDiskIOService>(), new DiskLocation(DiskArea.Local, "migration.json"))));
 
       // ThreatManager
       container.SyncSingleton<IThreatManagerService, ThreatManagerService>();

@@ -18,16 +18,16 @@ namespace BrabeZa.Client.Windows.Errors
         {
             // Each RegError call overwrites any earlier entry for the same status, so a repeated
             // registration keeps only the last text.
-            RegError(ApplicationStatus.LicenseExpired, "License Expired",
+            RegError(ApplicationStatus.LicenseRevokedError, "License Expired",
             @"Sorry, your license has expired. Please purchase a new license and enter the new activation code.
 
 If you have any questions, please contact us.");
 
-            RegError(ApplicationStatus.SubscriptionExpired, "Subscription Expired",
+            RegError(ApplicationStatus.SubscriptionExpiredError, "Subscription Expired",
             @"Your subscription has expired but it's so easy to get connected again!"
             );
 
-            RegError(ApplicationStatus.FailConnectivityTest,
+            RegError(ApplicationStatus.NetworkError,
                      "Check Your Connection",
                      @"We can’t connect you to the chosen location.
 
@@ -37,10 +37,10 @@ Quick fixes:
                 );
             // ConnectTimeout shares the same ErrorInfo instance as FailConnectivityTest. This must
             // follow the RegError call above, or the indexer throws KeyNotFoundException.
-            infos[ApplicationStatus.ConnectTimeout] = infos[ApplicationStatus.FailConnectivityTest];
+            infos[ApplicationStatus.ConnectionSetupError] = infos[ApplicationStatus.NetworkError];
 
 
-            RegError(ApplicationStatus.AndroidVpnSessionDied,
+            RegError(ApplicationStatus.InternalError,
                      "Sorry, something went wrong",
                      @"We’ve hit an unexpected error. This is a bug in our application and we would like to fix it. We apologize for the trouble.
 Please try the following:
@@ -54,10 +54,10 @@ Please also use the “Contact Us” button below to tell us that this happened 
 
             // UnknownError reuses the AndroidVpnSessionDied entry, so it must come after that
             // registration.
-            infos[ApplicationStatus.UnknownError] = infos[ApplicationStatus.AndroidVpnSessionDied];
+            infos[ApplicationStatus.Unknown] = infos[ApplicationStatus.InternalError];
 
 
-            RegError(ApplicationStatus.ConnectFailed,
+            RegError(ApplicationStatus.ConnectionError,
                 "Connection Failed",
                 @"Sorry, we were unable to connect to this location.
 Please try the following:
@@ -69,14 +69,14 @@ Please try the following:
 If you continue to encounter this error, please contact us and we’ll get this fixed."
                 );
 
-            RegError(ApplicationStatus.ConnectedToOtherComputer,
+            RegError(ApplicationStatus.DuplicateLicenseUsedError,
                      "Connected to Another Computer",
                      @"You're already connected to BrabeZa from another computer sharing the same subscription.
 To connect to BrabeZa on this computer, please disconnect the other computer from BrabeZa and try again.
 If you’d like to use BrabeZa on more than one computer at the same time, please buy additional subscriptions."
                 );
 
-            RegError(ApplicationStatus.FailChargebackCard,
+            RegError(ApplicationStatus.FraudsterError,
                      "Problem with Payment",
                      @"There's a Problem with your Account
 
@@ -88,7 +88,7 @@ We'll need to complete this verification with you in order to reactivate your ac
 
             // The title is empty here, so a view showing ShortDescription gets a blank heading for
             // this status.
-            RegError(ApplicationStatus.ActivationCodeInvalid,
+            RegError(ApplicationStatus.ActivationError,
                 "", @"Sorry, we can’t verify this activation code. Please check and try again.");
         }
 

@@ -20,7 +20,7 @@ namespace BrabeZa.Client.Windows.Framework
                     return Color.FromRgb(204, 9, 20);
                 case TaskbarIconOverlayStatus.Connected:
                     return Color.FromRgb(109, 185, 98);
-                case TaskbarIconOverlayStatus.Connecting:
+                case TaskbarIconOverlayStatus.Connecting1:
                     return Color.FromRgb(245, 166, 36);
                 default:
                     return Colors.Transparent;

@@ -15,7 +15,7 @@ namespace BrabeZa.Client.Windows.Framework
     {
         public UISyncContext()
         {
-            DispatcherScheduler = new System.Reactive.Concurrency.DispatcherScheduler(Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher);
+            DispatcherScheduler = new SynchronizationContextScheduler(new DispatcherSynchronizationContext(Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher));
         }
 
         public DateTime Now => DateTime.Now;

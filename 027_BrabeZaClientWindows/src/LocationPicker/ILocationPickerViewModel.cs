@@ -37,7 +37,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
     /// <summary>
     /// The members of LocationPickerViewModel, as its callers use them.
     /// </summary>
-    public interface ILocationPickerViewModel : IScreen
+    public interface ILocationPickerViewModel : IScreen, IViewAware
     {
         SearchResultsViewModel SearchResults { get; }
         bool HasSearchResults { get; set; }

@@ -24,5 +24,9 @@ namespace BrabeZa.Client.Windows.LocationPicker
         void RefreshRecentLocations();
 
         void RefreshRecommendedLocations();
+
+        void UpdateDedicatedIpLocations();
+
+        void HideHint();
     }
 }

@@ -295,7 +295,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
         private IReadOnlyCollection<Location> GetSearchLocations(string searchTerm)
         {
             var locationsMatchingQuery = _allLocations.Where(x => MatchLocation(searchTerm, x)).ToList();
-            var locations = locationsMatchingQuery
+            IEnumerable<Location> locations = locationsMatchingQuery
                         .Concat(_allLocations
                             .Except(locationsMatchingQuery)
                             .SelectMany(x => x.Children.Where(l => MatchLocation(searchTerm, l))))
@@ -394,7 +394,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
 
             // The window closes once the app reports Disconnecting or Stopped.
             _appContext.ObserveProperty(x => x.CurrentState)
-                .Where(x => x != null && x.Status.IsOneOf(ApplicationStatus.Disconnecting, ApplicationStatus.Stopped))
+                .Where(x => x != null && x.Status.IsOneOf(ApplicationStatus.Disconnecting, ApplicationStatus.NotConnected))
                 .Subscribe(_ =>
                 {
                     this.TryClose();
@@ -547,7 +547,7 @@ namespace BrabeZa.Client.Windows.LocationPicker
                         VisibleContent = VisibleLocationPickerContent.ActiveTabContent;
                         return;
                     }
-                    Handle(new ShowClustersOfTheCountryEvent { Country = countryToShow, RefreshShownCluster = true });
+                    HandleAsync(new ShowClustersOfTheCountryEvent { Country = countryToShow, RefreshShownCluster = true }, System.Threading.CancellationToken.None);
                 }
             });
         }

@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using BrabeZa.Client.Windows.Framework.Windows;
 using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
 

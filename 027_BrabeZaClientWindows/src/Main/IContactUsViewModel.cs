@@ -12,7 +12,7 @@ namespace BrabeZa.Client.Windows.Main
     /// <summary>
     /// The members of ContactUsViewModel, as its callers use them.
     /// </summary>
-    public interface IContactUsViewModel : IScreen
+    public interface IContactUsViewModel : IScreen, IViewAware
     {
         string WindowTitle { get; }
         string Details { get; set; }

@@ -36,9 +36,9 @@ namespace BrabeZa.Client.Windows.Managers
         /// </summary>
         private readonly ApplicationStatus[] _signOutResetStateStatuses =
         {
-            ApplicationStatus.signInError,
-            ApplicationStatus.noSubscription,
-            ApplicationStatus.expired,
+            ApplicationStatus.ActivationError,
+            ApplicationStatus.SubscriptionExpiredError,
+            ApplicationStatus.FreeTrialExpired,
         };
         
         /// <summary>
@@ -46,15 +46,15 @@ namespace BrabeZa.Client.Windows.Managers
         /// </summary>
         private readonly ApplicationStatus[] _signOutLicensingResetStatuses =
         {
-            ApplicationStatus.ready,
-            ApplicationStatus.paused,
-            ApplicationStatus.updateRequired,
-            ApplicationStatus.outdatedSoftwareError,
-            ApplicationStatus.connecting,
-            ApplicationStatus.connected,
-            ApplicationStatus.disconnecting,     
-            ApplicationStatus.disconnected,
-            ApplicationStatus.disconnectingToConnect,
+            ApplicationStatus.Activated,
+            ApplicationStatus.NotConnected,
+            ApplicationStatus.Activated,
+            ApplicationStatus.EngineUnavailable,
+            ApplicationStatus.Connecting,
+            ApplicationStatus.Connected,
+            ApplicationStatus.Disconnecting,     
+            ApplicationStatus.ConnectionError,
+            ApplicationStatus.Reconnecting,
         };
         
         public void SignInWithCode(string activationCode)
@@ -129,8 +129,8 @@ namespace BrabeZa.Client.Windows.Managers
         {
             return _appContext.ObserveProperty(x => x.CurrentStatus)
                 .Skip(1)
-                .TakeWhile(x => x.IsOneOf(ApplicationStatus.paused, ApplicationStatus.updateRequired))
-                .FirstOrEmpty(x => x == ApplicationStatus.paused);
+                .TakeWhile(x => x.IsOneOf(ApplicationStatus.NotConnected, ApplicationStatus.Activated))
+                .FirstOrEmpty(x => x == ApplicationStatus.NotConnected);
         }
         
         private void ResetPromos()
@@ -152,11 +152,11 @@ namespace BrabeZa.Client.Windows.Managers
 
                     // Reads the subscription when paused is reached; a status other than trial or
                     // paid records no time.
-                    if (_subscriptionService.Subscription.Status == SubscriptionStatusType.TrialActive)
+                    if (_subscriptionService.Subscription.Status == SubscriptionStatusType.FREE_TRIAL_ACTIVE)
                     {
                         _settingsService.FreeTrialActivationTime = _syncContext.UtcNow;
                     }
-                    else if (_subscriptionService.Subscription.Status == SubscriptionStatusType.Active)
+                    else if (_subscriptionService.Subscription.Status == SubscriptionStatusType.ACTIVE)
                     {
                         // Paid time is taken in local time, unlike the trial time, which is UTC.
                         _settingsService.KnownPaidActivationTime = _syncContext.Now;

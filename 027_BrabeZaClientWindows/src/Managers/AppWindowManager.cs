@@ -28,6 +28,7 @@ namespace BrabeZa.Client.Windows.Managers
     using Languages.Service;
     using Engine.Services;
     using System.Reactive.Linq;
+    using BrabeZa.Utils;
     using Utils;
     using BrabeZa.Utils.Services.Localization;
     using BrabeZa.Common.Shared.FeatureFlags;
@@ -84,7 +85,7 @@ namespace BrabeZa.Client.Windows.Managers
             // Every change to the logged-out status closes all secondary windows, and speed-test
             // cancelling on close is switched off beforehand.
             _context.ObserveProperty(x => x.CurrentState)
-                .Where(x => GetStatus(x) == ApplicationStatus.LoggedOut)
+                .Where(x => GetStatus(x) == ApplicationStatus.NotActivated)
                 .Subscribe((x) =>
                 {
                     IoC.Get<ISpeedTestViewModel>().CancelSpeedTesingWhenClosing = false;
@@ -189,10 +190,10 @@ namespace BrabeZa.Client.Windows.Managers
             bool isLiveChatEnabled = _featureProvider.HasFeature(Features.LiveChat) && _languageService.CurrentLanguage == Langs.English;
             // Invalid status means no state yet, so help waits for one and then always goes to the
             // browser, even if the app has become active by then.
-            if (GetStatus(_context.CurrentState) == ApplicationStatus.Invalid)
+            if (GetStatus(_context.CurrentState) == ApplicationStatus.Unknown)
             {
                 Delay(
-                   (status, _) => status == ApplicationStatus.Invalid ? DelayAction.Delay : DelayAction.Execute,
+                   (status, _) => status == ApplicationStatus.Unknown ? DelayAction.Delay : DelayAction.Execute,
                     () =>
                 {
                     if (isLiveChatEnabled)
@@ -261,7 +262,7 @@ namespace BrabeZa.Client.Windows.Managers
                         return DelayAction.Execute;
                     }
 
-                    if (status == ApplicationStatus.Invalid)
+                    if (status == ApplicationStatus.Unknown)
                     {
                         return DelayAction.Delay;
                     }
@@ -452,7 +453,7 @@ namespace BrabeZa.Client.Windows.Managers
         {
             if (state == null)
             {
-                return ApplicationStatus.Invalid;
+                return ApplicationStatus.Unknown;
             }
 
             return state.Status;

@@ -52,7 +52,7 @@ namespace BrabeZa.Client.Windows.Managers
 #if DEBUG
                 // Don't write logs to hard drive in debug build on developers machine. But for CI machine we need logs to create app logs artifacts.
                 // This condition may require some refactoring in future if we make CI machine to use different build configuration than Release
-                return _isLoggingEnabled ?? _buildConfigurationHelper.BuildConfig.IsOneOf(BuildConfiguration.EVPNSERVICENAME, BuildConfiguration.OEM_CALRANEX);
+                return _isLoggingEnabled ?? _buildConfigurationHelper.BuildConfig.IsOneOf(BuildConfiguration.Debug, BuildConfiguration.Alpha);
 #else
                 return _isLoggingEnabled ?? true;
 #endif
@@ -95,7 +95,7 @@ namespace BrabeZa.Client.Windows.Managers
         private void ToggleAppLogging(bool isEnabled)
         {
             var currentLevel = isEnabled ? Level.Debug : Level.Off;
-            ((Hierarchy) LogManager.GetRepository()).Root.Level = currentLevel;
+            ((Hierarchy) log4net.LogManager.GetRepository()).Root.Level = currentLevel;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace BrabeZa.Client.Windows.Managers
         {
             // Don't create a new log file if the root logger has Level set to Off,
             // otherwise an empty log file will be created on startup.
-            var hierarchy = (Hierarchy)LogManager.GetRepository();
+            var hierarchy = (Hierarchy)log4net.LogManager.GetRepository();
             // The root level is checked on each open, so a file is opened only when a later open
             // runs after logging is switched back on.
             if (hierarchy.Root.Level == Level.Off)

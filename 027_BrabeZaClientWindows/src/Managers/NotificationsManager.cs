@@ -72,7 +72,7 @@ namespace BrabeZa.Client.Windows.Managers
                             description = string.Format(LanguageHelper.ReadKey("notification.reconnecting_network_lock_off.text"), _context.Location.Name);
                         }
                     }
-                    else if (state.Status == ApplicationStatus.Error)
+                    else if (state.Status == ApplicationStatus.InternalError)
                     {
                         if (shouldNotify)
                         {

@@ -27,12 +27,12 @@ namespace BrabeZa.Client.Windows.Managers
         private Dictionary<ApplicationStatus, System.Tuple<TaskbarIconOverlayStatus, TaskbarItemProgressState>> _taskbarStates
             = new Dictionary<ApplicationStatus, System.Tuple<TaskbarIconOverlayStatus, TaskbarItemProgressState>>()
                   {
-                      { ApplicationStatus.Loading, System.Tuple.Create(TaskbarIconOverlayStatus.Unknown, TaskbarItemProgressState.None)},
-                      { ApplicationStatus.Disconnected, System.Tuple.Create(TaskbarIconOverlayStatus.NotConnected, TaskbarItemProgressState.None)},
+                      { ApplicationStatus.Loading, System.Tuple.Create(TaskbarIconOverlayStatus.Empty, TaskbarItemProgressState.None)},
+                      { ApplicationStatus.NotConnected, System.Tuple.Create(TaskbarIconOverlayStatus.Empty, TaskbarItemProgressState.None)},
                       { ApplicationStatus.Connected, System.Tuple.Create(TaskbarIconOverlayStatus.Connected, TaskbarItemProgressState.None)},
-                      { ApplicationStatus.Connecting, System.Tuple.Create(TaskbarIconOverlayStatus.Connecting, TaskbarItemProgressState.Indeterminate)},
-                      { ApplicationStatus.Connecting_PreBindToEngine, System.Tuple.Create(TaskbarIconOverlayStatus.Connecting, TaskbarItemProgressState.Indeterminate)},
-                      { ApplicationStatus.Connecting_PostBindToEngine, System.Tuple.Create(TaskbarIconOverlayStatus.Connecting, TaskbarItemProgressState.Indeterminate)}
+                      { ApplicationStatus.Connecting, System.Tuple.Create(TaskbarIconOverlayStatus.Connecting1, TaskbarItemProgressState.Indeterminate)},
+                      { ApplicationStatus.Activating, System.Tuple.Create(TaskbarIconOverlayStatus.Connecting1, TaskbarItemProgressState.Indeterminate)},
+                      { ApplicationStatus.Reconnecting, System.Tuple.Create(TaskbarIconOverlayStatus.Connecting1, TaskbarItemProgressState.Indeterminate)}
                   };
 
         public TaskbarIconManager(IApplicationCoreService vpnService0, ISyncContext syncContext, ITaskbarManager taskbarManager)
@@ -62,7 +62,7 @@ namespace BrabeZa.Client.Windows.Managers
                 _taskbarManager.TaskBarProgressState = tuple.Value.Item2;
                 _taskbarManager.IconOverlayStatus = tuple.Value.Item1;
             }
-            else if (_status.IsOneOf(ApplicationStatus.Failure, ApplicationStatus.Reconnecting))
+            else if (_status.IsOneOf(ApplicationStatus.ConnectionError, ApplicationStatus.Reconnecting))
             {
                 _taskbarManager.TaskBarProgressState = TaskbarItemProgressState.Error;
                 _taskbarManager.IconOverlayStatus = TaskbarIconOverlayStatus.Error;
@@ -70,7 +70,7 @@ namespace BrabeZa.Client.Windows.Managers
             else
             {
                 _taskbarManager.TaskBarProgressState = TaskbarItemProgressState.None;
-                _taskbarManager.IconOverlayStatus = TaskbarIconOverlayStatus.Unknown;
+                _taskbarManager.IconOverlayStatus = TaskbarIconOverlayStatus.Empty;
             }
         }
     }

@@ -8,6 +8,10 @@ namespace BrabeZa.Client.Windows.Options
     public partial class OptionsOperations : IOptionsOperations
     {
         private readonly IApplicationCoreService _coreService;
+
+        // Connected here means the tunnel is up or being brought up.
+        private bool IsConnected() => _coreService.CurrentStatus == Engine.ApplicationStatus.Connected || _coreService.CurrentStatus == Engine.ApplicationStatus.Connecting || _coreService.CurrentStatus == Engine.ApplicationStatus.Reconnecting;
+
         private readonly IDialogService _dialogs;
 
         public OptionsOperations(IApplicationCoreService coreService, IDialogService dialogs)

@@ -121,7 +121,7 @@ namespace BrabeZa.Client.Windows.Options
             // SubscriptionExpired. A null state is ignored.
             appContext.ObserveProperty(x => x.CurrentState)
                       .Where(state => state != null
-                                      && state.Status.IsOneOf(ApplicationStatus.NotActivated, ApplicationStatus.SubscriptionExpired))
+                                      && state.Status.IsOneOf(ApplicationStatus.NotActivated, ApplicationStatus.SubscriptionExpiredError))
                       .Subscribe(_ => this.TryClose());
         }
 

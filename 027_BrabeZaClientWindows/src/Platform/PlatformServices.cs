@@ -123,15 +123,15 @@ namespace BrabeZa.Client.Windows.Platform
             {
                 // Machine-wide 64-bit uninstall key first, then the Wow6432Node view, then the
                 // per-user key; the first non-empty hit wins.
-                installPath = SearchRegistyForAppPath(exeName, RegistryRootType.HKLM,
+                installPath = SearchRegistyForAppPath(exeName, RegistryRootType.LocalMachine,
                     "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall", "DisplayIcon");
 
                 if (string.IsNullOrEmpty(installPath))
-                    installPath = SearchRegistyForAppPath(exeName, RegistryRootType.HKLM,
+                    installPath = SearchRegistyForAppPath(exeName, RegistryRootType.LocalMachine,
                         "SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall", "DisplayIcon");
 
                 if (string.IsNullOrEmpty(installPath))
-                    installPath = SearchRegistyForAppPath(exeName, RegistryRootType.HKCU,
+                    installPath = SearchRegistyForAppPath(exeName, RegistryRootType.CurrentUser,
                         "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall", "DisplayIcon");
             }
             catch (Exception ex)
@@ -210,7 +210,7 @@ namespace BrabeZa.Client.Windows.Platform
             try
             {
                 //check for specific browser in the beginning
-                var progId = _registryService.Load(RegistryRootType.HKCU,
+                var progId = _registryService.Load(RegistryRootType.CurrentUser,
                                                       registryKeyName + @"\UserChoice", "ProgId");
                 if (progId != null && !string.IsNullOrEmpty(progId.ToString()))
                 {
@@ -226,7 +226,7 @@ namespace BrabeZa.Client.Windows.Platform
 
                     // A null value name reads the key's default value, which holds the command
                     // line.
-                    var browserInfo = _registryService.Load(RegistryRootType.HKLMClassRoots,
+                    var browserInfo = _registryService.Load(RegistryRootType.ClassesRoot,
                                                             softwarePath, null);
 
                     if(browserInfo != null)
@@ -235,12 +235,12 @@ namespace BrabeZa.Client.Windows.Platform
                 else
                 {
                     //checking for registry by protocol
-                    var data = _registryService.Load(RegistryRootType.HKLMClassRoots,
+                    var data = _registryService.Load(RegistryRootType.ClassesRoot,
                                                       prefix + @"\shell\open\command");
                     // Falls back to the per-user association key when the class-root command is
                     // missing.
                     if (data == null)
-                        data = _registryService.Load(RegistryRootType.HKCU,
+                        data = _registryService.Load(RegistryRootType.CurrentUser,
                                                       registryKeyName);
 
                     if (data != null && !string.IsNullOrEmpty(data.ToString()))

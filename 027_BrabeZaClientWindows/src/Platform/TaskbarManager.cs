@@ -19,6 +19,9 @@ namespace BrabeZa.Client.Windows.Platform
 		private ContextMenu _contextMenu;
 		private ICommand _defaultNotificationIconCommand;
 
+		// The connecting states: the overlay blinks while the tunnel is being set up or set up again.
+		private static bool IsConnecting(ApplicationStatus status) => status == ApplicationStatus.Connecting || status == ApplicationStatus.Reconnecting;
+
 		public TaskbarManager(IApplicationCoreService coreService, ISyncContext syncContext)
 		{
 			_systrayIconTooltip = string.Empty;
@@ -48,9 +51,9 @@ namespace BrabeZa.Client.Windows.Platform
 							return Observable.Return(TaskbarIconOverlayStatus.Connected);
 						}
 						// Sign-out and unrecognized statuses share the error overlay.
-						case ApplicationStatus.Error:
-						case ApplicationStatus.SignOut:
-						case ApplicationStatus.Unrecognized:
+						case ApplicationStatus.InternalError:
+						case ApplicationStatus.NotActivated:
+						case ApplicationStatus.Unknown:
 							return Observable.Return(TaskbarIconOverlayStatus.Error);
 
 						default:

@@ -5,6 +5,7 @@ using BrabeZa.Client.Utils;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Common.Shared.Extensions;
+using BrabeZa.Utils;
 
 namespace BrabeZa.Client.Windows.SpeedTest
 {
@@ -294,12 +295,12 @@ namespace BrabeZa.Client.Windows.SpeedTest
 
         public void ConnectTo()
         {
-            _events.PublishOnUIThread(new LocationPickedEvent(_location, connectAfterPick: true, forceConnection: false));
+            _events.PublishOnUIThread(new LocationPickedEvent(_location, mustConnect: true));
         }
 
         public void SelectLocation()
         {
-            _events.PublishOnUIThread(new LocationPickedEvent(_location, connectAfterPick: false, forceConnection: false));
+            _events.PublishOnUIThread(new LocationPickedEvent(_location, mustConnect: false));
         }
 
         private bool CanRun()

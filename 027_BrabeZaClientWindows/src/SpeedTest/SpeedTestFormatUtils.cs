@@ -54,9 +54,9 @@ namespace BrabeZa.Client.Windows.SpeedTest
             var header = GenerateSpeedTestResultsHeader(speedTestFinishTime, version, osVersionName);
             var columnHeader = GenerateColumnHeader();
             var separator = Environment.NewLine;
-            var lines = speedTestResults.Select(GenerateSpeedTestResultEntry).JoinValues(separator);
+            var lines = string.Join(separator, speedTestResults.Select(GenerateSpeedTestResultEntry));
 
-            return new[] { header, string.Empty, columnHeader, lines }.JoinValues(separator);
+            return string.Join(separator, new[] { header, string.Empty, columnHeader, lines });
         }
 
         public static string GenerateColumnHeader()
@@ -74,7 +74,7 @@ namespace BrabeZa.Client.Windows.SpeedTest
             var downloadSpeedColumn = FormatNumericColumn(entry.DownloadSpeed, FormatDownloadSpeed, DownloadSpeedColumnWidth);
             var speedIndexColumn = FormatNumericColumn(entry.SpeedIndex, value => $"{value:0}", SpeedIndexColumnWidth);
 
-            return new[] { nameColumn, latencyColumn, downloadSpeedColumn, speedIndexColumn }.JoinValues(string.Empty);
+            return string.Join(string.Empty, new[] { nameColumn, latencyColumn, downloadSpeedColumn, speedIndexColumn });
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace BrabeZa.Client.Windows.SpeedTest
             var appVersion = "App version: \t " + version;
             var osVersion = "OS version: \t" + osVersionName;
 
-            return new[] { speedTestTime, appVersion, osVersion }.JoinValues(Environment.NewLine);
+            return string.Join(Environment.NewLine, new[] { speedTestTime, appVersion, osVersion });
         }
     }
 }

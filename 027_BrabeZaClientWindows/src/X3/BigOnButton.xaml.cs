@@ -15,7 +15,7 @@ namespace BrabeZa.Client.Windows.X3
 			"Status",
 			typeof(ApplicationStatus),
 			typeof(BigOnButton),
-			new FrameworkPropertyMetadata(ApplicationStatus.Off, OnStatusChanged)
+			new FrameworkPropertyMetadata(ApplicationStatus.NotConnected, OnStatusChanged)
 		);
 
 		public static readonly DependencyProperty IsDisconnectingProperty = DependencyProperty.Register(

@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using System;
 using System.Linq.Expressions;
 using System.Windows; 
@@ -10,6 +11,7 @@ using BrabeZa.Client.Windows.Main;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.WindowIdleDetector;
 using BrabeZa.Common.Shared.Extensions;
+using BrabeZa.Utils;
 using BrabeZa.Common.Shared.IO;
 using BrabeZa.Utils.Services.Processes;
 using BrabeZa.AppService.Grpc;

@@ -55,11 +55,11 @@ namespace BrabeZa.Client.Windows.X3
             {
                 // Unsupported-protocol and engine-error statuses share the connection-error panel.
                 ConnectionErrorVisible = 
-                    CurrentState.Status == ApplicationStatus.UnsupportedProtocol ||
-                    CurrentState.Status == ApplicationStatus.EngineError;
+                    CurrentState.Status == ApplicationStatus.ConnectionSetupError ||
+                    CurrentState.Status == ApplicationStatus.EngineUnavailable;
 
                 ActivationErrorVisible =
-                    CurrentState.Status == ApplicationStatus.Disconnected;
+                    CurrentState.Status == ApplicationStatus.NotConnected;
 
                 // Only levels above zero count as enabled, so zero or a negative level shows as
                 // disabled.

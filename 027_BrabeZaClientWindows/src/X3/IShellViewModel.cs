@@ -11,9 +11,10 @@ namespace BrabeZa.Client.Windows.X3
     /// <summary>
     /// Main window conductor. It owns the taskbar manager and handles closing.
     /// </summary>
-    public interface IShellViewModel : IConductor, IDetectActiveWindow
+    public interface IShellViewModel : IConductor, IScreen, IViewAware, IDetectActiveWindow
     {
         Platform.ITaskbarManager TaskbarManager { get; }
+        IScreen ActiveItem { get; }
         string WindowTitle { get; }
         /// <summary>
         /// Setting Cancel on the event keeps the window open.

@@ -16,6 +16,7 @@ using BrabeZa.Utils.Services;
 using BrabeZa.Utils.Services.Platform;
 using System.IO;
 using BrabeZa.Common.Shared.FeatureFlags;
+using BrabeZa.Common.Shared.Extensions;
 using BrabeZa.Common.Shared;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Windows.Framework.Windows;
@@ -139,9 +140,9 @@ namespace BrabeZa.Client.Windows.X3
 
         public bool HasAnyWhitelistedApps => WhitelistApps != null && WhitelistApps.Any();
 
-        public bool ShowWhiteListedAppsWarning => _preferences.EnableLightwayTurbo && SplitTunnelingSettings == SplitTunnelingSettings.Whitelist && _featureProvider.HasFeature(Features.IMPROVED_ADCLUSTER);
+        public bool ShowWhiteListedAppsWarning => _preferences.EnableLightwayTurbo && SplitTunnelingSettings == SplitTunnelingSettings.vpn && _featureProvider.HasFeature(Features.SplitTunneling);
 
-        public bool ShowBlackListedAppsWarning => _preferences.EnableLightwayTurbo && SplitTunnelingSettings == SplitTunnelingSettings.Blacklist && _featureProvider.HasFeature(Features.IMPROVED_ADCLUSTER);
+        public bool ShowBlackListedAppsWarning => _preferences.EnableLightwayTurbo && SplitTunnelingSettings == SplitTunnelingSettings.internet && _featureProvider.HasFeature(Features.SplitTunneling);
 
         /// <summary>
         /// This removes the single bound selected item, not every item whose IsSelected is true.
@@ -214,7 +215,7 @@ namespace BrabeZa.Client.Windows.X3
             // leaves the flag as it was. The check runs after Mode is assigned, so it reads the
             // mode being saved.
             if (Preferences.EnableLightwayTurbo && 
-                Preferences.SplitTunneling.Mode.IsOneOf(SplitTunnelingSettings.Blacklist, SplitTunnelingSettings.Whitelist))
+                Preferences.SplitTunneling.Mode.IsOneOf(SplitTunnelingSettings.internet, SplitTunnelingSettings.vpn))
             {
                 Preferences.EnableLightwayTurbo = false;
             }

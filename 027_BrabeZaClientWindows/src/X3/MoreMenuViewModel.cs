@@ -36,7 +36,7 @@ namespace BrabeZa.Client.Windows.X3
             // NonBusiness plan.
             subscriptionService.ObserveProperty(x => x.Subscription)
                 .Where(x=>x != null)
-                .Subscribe(x => IsNonBusinessAndActive = x.Status == SubscriptionStatusType.Active && x.PlanType == SubscriptionPlanType.NonBusiness);
+                .Subscribe(x => IsNonBusinessAndActive = x.Status == SubscriptionStatusType.ACTIVE && x.PlanType == SubscriptionPlanType.NonBusiness);
         }
 
         protected override void ActivateCurrentState()

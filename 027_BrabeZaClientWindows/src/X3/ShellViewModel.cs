@@ -155,8 +155,8 @@ namespace BrabeZa.Client.Windows.X3 {
                         // accounts are sent to FreeTrialExpired instead. For example, ExpireSoon
                         // with a trial type other than FreeTrialTypeDefault switches the status.
                         // ExpireSoon with FreeTrialTypeDefault leaves it alone.
-                        if (x.status == ApplicationStatus.ExpireSoon &&
-                            x.subscription.SubscriptionFreeTrialType != SubscriptionFreeTrialType.FreeTrialTypeDefault) {
+                        if (x.status == ApplicationStatus.SubscriptionExpiredError &&
+                            x.subscription.SubscriptionFreeTrialType != SubscriptionFreeTrialType.NONE) {
                             SM.ActivateStatusExternally(ApplicationStatus.FreeTrialExpired);
                         }
                     }
@@ -276,10 +276,10 @@ namespace BrabeZa.Client.Windows.X3 {
                 .AddTransition(label: null, nextStatus: ApplicationStatus.Connecting, action: () => _vpnService.RetryConnect())
                 .AddTransition(id: "Connect", nextStatus: ApplicationStatus.Connecting,
                     action: () => _vpnService.Connect(
-                        location: _context.Location,
-                        recommendedClustersOnly: _context.RecommendedClustersOnly,
-                        konnectSubscription: false,
-                        recoveryScreensEnabled: false),
+                        selectedLocation: _context.Location,
+                        recommendedOnly: _context.RecommendedClustersOnly,
+                        changeLocation: false,
+                        auto: false),
                     label: "CONNECT")
                 .AddLoopback(
                     id: "Back",
@@ -298,27 +298,27 @@ namespace BrabeZa.Client.Windows.X3 {
 
             SM.RegisterStatus<SetupViewModel>(ApplicationStatus.Installing,
                 LanguageHelper.ReadKey("setup.set_up_vpn.title"));
-            SM.RegisterStatus<InstallationErrorViewModel>(ApplicationStatus.InstallationFailed,
+            SM.RegisterStatus<InstallationErrorViewModel>(ApplicationStatus.InstallationError,
                 LanguageHelper.ReadKey("setup.installation_failed.title"));
             SM.RegisterStatus<RepairInstallationViewModel>(ApplicationStatus.Repairing,
                 LanguageHelper.ReadKey("setup.repair_installation.title"));
             SM.RegisterStatus<UpgradingInstallationViewModel>(ApplicationStatus.Upgrading,
                 "CHANGE ME - Upgrading");
-            SM.RegisterStatus<VpnViewModel>(ApplicationStatus.Disconnected,
+            SM.RegisterStatus<VpnViewModel>(ApplicationStatus.NotConnected,
                     LanguageHelper.ReadKey("main_screen.status_vpn_not_connected.text"))
                 .AddTransition(
                     label: "CONNECT",
                     nextStatus: ApplicationStatus.Connecting,
                     action: () => _vpnService.Connect(
-                        location: _context.Location,
-                        recommendedClustersOnly: _context.RecommendedClustersOnly,
-                        konnectSubscription: false,
-                        recoveryScreensEnabled: false)
+                        selectedLocation: _context.Location,
+                        recommendedOnly: _context.RecommendedClustersOnly,
+                        changeLocation: false,
+                        auto: false)
                 ).AvailableAsCommand(null, cm, (x, cmd) => x.ConnectionCommand = cmd)
                 .AddTransition(
                     id: "SignOut",
                     label: "Sign Out",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _activationService.SignOut());
 
             // Cancel is offered only while progress is below 75 percent. At 74 the cancel action
@@ -327,7 +327,7 @@ namespace BrabeZa.Client.Windows.X3 {
                     LanguageHelper.ReadKey("main_screen.status_vpn_connecting.text"))
                 .AddTransition(
                     label: LanguageHelper.ReadKey("systray_cancel.button_label"),
-                    nextStatus: ApplicationStatus.Disconnected,
+                    nextStatus: ApplicationStatus.NotConnected,
                     action: CancelConnection,
                     conditionObservable:
                     _context.ConnectionProgress.Select(x => x.Percentage < 75)
@@ -364,23 +364,23 @@ namespace BrabeZa.Client.Windows.X3 {
                     LanguageHelper.ReadKey("main_screen.status_vpn_reconnecting.text"))
                 .AddTransition(
                     label: LanguageHelper.ReadKey("systray_cancel.button_label"),
-                    nextStatus: ApplicationStatus.Disconnected,
+                    nextStatus: ApplicationStatus.NotConnected,
                     action: () => _vpnService.Disconnect())
                 .AvailableAsCommand(null, cm);
 
-            SM.RegisterStatus<ActivationViewModel>(ApplicationStatus.SignIn)
+            SM.RegisterStatus<ActivationViewModel>(ApplicationStatus.NotActivated)
                 .AddTransition(
                     label: LanguageHelper.ReadKey("sign_in.ok.button_label"),
-                    nextStatus: ApplicationStatus.AuthenticationRequested,
+                    nextStatus: ApplicationStatus.Activating,
                     action: Activate);
 
-            SM.RegisterStatus<ActivationViewModel>(ApplicationStatus.AuthenticationRequested);
+            SM.RegisterStatus<ActivationViewModel>(ApplicationStatus.Activating);
 
             // Clears any stored activation error before moving to the main Disconnected screen.
             SM.RegisterStatus<ActivationViewModel>(ApplicationStatus.Activated)
                 .AddTransition(
                     label: "Start Using",
-                    nextStatus: ApplicationStatus.Disconnected,
+                    nextStatus: ApplicationStatus.NotConnected,
                     action: () => _coreService.ClearActivationError());
 
             // "Back" returns to SignIn with the error cleared. "OK" retries the same activation
@@ -389,25 +389,25 @@ namespace BrabeZa.Client.Windows.X3 {
                 .AddTransition(
                     label: "Back",
                     id: "Reset",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _coreService.ClearActivationError())
                 .AddTransition(
                     label: "OK",
-                    nextStatus: ApplicationStatus.AuthenticationRequested,
+                    nextStatus: ApplicationStatus.Activating,
                     action: Activate);
 
             SM.RegisterStatus<FreeTrialExpiredViewModel>(ApplicationStatus.FreeTrialExpired)
                 .AddTransition(
                     label: null,
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _activationService.SignOut()
                 );
 
-            SM.RegisterStatus<LicenseExpiredErrorViewModel>(ApplicationStatus.LicenseExpired)
+            SM.RegisterStatus<LicenseExpiredErrorViewModel>(ApplicationStatus.LicenseRevokedError)
                 .AddTransition(
                     id: "SignOut",
                     label: "Sign Out",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _activationService.SignOut()
                 )
                 .AddLoopback(
@@ -418,57 +418,57 @@ namespace BrabeZa.Client.Windows.X3 {
 
             // The constructor's subscription may move ExpireSoon to FreeTrialExpired for
             // free-trial subscriptions. In that case this screen is replaced.
-            SM.RegisterStatus<SubscriptionExpiredViewModel>(ApplicationStatus.ExpireSoon)
+            SM.RegisterStatus<SubscriptionExpiredViewModel>(ApplicationStatus.SubscriptionExpiredError)
                 .AddTransition(
                     label: null,
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _activationService.SignOut()
                 )
                 .AddTransition(
                     id: "SignOut",
                     label: "Sign Out",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _activationService.SignOut()
                 );
 
             // "Back to Home" disconnects and returns to Disconnected. "Sign Out" returns to
             // SignIn.
-            SM.RegisterStatus<DuplicateLicenseErrorViewModel>(ApplicationStatus.DuplicateLicenseKey)
+            SM.RegisterStatus<DuplicateLicenseErrorViewModel>(ApplicationStatus.DuplicateLicenseUsedError)
                 .AddTransition(
                     id: "Back",
                     label: "Back to Home",
-                    nextStatus: ApplicationStatus.Disconnected,
+                    nextStatus: ApplicationStatus.NotConnected,
                     action: () => _vpnService.Disconnect()
                 )
                 .AddTransition(
                     id: "SignOut",
                     label: "Sign Out",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _activationService.SignOut()
                 );
 
             // Signs in with the code directly rather than through Activate(). The free-trial
             // sign-up path is never taken from this status.
-            SM.RegisterStatus<ActivationViewModel>(ApplicationStatus.LocationWordListSelection)
+            SM.RegisterStatus<ActivationViewModel>(ApplicationStatus.NetworkError_NotActivated)
                 .AddTransition(
                     label: "OK",
-                    nextStatus: ApplicationStatus.AuthenticationRequested,
+                    nextStatus: ApplicationStatus.Activating,
                     action: () => _activationService.SignInWithCode(IoC.Get<ISignInViewModel>().CleanActivationCode)
                 )
                 .AddTransition(
                     id: "Reset",
                     label: "Back",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _coreService.ClearActivationError()
                 );
 
             // "Back" resets core state and returns to SignIn. "Contact Us" is a loopback that only
             // opens the contact page.
-            SM.RegisterStatus<InternalErrorViewModel>(ApplicationStatus.RedirectUrlValidatorError)
+            SM.RegisterStatus<InternalErrorViewModel>(ApplicationStatus.InternalError_NotActivated)
                 .AddTransition(
                     id: "Back",
                     label: "Back",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _coreService.ResetState()
                 )
                 .AddLoopback(
@@ -477,35 +477,35 @@ namespace BrabeZa.Client.Windows.X3 {
                     perform: () => _browser.OpenUrl(u => u.FixedContactUs)
                 );
 
-            SM.RegisterStatus<ForcedSignoutErrorViewModel>(ApplicationStatus.ForcedSignoutError)
+            SM.RegisterStatus<ForcedSignoutErrorViewModel>(ApplicationStatus.ForcedSignout)
                 .AddTransition(
                     label: "Sign In",
-                    nextStatus: ApplicationStatus.SignIn,
+                    nextStatus: ApplicationStatus.NotActivated,
                     action: () => _activationService.SignOut()
                 );
 
-            SetupVanillaErrorScreen<ErrorViewModel>(ApplicationStatus.Error);
+            SetupVanillaErrorScreen<ErrorViewModel>(ApplicationStatus.NetworkError);
 
-            SetupConnectionErrorScreen<ConnectionErrorViewModel>(ApplicationStatus.DisconnectedError);
-            SetupConnectionErrorScreen<ConnectionErrorViewModel>(ApplicationStatus.NetworkLockError);
-            SetupConnectionErrorScreen<DipServerOfflineViewModel>(ApplicationStatus.DipOffline);
+            SetupConnectionErrorScreen<ConnectionErrorViewModel>(ApplicationStatus.ConnectionError);
+            SetupConnectionErrorScreen<ConnectionErrorViewModel>(ApplicationStatus.ConnectionSetupError);
+            SetupConnectionErrorScreen<DipServerOfflineViewModel>(ApplicationStatus.ConnectionErrorDipServerOffline);
 
-            SetupVanillaErrorScreen<InternalErrorViewModel>(ApplicationStatus.ClientError);
+            SetupVanillaErrorScreen<InternalErrorViewModel>(ApplicationStatus.InternalError);
 
-            SM.RegisterStatus<FraudsterViewModel>(ApplicationStatus.Fraudster);
+            SM.RegisterStatus<FraudsterViewModel>(ApplicationStatus.FraudsterError);
 
-            SM.RegisterStatus<GuestViewModel>(ApplicationStatus.GuestPurchaseActivationFailed);
+            SM.RegisterStatus<GuestViewModel>(ApplicationStatus.Guest);
 
-            SM.RegisterStatus<VpnViewModel>(ApplicationStatus.SpeedTestRunning,
+            SM.RegisterStatus<VpnViewModel>(ApplicationStatus.SpeedTesting,
                 LanguageHelper.ReadKey("main_screen.status_speed_test_running.text")).AddTransition(
                 label: "stop test",
-                nextStatus: ApplicationStatus.SpeedTestRunning,
+                nextStatus: ApplicationStatus.SpeedTesting,
                 action: () => IoC.Get<SpeedTestViewModel>().CancelTest());
 
-            SM.RegisterStatus<EngineUnavailableViewModel>(ApplicationStatus.EngineMissing);
+            SM.RegisterStatus<EngineUnavailableViewModel>(ApplicationStatus.EngineUnavailable);
             SM.RegisterStatus<EngineUnreachableViewModel>(ApplicationStatus.EngineUnreachable);
 
-            SM.RegisterStatus<LoadingViewModel>(ApplicationStatus.Busy);
+            SM.RegisterStatus<LoadingViewModel>(ApplicationStatus.Loading);
             SM.RegisterStatus<LoadingViewModel>(ApplicationStatus.Unknown);
 
             // Exceptions raised inside the state machine are reported here. A non-Exception object
@@ -525,7 +525,7 @@ namespace BrabeZa.Client.Windows.X3 {
                     email: IoC.Get<IFreeTrialSignUpViewModel>().Email);
             } else {
                 _activationService.SignInWithCode(
-                    code: IoC.Get<ISignInViewModel>().CleanActivationCode);
+                    activationCode: IoC.Get<ISignInViewModel>().CleanActivationCode);
             }
         }
 
@@ -539,7 +539,7 @@ namespace BrabeZa.Client.Windows.X3 {
         /// starts nothing.
         /// </summary>
         public void Connect(string locationId) {
-            if (SM.CurrentState.Status == ApplicationStatus.Disconnected) {
+            if (SM.CurrentState.Status == ApplicationStatus.NotConnected) {
                 _context.Location = IoC.Get<ILocationsService>().AllLocations.FirstOrDefault(x => x.Id == locationId);
                 if (_context.Location != null) {
                     var transition = SM.CurrentState.GetTransition();

@@ -91,14 +91,14 @@ namespace BrabeZa.Client.Windows.X3
         public bool ShouldCloseWhileOpening()
         {
             SelectAll = false;
-            TitleText = SplitTunnelingSettings == SplitTunnelingSettings.DoNotAllowApps
+            TitleText = SplitTunnelingSettings == SplitTunnelingSettings.internet
                 ? LanguageHelper.ReadKey("options.split_tunneling_apps_picker_do_not_allow_apps.text")
                 : LanguageHelper.ReadKey("options.split_tunneling_apps_picker_only_allow_apps.text");
 
             // Apps already in the active list are dropped from the candidates so they are not
             // offered twice.
             RemoveAppInfoFromAppDetailsList(
-                SplitTunnelingSettings == SplitTunnelingSettings.DoNotAllowApps ? BlacklistedApps : WhitelistedApps);
+                SplitTunnelingSettings == SplitTunnelingSettings.internet ? BlacklistedApps : WhitelistedApps);
 
             if (!AppsList.Any() &&
                 !TryAddNewApplication())
@@ -112,12 +112,12 @@ namespace BrabeZa.Client.Windows.X3
         {
             // Cancel takes the apps still on screen back out of the saved selection for the active
             // mode only.
-            if (SelectedBlackListApps != null && SplitTunnelingSettings == SplitTunnelingSettings.DoNotAllowApps)
+            if (SelectedBlackListApps != null && SplitTunnelingSettings == SplitTunnelingSettings.internet)
             {
                 SelectedBlackListApps.RemoveAll(bla => this.AppsList.Any(app => bla.AppInfo.Equals(app.AppInfo)));
             }
 
-            if (SelectedWhiteListApps != null && SplitTunnelingSettings == SplitTunnelingSettings.OnlyAllowSelectedApps)
+            if (SelectedWhiteListApps != null && SplitTunnelingSettings == SplitTunnelingSettings.vpn)
             {
                 SelectedWhiteListApps.RemoveAll(wla => this.AppsList.Any(app => wla.AppInfo.Equals(app.AppInfo)));
             }
@@ -129,10 +129,10 @@ namespace BrabeZa.Client.Windows.X3
         {
             switch (SplitTunnelingSettings)
             {
-                case SplitTunnelingSettings.DoNotAllowApps:
+                case SplitTunnelingSettings.internet:
                     SelectedBlackListApps = CollectApps(BlacklistedApps);
                     break;
-                case SplitTunnelingSettings.OnlyAllowSelectedApps:
+                case SplitTunnelingSettings.vpn:
                     SelectedWhiteListApps = CollectApps(WhitelistedApps);
                     break;
             }

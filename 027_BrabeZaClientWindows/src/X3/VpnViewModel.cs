@@ -320,7 +320,7 @@ namespace BrabeZa.Client.Windows.X3
             {
                 _vpnService.Disconnect();
             }
-            _preferencesService.Preferences.Protocol = VpnProtocol.Auto;
+            _preferencesService.Preferences.Protocol = VpnProtocol.Automatic;
             // The existing preferences object is mutated and passed back so the service persists
             // and publishes the change.
             _preferencesService.SetPreferences(_preferencesService.Preferences);

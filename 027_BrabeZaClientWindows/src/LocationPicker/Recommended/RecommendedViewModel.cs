@@ -198,7 +198,7 @@ namespace BrabeZa.Client.Windows.LocationPicker.Recommended
                     .GroupBy(x => x.GeoLocation.Country);
 
                 var buildedRecommendeds = groupedLocations
-                    .Select(x => new { root = countriesOrLocations.TryGetValue(x.Key), rows = x.ToList() })
+                    .Select(x => new { root = countriesOrLocations.GetValueOrDefault(x.Key), rows = x.ToList() })
                     .Select(x =>
                     {
                         var location = new Location();

@@ -14,14 +14,14 @@ namespace BrabeZa.Client.Windows.Managers.ErrorReporting
         private static readonly ILog Log = LogManager.GetLogger<UnhandledExceptionHandler>();
 
         private static UnhandledExceptionHandlerContext _context;
-        private static IReportingService _reportingService;
+        private static global::BrabeZa.Utils.Services.Reporting.IReportingService _reportingService;
         private static IApplicationCoreService _applicationCoreService;
 
         /// <summary>
         /// Must run once at startup after the WPF Application exists, since it uses
         /// Application.Current; a second call would attach the handlers twice.
         /// </summary>
-        public static void Initialize(IReportingService reportingService, SentryStatsStorage sentryStatsStorage,
+        public static void Initialize(global::BrabeZa.Utils.Services.Reporting.IReportingService reportingService, SentryStatsStorage sentryStatsStorage,
             IApplicationCoreService applicationCoreService, UnhandledExceptionHandlerContext context)
         {
             _context = context ?? throw new ArgumentNullException(nameof(context));

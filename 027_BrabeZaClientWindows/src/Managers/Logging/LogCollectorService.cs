@@ -48,7 +48,7 @@ namespace BrabeZa.Client.Windows.Managers.Logging
 
                     // Local reporting logs are included only in Qa, Candidate and Beta builds.
                     bool includeSoldavelLocalLogs = _buildConfigurationHelper.BuildConfig
-                        .IsOneOf(BuildConfiguration.Qa, BuildConfiguration.Candidate, BuildConfiguration.Beta);
+                        .IsOneOf(BuildConfiguration.QaBeta, BuildConfiguration.QaRelease, BuildConfiguration.Beta);
 
                     var logs = _logsUserService.GetLogs(includeSoldavelLocalLogs);
                     _diskIoService.WriteAllText(location, logs);

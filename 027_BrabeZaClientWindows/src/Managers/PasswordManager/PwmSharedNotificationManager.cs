@@ -44,8 +44,8 @@ namespace BrabeZa.Client.Windows.Managers.PasswordManager
                 .ObserveProperty(x => x.Subscription)
                 .Select(s =>
                 s != null &&
-                s.Status == BrabeZa.Client.Engine.Dto.SubscriptionStatusType.Active &&
-                s.PlanType == BrabeZa.Client.Engine.Dto.SubscriptionPlanType.Monthly &&
+                s.Status == BrabeZa.Client.Engine.Dto.SubscriptionStatusType.ACTIVE &&
+                s.PlanType == BrabeZa.Client.Engine.Dto.SubscriptionPlanType.Full &&
                 s.ExperimentBuckets.Contains(new KeyValuePair<string, string>("2022-04-password-manager", "variant")))
             .DistinctUntilChanged();
 

@@ -62,6 +62,6 @@ namespace BrabeZa.Client.Windows.Managers.Settings {
             }
         }
 
-        public bool IsNewTrialFlow => Manufacturer.IsOneOf(OemManufacturer.Alririo);
+        public bool IsNewTrialFlow => Manufacturer.IsOneOf(OemManufacturer.Dynabook);
     }
 }

@@ -55,8 +55,8 @@ namespace BrabeZa.Client.Windows.Managers.Settings {
       // Fires on every switch to Disconnected once StatusHistory holds any Connected entry, not
       // only the first time. From then on each later disconnect resets the values again.
       applicationCoreService.ObserveProperty(x => x.CurrentStatus)
-        .Where(x => applicationCoreService.StatusHistory.Any(h => h == ApplicationStatus.Connected) &&
-          x == ApplicationStatus.Disconnected)
+        .Where(x => applicationCoreService.StatusHistory.Any(h => h.Status == ApplicationStatus.Connected) &&
+          x == ApplicationStatus.NotConnected)
         .Subscribe(y => {
           ResetSettingsToInitialValues();
         });

@@ -45,11 +45,11 @@ namespace BrabeZa.Client.Windows.Managers.Urls
 
             // A missing Oem block counts as a normal, non-OEM install.
             var isOem = context.Oem != null && context.Oem.IsOem;
-            // Express maps to an empty name, as does a missing Oem block, so for Express the OEM
+            // Unknown maps to an empty name, as does a missing Oem block, so for Unknown the OEM
             // links below carry campaign and path values like "-free-trial" and "tos-". Other
             // manufacturers give their lowercased enum name, for example a value named Acme
             // becomes "acme".
-            var oemManufacturer = context.Oem != null && context.Oem.Manufacturer != Protocol.GrpcClient.Oem.Manufacturer.Express
+            var oemManufacturer = context.Oem != null && context.Oem.Manufacturer != Settings.OemManufacturer.Unknown
                 ? context.Oem.Manufacturer.ToString().ToLower()
                 : "";
 
@@ -154,6 +154,8 @@ namespace BrabeZa.Client.Windows.Managers.Urls
             SetField(appUrls, () => appUrls.LearnMoreThreatManager, "features/threat-manager?utm_campaign=threatmanager_app_blocktracker&utm_medium=apps&utm_source=windows_app&utm_content=learnmore_settings");
             SetField(appUrls, () => appUrls.LearnMoreAdvancedProtection, "features/advanced-protection?utm_campaign=adv_protection&utm_medium=apps&utm_source=windows_app&utm_content=learnmore_settings");
             SetField(appUrls, () => appUrls.LearnMoreLightwayPostQuantum, "blog/lightway-post-quantum");
+            SetField(appUrls, () => appUrls.LearnMoreLightway, "features/lightway");
+            SetField(appUrls, () => appUrls.FlufferLearnMore, "whats-new");
             SetField(appUrls, () => appUrls.DownloadApp, "latest");
             SetField(appUrls, () => appUrls.SignInWithKeyNeedHelp, "support/troubleshooting/cant-activate/?utm_campaign=sign_in_activation_code&utm_medium=apps&utm_source=windows_app&utm_content=need_help_sign_in_activation_code");
             SetField(appUrls, () => appUrls.SignInWithLinkNeedHelp, "support/troubleshooting/cant-activate/?utm_campaign=sign_in_activation_code&utm_medium=apps&utm_source=windows_app&utm_content=need_help_sign_in_email_link");

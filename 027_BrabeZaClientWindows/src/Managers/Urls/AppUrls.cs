@@ -164,6 +164,10 @@ namespace BrabeZa.Client.Windows.Managers.Urls {
 
         public Uri LearnMoreLightwayPostQuantum { get; set; }
 
+        public Uri LearnMoreLightway { get; set; }
+
+        public Uri FlufferLearnMore { get; set; }
+
         public Uri DownloadApp { get; set; }
 
         public Uri SignInWithKeyNeedHelp { get; set; }

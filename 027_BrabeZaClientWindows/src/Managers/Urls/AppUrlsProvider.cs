@@ -3,6 +3,7 @@ using System.Reactive.Linq;
 using Common.Logging;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Client.Windows.Languages.Service;
 using BrabeZa.Client.Windows.Managers.Settings;
@@ -53,13 +54,13 @@ namespace BrabeZa.Client.Windows.Managers.Urls {
             _langService = langService;
             _appUrlBuilder = appUrlBuilder;
 
-            // FirstAsync makes the default build run once, on the first Idle status only.
+            // FirstAsync makes the default build run once, on the first NotConnected status only.
             applicationCoreService.ObserveProperty(x => x.CurrentStatus)
-                                  .FirstAsync(x => x == ApplicationStatus.Idle)
+                                  .FirstAsync(x => x == ApplicationStatus.NotConnected)
                                   .Subscribe(x => BuildDefaultUrls());
 
             subscriptionService.ObserveProperty(x => x.Subscription)
-                               .Where(x => x != null && x.Status != SubscriptionStatus.Inactive)
+                               .Where(x => x != null && x.Status != SubscriptionStatusType.NONE)
                                .Subscribe(x => {
                                               // Set before building, so that a default build that
                                               // runs afterwards keeps the subscription links.

@@ -81,6 +81,8 @@ namespace BrabeZa.Client.Windows.Managers.Urls
         Uri LearnMoreThreatManager { get; set; }
         Uri LearnMoreAdvancedProtection { get; set; }
         Uri LearnMoreLightwayPostQuantum { get; set; }
+        Uri LearnMoreLightway { get; set; }
+        Uri FlufferLearnMore { get; set; }
         Uri DownloadApp { get; set; }
         Uri SignInWithKeyNeedHelp { get; set; }
         Uri SignInWithLinkNeedHelp { get; set; }

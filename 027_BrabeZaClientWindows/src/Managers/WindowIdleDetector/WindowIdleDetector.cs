@@ -53,22 +53,22 @@ namespace BrabeZa.Client.Windows.Managers.WindowIdleDetector
                     // Each activation overwrites the stored handle; the deactivation handler
                     // releases whichever handle was stored last.
                     windowActivationItem.WindowActiveHandle =
-                        _appWindowService.SetAppWindowToUsedState(HandleType.WindowActive);
+                        _appWindowService.SetAppWindowToUsedState(HandleType.Window);
                 };
                 windowActivationItem.DeactivateWindowHandler = (_, _) =>
                 {
                     _appWindowService.ReleaseAppWindowFromUsedState(windowActivationItem.WindowActiveHandle!,
-                        HandleType.WindowActive);
+                        HandleType.Window);
                 };
                 windowActivationItem.MouseEnterHandler = (_, _) =>
                 {
                     windowActivationItem.MouseEnterHandle =
-                        _appWindowService.SetAppWindowToUsedState(HandleType.MouseWheel);
+                        _appWindowService.SetAppWindowToUsedState(HandleType.Mouse);
                 };
                 windowActivationItem.MouseLeaveHandler = (_, _) =>
                 {
                     _appWindowService.ReleaseAppWindowFromUsedState(windowActivationItem.MouseEnterHandle!,
-                        HandleType.MouseWheel);
+                        HandleType.Mouse);
                 };
 
                 windowToRegister.Activated += windowActivationItem.ActivateWindowHandler;
@@ -95,13 +95,13 @@ namespace BrabeZa.Client.Windows.Managers.WindowIdleDetector
             if (!string.IsNullOrEmpty(windowActivationItem.WindowActiveHandle))
             {
                 _appWindowService.ReleaseAppWindowFromUsedState(windowActivationItem.WindowActiveHandle!,
-                    HandleType.WindowActive);
+                    HandleType.Window);
             }
 
             if (!string.IsNullOrEmpty(windowActivationItem.MouseEnterHandle))
             {
                 _appWindowService.ReleaseAppWindowFromUsedState(windowActivationItem.MouseEnterHandle!,
-                    HandleType.MouseWheel);
+                    HandleType.Mouse);
             }
 
             // Removed last, after handlers are detached, so a concurrent DeRegisterWindow on the

@@ -31,6 +31,10 @@ namespace BrabeZa.Client.Windows.Options.Account {
 
         private readonly IUserWebBrowser _browser;
         private readonly IApplicationCoreService _coreService;
+
+        // Connected here means the tunnel is up or being brought up.
+        private bool IsConnected() => _coreService.CurrentStatus == Engine.ApplicationStatus.Connected || _coreService.CurrentStatus == Engine.ApplicationStatus.Connecting || _coreService.CurrentStatus == Engine.ApplicationStatus.Reconnecting;
+
         private readonly EngineProxy.Services.ISubscriptionService _subscriptionService;
         private readonly IDialogService _dialogs;
         private readonly ILanguageService _languageService;
@@ -56,47 +60,47 @@ namespace BrabeZa.Client.Windows.Options.Account {
 
         public string SubscriptionPendingDaysText {
             get => _subscriptionPendingDaysText;
-            set => ViewModelUtils.SetProperty( ref _subscriptionPendingDaysText, value, () => SubscriptionPendingDaysText );
+            set => this.SetProperty( ref _subscriptionPendingDaysText, value );
         }
 
         public SubscriptionPendingDaysCaptionType SubscriptionPendingDaysCaptionType {
             get => _subscriptionPendingDaysCaption;
-            set => ViewModelUtils.SetProperty( ref _subscriptionPendingDaysCaption, value, () => SubscriptionPendingDaysCaptionType );
+            set => this.SetProperty( ref _subscriptionPendingDaysCaption, value );
         }
 
         public SubscriptionStatusTextType SubscriptionStatusTextType {
             get => _subscriptionStatusText;
-            set => ViewModelUtils.SetProperty( ref _subscriptionStatusText, value, () => SubscriptionStatusTextType );
+            set => this.SetProperty( ref _subscriptionStatusText, value );
         }
 
         public bool IsReferFriendVisible {
             get => _isReferFriendVisible;
-            set => ViewModelUtils.SetProperty( ref _isReferFriendVisible, value, () => IsReferFriendVisible );
+            set => this.SetProperty( ref _isReferFriendVisible, value );
         }
 
         public bool IsWhyUpgradeVisible {
             get => _isWhyUpgradeVisible;
-            set => ViewModelUtils.SetProperty( ref _isWhyUpgradeVisible, value, () => IsWhyUpgradeVisible );
+            set => this.SetProperty( ref _isWhyUpgradeVisible, value );
         }
 
         public bool IsWhyRenewVisible {
             get => _isWhyRenewVisible;
-            set => ViewModelUtils.SetProperty( ref _isWhyRenewVisible, value, () => IsWhyRenewVisible );
+            set => this.SetProperty( ref _isWhyRenewVisible, value );
         }
 
         public bool IsInAppPurchase {
             get => _isInAppPurchase;
-            set => ViewModelUtils.SetProperty( ref _isInAppPurchase, value, () => IsInAppPurchase );
+            set => this.SetProperty( ref _isInAppPurchase, value );
         }
 
         public IScreen Hint {
             get => _hint;
-            set => ViewModelUtils.SetProperty( ref _hint, value, () => Hint );
+            set => this.SetProperty( ref _hint, value );
         }
 
         public ActionType? Action {
             get => _action;
-            set => ViewModelUtils.SetProperty( ref _action, value, () => Action );
+            set => this.SetProperty( ref _action, value );
         }
 
         public AccountViewModel(
@@ -151,7 +155,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                     // so an Active plan is not redrawn by this stream and is refreshed only on
                     // activation.
                     var subscription = subscriptionService.Subscription;
-                    if ( IsActive && ( subscription == null || subscription.Status != Engine.Dto.SubscriptionStatusType.Active ) ) {
+                    if ( IsActive && ( subscription == null || subscription.Status != Engine.Dto.SubscriptionStatusType.ACTIVE ) ) {
                         Update( _subscriptionService.Subscription );
                     }
                 },
@@ -168,8 +172,8 @@ namespace BrabeZa.Client.Windows.Options.Account {
             case ActionType.UpdatePaymentDetails:
                 // A Google Play trial opens the in-app terms page rather than the store's
                 // subscription management page.
-                if ( _subscription.IapType == EngineProxy.IapType.GooglePlay ) {
-                    if ( _subscription.Status == Engine.Dto.SubscriptionStatusType.FreeTrial ) {
+                if ( _subscription.IapType == EngineProxy.Services.IapType.Android ) {
+                    if ( _subscription.Status == Engine.Dto.SubscriptionStatusType.FREE_TRIAL_ACTIVE ) {
                         _browser.OpenUrl( u => u.AndroidIapTerms );
                     } else {
                         _browser.OpenUrl( u => u.AndroidIapManageSubscription );
@@ -180,7 +184,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                 break;
             case ActionType.Renew:
             case ActionType.GetNewSubscription:
-                if ( _subscription.IapType == EngineProxy.IapType.GooglePlay ) {
+                if ( _subscription.IapType == EngineProxy.Services.IapType.Android ) {
                     _browser.OpenUrl( u => u.AndroidIapResubscribe );
                 } else {
                     _browser.OpenUrl( u => u.RenewSubscriptionFromAccountScreen );
@@ -189,10 +193,10 @@ namespace BrabeZa.Client.Windows.Options.Account {
             case ActionType.Upgrade:
             case ActionType.GetSubscription:
                 switch ( _subscription.IapType ) {
-                case EngineProxy.IapType.GooglePlay:
+                case EngineProxy.Services.IapType.Android:
                     _browser.OpenUrl( u => u.AndroidIapTerms );
                     break;
-                case EngineProxy.IapType.None:
+                case EngineProxy.Services.IapType.None:
                     // In the older trial flow, the configured trial email is URL-encoded and
                     // inserted into the {0} placeholder of the upgrade link.
                     if ( !_settingsService.Oem.IsNewTrialFlow ) {
@@ -226,7 +230,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                 return;
             }
 
-            if ( _coreService.CurrentStatus == Engine.ApplicationStatus.Speedtest ) {
+            if ( _coreService.CurrentStatus == Engine.ApplicationStatus.SpeedTesting ) {
                 _dialogs.ShowGenericDialog(
                     new GenericDialogParams {
                         MessageText = LanguageHelper.ReadKey( "options.account_sign_out_stop_speedtest_warning.text" ),
@@ -314,12 +318,12 @@ namespace BrabeZa.Client.Windows.Options.Account {
             SubscriptionPendingDaysText = subscription.ExpirationDate.ToLocalTime().ToLongDateWithoutWeekdayWithGivenCultureFormat( _languageService.OperatingSystemCultureName, _languageService.CurrentLanguage.CultureName );
 
             switch ( subscription.PlanType ) {
-            case Engine.Dto.SubscriptionPlanType.Vpn:
+            case Engine.Dto.SubscriptionPlanType.Full:
                 switch ( subscription.Status ) {
-                case Engine.Dto.SubscriptionStatusType.Active:
+                case Engine.Dto.SubscriptionStatusType.ACTIVE:
                     SetActive( subscription );
                     break;
-                case Engine.Dto.SubscriptionStatusType.FreeTrial:
+                case Engine.Dto.SubscriptionStatusType.FREE_TRIAL_ACTIVE:
                     if ( subscription.IsIap ) {
                         SetFreeTrialIap( subscription );
                     } else {
@@ -387,7 +391,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                 IsReferFriendVisible = !subscription.IsIap;
                 SubscriptionStatusTextType = SubscriptionStatusTextType.account_subscription_expiring_soon;
                 SubscriptionPendingDaysCaptionType = SubscriptionPendingDaysCaptionType.account_subscription_expiring_soon;
-                Hint = subscription.IapType == EngineProxy.IapType.GooglePlay ? SetAndroidExpiringTime( _subscriptionExpiringHint, subscription ) : SetExpiringTime( _subscriptionExpiringHint, subscription );
+                Hint = subscription.IapType == EngineProxy.Services.IapType.Android ? SetAndroidExpiringTime( _subscriptionExpiringHint, subscription ) : SetExpiringTime( _subscriptionExpiringHint, subscription );
                 Action = subscription.Renewable ? ActionType.Renew : ( ActionType? ) null;
             } else {
                 SubscriptionStatusTextType = SubscriptionStatusTextType.account_subscription_active;
@@ -430,7 +434,7 @@ namespace BrabeZa.Client.Windows.Options.Account {
                     SubscriptionPendingDaysCaptionType = SubscriptionPendingDaysCaptionType.account_subscription_trial_expires;
                     // For a non-auto-billed in-app trial, a countdown hint is shown only for
                     // Google Play. Other stores get no hint.
-                    Hint = subscription.IapType == EngineProxy.IapType.GooglePlay ? SetAndroidExpiringTime( _freeTrialExpiringHint, subscription ) : null;
+                    Hint = subscription.IapType == EngineProxy.Services.IapType.Android ? SetAndroidExpiringTime( _freeTrialExpiringHint, subscription ) : null;
                 }
             }
         }

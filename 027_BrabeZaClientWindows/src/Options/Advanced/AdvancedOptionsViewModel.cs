@@ -33,6 +33,10 @@ namespace BrabeZa.Client.Windows.Options.Advanced
 
         private readonly IDialogService _dialogs;
         private readonly IApplicationCoreService _coreService;
+
+        // Connected here means the tunnel is up or being brought up.
+        private bool IsConnected() => _coreService.CurrentStatus == Engine.ApplicationStatus.Connected || _coreService.CurrentStatus == Engine.ApplicationStatus.Connecting || _coreService.CurrentStatus == Engine.ApplicationStatus.Reconnecting;
+
         private readonly IVpnService _vpnService;
         private readonly ILanguageService _languageService;
         private readonly IEventAggregator _events;

@@ -123,9 +123,9 @@ namespace BrabeZa.Client.Windows.Options.AdvancedProtection
             // Auto counts as compatible here, so EnsureLightwayProtocol never overwrites Auto or
             // either Lightway variant; adding a protocol to this list keeps it from being reset
             // when a block option changes.
-            get => Preferences?.Protocol == VpnProtocol.Auto
-                   || Preferences?.Protocol == VpnProtocol.LightwayUDP
-                   || Preferences?.Protocol == VpnProtocol.LightwayTCP;
+            get => Preferences?.Protocol == VpnProtocol.Automatic
+                   || Preferences?.Protocol == VpnProtocol.LightwayUdp
+                   || Preferences?.Protocol == VpnProtocol.LightwayTcp;
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace BrabeZa.Client.Windows.Options.AdvancedProtection
             {
                 // Only the protocol is changed; no notification for IsProtocolLightway is raised
                 // here, so a view bound to it keeps the old value until OnActivate runs again.
-                Preferences.Protocol = VpnProtocol.Auto;
+                Preferences.Protocol = VpnProtocol.Automatic;
             }
         }
 

@@ -151,7 +151,7 @@ namespace BrabeZa.Client.Windows.Options.General
 
         public bool IsSplitTunnelingEnabled
         {
-            get => Preferences != null && Preferences.SplitTunneling.Mode != BrabeZa.Client.Engine.SplitTunnelingSettings.Disabled;
+            get => Preferences != null && Preferences.SplitTunneling.Mode != BrabeZa.Client.Engine.SplitTunnelingSettings.disabled;
 
             set
             {
@@ -164,11 +164,11 @@ namespace BrabeZa.Client.Windows.Options.General
                 {
                     // Turning split tunnelling on always picks the SkippingSelectedApps mode, and
                     // any other stored mode is replaced.
-                    Preferences.SplitTunneling.Mode = BrabeZa.Client.Engine.SplitTunnelingSettings.SkippingSelectedApps;
+                    Preferences.SplitTunneling.Mode = BrabeZa.Client.Engine.SplitTunnelingSettings.internet;
                 }
                 else
                 {
-                    Preferences.SplitTunneling.Mode = BrabeZa.Client.Engine.SplitTunnelingSettings.Disabled;
+                    Preferences.SplitTunneling.Mode = BrabeZa.Client.Engine.SplitTunnelingSettings.disabled;
                 }
 
                 NotifyOfPropertyChange(nameof(IsSplitTunnelingEnabled));
@@ -196,7 +196,7 @@ namespace BrabeZa.Client.Windows.Options.General
         /// Preferences has been set. The checkbox is disabled while the Stealth protocol is
         /// selected.
         /// </summary>
-        public bool SetSplitTunnelingEnabled => Preferences.Protocol != VpnProtocol.Stealth;
+        public bool SetSplitTunnelingEnabled => Preferences.Protocol != VpnProtocol.Sstp;
 
         public void SplitTunnelingSettings()
         {

@@ -107,11 +107,11 @@ namespace BrabeZa.Client.Windows.Options.Protocol
         {
             if (Preferences != null)
             {
-                // Default is never shown as a choice: it is rewritten to Aes128Gcm in Preferences
+                // Auto is never shown as a choice: it is rewritten to aes in Preferences
                 // itself, so the stored value changes even if the user cancels.
-                if (Preferences.LightwayCipher == LightwayCipher.Default)
+                if (Preferences.LightwayCipher == LightwayCipher.auto)
                 {
-                    Preferences.LightwayCipher = LightwayCipher.Aes128Gcm;
+                    Preferences.LightwayCipher = LightwayCipher.aes;
                 }
                 LightwayCipher = Preferences.LightwayCipher;
             }

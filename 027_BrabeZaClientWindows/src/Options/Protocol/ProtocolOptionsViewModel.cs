@@ -253,8 +253,8 @@ namespace BrabeZa.Client.Windows.Options.Protocol
         }
 
         public bool HasSplitTunnelSettings => Preferences.SplitTunneling.Mode.IsOneOf(
-            SplitTunnelingSettings.ExcluedModeOn,
-            SplitTunnelingSettings.IncludedModeOn);
+            SplitTunnelingSettings.internet,
+            SplitTunnelingSettings.vpn);
 
         public bool LightwayTurboEnabled
         {
@@ -274,7 +274,7 @@ namespace BrabeZa.Client.Windows.Options.Protocol
                 {
                     // Turning turbo on with an unsupported protocol moves the user to Auto, which
                     // still goes through the weak and settings checks.
-                    SetProtocol(VpnProtocol.Auto);
+                    SetProtocol(VpnProtocol.Automatic);
                 }
                 else if (!value && ProtocolSupportsLightwayTurbo())
                 {
@@ -315,9 +315,9 @@ namespace BrabeZa.Client.Windows.Options.Protocol
 
             // The warning is shown only when leaving Auto for Weak; any other switch is approved
             // without asking.
-            if (currentProtocol == VpnProtocol.Auto &&
+            if (currentProtocol == VpnProtocol.Automatic &&
                 currentProtocol != newProtocol &&
-                newProtocol == VpnProtocol.Weak)
+                newProtocol == VpnProtocol.Pptp)
             {
                 var result = _dialogService.ShowGenericDialog(new GenericDialogParams
                 {
@@ -339,8 +339,8 @@ namespace BrabeZa.Client.Windows.Options.Protocol
         {
             // Turbo is offered only with Auto or Lightway.
             return Preferences.Protocol.IsOneOf(
-                VpnProtocol.Auto,
-                VpnProtocol.Lightway);
+                VpnProtocol.Automatic,
+                VpnProtocol.LightwayUdp);
         }
     }
 

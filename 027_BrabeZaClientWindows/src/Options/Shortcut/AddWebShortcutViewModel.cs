@@ -48,7 +48,7 @@ namespace BrabeZa.Client.Windows.Options.Shortcut
 
             // A true result tells the caller to read WebLink; cancel or close gives no true
             // result.
-            base.TryClose(true);
+            this.TryClose(true);
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ namespace BrabeZa.Client.Windows.Platform.Browsers
 			}
 			catch (Win32Exception)
 			{
-				if (_platformServices.OSVersion == OSVersion.Windows10)
+				if (_platformServices.IsWindows10())
 				{
 					Process.Start($"microsoft-edge:{url}");
 				}

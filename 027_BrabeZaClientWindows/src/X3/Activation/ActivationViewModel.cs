@@ -206,7 +206,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
                 return;
             }
 
-            if (setStatus == ApplicationStatus.ActivationFailed)
+            if (setStatus == ApplicationStatus.ActivationError)
             {
                 this.ActivateItem(_launchOnStartup);
             }
@@ -228,7 +228,7 @@ namespace BrabeZa.Client.Windows.X3.Activation
             {
                 // With the link screen open, only an unmigrated user is moved, into token sign-in.
                 // Any other status leaves the link screen in place.
-                if (_currentState.Status == ApplicationStatus.UnmigratedUser)
+                if (_currentState.Status == ApplicationStatus.InternalError_NotActivated)
                 {
                     _signIn.SignInWithToken = true;
                     this.ActivateItem(_signIn);

@@ -171,12 +171,12 @@ namespace BrabeZa.Client.Windows.X3.Activation
                         // The installing flag is cleared before the status change and core
                         // initialisation.
                         _shell.IsInstalling = false;
-                        _shell.SM.ActivateStatusExternally(ApplicationStatus.Disconnected);
+                        _shell.SM.ActivateStatusExternally(ApplicationStatus.NotConnected);
                         _applicationCoreService.Initialize();
                     }
                     else
                     {
-                        _shell.SM.ActivateStatusExternally(ApplicationStatus.Failure);
+                        _shell.SM.ActivateStatusExternally(ApplicationStatus.InstallationError);
                     }
                 }
             }

@@ -42,7 +42,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
                 {
                     if (CanActivate())
                     {
-                        this.TryActivate();
+                        ScreenExtensions.TryActivateAsync(this);
                     }
                 });
         }
@@ -124,9 +124,9 @@ namespace BrabeZa.Client.Windows.X3.Bumps
 
             // Protection is only kept on Stealth, Lightway UDP or OpenVPN UDP; any other protocol
             // is switched to OpenVPN UDP.
-            if (preferences.Protocol != VpnProtocol.Stealth && preferences.Protocol != VpnProtocol.LightwayUdp && preferences.Protocol != VpnProtocol.OpenVpnUdp)
+            if (preferences.Protocol != VpnProtocol.Sstp && preferences.Protocol != VpnProtocol.LightwayUdp && preferences.Protocol != VpnProtocol.Udp)
             {
-                preferences.Protocol = VpnProtocol.OpenVpnUdp;
+                preferences.Protocol = VpnProtocol.Udp;
             }
 
             preferences.ThreatManagerSettings = ThreatManagerSettings;
@@ -150,7 +150,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         public void Close()
         {
             _settingsService.ShowAdvancedProtectionBump = false;
-            this.TryDeactivate(true);
+            ScreenExtensions.TryDeactivateAsync(this, true);
         }
 
         private bool CanActivate()

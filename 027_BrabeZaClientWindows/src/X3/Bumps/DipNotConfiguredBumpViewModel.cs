@@ -67,7 +67,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
             // The flag is set before deactivation so that any later status check in a new instance
             // skips the popup.
             _settingsService.DipNotConfiguredBumpShown = true;
-            this.TryDeactivate(true);
+            ScreenExtensions.TryDeactivateAsync(this, true);
 
         }
 
@@ -86,7 +86,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         private void ShowPopup()
         {
             Log.Debug("Showing popup");
-            this.TryActivate();
+            ScreenExtensions.TryActivateAsync(this);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
             preferences.EnableLightwayTurbo = true;
 
             // Turning the mode on also resets the protocol to Auto.
-            preferences.Protocol = VpnProtocol.Auto;
+            preferences.Protocol = VpnProtocol.Automatic;
 
             _preferencesService.SetPreferences(preferences);
 
@@ -42,7 +42,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         {
             // Opens the protocol tab before closing, and closing still clears the flag, so this
             // choice also stops the bump from showing again.
-            _appWindowManager.ShowOptions(Options.ConnectionTabRequest.Protocol);
+            _appWindowManager.ShowOptions((int)Options.OptionsTab.Protocol);
             Close();
         }
 
@@ -50,7 +50,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         {
             // Cleared on every exit path, so the bump is offered at most once.
             _settingsService.ShowEnableLightwayTurboBump = false;
-            this.TryDeactivate(true);
+            ScreenExtensions.TryDeactivateAsync(this, true);
             this.TryClose();
         }
 
@@ -59,6 +59,6 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         /// </summary>
         public bool CanShowEnableLightwayTurbo =>
             _preferencesService.Preferences.SplitTunneling.Mode.IsOneOf(
-                SplitTunnelingSettings.ExceptSelectedAppsOnly, SplitTunnelingSettings.Disabled);
+                SplitTunnelingSettings.internet, SplitTunnelingSettings.disabled);
     }
 }

@@ -33,13 +33,13 @@ namespace BrabeZa.Client.Windows.X3.Bumps
 
         public void Close()
         {
-            this.TryDeactivate(true);
+            ScreenExtensions.TryDeactivateAsync(this, true);
             this.TryClose();
         }
 
         public void TryShow()
         {
-            this.TryActivate();
+            ScreenExtensions.TryActivateAsync(this);
         }
     }
 }

@@ -23,11 +23,11 @@ namespace BrabeZa.Client.Windows.X3.Bumps
                 {
                     if (active)
                     {
-                        this.TryActivate();
+                        ScreenExtensions.TryActivateAsync(this);
                     }
                     else
                     {
-                        this.TryDeactivate(true);
+                        ScreenExtensions.TryDeactivateAsync(this, true);
                     }
                 }
             });

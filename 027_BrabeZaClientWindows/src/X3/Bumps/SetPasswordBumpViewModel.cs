@@ -78,7 +78,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
 
             // Connecting the VPN closes the reminder only when it is open.
             _coreService.StatusChanges
-                .Where(x => x.Status == ApplicationStatus.VpnConnected)
+                .Where(x => x.Status == ApplicationStatus.Connected)
                 .ObserveOn(syncContext.DispatcherScheduler)
                 .Subscribe(_ =>
                 {
@@ -146,8 +146,8 @@ namespace BrabeZa.Client.Windows.X3.Bumps
 
             if (show)
             {
-                var freeTrial = _subscriptionService.Subscription.Status == SubscriptionStatusType.FreeTrial;
-                var paid = _subscriptionService.Subscription.Status == SubscriptionStatusType.Payment;
+                var freeTrial = _subscriptionService.Subscription.Status == SubscriptionStatusType.FREE_TRIAL_ACTIVE;
+                var paid = _subscriptionService.Subscription.Status == SubscriptionStatusType.ACTIVE;
 
                 // Trial rule: once between day 1 and day 5 after the last logon, and once more
                 // after day 5. With logon at day 0, a check at day 3 uses the first window, one at
@@ -185,11 +185,11 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         {
             Log.Debug("Showing popup");
 
-            if (_subscriptionService.Subscription.Status == SubscriptionStatusType.Payment)
+            if (_subscriptionService.Subscription.Status == SubscriptionStatusType.ACTIVE)
             {
                 _settingsService.SetPasswordBumpLastShownTimeForPaid = _syncContext.Now;
             }
-            else if (_subscriptionService.Subscription.Status == SubscriptionStatusType.FreeTrial)
+            else if (_subscriptionService.Subscription.Status == SubscriptionStatusType.FREE_TRIAL_ACTIVE)
             {
                 // Same 5-day boundary as CanShowPopup, so the flag set matches the window that
                 // allowed the showing; LastLogonTime has a value here because the trial rule
@@ -204,12 +204,12 @@ namespace BrabeZa.Client.Windows.X3.Bumps
                 }
             }
 
-            this.TryActivate();
+            ScreenExtensions.TryActivateAsync(this);
         }
 
         public void ClosePopup()
         {
-            this.TryDeactivate(true);
+            ScreenExtensions.TryDeactivateAsync(this, true);
         }
     }
 }

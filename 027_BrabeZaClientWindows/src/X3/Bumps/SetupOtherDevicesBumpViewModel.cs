@@ -59,7 +59,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
                                                throw new ArgumentNullException(nameof(setupOtherDevicesBumpFailDialog));
 
             _coreService.StatusChanges
-                .Where(x => x.Status == ApplicationStatus.VpnDisconnected)
+                .Where(x => x.Status == ApplicationStatus.NotConnected)
                 .ObserveOn(syncContext.DispatcherScheduler)
                 .Subscribe(_ =>
                 {
@@ -77,7 +77,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
                 });
 
             _coreService.StatusChanges
-                .Where(x => x.Status == ApplicationStatus.VpnConnected)
+                .Where(x => x.Status == ApplicationStatus.Connected)
                 .ObserveOn(syncContext.DispatcherScheduler)
                 .Subscribe(_ =>
                 {
@@ -152,10 +152,10 @@ namespace BrabeZa.Client.Windows.X3.Bumps
                       $"SetupOtherDevicesBumpLastShownTime: {_settingsService.SetupOtherDevicesBumpLastShownTime}");
 
             var isExcludedPlan = subscription.PlanType == SubscriptionPlanType.Business;
-            var neverUsedPaid = subscription.Status == SubscriptionStatusType.Payment
-                                && subscription.PlanType == SubscriptionPlanType.Fs;
-            var neverUsedFreeTrial = subscription.Status == SubscriptionStatusType.FreeTrial
-                                     && subscription.SubscriptionFreeTrialType == SubscriptionFreeTrialType.SevenDays;
+            var neverUsedPaid = subscription.Status == SubscriptionStatusType.ACTIVE
+                                && subscription.PlanType == SubscriptionPlanType.Full;
+            var neverUsedFreeTrial = subscription.Status == SubscriptionStatusType.FREE_TRIAL_ACTIVE
+                                     && subscription.SubscriptionFreeTrialType == SubscriptionFreeTrialType.SINGLE_DEVICE;
             // Never shown counts as due; otherwise shown at most once every 60 days.
             var noUsedForSixty = _settingsService.SetupOtherDevicesBumpLastShownTime == null
                                || _settingsService.SetupOtherDevicesBumpLastShownTime.Value.AddDays(60) < _syncContext.Now;
@@ -173,14 +173,14 @@ namespace BrabeZa.Client.Windows.X3.Bumps
         {
             Log.Debug("Showing popup");
 
-            this.TryActivate();
+            ScreenExtensions.TryActivateAsync(this);
             // Stamped after activation; the 60-day wait starts from this showing.
             _settingsService.SetupOtherDevicesBumpLastShownTime = _syncContext.Now;
         }
 
         public void ClosePopup()
         {
-            this.TryDeactivate(true);
+            ScreenExtensions.TryDeactivateAsync(this, true);
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
         {
             // While the status is ProtocolError this reads false even if the preference is on. The
             // setter compares against the stored field, not this getter.
-            get => _isNetworkLockEnabled && !CurrentState.Status.Equals(ApplicationStatus.ProtocolError);
+            get => _isNetworkLockEnabled && !CurrentState.Status.Equals(ApplicationStatus.ConnectionSetupError);
             set
             {
                 if (value == _isNetworkLockEnabled)
@@ -176,7 +176,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
                 // instance. TakeWhile completes when the network status becomes ProxyAuthFailed,
                 // and only that completion sends the logs; errors are swallowed and send nothing.
                 _coreService.ObserveProperty(x => x.CurrentNetworkStatus).TakeWhile(x =>
-                    x != NetworkStatus.ProxyAuthFailed).Subscribe(_ => { }, _ => { }, () => _engineService.SendLogs());
+                    x != NetworkStatus.NotReady).Subscribe(_ => { }, _ => { }, () => _engineService.SendLogs());
             }
         }
 

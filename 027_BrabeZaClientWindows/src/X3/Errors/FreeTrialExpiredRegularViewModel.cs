@@ -53,7 +53,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
                     {
                         // Once the network is anything other than open Wi-Fi, the
                         // unsecured-startup flag is cleared and never set again here.
-                        if (!(x.NetworkType == NetworkType.Wifi && !x.Secured) && IsUnsecuredNetworkStartup)
+                        if (!(x.NetworkType == NetworkType.NetworkTypeWifi && !x.Secured) && IsUnsecuredNetworkStartup)
                         {
                             IsUnsecuredNetworkStartup = false;
                         }
@@ -98,8 +98,8 @@ namespace BrabeZa.Client.Windows.X3.Errors
                 case IapType.Android:
                     _browser.OpenUrl(u => u.UpgradeAndroidIapSubscription);
                     return;
-                case IapType.Ios:
-                case IapType.ExternalDb:
+                case IapType.IOs:
+                case IapType.Unknown:
                     _browser.OpenUrl(u => u.UpgradeInAppPurchaseSubscription);
                     return;
             }

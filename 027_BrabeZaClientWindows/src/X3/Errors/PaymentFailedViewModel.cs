@@ -43,7 +43,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
         /// </summary>
         public void UpdatePaymentDetails()
         {
-            if (IapType == IapType.GooglePlay)
+            if (IapType == IapType.Android)
             {
                 _browser.OpenUrl(x => x.HelpAndroidIapPaymentFailed);
             }

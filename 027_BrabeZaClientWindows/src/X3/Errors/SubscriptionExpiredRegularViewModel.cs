@@ -25,11 +25,11 @@ using BrabeZa.Client.Windows.X3.SM;
             // data still gets the web renewal page.
             switch (_subscriptionService.Subscription?.IapType)
             {
-                case IapType.GooglePlay:
+                case IapType.Android:
                     _browser.OpenUrl(u => u.OrderAndroidIap);
                     break;
 
-                case IapType.AppStore:
+                case IapType.IOs:
                     _browser.OpenUrl(u => u.OrderIOsIap);
                     break;
 

@@ -37,7 +37,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
                 return;
             }
 
-            var isActiveLicense = subscription.PlanType == Engine.Dto.SubscriptionPlanType.Active;
+            var isActiveLicense = subscription.PlanType == Engine.Dto.SubscriptionPlanType.Full;
             // Only an in-app purchase that still bills automatically is treated as a failed
             // payment; a manual or web purchase counts as a plain expiry.
             var isPaymentFailed = subscription.IsIap && subscription.AutoBill;

@@ -15,7 +15,7 @@ namespace BrabeZa.Client.Windows.X3.SetUpOtherDevices
     /// <summary>
     /// The members of SetUpOtherDevicesViewModel, as its callers use them.
     /// </summary>
-    public interface ISetUpOtherDevicesViewModel : IScreen
+    public interface ISetUpOtherDevicesViewModel : IScreen, IViewAware
     {
         string WindowTitle { get; }
         bool IsBusy { get; set; }

@@ -29,6 +29,7 @@ using BrabeZa.Common.Shared;
 using BrabeZa.Common.Shared.FeatureFlags;
 using BrabeZa.Common.Shared.Service;
 using Google.Protobuf.WellKnownTypes;
+using Enum = System.Enum;
 
 namespace BrabeZa.Client.Windows.X3.Simulation
 {
@@ -114,7 +115,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
 
         public void ResetToNotConnected()
         {
-            Simulate(ApplicationStatus.Disconnected);
+            Simulate(ApplicationStatus.NotConnected);
         }
 
         /// <summary>
@@ -282,9 +283,9 @@ namespace BrabeZa.Client.Windows.X3.Simulation
 
             // The state machine is moved first, then the hint is given the same status, so both
             // agree.
-            IoC.Get<IShell>().SM.ActivateStatusExternally(ApplicationStatus.Disconnected);
+            IoC.Get<IShell>().SM.ActivateStatusExternally(ApplicationStatus.NotConnected);
 
-            noInternetHint.CurrentStatus = ApplicationStatus.Disconnected;
+            noInternetHint.CurrentStatus = ApplicationStatus.NotConnected;
             IoC.Get<ConnectionHintsViewModel>().ActivateItem(noInternetHint);
         }
 
@@ -314,9 +315,9 @@ namespace BrabeZa.Client.Windows.X3.Simulation
             }
             else
             {
-                IoC.Get<IShell>().SM.ActivateStatusExternally(ApplicationStatus.Disconnected);
+                IoC.Get<IShell>().SM.ActivateStatusExternally(ApplicationStatus.NotConnected);
 
-                noInternetHint.CurrentStatus = ApplicationStatus.Disconnected;
+                noInternetHint.CurrentStatus = ApplicationStatus.NotConnected;
                 IoC.Get<ConnectionHintsViewModel>().DeactivateItem(noInternetHint, true);
             }
         }
@@ -332,7 +333,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
         {
             var captivePortalHint = IoC.Get<CaptivePortalHintViewModel>();
 
-            captivePortalHint.CurrentStatus = ApplicationStatus.Disconnected;
+            captivePortalHint.CurrentStatus = ApplicationStatus.NotConnected;
             IoC.Get<ConnectionHintsViewModel>().ActivateItem(captivePortalHint);
         }
 
@@ -344,7 +345,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
 
             var captivePortalHint = IoC.Get<NoInternetHintViewModel>();
 
-            captivePortalHint.CurrentStatus = ApplicationStatus.CheckForCaptivePortal;
+            captivePortalHint.CurrentStatus = ApplicationStatus.NetworkError;
             IoC.Get<ConnectionHintsViewModel>().ActivateItem(captivePortalHint);
         }
 
@@ -527,7 +528,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
             else
             {
                 IoC.Get<VpnViewModel>().CurrentState =
-                    new StateStub(ApplicationStatus.Disconnected, ServiceStateChangeReason.Unknown);
+                    new StateStub(ApplicationStatus.NotConnected, ServiceStateChangeReason.Unknown);
             }
 
             _isDisabled = !_isDisabled;
@@ -645,7 +646,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
             {
                 IsLastAutoBillFailure = IsPaymentFailed,
                 AutoBill = IsAutoBill,
-                IapType = IsInAppPurchase ? IapType.Native : IapType.NotSet,
+                IapType = IsInAppPurchase ? IapType.None : IapType.Unknown,
             };
             // Applied once to the current value, then again to each value the service publishes
             // afterwards, so a refresh from the backend does not wipe the simulated billing state.

@@ -16,6 +16,7 @@ using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
 using Location = BrabeZa.Client.Engine.Services.Location;
+using DipLocation = BrabeZa.Client.Engine.Services.DipLocation;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages;
 using BrabeZa.Client.Windows.LocationPicker;
@@ -122,7 +123,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
             _context.HandlePropertyChange(x => x.CurrentState, s =>
             {
                 ApplyLocationChanges();
-                if (s.Status == ApplicationStatus.Disconnected)
+                if (s.Status == ApplicationStatus.NotConnected)
                     _locationsService.UpdateSmartLocation();
             });
 
@@ -141,14 +142,14 @@ namespace BrabeZa.Client.Windows.X3.VPN
         private void UpdateConnectionDetails(ConnectionStateReply connectionStateReply)
         {
             // Turbo is shown only when connected with Lightway Turbo enabled, the protocol is Auto
-            // or ProtoUdp, the adapter is PresentationLayer, and the LightwayTurbo feature is
+            // or Udp, the adapter is Pkf, and the LightwayTurbo feature is
             // present. A state that fails any check clears it.
             IsTurbo =
-                connectionStateReply.State.Status == ConnectionState.Types.Status.Connected &&
+                connectionStateReply.State.Status == BrabeZa.AppService.Grpc.ConnectionState.Types.Status.Connected &&
                 _preferencesService.Preferences.EnableLightwayTurbo &&
-                _preferencesService.Preferences.Protocol.IsOneOf(VpnProtocol.Auto, VpnProtocol.ProtoUdp) &&
+                _preferencesService.Preferences.Protocol.IsOneOf(VpnProtocol.Automatic, VpnProtocol.Udp) &&
                 connectionStateReply.State.Adapter ==
-                Adapter.PresentationLayer && _featureProvider.HasFeature(Features.LightwayTurbo);
+                Adapter.Pkf && _featureProvider.HasFeature(Features.LightwayTurbo);
         }
 
         protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
@@ -174,7 +175,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
         private void ActivateCurrentState()
         {
-            NotifyOfPropertyChange(nameof(CanSelectLocation), nameof(CanSelectQuickLocation));
+            this.NotifyOfPropertyChange(nameof(CanSelectLocation), nameof(CanSelectQuickLocation));
             // Make sure we show the correct location even if user reconnects to the same.
             ApplyLocationChanges();
         }
@@ -213,7 +214,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
         {
             // During a speed test the main button cancels the test instead of running a connection
             // transition.
-            if (CurrentState?.Status == ApplicationStatus.SpeedTest)
+            if (CurrentState?.Status == ApplicationStatus.SpeedTesting)
             {
                 Log.Debug($"Executing speedtest from current state {CurrentState?.Status}");
                 _eventAggregator.PublishOnUIThread(new SpeedTestCancelRequestedEvent());
@@ -233,7 +234,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
         }
 
         public bool CanSelectLocation =>
-            CurrentState?.Status.IsOneOf(ApplicationStatus.Disconnected, ApplicationStatus.Connected) ?? false;
+            CurrentState?.Status.IsOneOf(ApplicationStatus.NotConnected, ApplicationStatus.Connected) ?? false;
 
         public void SelectLocation()
         {
@@ -295,7 +296,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
             // updates the selected location.
             switch (CurrentState.Status)
             {
-                case ApplicationStatus.Disconnected:
+                case ApplicationStatus.NotConnected:
                     SetContextLocation(message);
                     if (message.MustConnect && ValidateLocationAndProtocol())
                         ExecuteDefaultTransition();
@@ -326,13 +327,13 @@ namespace BrabeZa.Client.Windows.X3.VPN
         {
             // A DipLocation accepts only Auto, ProtoUdp and Imitation. Any other protocol blocks
             // the connect, whether the user opens the protocol options or cancels.
-            var invalidProtocols = _preferencesService.Preferences.Protocol != VpnProtocol.Auto &&
-                                   _preferencesService.Preferences.Protocol != VpnProtocol.ProtoUdp &&
-                                   _preferencesService.Preferences.Protocol != VpnProtocol.Imitation;
+            var invalidProtocols = _preferencesService.Preferences.Protocol != VpnProtocol.Automatic &&
+                                   _preferencesService.Preferences.Protocol != VpnProtocol.Udp &&
+                                   _preferencesService.Preferences.Protocol != VpnProtocol.Tcp;
             if (_context.Location is DipLocation && invalidProtocols)
             {
                 if (ShowDipProtocolWarningDialog())
-                    _appWindowManager.ShowOptions(OptionsType.Protocols);
+                    _appWindowManager.ShowOptions((int)Options.OptionsTab.Protocol);
 
                 return false;
             }
@@ -458,7 +459,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
             // None or Checking means no usable network yet.
             var isWaitingForNetwork = _coreService.ObserveProperty(x => x.CurrentNetworkStatus)
-                .Select(x => x.IsOneOf(NetworkStatus.None, NetworkStatus.Checking))
+                .Select(x => x.IsOneOf(NetworkStatus.None, NetworkStatus.NotSure))
                 .DistinctUntilChanged();
 
             // While Connecting, this emits Quick at once and switches to Slow only after
@@ -495,7 +496,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
             Log.Debug("Updating state: " + new {progress, status = status.ToString(), isWaitingForNetwork, protocolMode = protocolMode.ToString(), speedTestProgress}.ToJson());
             switch (status)
             {
-                case ApplicationStatus.Disconnected:
+                case ApplicationStatus.NotConnected:
                     Status = status;
                     ProgressData = ProgressData.NotStarted;
                     CanExecute = true;
@@ -517,7 +518,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
                     CanExecute = true;
                     break;
 
-                case ApplicationStatus.Registered:
+                case ApplicationStatus.Activated:
                     // Status and progress are updated only outside Quick mode, otherwise the
                     // previous values remain. The button is disabled in either case.
                     if (protocolMode != ProtocolMode.Quick)
@@ -531,7 +532,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
                 // Progress comes from the latest speed-test event, and cancel is offered only when
                 // that event allows it.
-                case ApplicationStatus.SpeedTest:
+                case ApplicationStatus.SpeedTesting:
                     Status = status;
                     ProgressData = new ProgressData(new AnimatedProgress(speedTestProgress.Progress, AnimatedProgressMode.Normal));
                     CanExecute = speedTestProgress.CanCancel;

@@ -31,6 +31,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
     public interface IMoreMenuViewModel : IScreen, IHandle<SetupOtherDevicesBumpVisibilityChangedEvent>
     {
         ApplicationStatus CurrentStatus { get; }
+        IState<ApplicationStatus, StatusParams> CurrentState { get; set; }
         bool SetUpOtherDevicesNewCanBeShown { get; set; }
         bool CanSetUpOtherDevices { get; set; }
         bool CanReferFriend { get; set; }

@@ -62,9 +62,9 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 .Where(x => x != null)
                 .Subscribe(x =>
                 {
-                    var isFreeSubscription = x.PlanType == SubscriptionPlanType.Free;
-                    var isPayingSubscription = x.Status == SubscriptionStatusType.Active && x.PlanType == SubscriptionPlanType.Paid;
-                    var isActiveTrial = x.Status == SubscriptionStatusType.Trial && x.SubscriptionFreeTrialType == SubscriptionFreeTrialType.Rollover;
+                    var isFreeSubscription = x.PlanType == SubscriptionPlanType.None;
+                    var isPayingSubscription = x.Status == SubscriptionStatusType.ACTIVE && x.PlanType == SubscriptionPlanType.Full;
+                    var isActiveTrial = x.Status == SubscriptionStatusType.FREE_TRIAL_ACTIVE && x.SubscriptionFreeTrialType == SubscriptionFreeTrialType.MULTI_DEVICE;
                     // In-app purchase counts on its own, but the free-plan check on the next line
                     // still vetoes it.
                     var isSetupOtherDevicesAvailable = isPayingSubscription || isActiveTrial || x.IsIap;
@@ -73,7 +73,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
                     // of any other type gives false unless it is an in-app purchase.
                     CanSetUpOtherDevices = !isFreeSubscription && isSetupOtherDevicesAvailable;
                     // Only an active paid plan qualifies, and never one bought in-app.
-                    CanReferFriend = x.Status == SubscriptionStatusType.Active && x.PlanType == SubscriptionPlanType.Paid && !x.IsIap;
+                    CanReferFriend = x.Status == SubscriptionStatusType.ACTIVE && x.PlanType == SubscriptionPlanType.Full && !x.IsIap;
                 });
 
             // The filter reads the saved flag on every status change, so only the first Connected
@@ -130,9 +130,10 @@ namespace BrabeZa.Client.Windows.X3.VPN
             set { this.SetProperty(ref _canReferFriend, value); }
         }
 
-        public bool CanShowSpeedTest => CurrentStatus == ApplicationStatus.Disconnected;
-        public bool CanShowDedicatedIp => _featureProvider.HasFeature(Features.DedicatedIP) && _featureProvider.HasFeature(Features.DipAppEntry);
+        public bool CanShowSpeedTest => CurrentStatus == ApplicationStatus.NotConnected;
+        public bool CanShowDedicatedIp => _featureProvider.HasFeature(Features.DedicatedIp) && _featureProvider.HasFeature(Features.DipAppEntry);
 
+        public bool IsIdentityDefenderEnabled => _identityDefenderFeatures.Any(_featureProvider.HasFeature);
         public bool IsIdAlertsEnabled => _featureProvider.HasFeature(Features.IdAlerts);
         public bool IsIdTheftInsuranceEnabled => _featureProvider.HasFeature(Features.IdTheftInsurance);
         public bool IsDataRemovalEnabled => _featureProvider.HasFeature(Features.DataRemoval);
@@ -184,7 +185,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
         /// Locations can be picked only in the two settled states, not while a connection is
         /// changing.
         /// </summary>
-        public bool CanSelectLocation => CurrentStatus.IsOneOf(ApplicationStatus.Disconnected, ApplicationStatus.Connected);
+        public bool CanSelectLocation => CurrentStatus.IsOneOf(ApplicationStatus.NotConnected, ApplicationStatus.Connected);
 
         /// <summary>
         /// All four must hold. The marker appears once the plan allows device setup and a
@@ -235,7 +236,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 }
             }
 
-            NotifyIfPropertyIsDependentFromFeatures(() => CanShowDedicatedIp, new[] { Features.DedicatedIP, Features.DipAppEntry });
+            NotifyIfPropertyIsDependentFromFeatures(() => CanShowDedicatedIp, new[] { Features.DedicatedIp, Features.DipAppEntry });
             NotifyIfPropertyIsDependentFromFeatures(() => IsLiveChatEnabled, new[] { Features.LiveChat });
             // The identity-protection entry depends on any of the four features in the shared
             // array.

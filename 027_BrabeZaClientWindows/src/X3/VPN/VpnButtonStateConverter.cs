@@ -17,8 +17,8 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 {
                     // Any transitional status, whether up or down, shares the "InProgress" look.
                     case ApplicationStatus.Connecting:
-                    case ApplicationStatus.Interrupted:
-                    case ApplicationStatus.Reestablishing:
+                    case ApplicationStatus.Loading:
+                    case ApplicationStatus.Reconnecting:
                     case ApplicationStatus.Disconnecting:
                         return "InProgress";
                     case ApplicationStatus.Connected:

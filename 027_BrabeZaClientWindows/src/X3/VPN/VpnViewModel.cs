@@ -200,7 +200,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
             // Hints should be displayed *after* the protocol has been fixed and the initial auto-connect has happened
             // Otherwise, we might show first-connection hints when we're close to connecting
-            Observable.FromEventPattern<ActivationEventArgs>(h => Activated += h, h => Activated -= h)
+            this.ObserveActivated()
                 .CombineLatest(this.ObserveProperty(x => x.IsInitialised).WhereTrue(), (_, __) => Unit.Default)
                 .FirstAsync()
                 .Subscribe(
@@ -213,7 +213,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
                         Log.Info("First activation detected after upgrade");
                         // Subscribed before ActivateItem so the deactivation is observed even if
                         // it happens straight away.
-                        Observable.FromEventPattern<DeactivationEventArgs>(h => PostUpgradeSetup.Deactivated += h, h => PostUpgradeSetup.Deactivated -= h)
+                        PostUpgradeSetup.ObserveDeactivated()
                             .FirstAsync()
                             .Subscribe(_ =>
                             {
@@ -357,7 +357,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
             // Changes the shared preferences object in place, then saves it through
             // SetPreferences.
-            _preferencesService.Preferences.Protocol = VpnProtocol.Auto;
+            _preferencesService.Preferences.Protocol = VpnProtocol.Automatic;
             _preferencesService.SetPreferences(_preferencesService.Preferences);
         }
 
@@ -376,7 +376,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
             // Uses this screen's current state; before any state is set this compares the default
             // status.
-            if (CurrentStatus != ApplicationStatus.Disconnected)
+            if (CurrentStatus != ApplicationStatus.NotConnected)
             {
                 Log.Info("Skipping autoconnect: already connected or connecting");
                 return;
@@ -388,9 +388,9 @@ namespace BrabeZa.Client.Windows.X3.VPN
 
                 _vpnService.Connect(
                     _locationsService.RecentLocations.FirstOrDefault(),
-                    shouldDisconnectIfConnected: false,
-                    keepExistingProtocol: false,
-                    autoConnect: true);
+                    changeLocation: false,
+                    recommendedOnly: false,
+                    auto: true);
             }
         }
 

@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.Options.Account.Hints
     /// <summary>
     /// The members of FreeTrialExpiringHintViewModel, as its callers use them.
     /// </summary>
-    public interface IFreeTrialExpiringHintViewModel : IScreen
+    public interface IFreeTrialExpiringHintViewModel : IExpiringHintViewModel
     {
         ExpirationTimeSlot TimeSlot { get; set; }
         int TimeValue { get; set; }

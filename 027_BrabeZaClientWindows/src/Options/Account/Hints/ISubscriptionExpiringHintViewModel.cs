@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.Options.Account.Hints
     /// <summary>
     /// The members of SubscriptionExpiringHintViewModel, as its callers use them.
     /// </summary>
-    public interface ISubscriptionExpiringHintViewModel : IScreen
+    public interface ISubscriptionExpiringHintViewModel : IExpiringHintViewModel
     {
         ExpirationTimeSlot TimeSlot { get; set; }
         int TimeValue { get; set; }

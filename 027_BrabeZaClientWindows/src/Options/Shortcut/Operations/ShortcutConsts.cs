@@ -6,7 +6,7 @@ namespace BrabeZa.Client.Windows.Options.Shortcut.Operations
     {
         private const string _predefinedFavIconResourcePath = @"pack://application:,,,/BrabeZa.Client.Windows;component/Resources/Shortcuts/{0}";
         public string PredefinedFavIconResourcePath => _predefinedFavIconResourcePath;
-        public string ShortcutImageFolderSubPath => _defaultShortcutLocation.Subfolder;
+        public string ShortcutImageFolderSubPath => _defaultShortcutLocation.Folder;
         public DiskLocation DefaultShortcutLocation => _defaultShortcutLocation;
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
             this.NotifyOfPropertyChange("IsInProgress");
 
             // A missing state counts as NotCreated with no reason.
-            var status = CurrentState?.Status ?? ApplicationStatus.NotCreated;
+            var status = CurrentState?.Status ?? ApplicationStatus.Unknown;
             var reason = CurrentState?.StatusParams?.Reason ?? ServiceStateChangeReason.Unknown;
 
             SetSlowProgress(status);
@@ -97,7 +97,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
 
             // Errors are shown only while this screen is active, so state changes in the
             // background raise no dialogs.
-            if (IsActive && status.IsOneOf(ApplicationStatus.FreeTrial, ApplicationStatus.FreeTrialExpired))
+            if (IsActive && status.IsOneOf(ApplicationStatus.ActivationError, ApplicationStatus.FreeTrialExpired))
             {
                 ShowError(status, reason);
             }

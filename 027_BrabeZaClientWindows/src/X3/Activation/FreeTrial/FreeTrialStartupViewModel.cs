@@ -43,7 +43,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial
                     {
                         // Only an open (unsecured) WiFi network keeps the flag; any other network
                         // type, or a secured WiFi, clears it.
-                        if (!(x.NetworkType == NetworkType.WiFi && !x.Secured))
+                        if (!(x.NetworkType == NetworkType.NetworkTypeWifi && !x.Secured))
                         {
                             // The check avoids raising a change notification when the flag is
                             // already false.

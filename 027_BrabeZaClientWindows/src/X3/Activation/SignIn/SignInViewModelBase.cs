@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using System;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Managers;

@@ -99,8 +99,8 @@ public class SignInLinkPoller : ISignInLinkPoller
                         // response, are reported as Unknown.
                         var err = response?.Error switch
                         {
-                            SignInWithWebTokenError.AppNotReady => ServiceStateChangeReason.SignInViaLinkAppNotReady,
-                            SignInWithWebTokenError.InvalidToken => ServiceStateChangeReason.SignInViaLinkInvalidToken,
+                            SignInWithWebTokenError.AppNotReady => ServiceStateChangeReason.AccountManagerInitializing,
+                            SignInWithWebTokenError.InvalidToken => ServiceStateChangeReason.SignInTokenExpired,
                             _ => ServiceStateChangeReason.Unknown
                         };
 

@@ -89,7 +89,7 @@ public class SignInLinkViewModel : SignInViewModelBase, ISignInLinkViewModel, IS
         // the email entry state.
         _applicationCoreService
             .ObserveProperty(x => x.CurrentStatus)
-            .Where(x => IsActive && x.IsOneOf(ApplicationStatus.Offline_Disabled, ApplicationStatus.KillSwitchOn))
+            .Where(x => IsActive && x.IsOneOf(ApplicationStatus.NetworkError_NotActivated, ApplicationStatus.NetworkError))
             .ObserveOn(_syncContext.DispatcherScheduler)
             .Subscribe(x => UIState = SignInLinkUIState.Initial);
     }
@@ -183,7 +183,7 @@ public class SignInLinkViewModel : SignInViewModelBase, ISignInLinkViewModel, IS
         }
         else if (IsValidToken(token))
         {
-            UIState = isReSend ? SignInLinkUIState.ReSendSent : SignInLinkUIState.SendSent;
+            UIState = isReSend ? SignInLinkUIState.ResendSuccess : SignInLinkUIState.SendSuccess;
             _signInLinkPoller.StartPolling(token.Value);
         }
         else
@@ -239,12 +239,12 @@ public class SignInLinkViewModel : SignInViewModelBase, ISignInLinkViewModel, IS
             // Any poller error sends the screen back to email entry before the dialog is shown.
             UIState = SignInLinkUIState.Initial;
 
-            if (message.Reason == ServiceStateChangeReason.SignInViaLinkInvalidToken)
+            if (message.Reason == ServiceStateChangeReason.SignInTokenExpired)
             {
                 _signInLinkTryAgain.IsContactUsVisible = true;
                 _dialogService.ShowGenericDialog<ISignInLinkTryAgainViewModel>(_signInLinkTryAgain);
             }
-            else if (message.Reason == ServiceStateChangeReason.SignInViaLinkAppNotReady)
+            else if (message.Reason == ServiceStateChangeReason.AccountManagerInitializing)
             {
                 _signInLinkTryAgain.IsContactUsVisible = true;
                 _dialogService.ShowGenericDialog<ISignInLinkTryAgainViewModel>(_signInLinkTryAgain);
@@ -279,24 +279,24 @@ public class SignInLinkViewModel : SignInViewModelBase, ISignInLinkViewModel, IS
 
     private void ShowErrorDialog(SendSignInLinkResponse response)
     {
-        if (response != null && response.ErrorState == EmailSignInError.Business)
+        if (response != null && response.ErrorState == EmailSignInError.BusinessUser)
         {
             _dialogService.ShowGenericDialog<ISignInLinkBusinessUserDialogViewModel>(_signInLinkBusinessUserDialog);
             // Business accounts and users who cannot sign in by link are moved to the key screen
             // after the dialog closes.
             SwitchToSignInWithKey();
         }
-        else if (response != null && response.ErrorState == EmailSignInError.SendMethodFailed)
+        else if (response != null && response.ErrorState == EmailSignInError.NetworkError)
         {
             _signInLinkCheckConnectionDialog.IsContactUsVisible = false;
             _dialogService.ShowGenericDialog<ISignInLinkCheckConnectionDialogViewModel>(_signInLinkCheckConnectionDialog);
         }
-        else if (response != null && response.ErrorState == EmailSignInError.NonSignInUser)
+        else if (response != null && response.ErrorState == EmailSignInError.Unknown)
         {
             _dialogService.ShowGenericDialog<ISignInLinkUseActivationCodeDialogViewModel>(_signInLinkUseActivationCodeDialog);
             SwitchToSignInWithKey();
         }
-        else if (response != null && response.ErrorState == EmailSignInError.InvalidEmailAddress)
+        else if (response != null && response.ErrorState == EmailSignInError.InvalidEmail)
             IsEmailValid = false;
         else
         {

@@ -9,8 +9,8 @@ namespace BrabeZa.Client.Windows.X3.Activation.Welcome
     {
         private readonly IUserWebBrowser _browser;
 
-        public SetUpVpnViewModel(ITAPInstaller tapInstaller, IEngineInstaller engineInstaller, ISplitTunnelInstaller splitTunnelInstaller, IApplicationCoreService applicationCoreService, IShell shell, IUserWebBrowser browser)
-            : base(tapInstaller, engineInstaller, splitTunnelInstaller, applicationCoreService, shell)
+        public SetUpVpnViewModel(IWinTunInstaller winTunInstaller, ITAPInstaller tapInstaller, IDcoInstaller dcoInstaller, ISplitTunnelInstaller splitTunnelInstaller, IApplicationCoreService applicationCoreService, IShell shell, IUserWebBrowser browser, Managers.Settings.ISettingsService settingsService, Managers.IInstallerService installerService, Common.Shared.BuildConfig.IBuildConfigurationHelper buildConfigurationHelper)
+            : base(winTunInstaller, tapInstaller, dcoInstaller, splitTunnelInstaller, applicationCoreService, shell, installerService, settingsService, buildConfigurationHelper)
         {
             _browser = browser;
         }

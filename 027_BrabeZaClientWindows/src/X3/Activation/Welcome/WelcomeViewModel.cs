@@ -33,7 +33,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.Welcome
             {
                 if ( value >= 0 )
                 {
-                    ActivateItem ( Items[value] );
+                    this.ActivateItem ( Items[value] );
                 }
             }
         }
@@ -53,7 +53,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.Welcome
         protected override async System.Threading.Tasks.Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
             await base.OnActivateAsync(cancellationToken);
-            ActivateItem ( Items[0] );
+            this.ActivateItem ( Items[0] );
         }
 
         public override async System.Threading.Tasks.Task ActivateItemAsync(IScreen item, System.Threading.CancellationToken cancellationToken = default)

@@ -35,7 +35,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.BugReport
         public string FilePath
         {
             get { return _filePath; }
-            set { SetProperty(ref _filePath, value); }
+            set { Set(ref _filePath, value); }
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             // colon is returned whole.
             dip.SubscriptionCode = dipInformation.SubscriptionId.Split(':').Last();
             dip.Status = dipInformation.DipSubscriptionStatus;
-            dip.DipLocation = dipLocation;
+            dip.DipLocation = dipLocation == null ? null : ToDipLocation(dipLocation);
             dip.AccessCode = dipInformation.AccessCode;
             // UnlockedLicense stays null until the subscription is unlocked, so Address is null
             // for a locked subscription.
@@ -133,7 +133,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             return await client.SetUpDipLocationAsync(new SetUpDipLocationRequest
             {
                 DipSubscriptionId = dipSubscriptionId,
-                LocationId = location.Id,
+                LocationId = uint.Parse(location.Id),
                 AccessCode = accessCode
             }, null, null, cancellationToken);
         }
@@ -143,15 +143,20 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             var response = await _clientFactory.GetClient().GetDipLocationsAsync(new Empty());
             // The sequence is lazy, so the name lookups run when the caller enumerates it and run
             // again on each enumeration.
-            return response.Locations.Select(x => new DipLocation()
+            return response.Locations.Select(ToDipLocation);
+        }
+
+        private DipLocation ToDipLocation(global::BrabeZa.AppService.Grpc.DipLocation x)
+        {
+            return new DipLocation()
             {
                 Id = x.Location.Id.ToString(),
                 Name = _locationLanguageService.GetLocationName(x.Location.Name),
                 LocalizedName = _locationLanguageService.GetLocationName(x.Location.Name),
                 Flag = x.Location.IconPath,
-                LocationType = LocationType.Regular,
+                LocationType = LocationType.Cluster,
                 Ip = x.Ip,
-            });
+            };
         }
 
         public async Task<UnlockDipReply> Unlock(string dipSubscriptionId, string accessCode)

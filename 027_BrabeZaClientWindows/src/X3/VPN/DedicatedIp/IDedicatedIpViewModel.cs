@@ -21,7 +21,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
     /// <summary>
     /// The members of DedicatedIpViewModel, as its callers use them.
     /// </summary>
-    public interface IDedicatedIpViewModel : IScreen
+    public interface IDedicatedIpViewModel : IScreen, IViewAware
     {
         DedicatedIpInfo Info { get; }
         bool Loaded { get; }

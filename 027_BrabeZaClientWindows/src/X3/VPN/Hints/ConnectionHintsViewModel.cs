@@ -17,8 +17,9 @@ using BrabeZa.Utils;
 
 namespace BrabeZa.Client.Windows.X3.VPN.Hints
 {
-    public interface IConnectionHintsViewModel
+    public interface IConnectionHintsViewModel : System.ComponentModel.INotifyPropertyChanged
     {
+        IScreen ActiveItem { get; }
         bool DisconnectRequested { get; set; }
         bool CancelAnimation { get; set; }
     }
@@ -78,7 +79,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
             // must stop hiding hints.
             _context
                 .ObserveProperty(x => x.CurrentStatus)
-                .Where(x => x == ApplicationStatus.CheckingNetwork || x == ApplicationStatus.Reconnecting)
+                .Where(x => x == ApplicationStatus.NetworkError || x == ApplicationStatus.Reconnecting)
                 .Subscribe(x =>
                 {
                     DisconnectRequested = false;
@@ -99,7 +100,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
             var ether = _preferencesService
                 .ObserveProperty(x => x.Preferences)
                 .Where(x => x != null)
-                .Select(x => x.Protocol == VpnProtocol.Ether || x.Protocol == VpnProtocol.EtherAES)
+                .Select(x => x.Protocol == VpnProtocol.LightwayUdp || x.Protocol == VpnProtocol.LightwayTcp)
                 .DistinctUntilChanged();
 
             // Switch drops the pending timer whenever connecting or the protocol flag changes, so
@@ -156,8 +157,8 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
 
             _preferencesService.ObserveProperty(x => x.Preferences).Subscribe(prefs =>
             {
-                // The flag is set only for the AllowLan level; null preferences leave it false.
-                _reconnectingHint.IsNetworkLockOn = prefs?.TrafficGuardLevel == TrafficGuardLevel.AllowLan;
+                // The flag is set only for level 1 (network lock on); null preferences leave it false.
+                _reconnectingHint.IsNetworkLockOn = prefs?.TrafficGuardLevel == 1;
             });
         }
 
@@ -177,10 +178,10 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
             _captivePortalHint.CurrentStatus = _noInternetHint.CurrentStatus = state.AppStatus;
             switch (state.AppStatus)
             {
-                case ApplicationStatus.NetworkLocked:
+                case ApplicationStatus.ConnectionSetupError:
                     switch (state.NetworkStatus)
                     {
-                        case NetworkStatus.NoNetwork:
+                        case NetworkStatus.NoInternet:
                             return _noInternetHint;
                         case NetworkStatus.CaptivePortal:
                             return _captivePortalHint;
@@ -188,20 +189,20 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
                             return null;
                     }
 
-                case ApplicationStatus.CheckingNetwork:
+                case ApplicationStatus.NetworkError:
                     switch (state.NetworkStatus)
                     {
-                        case NetworkStatus.Online:
-                        case NetworkStatus.Limited:
+                        case NetworkStatus.HasInternet:
+                        case NetworkStatus.NotReady:
                             return null;
-                        case NetworkStatus.Unknown:
+                        case NetworkStatus.None:
                             // An Unknown result keeps a captive portal hint that is already
                             // showing instead of flickering it off while the network is probed
                             // again.
                             return _captivePortalHint.IsActive ? _captivePortalHint : null;
                         case NetworkStatus.CaptivePortal:
                             return _captivePortalHint;
-                        case NetworkStatus.NoNetwork:
+                        case NetworkStatus.NoInternet:
                             return _noInternetHint;
                         default:
                             // Any other network status during checking is treated as impossible
@@ -212,21 +213,21 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
                 case ApplicationStatus.Reconnecting:
                     switch (state.NetworkStatus)
                     {
-                        case NetworkStatus.Online:
-                        case NetworkStatus.Limited:
+                        case NetworkStatus.HasInternet:
+                        case NetworkStatus.NotReady:
                             // Suppressed when the user asked to disconnect or a slow connect is
                             // already expected.
                             return state.DisconnectRequested || state.SlowConnectingExpected ? null :
                                 _reconnectingHint;
 
-                        case NetworkStatus.Unknown:
+                        case NetworkStatus.None:
                             return _captivePortalHint.IsActive ? (IScreen)_captivePortalHint :
                                 state.DisconnectRequested || state.SlowConnectingExpected ? null :
                                 _reconnectingHint;
 
                         case NetworkStatus.CaptivePortal:
                             return _captivePortalHint;
-                        case NetworkStatus.NoNetwork:
+                        case NetworkStatus.NoInternet:
                             return _noInternetHint;
                         default:
                             return null;
@@ -251,8 +252,8 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
         private bool IsConnecting(ConnectionHintState state)
         {
             return !state.DisconnectRequested &&
-                state.AppStatus == ApplicationStatus.CheckingNetwork &&
-                !state.NetworkStatus.IsOneOf(NetworkStatus.NoNetwork, NetworkStatus.CaptivePortal);
+                state.AppStatus == ApplicationStatus.NetworkError &&
+                !state.NetworkStatus.IsOneOf(NetworkStatus.NoInternet, NetworkStatus.CaptivePortal);
         }
 
         /// <summary>
@@ -312,10 +313,9 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
         {
             return Observable
                 .Merge(
-                    Observable.FromEventPattern<ActivationEventArgs>(x => screen.Activated += x, x => screen.Activated -= x)
+                    screen.ObserveActivated()
                         .Select(x => true),
-                    Observable.FromEventPattern<DeactivationEventArgs>(x => screen.Deactivated += x,
-                        x => screen.Deactivated -= x).Select(x => false))
+                    screen.ObserveDeactivated().Select(x => false))
                 .Select(x => (screen, x));
         }
 

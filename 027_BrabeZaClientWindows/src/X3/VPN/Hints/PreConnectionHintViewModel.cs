@@ -23,7 +23,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Hints
             _settingsService = settingsService;
             // Any null state counts as Error, so the hint never sees a null status.
             context.ObserveProperty(x => x.CurrentState)
-                .Select(state => state?.Status ?? ApplicationStatus.Error)
+                .Select(state => state?.Status ?? ApplicationStatus.InternalError)
                 .Subscribe(OnApplicationStatusChange);
         }
 

@@ -13,6 +13,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Locations
         private bool _isDefault;
         private bool _isDip;
         private string _ip;
+        private bool _isFavorite;
 
         /// <summary>
         /// IsDip and Ip are set only when the location is a DipLocation; otherwise they stay false
@@ -27,6 +28,23 @@ namespace BrabeZa.Client.Windows.X3.VPN.Locations
                 Ip = dipLocation.Ip;
                 IsDip = true;
             }
+        }
+
+        /// <summary>
+        /// The location picker's node for a location: the default flag comes from the location
+        /// itself, and the favourite flag is kept current by the picker through SetIsFavorite.
+        /// </summary>
+        public LocationViewModel(Location location, IEventAggregator eventAggregator, ILocationsService locationsService, IAppContext appContext)
+            : this(location, location.IsDefault)
+        {
+            _isFavorite = location.IsFavorite;
+        }
+
+        public bool IsFavorite => _isFavorite;
+
+        public void SetIsFavorite(bool isFavorite)
+        {
+            this.SetProperty(ref _isFavorite, isFavorite, nameof(IsFavorite));
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
     {
         Days,
         Hours,
-        Hour
+        Hour,
+        Undefined
     }
 }

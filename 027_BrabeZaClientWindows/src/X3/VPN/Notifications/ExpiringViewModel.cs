@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
     /// <summary>
     /// Notice for a subscription that will expire soon; IsWarning depends on both properties below.
     /// </summary>
-    public class ExpiringViewModel : Screen
+    public class ExpiringViewModel : Screen, IExpiringViewModel
     {
         private int _expirationTime;
         public int ExpirationTime
@@ -15,14 +15,14 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
             get { return _expirationTime; }
             // IsWarning is raised here because it is computed from this value and has no setter of
             // its own.
-            set { if (SetProperty(ref _expirationTime, value)) NotifyOfPropertyChange(nameof(IsWarning)); }
+            set { if (Set(ref _expirationTime, value)) NotifyOfPropertyChange(nameof(IsWarning)); }
         }
         
         private ExpirationTimeSlot _expirationTimeSlot;
         public ExpirationTimeSlot ExpirationTimeSlot
         {
             get { return _expirationTimeSlot; }
-            set { if (SetProperty(ref _expirationTimeSlot, value)) NotifyOfPropertyChange(nameof(IsWarning)); }
+            set { if (Set(ref _expirationTimeSlot, value)) NotifyOfPropertyChange(nameof(IsWarning)); }
         }
 
         public bool IsWarning

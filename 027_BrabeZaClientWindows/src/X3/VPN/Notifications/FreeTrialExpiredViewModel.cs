@@ -42,8 +42,8 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
                 case IapType.Android:
                     _browser.OpenUrl(x => x.AndroidIapTerms);
                     break;
-                case IapType.Ios:
-                case IapType.Amazon:
+                case IapType.IOs:
+                case IapType.Unknown:
                     _browser.OpenUrl(x => x.UpgradeSubscription);
                     break;
                 case IapType.None:

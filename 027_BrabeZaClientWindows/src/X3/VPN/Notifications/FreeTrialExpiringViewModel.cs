@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.Managers.Urls;
@@ -44,8 +45,8 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
                 case IapType.Android:
                     _browser.OpenUrl(x => x.AndroidIapTerms);
                     break;
-                case IapType.Ios:
-                case IapType.Amazon:
+                case IapType.IOs:
+                case IapType.Unknown:
                     // This page differs from the one FreeTrialExpiredViewModel opens for the same
                     // stores.
                     _browser.OpenUrl(x => x.UpgradeInAppPurchaseSubscription);

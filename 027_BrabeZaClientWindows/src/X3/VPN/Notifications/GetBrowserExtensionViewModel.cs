@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.Managers.Urls;
@@ -6,7 +7,7 @@ using BrabeZa.Client.Windows.X3.Shared;
 
 namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 {
-    public interface IGetBrowserExtensionViewModel
+    public interface IGetBrowserExtensionViewModel : Caliburn.Micro.IScreen
     {
     }
 

@@ -11,7 +11,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
     /// <summary>
     /// The members of FreeTrialExpiringViewModel, as its callers use them.
     /// </summary>
-    public interface IFreeTrialExpiringViewModel : IScreen
+    public interface IFreeTrialExpiringViewModel : IExpiringViewModel
     {
         void UpgradeFreeTrial();
     }

@@ -8,7 +8,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
     /// <summary>
     /// The members of SubscriptionExpiringViewModel, as its callers use them.
     /// </summary>
-    public interface ISubscriptionExpiringViewModel : IScreen
+    public interface ISubscriptionExpiringViewModel : IExpiringViewModel
     {
         void Renew();
     }

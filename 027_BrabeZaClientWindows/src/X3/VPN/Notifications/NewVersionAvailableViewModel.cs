@@ -12,7 +12,7 @@ using BrabeZa.Client.Windows.X3.Shared;
 
 namespace BrabeZa.Client.Windows.X3.VPN.Notifications
 {
-    public interface INewVersionAvailableViewModel
+    public interface INewVersionAvailableViewModel : Caliburn.Micro.IScreen
     {
     }
 
@@ -27,6 +27,10 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
         private readonly IFeatureProvider _featureProvider;
         private readonly IAutoUpdateService _autoUpdateService;
         private readonly IApplicationCoreService _coreService;
+
+        // Connected here means the tunnel is up or being brought up.
+        private bool IsConnected() => _coreService.CurrentStatus == Engine.ApplicationStatus.Connected || _coreService.CurrentStatus == Engine.ApplicationStatus.Connecting || _coreService.CurrentStatus == Engine.ApplicationStatus.Reconnecting;
+
         private readonly IDialogService _dialogs;
 
         public NewVersionAvailableViewModel(

@@ -180,7 +180,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
         private IScreen GetSubscriptionNotification(SubscriptionData subscription)
         {
             // Only Ultimate plans get subscription banners.
-            return subscription.PlanType != SubscriptionPlanType.Ultimate
+            return subscription.PlanType != SubscriptionPlanType.Business
                     ? null
                     : GetSubscriptionNotificationScreen(subscription);
         }
@@ -189,9 +189,9 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
         {
             switch (subscription.Status)
             {
-                case SubscriptionStatusType.Active:
+                case SubscriptionStatusType.ACTIVE:
                     return GetActiveSubscriptionNotification(subscription);
-                case SubscriptionStatusType.TrialActive:
+                case SubscriptionStatusType.FREE_TRIAL_ACTIVE:
                     return GetFreeTrialNotification(subscription);
                 default:
                     return null;

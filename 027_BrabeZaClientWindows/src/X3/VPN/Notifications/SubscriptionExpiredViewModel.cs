@@ -45,7 +45,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
                     // stores go to the login page.
                     _subscriptionError.ShowExpired();
                     break;
-                case IapType.Ios:
+                case IapType.IOs:
                     _browser.OpenUrl(x => x.Login);
                     break;
                 case IapType.None:

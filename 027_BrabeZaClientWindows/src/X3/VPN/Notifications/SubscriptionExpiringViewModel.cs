@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
@@ -38,10 +39,10 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
                 case IapType.Android:
                     _browser.OpenUrl(x => x.AndroidIapResubscribe);
                     break;
-                case IapType.Ios:
+                case IapType.IOs:
                     _browser.OpenUrl(x => x.Login);
                     break;
-                case IapType.Amazon:
+                case IapType.Unknown:
                     _browser.OpenUrl(x => x.Login);
                     break;
                 default:

@@ -123,7 +123,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup {
 
         private bool AlreadyActivated() {
             // True when setup never appears in the status history, including an empty history.
-            return _coreService.StatusHistory.All(x => x.Status != ApplicationStatus.DoingSetup);
+            return _coreService.StatusHistory.All(x => x.Status != ApplicationStatus.Installing);
         }
 
         private bool ShowReportLoggingCondition() {

@@ -7,6 +7,7 @@ using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Managers.Urls;
 using BrabeZa.Client.Windows.Platform.Browsers;
+using Preferences = BrabeZa.Client.Engine.Preferences;
 
 namespace BrabeZa.Client.Windows.X3.VPN.Setup
 {
@@ -60,7 +61,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup
         {
             var preferences = Preferences.CloneFrom(_preferencesService.Preferences);
 
-            if (preferences.Protocol == VpnProtocol.Lightway)
+            if (preferences.Protocol == VpnProtocol.LightwayUdp)
             {
                 Log.Info("Lightway is already selected - not updating");
                 return;
@@ -107,8 +108,8 @@ namespace BrabeZa.Client.Windows.X3.VPN.Setup
             Log.Debug("Attempting to switch to lightway");
 
             Preferences preferences = Preferences.CloneFrom(_preferencesService.Preferences);
-            preferences.Protocol = VpnProtocol.Lightway;
-            preferences.LightwayCipher = LightwayCipher.ChaCha20;
+            preferences.Protocol = VpnProtocol.LightwayUdp;
+            preferences.LightwayCipher = LightwayCipher.chacha20;
 
             _preferencesService.SetPreferences(preferences);
             Log.Debug("Preferences saved");

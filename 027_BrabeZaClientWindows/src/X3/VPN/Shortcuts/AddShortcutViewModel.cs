@@ -19,7 +19,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
 
     public void Open()
     {
-      _appWindowManager.ShowOptions(OptionsTab.Shortcuts);
+      _appWindowManager.ShowOptions((int)Options.OptionsTab.Shortcuts);
     }
   }
 }

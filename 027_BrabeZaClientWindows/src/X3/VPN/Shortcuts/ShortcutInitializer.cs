@@ -164,14 +164,14 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
        {
          IsRetryFetchFavIconsInProgress = true;
          // A web shortcut still using the default icon file name counts as missing a favicon.
-         var shortcutsToRetry = _settingsService.Shortcuts.Count(x => x.Type == ShortcutType.WebLink && x.IconPath.Contains(_shortcutConsts.DefaultShortcutLocation.FileName));
+         var shortcutsToRetry = _settingsService.Shortcuts.Count(x => x.Type == ShortcutType.WebsiteLink && x.IconPath.Contains(_shortcutConsts.DefaultShortcutLocation.FileName));
          if (shortcutsToRetry > 0)
          {
            var fetchedFavIjons = _shortcutCreator.TryToFetchMissingFavIcons(_settingsService.Shortcuts);
 
            // Only saves when the number of default-icon shortcuts changed, avoiding a settings
            // write when no fetch succeeded. For example, 3 before and 1 after saves.
-           if (fetchedFavIjons.Count(x => x.Type == ShortcutType.WebLink && x.IconPath.Contains(_shortcutConsts.DefaultShortcutLocation.FileName)) != shortcutsToRetry)
+           if (fetchedFavIjons.Count(x => x.Type == ShortcutType.WebsiteLink && x.IconPath.Contains(_shortcutConsts.DefaultShortcutLocation.FileName)) != shortcutsToRetry)
              LogAndSetTheShortcuts(fetchedFavIjons, "Retry fetch favIcons saving");
          }
          // Raised before the progress flag is cleared, so a handler can still see the retry as in

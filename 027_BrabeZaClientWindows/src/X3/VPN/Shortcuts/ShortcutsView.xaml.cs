@@ -93,9 +93,9 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
             // Moves the arrow so it still points at the target's centre after the tooltip shifts.
             Canvas.SetLeft(_arrow, positionInToolTip - left);
 
-            var dpi = Utils.MiscUtils.GetSystemDpi();
-            // Scaled by system DPI before being returned as the popup position.
-            var position = new Point(left * dpi.ScaleX, hostRect.Top * dpi.ScaleY);
+            var dpi = System.Windows.Media.VisualTreeHelper.GetDpi(this);
+            // Scaled by the display DPI before being returned as the popup position.
+            var position = new Point(left * dpi.DpiScaleX, hostRect.Top * dpi.DpiScaleY);
 
             return new[]
                    {

@@ -126,7 +126,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Shortcuts
 
         public void Edit()
         {
-            _appWindowManager.ShowOptions(OptionsPage.Shortcuts);
+            _appWindowManager.ShowOptions((int)Options.OptionsTab.Shortcuts);
         }
     }
 }

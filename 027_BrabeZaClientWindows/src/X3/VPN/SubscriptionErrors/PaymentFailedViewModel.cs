@@ -19,7 +19,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.SubscriptionErrors
       _browser = browser;
       // Tracks the current subscription's purchase channel; a null subscription falls back to
       // Unspecified so the direct renewal page is used.
-      subscriptionService.ObserveProperty(x => x.Subscription).Subscribe((x) => IapType = x?.IapType ?? IapType.Unspecified);
+      subscriptionService.ObserveProperty(x => x.Subscription).Subscribe((x) => IapType = x?.IapType ?? IapType.None);
     }
 
     public IapType IapType
@@ -36,7 +36,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.SubscriptionErrors
     {
       switch (IapType)
       {
-        case IapType.Unspecified:
+        case IapType.None:
           _browser.OpenUrl(x => x.RenewSubscription);
           break;
         case IapType.Android:

@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
     /// <summary>
     /// The members of FreeTrialExpiredDialogViewModel, as its callers use them.
     /// </summary>
-    public interface IFreeTrialExpiredDialogViewModel : IScreen
+    public interface IFreeTrialExpiredDialogViewModel : IFreeTrialErrorDialogViewModelBase
     {
     }
 }

@@ -8,7 +8,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
     /// <summary>
     /// The members of FreeTrialRejectedDialogViewModel, as its callers use them.
     /// </summary>
-    public interface IFreeTrialRejectedDialogViewModel : IScreen
+    public interface IFreeTrialRejectedDialogViewModel : IFreeTrialErrorDialogViewModelBase
     {
     }
 }

@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
     /// <summary>
     /// The members of HasSubscriptionDialogViewModel, as its callers use them.
     /// </summary>
-    public interface IHasSubscriptionDialogViewModel : IScreen
+    public interface IHasSubscriptionDialogViewModel : IFreeTrialErrorDialogViewModelBase
     {
     }
 }

@@ -7,7 +7,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
     /// <summary>
     /// The members of InvalidEmailDialogViewModel, as its callers use them.
     /// </summary>
-    public interface IInvalidEmailDialogViewModel : IScreen
+    public interface IInvalidEmailDialogViewModel : IFreeTrialErrorDialogViewModelBase
     {
     }
 }

@@ -8,7 +8,7 @@ namespace BrabeZa.Client.Windows.X3.Activation.FreeTrial.Errors
     /// <summary>
     /// The members of UnableToActivateDialogViewModel, as its callers use them.
     /// </summary>
-    public interface IUnableToActivateDialogViewModel : IScreen
+    public interface IUnableToActivateDialogViewModel : IFreeTrialErrorDialogViewModelBase
     {
     }
 }

@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Windows.Main;
 using BrabeZa.Client.Windows.Managers.Urls;

@@ -11,7 +11,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup
     /// <summary>
     /// The members of SetupViewModel, as its callers use them.
     /// </summary>
-    public interface ISetupViewModel : IScreen
+    public interface ISetupViewModel : IScreen, IViewAware
     {
         string WindowTitle { get; }
         string DipSubscriptionId { get; set; }

@@ -44,7 +44,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup
         {
             var nextScreen = ActiveItem switch
             {
-                ILocationsViewModel _ => _locationsViewModel,
+                ILocationsViewModel _ => (IScreen)_locationsViewModel,
                 IAccessCodeViewModel _ => _locationsViewModel,
                 ISummaryViewModel _ => _accessCodeViewModel,
                 _ => throw new Exception($"Unexpected screen {ActiveItem.GetType()}")
