@@ -101,7 +101,7 @@ namespace BrabeZa.Client.Windows.Managers
         public void StartFreeTrial(string email)
         {
             // Subscribed first; the free-trial settings are saved only if activation reaches
-            // paused.
+            // NotConnected.
             SuccessfulActivation()
                 .Subscribe(x =>
                 {
@@ -121,8 +121,8 @@ namespace BrabeZa.Client.Windows.Managers
         }
 
         /// <summary>
-        /// Skips the current value and follows later status changes while they stay paused or
-        /// updateRequired, ending at the first paused. Any other status ends it with nothing
+        /// Skips the current value and follows later status changes while they stay Activated or
+        /// NotConnected, ending at the first NotConnected. Any other status ends it with nothing
         /// emitted, so callers' handlers never run.
         /// </summary>
         private IObservable<ApplicationStatus> SuccessfulActivation()
@@ -150,7 +150,7 @@ namespace BrabeZa.Client.Windows.Managers
                 {
                     _settingsService.IsFirstTimeInstallation = false;
 
-                    // Reads the subscription when paused is reached; a status other than trial or
+                    // Reads the subscription when NotConnected is reached; a status other than trial or
                     // paid records no time.
                     if (_subscriptionService.Subscription.Status == SubscriptionStatusType.FREE_TRIAL_ACTIVE)
                     {
