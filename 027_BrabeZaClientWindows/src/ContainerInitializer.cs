@@ -305,7 +305,7 @@ namespace BrabeZa.Client.Windows
       container.SyncSingleton<IAdvancedProtectionBumpViewModel, AdvancedProtectionBumpViewModel>();
 
       // Features
-      container.SyncSingleton<IFeatureFlagStore, FeatureFlagStore>();
+      // container.SyncSingleton<IFeatureFlagStore, FeatureFlagStore>(); (the store is the App Service's; nothing in the client resolves it)
       // Built by hand with only the App Service client factory. The feature interfaces below all
       // resolve to this one instance.
       container.SyncSingletonHandler<FeatureProvider>(c => new FeatureProvider(c.GetInstance<IAppServiceClientFactory>()));
