@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Management;
+using ManagementStandIn; // WMI, or its stand-in off Windows (stubs/ManagementStandIn)
 using System.Runtime.InteropServices;
 using AppUtils;
 using BrabeZa.Properties;

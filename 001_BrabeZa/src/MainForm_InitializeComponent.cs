@@ -16,6 +16,9 @@ namespace BrabeZa
             if (disposing && components != null)
             {
                 components.Dispose();
+                // Mono's NotifyIcon(IContainer) does not join the container, and a tray icon left
+                // to its finalizer hangs the exit.
+                systrayIcon.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -317,8 +317,7 @@ namespace BrabeZa.AppService.Implementation
             IServerStreamWriter<GetSubscriptionReply> responseStream,
             ServerCallContext context)
         {
-            var wrapper = new AsyncStreamWrapper(nameof(GetSubscriptionStream));
-            await wrapper.WrapAsync(_logger,
+            await WrapNullableAsync(nameof(GetSubscriptionStream),
                 onChangeSubscribed: x => _vpnAccountManager.SubscriptionChanged += x,
                 onChangeUnsubscribed: x => _vpnAccountManager.SubscriptionChanged -= x,
                 onGetCurrent: () => _vpnAccountManager.CurrentSubscription,
@@ -392,8 +391,7 @@ namespace BrabeZa.AppService.Implementation
         public override async Task GetVpnRootUpdateStream(VpnRootRequest request, IServerStreamWriter<VpnRootReply> responseStream,
             ServerCallContext context)
         {
-            var wrapper = new AsyncStreamWrapper(nameof(GetVpnRootUpdateStream));
-            await wrapper.WrapAsync(_logger,
+            await WrapNullableAsync(nameof(GetVpnRootUpdateStream),
                 onChangeSubscribed: x => _vpnLocationManager.VpnRootChanged += x,
                 onChangeUnsubscribed: x => _vpnLocationManager.VpnRootChanged -= x,
                 onGetCurrent: () => _vpnLocationManager.GetVpnRoot(),
@@ -542,8 +540,7 @@ namespace BrabeZa.AppService.Implementation
         public override async Task GetCurrentLocationStream(GetCurrentLocationRequest request, IServerStreamWriter<GetCurrentLocationReply> responseStream,
             ServerCallContext context)
         {
-            var wrapper = new AsyncStreamWrapper(nameof(GetCurrentLocationStream));
-            await wrapper.WrapAsync(_logger,
+            await WrapNullableAsync(nameof(GetCurrentLocationStream),
                 onChangeSubscribed: x => _vpnLocationManager.CurrentLocationChanged += x,
                 onChangeUnsubscribed: x => _vpnLocationManager.CurrentLocationChanged -= x,
                 onGetCurrent: () => _vpnLocationManager.CurrentLocation,
@@ -610,7 +607,7 @@ namespace BrabeZa.AppService.Implementation
             await wrapper.WrapAsync(_logger,
                 onChangeSubscribed: x => _latestAppVersionService.LatestVersionChanged += x,
                 onChangeUnsubscribed: x => _latestAppVersionService.LatestVersionChanged -= x,
-                onGetCurrent: () => _latestAppVersionService.GetLatestAppInformation().Item1,
+                onGetCurrent: () => _latestAppVersionService.GetLatestAppInformation().Item1 ?? string.Empty,
                 onStateChange: async version =>
                 {
                     _logger.LogInformation($"API: Latest Version Changed");
@@ -618,7 +615,7 @@ namespace BrabeZa.AppService.Implementation
                     await responseStream.WriteAsync(new GetLatestVersionReply
                     {
                         Version = version,
-                        DownloadUrl = downloadUrl
+                        DownloadUrl = downloadUrl ?? string.Empty
                     });
                 });
         }

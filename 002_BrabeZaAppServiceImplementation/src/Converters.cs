@@ -56,7 +56,7 @@ namespace BrabeZa.AppService.Implementation
         {
             var status = ToAppGrpcObject(connectionState.Status);
             var reason = ToAppGrpcObject(connectionState.Reason);
-            return new ConnectionState { Status = status, Reason = reason};
+            return new ConnectionState { Status = status, Reason = reason, Adapter = connectionState.Adapter };
         }
 
         /// <summary>

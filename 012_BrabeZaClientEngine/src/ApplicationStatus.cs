@@ -39,6 +39,10 @@ namespace BrabeZa.Client.Engine
         ForcedSignout,
         Guest,
         ConnectionSetupError,
-        ConnectionErrorDipServerOffline
+        ConnectionErrorDipServerOffline,
+        Connectivity_test,
+        Disconnecting_Connected_Updating,
+        Disconnected = NotConnected,
+        ConnectionLimitReached = DuplicateLicenseUsedError
     }
 }

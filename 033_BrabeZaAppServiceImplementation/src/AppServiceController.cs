@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using BrabeZa.AppService.Implementation.Services;
+using BrabeZa.AppService.Implementation.Services.Dip;
 using BrabeZa.AppService.Implementation.Services.Migration;
 using BrabeZa.AppService.Implementation.SharedLibrary;
 using BrabeZa.AppService.Implementation.Vpn;
@@ -38,13 +39,16 @@ namespace BrabeZa.AppService.Implementation
         private readonly IMigrationManager _migrationManager;
         private readonly IAutoUpdateService _autoUpdateService;
         private readonly IXcClientManager _xcClientManager;
+        private readonly ISharedLibraryRefreshCaller _refreshCaller;
+        private readonly IServiceProvider _serviceProvider;
 
         private IGrpcServer _server;
 
         public AppServiceController(ILogger<AppServiceController> logger, IGrpcServerFactory serverFactory, IDiskIOService diskIOService,
             IServerPortHelper serverPortHelper, IBuildConfigurationHelper buildConfigurationHelper, IOptions<TestSettings> testSettings,
             IVpnServiceEventSink vpnServiceEventSink, ISystemServiceEventSink systemServiceEventSink, IVpnProtocolManager protocolManager,
-            IMigrationManager migrationManager, IAutoUpdateService autoUpdateService, IXcClientManager xcClientManager)
+            IMigrationManager migrationManager, IAutoUpdateService autoUpdateService, IXcClientManager xcClientManager,
+            ISharedLibraryRefreshCaller refreshCaller, IServiceProvider serviceProvider)
         {
             _logger = logger;
             _serverFactory = serverFactory;
@@ -58,6 +62,8 @@ namespace BrabeZa.AppService.Implementation
             _migrationManager = migrationManager;
             _autoUpdateService = autoUpdateService;
             _xcClientManager = xcClientManager;
+            _refreshCaller = refreshCaller;
+            _serviceProvider = serviceProvider;
         }
 
         public Task StartAsync(CancellationToken cancellationToken)
@@ -78,6 +84,7 @@ namespace BrabeZa.AppService.Implementation
 
             // The shared library client runs before anything asks it for state.
             _xcClientManager.GetClient().Run();
+            _refreshCaller.BeginRefreshLoop(_xcClientManager.GetClient());
 
             // The helper components start before the server, so they are running by the time the server takes
             // app calls.
@@ -86,6 +93,8 @@ namespace BrabeZa.AppService.Implementation
             _protocolManager.Start();
             _migrationManager.Start();
             _autoUpdateService.Start();
+            // The dedicated IP refresh loop starts and stops itself with its feature flags once it exists.
+            _serviceProvider.GetService(typeof(IDipRefreshCaller));
 
             var accessToken = _diskIOService.ReadAllText(accessTokenFile);
             var portConfig = _serverPortHelper.GetPortConfig(ServiceType.AppService);

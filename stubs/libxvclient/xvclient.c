@@ -7,6 +7,7 @@
  *    data file "vpn_root.txt" in the client's settings path, which stands in for the location
  *    list the real library downloads after activation (format: see README.md);
  *  - favourites and recent places are kept in "favourites.txt" / "recents.txt" there;
+ *  - the latest release announced by the server is read from "latest_app.txt" there;
  *  - every call that needs a server (activation, sign-in, subscription, MFA, web sign-in,
  *    credentials, connection status, permission to connect, support ticket, telemetry upload,
  *    speed-test upload, auto update, HTTP GET) fails with XC_CLIENT_REASON_NETWORK_ERROR, as
@@ -34,7 +35,7 @@
 /* values of the library's enums (equal to the managed Xc enums) */
 enum { ST_UNINITIALIZED = 0, ST_ACTIVATING = 1, ST_NOT_ACTIVATED = 2, ST_ACTIVATED = 6 };
 enum { R_SUCCESS = 0, R_NETWORK_ERROR = 7 };
-enum { U_VPN_ROOT = 1, U_SMART_LOCATION = 3, U_REFRESH_DONE = 5 };
+enum { U_VPN_ROOT = 1, U_SMART_LOCATION = 3, U_REFRESH_DONE = 5, U_LATEST_APP = 8 };
 enum { LOG_INFO = 2 };
 enum { ACCD_SUCCESS = 0, ACCD_DNS_FAILED = 3, ACCD_CONN_TIMEOUT = 4, ACCD_UNKNOWN = 9 };
 #define PROTO_AUTOMATIC (1u << 9)
@@ -371,7 +372,29 @@ EXPORT void xc_client_sign_out(client_t *c) {
     set_state(c, ST_NOT_ACTIVATED, R_SUCCESS);
     update(c, U_VPN_ROOT);
 }
+/* The latest release the API server announces (to every client, activated or not) is read from
+ * "<settings path>/latest_app.txt", one line "<version>|<website url>"; absent file: none. */
+typedef struct { char *version, *url; } latest_app_t;
+EXPORT latest_app_t *xc_client_copy_latest_app(client_t *c) {
+    char *path = path_in(c->settings_path, "latest_app.txt");
+    FILE *fp = path ? fopen(path, "r") : NULL;
+    free(path);
+    if (!fp) return NULL;
+    char line[1024], *f[2];
+    latest_app_t *a = NULL;
+    if (fgets(line, sizeof line, fp) && split(line, f, 2) == 2) {
+        a = calloc(1, sizeof *a); a->version = sdup(f[0]); a->url = sdup(f[1]);
+    }
+    fclose(fp);
+    return a;
+}
+EXPORT const char *xc_latest_app_get_version_string(latest_app_t *a) { return a ? a->version : NULL; }
+EXPORT const char *xc_latest_app_get_website_url(latest_app_t *a) { return a ? a->url : NULL; }
+EXPORT void xc_latest_app_delete(latest_app_t *a) { if (a) { free(a->version); free(a->url); free(a); } }
+
 EXPORT int xc_client_maybe_refresh(client_t *c, int type) {
+    latest_app_t *latest = xc_client_copy_latest_app(c);
+    if (latest) { xc_latest_app_delete(latest); update(c, U_LATEST_APP); }
     if (c->state != ST_ACTIVATED) return 0;
     root_t *r = root_load(c->settings_path);
     if (r) { root_release(c->root); c->root = r; update(c, U_VPN_ROOT); update(c, U_SMART_LOCATION); }
@@ -416,7 +439,6 @@ EXPORT void xc_client_cancel_support_ticket(client_t *c) {}
 EXPORT void *xc_client_copy_auto_update(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_credentials(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_last_known_non_vpn_conn_status(client_t *c) { return NULL; }
-EXPORT void *xc_client_copy_latest_app(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_subscription(client_t *c) { return NULL; }
 typedef struct { int n; } message_list_t; /* the server sent no in-app messages */
 EXPORT message_list_t *xc_client_copy_in_app_message_list(client_t *c) { return calloc(1, sizeof(message_list_t)); }

@@ -30,9 +30,16 @@ public sealed class AppServiceFixture : IDisposable
     public AppServiceFixture()
     {
         // The System Service's connectivity check (its settings file's CheckUrl) finds the internet here.
+        // When the port is taken, the README's page server (stubs/NcsiEndpoint) already answers there.
         _ncsi.Prefixes.Add("http://127.0.0.1:58080/");
-        _ncsi.Start();
-        _ = Task.Run(ServeNcsiAsync);
+        try
+        {
+            _ncsi.Start();
+            _ = Task.Run(ServeNcsiAsync);
+        }
+        catch (HttpListenerException)
+        {
+        }
 
         Environment.SetEnvironmentVariable(DiskAreaPaths.DataDirVariable, TestServices.DataRoot);
         _services.Add(StartProgram("017_BrabeZaSystemService", "BrabeZa.SystemService.dll"));

@@ -1,7 +1,13 @@
 using BrabeZa.AppService.Grpc;
 using BrabeZa.AppService.Grpc.Parameters;
+using BrabeZa.AppService.Implementation.NorvalinTokenLibrary;
+using BrabeZa.AppService.Implementation.Services.FeatureFlags;
 using BrabeZa.Common.Shared;
 using Google.Protobuf.WellKnownTypes;
+using LaunchDarkly.Sdk;
+using LaunchDarkly.Sdk.Client.Interfaces;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
 using Xunit;
 
 namespace BrabeZa.AppService.Tests;
@@ -78,7 +84,7 @@ public class AppServiceJobsTests
     }
 
     [Fact]
-    public void ConnectsThroughTheVpnServiceAndDisconnects()
+    public async Task ConnectsThroughTheVpnServiceAndDisconnects()
     {
         _fixture.ActivateForTest();
         var root = WaitFor(() => Client.GetVpnRoot(new VpnRootRequest()).VpnRoot, r => r != null);
@@ -88,6 +94,10 @@ public class AppServiceJobsTests
         var connected = WaitFor(() => Client.GetConnectionState(new ConnectionStateRequest()).State,
             s => s?.Status == ConnectionState.Types.Status.Connected, 40);
         Assert.Equal(ConnectionState.Types.Status.Connected, connected?.Status);
+        // A connected place becomes the first recent one, also for a stream opened afterwards.
+        var recent = WaitFor(() => Client.GetRecentLocations(new GetRecentLocationsRequest()).Places, p => p.Count > 0);
+        Assert.Equal(berlin.Id, recent.First().Location.Id);
+        Assert.Equal(berlin.Id, (await FirstAsync(Client.GetRecentLocationsStream(new GetRecentLocationsRequest()))).Places.First().Location.Id);
 
         Client.Disconnect(new DisconnectRequest());
         Assert.Equal(ConnectionState.Types.Status.NotConnected, Client.GetConnectionState(new ConnectionStateRequest()).State.Status);
@@ -117,6 +127,110 @@ public class AppServiceJobsTests
 
         var features = Client.GetAllFeatures(new Empty()).Features;
         Assert.True(features.Single(f => f.Type == Features.AutoUpdate).IsEnabled);
+    }
+
+    [Fact]
+    public void SupportTicketIsRefusedByTheUnreachableApiServer()
+    {
+        var reply = Client.SubmitSupportTicket(new SubmitSupportTicketRequest { UserMessage = "It does not connect", IncludeDiagnostics = true });
+
+        Assert.Equal("NetworkError", reply.ErrorMessage);
+    }
+
+    [Fact]
+    public async Task SubscriptionStreamStartsWithItsCurrentValueEvenWhenThereIsNone()
+    {
+        // The browser helper's status waits for a first subscription reply; the shared library stand-in has none.
+        var subscription = await FirstAsync(Client.GetSubscriptionStream(new GetSubscriptionRequest()));
+
+        Assert.Null(subscription.Subscription);
+    }
+
+    [Fact]
+    public async Task LatestVersionUpdateSearchAndAppWindowUsageAnswer()
+    {
+        var latest = await FirstAsync(Client.GetLatestVersionStream(new GetLatestVersionRequest()));
+        Assert.Equal((TestServices.LatestVersion, "https://www.example.com/download"), (latest.Version, latest.DownloadUrl));
+        Assert.Equal(TestServices.LatestVersion, Client.GetLatestVersion(new GetLatestVersionRequest()).Version);
+        Assert.False(Client.SearchForUpdates(new Empty()).UpdatesAvailable);
+
+        var usage = Client.SetAppWindowToUsedState(new SetAppWindowToUsedStateRequest { Type = HandleType.Window });
+        Assert.False(string.IsNullOrEmpty(usage.UsageHandle));
+        Client.ReleaseAppWindowFromUsedState(new ReleaseAppWindowFromUsedStateRequest { Type = HandleType.Window, UsageHandle = usage.UsageHandle });
+    }
+
+    [Fact]
+    public async Task BrazeContentCardsReachTheNativeNotificationsStream()
+    {
+        Assert.Empty(Client.GetInAppMessages(new GetInAppMessagesRequest()).Messages);
+        var braze = (Norvalin.Braze.BrazeClient)_fixture.Services.GetRequiredService<Norvalin.Braze.IBrazeClient>();
+        braze.AddContentCard(new Norvalin.Braze.Objects.ContentCardObject
+        {
+            Id = "card-1", Title = "New servers", Extras = { ["type"] = "native" },
+            UpdatedAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+        });
+        Client.OverrideFeatures(new RefreshFeaturesRequest { Features = { new Feature { Type = Features.KEnableAppBrazeNativeNotifications, IsEnabled = true } } });
+
+        using var stream = Client.GetNativeNotificationsStream(new Empty());
+        var next = NextAsync(stream);
+        await Task.Delay(500);
+        Client.TriggerContentCardRetrieval(new TriggerContentCardRetrievalRequest());
+
+        Assert.Equal("card-1", Assert.Single((await next).NativeNotifications).Id);
+        Client.TrackBrazeCustomEvent(new TrackBrazeCustomEventRequest { EventName = "card_opened", Properties = { ["id"] = "card-1" } });
+        Assert.Contains(braze.Events, e => e.Name == "card_opened");
+    }
+
+    [Fact]
+    public async Task InternetReachabilityStreamReportsTheSystemServicesCheck()
+    {
+        var reply = await FirstAsync(Client.GetInternetReachabilityUpdateStream(new GetInternetReachabilityRequest()));
+
+        Assert.Equal(AppInternetConnectivityState.HasInternet, reply.State);
+    }
+
+    [Fact]
+    public void DedicatedIpLocationsComeFromTheTokenLibraryOnceTheFlagIsOn()
+    {
+        Assert.Empty(Client.GetSupportedDipLocations(new GetSupportedDipLocationsRequest { DipSubscriptionId = "sub-1" }).Countries);
+
+        // The token library's own mock answers with the locations of the settings' "TokenLibrary" section.
+        _fixture.Services.GetRequiredService<IOptions<TokenLibrarySettings>>().Value.DipSupportedLocations.Add(
+            new TokenLibrarySettings.DipLocationMock { Id = "7", Country = "DE", Name = "Frankfurt", AvailableIps = 3, TotalIps = 5 });
+        _fixture.Services.GetRequiredService<IFeatureFlagStore>().UpdateFlag(
+            new FlagValueChangeEvent("windows_xv_2710_pricing_tiers", LdValue.Of(false), LdValue.Of(true), false));
+
+        var reply = Client.GetSupportedDipLocations(new GetSupportedDipLocationsRequest { DipSubscriptionId = "sub-1" });
+        Assert.True(reply.Success);
+        var country = Assert.Single(reply.Countries);
+        Assert.Equal("DE", country.Code);
+        Assert.Equal((7u, "Frankfurt"), (Assert.Single(country.Locations).Id, country.Locations[0].Name));
+    }
+
+    [Fact]
+    public void OldEnginePreferencesAreMigratedAtStart()
+    {
+        var file = Path.Combine(TestServices.DataRoot, "Config", "Migration", "BrabeZa.Client.Engine.Preferences");
+        var tunnels = WaitFor(() => Client.GetParameters(new GetParametersRequest { Parameters = { ParameterName.PkfTunnels } }).Parameters.Single().PkfTunnels,
+            t => t == TestServices.MigratedPkfTunnels);
+
+        Assert.Equal(TestServices.MigratedPkfTunnels, tunnels);
+        Assert.False(File.Exists(file));
+    }
+
+    private static async Task<T> FirstAsync<T>(global::Grpc.Core.AsyncServerStreamingCall<T> call)
+    {
+        using (call)
+        {
+            return await NextAsync(call);
+        }
+    }
+
+    private static async Task<T> NextAsync<T>(global::Grpc.Core.AsyncServerStreamingCall<T> call)
+    {
+        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+        Assert.True(await call.ResponseStream.MoveNext(timeout.Token));
+        return call.ResponseStream.Current;
     }
 
     [Fact]

@@ -50,8 +50,10 @@ public class RulesTests
         manager.SetState(ManagerState.StartingConnection);
         sink.Raise(VpnConnectionState.Types.Status.Connecting);
         sink.Raise(VpnConnectionState.Types.Status.Disconnected);
-        sink.Raise(VpnConnectionState.Types.Status.Connected);
+        sink.Raise(VpnConnectionState.Types.Status.Connected, adapter: BrabeZa.Common.Shared.Adapter.Pkf);
         Assert.Equal(ManagerState.Connected, manager.GetManagerState());
+        // The client's view tells a tunnel through the PKF adapter (Lightway Turbo) by the adapter the VPN service reports.
+        Assert.Equal(BrabeZa.Common.Shared.Adapter.Pkf, manager.LatestUiConnectionState.Adapter);
 
         manager.SetState(ManagerState.BeginManualDisconnecting);
         sink.Raise(VpnConnectionState.Types.Status.Disconnecting);
@@ -92,6 +94,40 @@ public class RulesTests
         }
     }
 
+    [Fact]
+    public void AWakeReconnectsAConnectedTunnelAndANetworkChangeOnlyAnOpenVpnOne()
+    {
+        var sink = new FakeVpnEventSink();
+        var systemEvents = new FakeSystemEvents();
+        var networkChanges = new FakeNetworkChanges();
+        var stateManager = new VpnConnectionStateManager(NullLogger<VpnConnectionStateManager>.Instance, sink);
+        var connectionManager = new FakeConnectionManager();
+        var reconnection = new VpnReconnectionManager(sink, systemEvents, new FakeReachability(), networkChanges, stateManager,
+            new VpnReconnectionReasonMapping(), NullLogger<VpnReconnectionManager>.Instance);
+        reconnection.Start(connectionManager);
+        // The VPN service reports its state as soon as the App Service subscribes.
+        sink.Raise(VpnConnectionState.Types.Status.Disconnected);
+
+        systemEvents.Wake();
+        Assert.Empty(connectionManager.Restarts);
+
+        stateManager.SetState(ManagerState.StartingConnection);
+        sink.Raise(VpnConnectionState.Types.Status.Connected);
+        systemEvents.Wake();
+        Assert.Equal((DisconnectReason.NetworkChanged, "System wake"), Assert.Single(connectionManager.Restarts));
+
+        reconnection.Connected(Xc.VpnProtocol.HeliumUdp);
+        networkChanges.Change("wifi-2");
+        Assert.Single(connectionManager.Restarts);
+
+        reconnection.Connected(Xc.VpnProtocol.OpenVpnUdp);
+        networkChanges.Change(string.Empty);
+        Assert.Single(connectionManager.Restarts);
+        networkChanges.Change("wifi-3");
+        Assert.Equal((DisconnectReason.NetworkChanged, "Network change"), connectionManager.Restarts.Last());
+        Assert.Equal(ManagerState.Reconnecting, stateManager.GetManagerState());
+    }
+
     private sealed class MemoryStorage : IStorage<IEnumerable<Parameter>>
     {
         public IEnumerable<Parameter> Value { get; set; }
@@ -111,8 +147,9 @@ public class RulesTests
         {
         }
 
-        public void Raise(VpnConnectionState.Types.Status status, VpnConnectionState.Types.Reason reason = VpnConnectionState.Types.Reason.Success) =>
-            VpnConnectionStateChanged?.Invoke(new VpnConnectionStateReply { State = new VpnConnectionState { Status = status, Reason = reason } });
+        public void Raise(VpnConnectionState.Types.Status status, VpnConnectionState.Types.Reason reason = VpnConnectionState.Types.Reason.Success,
+            BrabeZa.Common.Shared.Adapter adapter = default) =>
+            VpnConnectionStateChanged?.Invoke(new VpnConnectionStateReply { State = new VpnConnectionState { Status = status, Reason = reason, Adapter = adapter } });
     }
 
     private sealed class FakeConnectionManager : IVpnConnectionManager
@@ -137,10 +174,30 @@ public class RulesTests
     private sealed class FakeSystemEvents : ISystemEventSource
     {
         public event Action SystemWake;
+
+        public void Wake() => SystemWake?.Invoke();
     }
 
     private sealed class FakeNetworkChanges : INetworkChangeUpdateService
     {
         public event Action<GetNetworkChangeUpdateReply> NetworkChanged;
+
+        public void Change(string networkId) =>
+            NetworkChanged?.Invoke(new GetNetworkChangeUpdateReply { NetworkInfo = new NetworkInfo { NetworkId = networkId } });
+    }
+
+    private sealed class FakeReachability : IInternetReachabilityService
+    {
+        public event Action<BrabeZa.AppService.Grpc.GetInternetReachabilityReply> InternetReachabilityChanged;
+
+        public AppInternetConnectivityState InternetConnectivityState => AppInternetConnectivityState.Connected;
+
+        public void WaitForInternetConnection(CancellationToken cancellationToken)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
     }
 }

@@ -46,6 +46,12 @@ public static class TestServices
             File.WriteAllText(Path.Combine(tokens, pair + ".key"), key.ExportPkcs8PrivateKeyPem());
         }
 
+        // An older engine's preferences, left for the migration at the App Service's start (a JSON string of JSON).
+        var migration = Path.Combine(DiskAreaPaths.DataRoot, "Config", "Migration");
+        Directory.CreateDirectory(migration);
+        File.WriteAllText(Path.Combine(migration, "BrabeZa.Client.Engine.Preferences"),
+            System.Text.Json.JsonSerializer.Serialize(System.Text.Json.JsonSerializer.Serialize(new { PkfTunnels = MigratedPkfTunnels })));
+
         // The stand-in of the shared library serves this location list once activated.
         var xvClient = Path.Combine(DiskAreaPaths.DataRoot, "XvClient");
         Directory.CreateDirectory(xvClient);
@@ -57,7 +63,13 @@ public static class TestServices
             "location|12|Germany - Frankfurt",
             "endpoint|openvpn_udp|fra.example|127.0.0.3|1194||user|pass",
             "recommended|DE", ""));
+        // ... and announces this release to every client.
+        File.WriteAllText(Path.Combine(xvClient, "latest_app.txt"), LatestVersion + "|https://www.example.com/download\n");
     }
+
+    public const int MigratedPkfTunnels = 3;
+
+    public const string LatestVersion = "12.4.1";
 
     public static string DataRoot => DiskAreaPaths.DataRoot;
 }

@@ -92,7 +92,7 @@ public sealed class HelperFixture : IDisposable
         Service.Reachability.Set(new GetInternetReachabilityReply { State = AppInternetConnectivityState.HasInternet });
         Service.Parameters.Set(new GetParametersReply { Parameters = { new Parameter { Protocol = Protocol.LightwayUdp } } });
         Service.Messages.Add(new InAppMessage { Message = "Renew now", ButtonText = "Renew", ButtonUrl = "https://account.example/renew" });
-        Service.SetState(ConnectionState.Types.Status.Disconnected);
+        Service.SetState(ConnectionState.Types.Status.NotConnected);
         Service.SetActivated(true);
     }
 

@@ -96,7 +96,7 @@ public class HelperTests : IClassFixture<HelperFixture>
         Service.SetState(Status.Connected);
         var reply = await Command("ResetState", "ResetState");
         Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal(Status.Disconnected, Service.Connection.Value.State.Status);
+        Assert.Equal(Status.NotConnected, Service.Connection.Value.State.Status);
     }
 
     [Fact]
@@ -134,7 +134,7 @@ public class HelperTests : IClassFixture<HelperFixture>
         Service.SetState(Status.Connected);
         var reply = await Command("Disconnect", "Disconnect");
         Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal(Status.Disconnected, Service.Connection.Value.State.Status);
+        Assert.Equal(Status.NotConnected, Service.Connection.Value.State.Status);
         await Browser.Event("ServiceStateChanged", d => (string)d["newstate"] == "ready");
     }
 

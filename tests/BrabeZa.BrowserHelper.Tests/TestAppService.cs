@@ -78,7 +78,9 @@ public class TestAppService : global::BrabeZa.AppService.Grpc.AppService.AppServ
             Reason = activated ? ActivationStateReply.Types.Reason.NoFailure : ActivationStateReply.Types.Reason.Unknown
         });
 
-    public void SetState(Status status, Reason reason = Reason.Requested) =>
+    /// <summary>As the App Service reports it: the tunnel down is NotConnected (Success at start, AdUserRequest after a
+    /// disconnect).</summary>
+    public void SetState(Status status, Reason reason = Reason.Success) =>
         Connection.Set(new ConnectionStateReply { State = new ConnectionState { Status = status, Reason = reason } });
 
     private bool IsActivated => Activation.Value?.ActivationState == ActivationState.Activated;
@@ -106,7 +108,7 @@ public class TestAppService : global::BrabeZa.AppService.Grpc.AppService.AppServ
 
     public override Task<DisconnectReply> Disconnect(DisconnectRequest request, ServerCallContext context)
     {
-        SetState(Status.Disconnected);
+        SetState(Status.NotConnected, Reason.AdUserRequest);
         return Task.FromResult(new DisconnectReply());
     }
 

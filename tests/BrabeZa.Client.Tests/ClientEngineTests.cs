@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.Client.Engine;
+using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.EngineProxy;
+using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Common.Shared.FeatureFlags;
 using BrabeZa.Common.Shared.IO;
 using BrabeZa.Utils;
@@ -107,6 +111,77 @@ namespace BrabeZa.Client.Tests
 
             vpn.Disconnect();
             EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
+        }
+
+        [Fact]
+        public void FavouriteLocationIsKeptByTheServiceAndComesBackMarked()
+        {
+            using var harness = new EngineHarness();
+            Start(harness);
+            var london = Find(harness, TestAppService.LondonId);
+
+            harness.Get<ILocationsService>().FavoriteLocationAsync(london, true).Wait();
+
+            var engine = harness.Get<IJsonRpcEngineService>();
+            EngineHarness.WaitFor(() => engine.GetLocations().Locations.Single(x => x.Id == london.Id).Favorite, "favourite from the service");
+            Assert.False(engine.GetLocations().Locations.Single(x => x.Id == TestAppService.ParisId.ToString()).Favorite);
+        }
+
+        [Fact]
+        public void ActivatedStatusWaitsForTheSubscriptionThenFollowsIt()
+        {
+            using var harness = new EngineHarness();
+            var subscription = harness.Service.CurrentSubscription.Value;
+            harness.Service.CurrentSubscription.Value = new GetSubscriptionReply();
+            var sink = harness.Get<IAppServiceEventSink>();
+            int activation = 0, connection = 0;
+            sink.ActivationStateChanged += _ => activation++;
+            sink.VpnConnectionStateChanged += _ => connection++;
+            var core = harness.Get<IApplicationCoreService>();
+            var subscriptions = harness.Get<ISubscriptionService>();
+            core.Initialize();
+
+            // Activated and not connected, but no subscription yet: the state is held back.
+            EngineHarness.WaitFor(() => activation > 0 && connection > 0, "activation and connection state");
+            System.Threading.Thread.Sleep(500);
+            Assert.NotEqual(ApplicationStatus.NotConnected, core.CurrentStatus);
+
+            harness.Service.CurrentSubscription.Value = subscription;
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
+            EngineHarness.WaitFor(() => subscriptions.Subscription?.SubscriptionId == "7", "subscription");
+            Assert.Equal(SubscriptionStatusType.ACTIVE, subscriptions.Subscription.Status);
+            Assert.Equal(12, subscriptions.Subscription.BillingCycle);
+        }
+
+        [Fact]
+        public void InAppMessagesFollowTheService()
+        {
+            using var harness = new EngineHarness();
+            IEnumerable<InAppMessage> messages = null;
+            harness.Get<IInAppMessagesService>().Messages.Subscribe(x => messages = x);
+            Start(harness);
+            EngineHarness.WaitFor(() => messages != null, "messages");
+            Assert.Empty(messages);
+
+            harness.Service.InAppMessages.Value = new GetInAppMessagesReply
+            {
+                Messages = { new InAppMessage { Id = "m1", Message = "New servers", ButtonText = "See", ButtonUrl = "https://example.com/servers" } }
+            };
+
+            EngineHarness.WaitFor(() => messages.Any(), "message m1");
+            Assert.Equal("New servers", messages.Single().Message);
+        }
+
+        [Fact]
+        public void LatestVersionComesFromTheServiceWithoutItsPrereleaseTag()
+        {
+            using var harness = new EngineHarness();
+            var updates = harness.Get<EngineProxy.Services.Update.IUpdateService>();
+            harness.Service.LatestVersion.Value = new GetLatestVersionReply { Version = "2.1.0beta", DownloadUrl = "https://example.com/setup.exe" };
+            Start(harness);
+
+            EngineHarness.WaitFor(() => updates.LatestApp.Value?.Version == new Version(2, 1, 0), "latest version 2.1.0");
+            Assert.Equal(new Uri("https://example.com/setup.exe"), updates.LatestApp.Value.Url);
         }
 
         [Fact]

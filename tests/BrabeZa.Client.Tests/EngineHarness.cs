@@ -98,6 +98,7 @@ namespace BrabeZa.Client.Tests
             container.Singleton<IApplicationCoreService, BelvinexEngineService>();
             container.Singleton<ILicensingService, LicensingService>();
             container.Singleton<IStatusService, StatusService>();
+            container.Singleton<EngineProxy.Services.Update.IUpdateService, EngineProxy.Services.Update.UpdateService>();
             container.Singleton<IDiskIOService, DiskIOService>();
             container.Handler<ITypedStorage<AppServicePortConfiguration>>(_ => PortStorage);
             container.Singleton<IAppServiceClientFactory, NetFrameworkAppServiceClientFactory>();

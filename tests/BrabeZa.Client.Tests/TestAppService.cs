@@ -98,10 +98,15 @@ namespace BrabeZa.Client.Tests
         {
             Location = new Location { Id = ParisId, Name = "Paris" }
         });
-        private readonly Feed<GetSubscriptionReply> _subscription = new Feed<GetSubscriptionReply>(new GetSubscriptionReply
+        public readonly Feed<GetSubscriptionReply> CurrentSubscription = new Feed<GetSubscriptionReply>(new GetSubscriptionReply
         {
             Subscription = new Subscription { Id = 7, BillingCycle = 12, Expiry = Timestamp.FromDateTime(DateTime.UtcNow.AddDays(200)) }
         });
+        public readonly Feed<GetInAppMessagesReply> InAppMessages = new Feed<GetInAppMessagesReply>(new GetInAppMessagesReply());
+
+        // As the App Service starts it: no version until the library reports one.
+        public readonly Feed<GetLatestVersionReply> LatestVersion = new Feed<GetLatestVersionReply>(new GetLatestVersionReply { Version = "", DownloadUrl = "" });
+
         private readonly Feed<GetServicesStatusReply> _services = new Feed<GetServicesStatusReply>(new GetServicesStatusReply
         {
             AppServiceUp = true, VpnServiceUp = true, SysServiceUp = true
@@ -146,8 +151,10 @@ namespace BrabeZa.Client.Tests
         public override Task GetRecentLocationsStream(GetRecentLocationsRequest request, IServerStreamWriter<GetRecentLocationsReply> responseStream, ServerCallContext context) => _recent.Stream(responseStream, context);
         public override Task GetFavoriteLocationsStream(GetFavoriteLocationsRequest request, IServerStreamWriter<GetFavoriteLocationsReply> responseStream, ServerCallContext context) => _favorite.Stream(responseStream, context);
         public override Task GetSmartLocationStream(GetSmartLocationRequest request, IServerStreamWriter<GetSmartLocationReply> responseStream, ServerCallContext context) => _smart.Stream(responseStream, context);
-        public override Task GetSubscriptionStream(GetSubscriptionRequest request, IServerStreamWriter<GetSubscriptionReply> responseStream, ServerCallContext context) => _subscription.Stream(responseStream, context);
+        public override Task GetSubscriptionStream(GetSubscriptionRequest request, IServerStreamWriter<GetSubscriptionReply> responseStream, ServerCallContext context) => CurrentSubscription.Stream(responseStream, context);
         public override Task GetServicesStatusStream(GetServicesStatusRequest request, IServerStreamWriter<GetServicesStatusReply> responseStream, ServerCallContext context) => _services.Stream(responseStream, context);
+        public override Task GetInAppMessagesStream(GetInAppMessagesRequest request, IServerStreamWriter<GetInAppMessagesReply> responseStream, ServerCallContext context) => InAppMessages.Stream(responseStream, context);
+        public override Task GetLatestVersionStream(GetLatestVersionRequest request, IServerStreamWriter<GetLatestVersionReply> responseStream, ServerCallContext context) => LatestVersion.Stream(responseStream, context);
         public override Task Pings(AppPingRequest request, IServerStreamWriter<AppPingReply> responseStream, ServerCallContext context) => _ping.Stream(responseStream, context);
 
         public override Task<ConnectReply> Connect(ConnectRequest request, ServerCallContext context)
@@ -169,6 +176,13 @@ namespace BrabeZa.Client.Tests
         {
             CurrentLocation.Value = new GetCurrentLocationReply { Place = request.Place };
             return Task.FromResult(new SetCurrentLocationReply());
+        }
+
+        public override Task<SetFavoriteLocationReply> SetFavoriteLocation(SetFavoriteLocationRequest request, ServerCallContext context)
+        {
+            var others = _favorite.Value.Places.Where(x => x.Location?.Id != request.Place.Location?.Id);
+            _favorite.Value = new GetFavoriteLocationsReply { Places = { others, request.IsFavorite ? new[] { request.Place } : new Place[0] } };
+            return Task.FromResult(new SetFavoriteLocationReply());
         }
 
         public override Task<GetParametersReply> GetParameters(GetParametersRequest request, ServerCallContext context)

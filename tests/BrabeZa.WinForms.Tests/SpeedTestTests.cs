@@ -19,7 +19,9 @@ namespace BrabeZa.WinForms.Tests
 
             var latency = (double)method.Invoke(null, new object[] { new double[] { 40, 41, 42, 40, 41, 42, 300, 90, 95 } });
 
-            Assert.Equal(41, latency, 3);
+            // K-means starts from random centres, so the tight group may come out split (40-41 and
+            // 42); either way the 90, 95 and 300 ms outliers stay out.
+            Assert.InRange(latency, 40, 42);
         }
 
         private static VpnCluster Cluster(int latency, params double[] speeds)

@@ -15,7 +15,13 @@ namespace BrabeZa.Client.Engine.Dto
         ACTIVE,
         REVOKED,
         FREE_TRIAL_ACTIVE, 
-        FREE_TRIAL_EXPIRED
+        FREE_TRIAL_EXPIRED,
+        SubscriptionValid,
+        SubscriptionExpired,
+        LapsedProactive,
+        InvalidPaymentDetails,
+        Unknown = NONE,
+        Active = ACTIVE
     }
 
     [JsonConverter(typeof(SubscriptionFreeTrialTypeConverter))]
@@ -23,7 +29,8 @@ namespace BrabeZa.Client.Engine.Dto
     {
         NONE,
         MULTI_DEVICE,
-        SINGLE_DEVICE
+        SINGLE_DEVICE,
+        ActiveFreeTrial
     }
 
     [JsonConverter(typeof(SubscriptionPlanTypeConverter))]
@@ -36,7 +43,8 @@ namespace BrabeZa.Client.Engine.Dto
         Full,
         Business,
         BUSINESS,
-        RETAIL
+        RETAIL,
+        Auto
     }
 
     [JsonConverter(typeof(PaymentMethodTypeConverter))]

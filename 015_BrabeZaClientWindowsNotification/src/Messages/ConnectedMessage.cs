@@ -7,7 +7,7 @@ using System.ComponentModel.Composition;
 namespace BrabeZa.Client.Windows.Notification.App.Messages
 {
     /// <summary>
-    /// Connected notice. All of its content comes from ConnectionStatusUIMessageBase.
+    /// Connected notice, naming the location.
     /// </summary>
     public class ConnectedMessage : ConnectionStatusUIMessageBase
     {
@@ -19,6 +19,14 @@ namespace BrabeZa.Client.Windows.Notification.App.Messages
         public ConnectedMessage(ILocationsService locationsService, IVpnService vpnService, IAppContext appContext, IClientUIService clientUIService, ILanguageService languageService, [Import("PreferencesSideStorage")] ITypedStorage sideStorage) : base(clientUIService, languageService, sideStorage, locationsService, appContext)
         {
             _vpnService = vpnService ?? throw new ArgumentNullException(nameof(vpnService));
+        }
+
+        protected override void OnInit()
+        {
+            base.OnInit();
+            Title = LanguageHelper.ReadKey("notification.connected.title", GetLanguage());
+            Description = string.Format(LanguageHelper.ReadKey("notification.connected.text", GetLanguage()), GetLocationName());
+            Logo = NotificationImageConstants.DefaultBrabeZaLogo;
         }
     }
 }

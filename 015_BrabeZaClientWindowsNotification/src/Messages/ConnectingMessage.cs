@@ -39,5 +39,13 @@ namespace BrabeZa.Client.Windows.Notification.App.Messages
             // Any traffic guard level above zero counts as on.
             TrafficGuard = _preferencesService.Preferences.TrafficGuardLevel > 0;
         }
+
+        protected override void OnInit()
+        {
+            base.OnInit();
+            Title = LanguageHelper.ReadKey("notification.connecting.title", GetLanguage());
+            Description = string.Format(LanguageHelper.ReadKey(TrafficGuard ? "notification.connecting_network_lock_on.text" : "notification.connecting_network_lock_off.text", GetLanguage()), GetLocationName());
+            Logo = NotificationImageConstants.DefaultBrabeZaLogo;
+        }
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Web;
 using Caliburn.Micro;
-using BrabeZa.Client.Proteus.Adapter;
-using BrabeZa.Client.Proteus.Adapter.Constants;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages.Service;
 using BrabeZa.Client.Windows.Managers.Settings;

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.Composition;
-using BrabeZa.Client.Proteus.Adapter.Constants;
 using BrabeZa.Client.Windows.Languages.Service;
 using BrabeZa.Client.Windows.Managers.PasswordManager;
 using BrabeZa.Client.Windows.Managers.Settings;
@@ -21,7 +20,7 @@ namespace BrabeZa.Client.Windows.Notification.App.Messages
         {
             _pwmToastManager = pwmToastManager ?? throw new ArgumentNullException(nameof(pwmToastManager));
 
-            Duration = (settingsService.Oem.Manufacturer == OemManufacturer.HP) ? UIMessageDurationType.Infinite : UIMessageDurationType.Long;
+            Duration = (settingsService.Oem.Manufacturer == OemManufacturer.Hp) ? UIMessageDurationType.Infinite : UIMessageDurationType.Long;
         }
 
         protected override void OnInit()

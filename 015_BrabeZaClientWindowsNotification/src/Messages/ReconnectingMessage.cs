@@ -38,5 +38,13 @@ namespace BrabeZa.Client.Windows.Notification.App.Messages
             base.OnPreInit();
             TrafficGuard = _preferencesService.Preferences.TrafficGuardLevel > 0;
         }
+
+        protected override void OnInit()
+        {
+            base.OnInit();
+            Title = LanguageHelper.ReadKey("notification.reconnecting_network_lock_on.title", GetLanguage());
+            Description = string.Format(LanguageHelper.ReadKey(TrafficGuard ? "notification.reconnecting_network_lock_on.text" : "notification.reconnecting_network_lock_off.text", GetLanguage()), GetLocationName());
+            Logo = NotificationImageConstants.DefaultBrabeZaLogo;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using BrabeZa.Client.EngineProxy.Services;
+using BrabeZa.Client.Proteus.Adapter.Transport.Extensions;
 using BrabeZa.Client.Windows.Framework;
 using BrabeZa.Client.Windows.Languages.Service;
 using BrabeZa.Client.Windows.Managers.Settings;
@@ -58,7 +59,7 @@ namespace BrabeZa.Client.Windows.Notification.App.Messages
         /// </summary>
         private void OpenUrl()
         {
-            if (_subscriptionService.Subscription?.IapType == IapType.GOOGLE)
+            if (_subscriptionService.Subscription?.IapType == IapType.Android)
             {
                 _browser.OpenUrl(u => u.AndroidIapResubscribe);
                 return;

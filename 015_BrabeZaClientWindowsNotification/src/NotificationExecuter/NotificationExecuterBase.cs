@@ -22,7 +22,7 @@ namespace BrabeZa.Client.Windows.Notification.App.NotificationExecuter
         /// </summary>
         protected string _lastShownNotificationId;
 
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<NotificationExecuterBase>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<NotificationExecuterBase>();
         private static readonly object _locker = new object();
         private IReportingService _reportingService;
 

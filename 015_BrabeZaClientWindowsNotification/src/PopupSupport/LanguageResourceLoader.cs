@@ -12,7 +12,7 @@ public class LanguageResourceLoader : ILanguageResourceLoader
 {
     public void LoadLanguageResource(string language)
     {
-        object loadLanguageStringResource = BamlReader.Load(Application.GetResourceStream(new Uri($@"/BrabeZa.Client.Windows;component/Languages/{language}.xaml", UriKind.RelativeOrAbsolute)).Stream);
+        object loadLanguageStringResource = XamlReader.Load(new System.Windows.Baml2006.Baml2006Reader(Application.GetResourceStream(new Uri($@"/BrabeZa.Client.Windows;component/Languages/{language}.xaml", UriKind.RelativeOrAbsolute)).Stream));
         if (loadLanguageStringResource != null)
         {
             var newResource = (ResourceDictionary)loadLanguageStringResource;

@@ -20,7 +20,7 @@ public abstract class OemNotActivatedPopupViewModelBase : PopupMessage
         _settingsService = settingsService;
         // DELL devices keep the popup open until the user acts; others use the long duration,
         // which auto-hides.
-        Duration = settingsService.Oem.Manufacturer == OemManufacturer.DELL ? PopupDuration.AlwaysOpen : PopupDuration.Long;
+        Duration = settingsService.Oem.Manufacturer == OemManufacturer.Dell ? PopupDuration.AlwaysOpen : PopupDuration.Long;
     }
 
     /// <summary>

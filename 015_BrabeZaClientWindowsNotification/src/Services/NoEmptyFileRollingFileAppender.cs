@@ -10,7 +10,7 @@ namespace BrabeZa.Client.Windows.Notification.App.Services
         public NoEmptyFileRollingFileAppender() : base()
         {
             // Read once here, so later root level changes are not seen.
-            _isLogDisabled = ((Hierarchy)LogManager.GetRepository()).Root.Level == log4net.Core.Level.Off;
+            _isLogDisabled = ((Hierarchy)log4net.LogManager.GetRepository()).Root.Level == log4net.Core.Level.Off;
         }
         protected override void OpenFile(string fileName, bool append)
         {

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.Windows.Languages.Service;
-using BrabeZa.Client.Windows.Managers.Apps;
-using BrabeZa.Client.Windows.Managers.Mapping;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.Notification.App.MessageStubs;
 using BrabeZa.Client.Windows.Notification.App.NotificationExecuter.ConnectionStatus;

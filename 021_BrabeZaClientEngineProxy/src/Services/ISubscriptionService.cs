@@ -23,6 +23,7 @@ namespace BrabeZa.Client.EngineProxy.Services
         None,
         IOs,
         Android,
-        Unknown
+        Unknown,
+        Stripe
     }
 }

@@ -37,7 +37,8 @@ namespace BrabeZa.Client.Windows.LocationPicker
     /// <summary>
     /// The members of LocationPickerViewModel, as its callers use them.
     /// </summary>
-    public interface ILocationPickerViewModel : IScreen, IViewAware
+    public interface ILocationPickerViewModel : IScreen, IViewAware, IHandle<LocationFavoritedEvent>,
+        IHandle<ShowClustersOfTheCountryEvent>, IHandle<ShowChildrenOfTheRegionyEvent>, IHandle<Framework.LocationPickedEvent>
     {
         SearchResultsViewModel SearchResults { get; }
         bool HasSearchResults { get; set; }
@@ -55,15 +56,11 @@ namespace BrabeZa.Client.Windows.LocationPicker
         IRecommendedViewModel Recommended { get; }
         IActiveWindow ActiveWindow { get; set; }
         void ActivateScreen();
-        System.Threading.Tasks.Task HandleAsync(LocationFavoritedEvent message,System.Threading.CancellationToken cancellationToken);
-        System.Threading.Tasks.Task HandleAsync(ShowClustersOfTheCountryEvent message,System.Threading.CancellationToken cancellationToken);
-        System.Threading.Tasks.Task HandleAsync(ShowChildrenOfTheRegionyEvent message,System.Threading.CancellationToken cancellationToken);
         ClustersTreeViewModel ClustersOfTheCountry { get; }
         bool IsTabVisible { get; set; }
         void Back();
         VisibleLocationPickerContent VisibleContent { get; set; }
         Engine.Services.Location ExpandedRegion { get; set; }
         Engine.Services.Location ExpandedCountry { get; set; }
-        System.Threading.Tasks.Task HandleAsync(Framework.LocationPickedEvent message,System.Threading.CancellationToken cancellationToken);
     }
 }

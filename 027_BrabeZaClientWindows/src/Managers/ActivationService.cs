@@ -31,6 +31,19 @@ namespace BrabeZa.Client.Windows.Managers
         private readonly ISubscriptionService _subscriptionService;
         private readonly ISyncContext _syncContext;
 
+        public ActivationService(IApplicationCoreService coreService, IAppContext appContext,
+            ILicensingService licensingService, ISettingsService settingsService, IAppWindowManager appWindowManager,
+            ISubscriptionService subscriptionService, ISyncContext syncContext)
+        {
+            _coreService = coreService;
+            _appContext = appContext;
+            _licensingService = licensingService;
+            _settingsService = settingsService;
+            _appWindowManager = appWindowManager;
+            _subscriptionService = subscriptionService;
+            _syncContext = syncContext;
+        }
+
         /// <summary>
         /// States where sign-out must clear the activation error instead of resetting licensing.
         /// </summary>

@@ -80,9 +80,12 @@ namespace BrabeZa.Client.Windows.Options
                                 IAppContext appContext,
                                 IWindowIdleDetector windowIdleDetector,
                                 IFeatureProvider featureProvider,
-                                ILightwayTurboRetentionBumpViewModel lwTurboRetentionViewModel)
+                                ILightwayTurboRetentionBumpViewModel lwTurboRetentionViewModel,
+                                IEventAggregator events)
             : base(windowIdleDetector)
         {
+            // Delivers OptionsSaveRequested (published by the Advanced tab) to HandleAsync.
+            events.Subscribe(this);
             _appWindowManager = appWindowManager;
             _shell = shell;
             _prefs = prefs;

@@ -2,8 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Reactive.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Caliburn.Micro;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Windows.X3.Activation.Setup;
 using BrabeZa.Client.Windows.X3.SM;
 
 namespace BrabeZa.Client.Windows.X3
@@ -32,7 +36,7 @@ namespace BrabeZa.Client.Windows.X3
         /// <summary>
         /// Runs once, off the UI thread, from the constructor. Each engine status is handed to the
         /// state machine on the UI thread, which activates the status's screen; the context follows
-        /// the machine's current state, which the windows and tray commands key on.
+        /// the machine's state, which the windows and tray commands key on.
         /// </summary>
         private void Bootstrap()
         {
@@ -40,19 +44,57 @@ namespace BrabeZa.Client.Windows.X3
             Define();
             SetupStateMachine();
 
+            // The context follows every switch of the machine: the engine's statuses and the
+            // transitions the screens run (e.g. Connecting as soon as CONNECT is clicked).
+            var activateScreen = SM.ActivateScreen;
+            SM.ActivateScreen = state =>
+            {
+                _context.CurrentState = state;
+                return activateScreen(state);
+            };
+
+            // While a setup screen installs the drivers the engine's statuses are not shown; the
+            // screen clears IsInstalling, shows NotConnected and initialises the core itself
+            // (SetupViewModelBase.SetUpVpn).
             _disposables.Add(_coreService.StatusChanges
                 .ObserveOn(_sync.DispatcherScheduler)
+                .Where(_ => !IsInstalling)
                 .Subscribe(statusEvent =>
                 {
                     Log.Debug(h => h("Status {0} ({1})", statusEvent.Status, statusEvent.Reason));
                     SM.ActivateStatusExternally(statusEvent.Status, new StatusParams(statusEvent.Reason));
-                    _context.CurrentState = SM.CurrentState;
                 }));
 
-            _coreService.Initialize();
+            if (IoC.Get<SetupViewModel>().IsSetUpRequired)
+            {
+                // Missing drivers: first install, install after an upgrade, or a repair.
+                IsInstalling = true;
+                SM.ActivateStatusExternally(_upgradeManager.IsFirstRun ? ApplicationStatus.Installing
+                    : _upgradeManager.IsFirstRunAfterUpgrade ? ApplicationStatus.Upgrading
+                    : ApplicationStatus.Repairing);
+            }
+            else
+            {
+                _coreService.Initialize();
+            }
+
+            // The versions of this run are stored; the upgrade manager keeps answering from the
+            // ones it read at its start.
+            _upgradeManager.Upgrade();
             StartStoppedServices();
             _isStarted = true;
             Log.Info("Bootstrap done");
+        }
+
+        /// <summary>
+        /// The window manager asks this before the main window closes (its close box, or TryClose
+        /// from Quit and Restart).
+        /// </summary>
+        public override Task<bool> CanCloseAsync(CancellationToken cancellationToken = default)
+        {
+            var e = new CancelEventArgs();
+            OnClose(e);
+            return Task.FromResult(!e.Cancel);
         }
 
         /// <summary>

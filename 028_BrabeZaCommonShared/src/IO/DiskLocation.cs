@@ -51,7 +51,12 @@ namespace BrabeZa.Common.Shared.IO {
         /// </summary>
         public string Directory => JoinPath(DiskAreaPaths.GetRoot(Area), Folder);
 
-        public string FullPath => JoinPath(Directory, FileName);
+        /// <summary>
+        /// The full path; under FullPath a relative path is taken from the current folder, as file APIs take it.
+        /// </summary>
+        public string FullPath => Area == DiskArea.FullPath && JoinPath(Directory, FileName).Length > 0
+            ? Path.GetFullPath(JoinPath(Directory, FileName))
+            : JoinPath(Directory, FileName);
 
         /// <summary>
         /// A location below this one (its folder and file name taken as a folder path).

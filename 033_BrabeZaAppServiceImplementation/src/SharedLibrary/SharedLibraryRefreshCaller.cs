@@ -62,8 +62,10 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary
                 _logger.LogDebug("Attempt refresh of client library ");
 
                 var state = clientAdapter.ActivationState();
-                // Refresh runs only while the client is activated.
-                if (state == ActivationState.Activated)
+                // Refresh runs in every state but the ones before the client is set up (the older copy of this loop
+                // skips Uninitialized, Initializing and Activating).
+                if (state != ActivationState.Uninitialized
+                    && state != ActivationState.Activating)
                 {
                     try
                     {

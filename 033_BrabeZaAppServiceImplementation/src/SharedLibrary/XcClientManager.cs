@@ -15,14 +15,16 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary
         private readonly ILogger<XcClientManager> _logger;
         private readonly IXcClientFactory _clientFactory;
         private readonly IWindowsClientAdapter _clientAdapter;
+        private readonly ISharedLibraryRefreshCaller _refreshCaller;
         private readonly object _lock = new object();
 
         public XcClientManager(ILogger<XcClientManager> logger, IXcClientFactory clientFactory, IWindowsClientAdapter clientAdapter,
-            IOptions<ApiEndpointOptions> apiEndpointOptions)
+            IOptions<ApiEndpointOptions> apiEndpointOptions, ISharedLibraryRefreshCaller refreshCaller)
         {
             _logger = logger;
             _clientFactory = clientFactory;
             _clientAdapter = clientAdapter;
+            _refreshCaller = refreshCaller;
 
             var options = apiEndpointOptions.Value ?? new ApiEndpointOptions();
             _clientAdapter.Switch(_clientFactory.GetClient(options));
@@ -45,6 +47,8 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary
                 if (wasRunning)
                 {
                     _clientAdapter.Run();
+                    // The loop's period follows the environment, and a new loop replaces the old one.
+                    _refreshCaller.BeginRefreshLoop(_clientAdapter);
                 }
             }
         }

@@ -52,12 +52,13 @@ namespace BrabeZa.BrowserHelper.Services.Adapter
                     ? ServiceStatus.Activated
                     : newData.Connection.Status switch
                     {
-                        gRPC.ConnectionState.Types.Status.Disconnected => newData.Connection.Reason switch
+                        // The App Service reports the tunnel down as NotConnected, with its own reasons for the same cases.
+                        gRPC.ConnectionState.Types.Status.Disconnected or gRPC.ConnectionState.Types.Status.NotConnected => newData.Connection.Reason switch
                         {
                             gRPC.ConnectionState.Types.Reason.Interrupted => ServiceStatus.Ready,
-                            gRPC.ConnectionState.Types.Reason.Requested => ServiceStatus.Ready,
-                            gRPC.ConnectionState.Types.Reason.NetworkChanged => ServiceStatus.ConnectionError,
-                            gRPC.ConnectionState.Types.Reason.SelfInterference => ServiceStatus.DuplicateLicenseUsed,
+                            gRPC.ConnectionState.Types.Reason.Requested or gRPC.ConnectionState.Types.Reason.Success or gRPC.ConnectionState.Types.Reason.AdUserRequest => ServiceStatus.Ready,
+                            gRPC.ConnectionState.Types.Reason.NetworkChanged or gRPC.ConnectionState.Types.Reason.AdCannotconnect or gRPC.ConnectionState.Types.Reason.Error => ServiceStatus.ConnectionError,
+                            gRPC.ConnectionState.Types.Reason.SelfInterference or gRPC.ConnectionState.Types.Reason.AdErrorRestrictionDeviceLimit => ServiceStatus.DuplicateLicenseUsed,
                             _ => throw new ArgumentOutOfRangeException(nameof(newData), newData.Connection.Reason, null) 
                         },
                         gRPC.ConnectionState.Types.Status.Connecting => ServiceStatus.Connecting,

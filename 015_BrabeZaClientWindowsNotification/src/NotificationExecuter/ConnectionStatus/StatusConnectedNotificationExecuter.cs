@@ -1,8 +1,6 @@
 using System.ComponentModel.Composition;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Client.Proteus.Adapter.Constants;
-using BrabeZa.Client.Proteus.Adapter.Extensions;
 using BrabeZa.Client.Windows.Languages.Service;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.Settings;

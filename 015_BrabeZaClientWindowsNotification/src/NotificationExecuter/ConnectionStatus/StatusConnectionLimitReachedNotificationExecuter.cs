@@ -1,12 +1,9 @@
 using System.ComponentModel.Composition;
-using BrabeZa.Client.Analytics;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Client.Windows.ConnectedClients;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.Notification.App.Messages;
 using BrabeZa.Client.Windows.Notification.App.NotificationProviders;
-using BrabeZa.Proteus.Metrics.Pipe;
 using BrabeZa.Client.Windows.Languages.Service;
 using BrabeZa.Utils.Persistance;
 

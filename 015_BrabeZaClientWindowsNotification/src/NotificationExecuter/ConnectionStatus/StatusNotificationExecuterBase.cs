@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using Common.Logging;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Services;
-using BrabeZa.Client.Proteus.Adapter.Extensions;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.Notification.App.NotificationExecuter;

@@ -54,6 +54,6 @@ namespace BrabeZa.Client.Windows.Notification.App.NotificationExecuter.Oem
 
             return String.Empty;
         }
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<CancelOemNotActivatedNotificationsExecuter>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<CancelOemNotActivatedNotificationsExecuter>();
     }
 }

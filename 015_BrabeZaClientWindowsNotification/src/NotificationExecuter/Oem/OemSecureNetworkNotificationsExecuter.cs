@@ -68,7 +68,7 @@ namespace BrabeZa.Client.Windows.Notification.App.NotificationExecuter.Oem
                             .ObserveProperty(x => x.Subscription)
                             .Where(subscription => subscription is not null)
                             .ObserveOn(syncContext.DispatcherScheduler),
-                        (x, y) => new { Secured = x.NetworkType == NetworkType.Wifi && x.Secured})
+                        (x, y) => new { Secured = x.NetworkType == NetworkType.NetworkTypeWifi && x.Secured})
                     .Subscribe(observed =>
                     {
                         _isSecure = observed.Secured;

@@ -63,7 +63,7 @@ namespace BrabeZa.Client.Windows.Notification.App.NotificationExecuter.Oem
                     .ObserveOn(_syncContext.DispatcherScheduler)
                     .Subscribe(x =>
                     {
-                        _isUnSecure = x.NetworkType == NetworkType.Wifi && !x.Secured;
+                        _isUnSecure = x.NetworkType == NetworkType.NetworkTypeWifi && !x.Secured;
                         ((OemUnsecureNetworkMessage)Message).NetworkName = x.WiFiSsid;
                         Execute();
                     });

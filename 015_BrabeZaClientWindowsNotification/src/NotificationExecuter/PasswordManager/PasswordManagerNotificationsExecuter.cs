@@ -47,7 +47,7 @@ namespace BrabeZa.Client.Windows.Notification.App.NotificationExecuter.PasswordM
                 .Subscribe(_ => Execute(), ex => { return; });
         }
 
-        private static readonly Common.Logging.ILog Log = Common.Logging.LogManager.GetLogger<PasswordManagerNotificationsExecuter>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<PasswordManagerNotificationsExecuter>();
 
         /// <summary>
         /// Tips are never shown on an original IXVEVO OEM installation.

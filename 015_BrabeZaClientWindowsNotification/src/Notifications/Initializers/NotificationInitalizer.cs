@@ -27,10 +27,10 @@ namespace BrabeZa.Client.Windows.Notification.App.Notifications.Initializers
             container.SyncSingleton<IToastMessageIconExtractor, ToastMessageIconExtractor>();
             container.SyncSingleton<IToastManager, ToastManager>();
 
-            // The same concrete provider is registered under two interfaces, so each interface may
-            // resolve to its own instance.
-            container.SyncSingleton<INotificationProvider, ToastNotificationProvider>();
+            // One toast provider under both interfaces, so the toasts the discoverer adds are the
+            // ones the executers close.
             container.SyncSingleton<IToastNotificationProvider, ToastNotificationProvider>();
+            container.SyncSingletonHandler<INotificationProvider>(c => c.GetInstance<IToastNotificationProvider>());
             container.SyncSingleton<IToastNotificationFactory, ToastNotificationFactory>();
         }
 

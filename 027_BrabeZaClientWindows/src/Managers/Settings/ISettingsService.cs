@@ -13,7 +13,9 @@ namespace BrabeZa.Client.Windows.Managers.Settings
         Unknown,
         Hp,
         Acer,
-        Dynabook
+        Dynabook,
+        Dell,
+        Samsung
     }
 
     /// <summary>

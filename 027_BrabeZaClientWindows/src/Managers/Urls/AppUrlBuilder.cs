@@ -154,8 +154,6 @@ namespace BrabeZa.Client.Windows.Managers.Urls
             SetField(appUrls, () => appUrls.LearnMoreThreatManager, "features/threat-manager?utm_campaign=threatmanager_app_blocktracker&utm_medium=apps&utm_source=windows_app&utm_content=learnmore_settings");
             SetField(appUrls, () => appUrls.LearnMoreAdvancedProtection, "features/advanced-protection?utm_campaign=adv_protection&utm_medium=apps&utm_source=windows_app&utm_content=learnmore_settings");
             SetField(appUrls, () => appUrls.LearnMoreLightwayPostQuantum, "blog/lightway-post-quantum");
-            SetField(appUrls, () => appUrls.LearnMoreLightway, "features/lightway");
-            SetField(appUrls, () => appUrls.FlufferLearnMore, "whats-new");
             SetField(appUrls, () => appUrls.DownloadApp, "latest");
             SetField(appUrls, () => appUrls.SignInWithKeyNeedHelp, "support/troubleshooting/cant-activate/?utm_campaign=sign_in_activation_code&utm_medium=apps&utm_source=windows_app&utm_content=need_help_sign_in_activation_code");
             SetField(appUrls, () => appUrls.SignInWithLinkNeedHelp, "support/troubleshooting/cant-activate/?utm_campaign=sign_in_activation_code&utm_medium=apps&utm_source=windows_app&utm_content=need_help_sign_in_email_link");

@@ -92,8 +92,11 @@ namespace BrabeZa.Client.Windows.X3.Errors
 
         public ConnectionErrorViewModel(IPreferencesService preferencesService, ISyncContext syncContext,
             IAppWindowManager appWindowManager, IJsonRpcEngineService engineService,
-            IApplicationCoreService coreService, IDialogService dialogService, IFeatureProvider featureProvider)
+            IApplicationCoreService coreService, IDialogService dialogService, IFeatureProvider featureProvider,
+            IEventAggregator events)
         {
+            // Delivers LocationPickedEvent to HandleAsync, which connects to the picked location.
+            events.Subscribe(this);
             _preferencesService = preferencesService;
             _appWindowManager = appWindowManager;
             _engineService = engineService;

@@ -27,9 +27,11 @@ namespace BrabeZa.Client.Windows.X3.Errors
         {
         }
 
-        public DipServerOfflineViewModel(IUserWebBrowser webBrowser)
+        public DipServerOfflineViewModel(IUserWebBrowser webBrowser, IEventAggregator events)
         {
             _webBrowser = webBrowser;
+            // Delivers LocationPickedEvent to HandleAsync, which connects to the picked location.
+            events.Subscribe(this);
         }
 
         public void ContactSupport()

@@ -197,23 +197,14 @@ namespace BrabeZa.Client.Windows.X3.Simulation
 
         public void ToggleSubscriptionExpiredNotification()
         {
-            // Passes the title key and the text key as two space-separated arguments. WaitForExit
-            // blocks the UI thread until the helper process ends.
-            Process.Start(new ProcessStartInfo("BrabeZaNotificationService.exe",
-                    "notification.error_subscription_expired.title notification.error_subscription_expired.text"))
-                .WaitForExit();
+            // The notification app's verb; WaitForExit blocks the UI thread until it ends.
+            ExecuteOnNotificationApp("subscriptionexpired");
         }
 
         public void ToggleSubscriptionExpiringNotification()
         {
-            // Rounded up to whole days. An expiry 2.3 days away gives 3; one 0.5 days past gives
-            // 0. The number follows the text key after '#'.
-            var daysLeft =
-                Math.Ceiling(_subscriptionService.Subscription.ExpirationDate.Subtract(DateTime.Now).TotalDays);
-            Process.Start(new ProcessStartInfo("BrabeZaNotificationService.exe",
-                    "notification.error_subscription_expiring.title notification.error_subscription_expiring.text#" +
-                    daysLeft))
-                .WaitForExit();
+            // The notification app's verb; it reads the days left from the subscription itself.
+            ExecuteOnNotificationApp("subscriptionexpiring");
         }
 
         public void ShowHintForSetupPrompt()

@@ -40,7 +40,8 @@ namespace BrabeZa.AppService.Implementation.Services.Dip
 
         public IEnumerable<Country> GetDipSupportedLocations(string dipSubscriptionId)
         {
-            var items = _dipApi.GetAvailableDipLocations(dipSubscriptionId).items;
+            // The no-op API (dedicated IPs off) answers null: no locations.
+            var items = _dipApi.GetAvailableDipLocations(dipSubscriptionId)?.items ?? new List<DtsDipLocationsItem>();
             return items.GroupBy(i => i.country).Select(g =>
             {
                 var country = new Country { Id = g.Key, Code = g.Key, Name = g.Key };

@@ -1,0 +1,24 @@
+using System.ComponentModel.Composition;
+using BrabeZa.Client.Engine.Services;
+using BrabeZa.Client.Windows.Languages.Service;
+using BrabeZa.Client.Windows.Notification.App.Messages;
+using BrabeZa.Utils.Persistance;
+
+namespace BrabeZa.Client.Windows.Notification.App.MessageStubs
+{
+    /// <summary>
+    /// Simulator variant of the reconnecting notice with network lock on, whatever the preference.
+    /// </summary>
+    public class ReconnectingMessageWithNetworkLockStub : ReconnectingMessage
+    {
+        public ReconnectingMessageWithNetworkLockStub(ILocationsService locationsService, IVpnService vpnService, IAppContext appContext, IPreferencesService preferencesService, IClientUIService clientUIService, ILanguageService languageService, [Import("PreferencesSideStorage")] ITypedStorage sideStorage) : base(locationsService, vpnService, appContext, preferencesService, clientUIService, languageService, sideStorage)
+        {
+        }
+
+        protected override void OnPreInit()
+        {
+            base.OnPreInit();
+            TrafficGuard = true;
+        }
+    }
+}

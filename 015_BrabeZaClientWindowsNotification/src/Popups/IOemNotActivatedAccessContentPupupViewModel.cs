@@ -1,0 +1,8 @@
+namespace BrabeZa.Client.Windows.Notification.App.Popups;
+
+/// <summary>
+/// The not-activated AccessContent popup (its view is found by name).
+/// </summary>
+public interface IOemNotActivatedAccessContentPupupViewModel
+{
+}
