@@ -26,7 +26,9 @@ namespace BrabeZa
 
             if (cardLayoutPanel.InvokeRequired)
             {
-                Invoke(new MethodInvoker(() => ShowView(view, errorView)));
+                // Invoked on the control tested: under Mono the form's own InvokeRequired is false
+                // while its handle is being created, and the form's Invoke would call this again here.
+                cardLayoutPanel.Invoke(new MethodInvoker(() => ShowView(view, errorView)));
                 return;
             }
 
@@ -536,7 +538,8 @@ namespace BrabeZa
         {
             if (_notConnectedPanel.InvokeRequired)
             {
-                Invoke(new MethodInvoker(FinishClusterListLoad));
+                // On the panel, as in ShowView.
+                _notConnectedPanel.Invoke(new MethodInvoker(FinishClusterListLoad));
                 return;
             }
 

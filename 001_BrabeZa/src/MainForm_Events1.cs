@@ -221,7 +221,8 @@ namespace BrabeZa
         {
             if (_notConnectedPanel.InvokeRequired)
             {
-                Invoke(new MethodInvoker(() => ConfigManager_ClusterDownloadingStartedEvent(sender, e)));
+                // On the panel, as in ShowView.
+                _notConnectedPanel.Invoke(new MethodInvoker(() => ConfigManager_ClusterDownloadingStartedEvent(sender, e)));
                 return;
             }
             _notConnectedPanel.ServerListTabPane.Visible = false;
