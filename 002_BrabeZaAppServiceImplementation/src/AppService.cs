@@ -317,7 +317,8 @@ namespace BrabeZa.AppService.Implementation
             IServerStreamWriter<GetSubscriptionReply> responseStream,
             ServerCallContext context)
         {
-            await WrapNullableAsync(nameof(GetSubscriptionStream),
+            var wrapper = new AsyncStreamWrapper(nameof(GetSubscriptionStream));
+            await wrapper.WrapAsync(_logger,
                 onChangeSubscribed: x => _vpnAccountManager.SubscriptionChanged += x,
                 onChangeUnsubscribed: x => _vpnAccountManager.SubscriptionChanged -= x,
                 onGetCurrent: () => _vpnAccountManager.CurrentSubscription,
@@ -325,7 +326,8 @@ namespace BrabeZa.AppService.Implementation
                 {
                     _logger.LogInformation($"API: Subscription updated: {subscription.ToJson()}");
                     await responseStream.WriteAsync(new GetSubscriptionReply { Subscription = subscription });
-                });
+                },
+                processNullCurrent: true);
         }
 
         public override Task<AppPingReply> Ping(AppPingRequest request, ServerCallContext context)
@@ -391,7 +393,8 @@ namespace BrabeZa.AppService.Implementation
         public override async Task GetVpnRootUpdateStream(VpnRootRequest request, IServerStreamWriter<VpnRootReply> responseStream,
             ServerCallContext context)
         {
-            await WrapNullableAsync(nameof(GetVpnRootUpdateStream),
+            var wrapper = new AsyncStreamWrapper(nameof(GetVpnRootUpdateStream));
+            await wrapper.WrapAsync(_logger,
                 onChangeSubscribed: x => _vpnLocationManager.VpnRootChanged += x,
                 onChangeUnsubscribed: x => _vpnLocationManager.VpnRootChanged -= x,
                 onGetCurrent: () => _vpnLocationManager.GetVpnRoot(),
@@ -402,7 +405,8 @@ namespace BrabeZa.AppService.Implementation
                     {
                         VpnRoot = vpnRoot
                     });
-                });
+                },
+                processNullCurrent: true);
         }
 
         public override Task<DiagnosticsReply> GetDiagnostics(DiagnosticsRequest request, ServerCallContext context)
@@ -540,7 +544,8 @@ namespace BrabeZa.AppService.Implementation
         public override async Task GetCurrentLocationStream(GetCurrentLocationRequest request, IServerStreamWriter<GetCurrentLocationReply> responseStream,
             ServerCallContext context)
         {
-            await WrapNullableAsync(nameof(GetCurrentLocationStream),
+            var wrapper = new AsyncStreamWrapper(nameof(GetCurrentLocationStream));
+            await wrapper.WrapAsync(_logger,
                 onChangeSubscribed: x => _vpnLocationManager.CurrentLocationChanged += x,
                 onChangeUnsubscribed: x => _vpnLocationManager.CurrentLocationChanged -= x,
                 onGetCurrent: () => _vpnLocationManager.CurrentLocation,
@@ -548,7 +553,8 @@ namespace BrabeZa.AppService.Implementation
                 {
                     _logger.LogInformation($"API: Current location changed to {currentLocation?.Location?.Name}");
                     await responseStream.WriteAsync(new GetCurrentLocationReply { Place = currentLocation });
-                });
+                },
+                processNullCurrent: true);
         }
 
         public override Task<SetCurrentLocationReply> SetCurrentLocation(SetCurrentLocationRequest request, ServerCallContext context)

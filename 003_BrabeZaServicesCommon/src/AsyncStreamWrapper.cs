@@ -16,16 +16,17 @@ namespace BrabeZa.Services.Common
 
         /// <summary>
         /// onChangeSubscribed must subscribe the callback and onChangeUnsubscribed must remove that
-        /// same callback. The initial value from onGetCurrent (unless null) is processed before any
-        /// queued emission. Runs until onStateChange throws (the write fails once the client has
-        /// gone).
+        /// same callback. The initial value from onGetCurrent is processed before any queued
+        /// emission; a null one only with processNullCurrent. Runs until onStateChange throws (the
+        /// write fails once the client has gone).
         /// </summary>
         public async Task WrapAsync<T>(
             ILogger logger,
             Action<Action<T>> onChangeSubscribed,
             Action<Action<T>> onChangeUnsubscribed,
             Func<T> onGetCurrent,
-            Func<T, Task> onStateChange)
+            Func<T, Task> onStateChange,
+            bool processNullCurrent = false)
         {
             try
             {
@@ -46,7 +47,7 @@ namespace BrabeZa.Services.Common
                 {
                     T initialQueue = onGetCurrent();
 
-                    if (initialQueue != null)
+                    if (initialQueue != null || processNullCurrent)
                     {
                         await onStateChange(initialQueue);
                     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using BrabeZa.AppService.Grpc;
 using BrabeZa.AppService.Implementation.Logging;
@@ -39,25 +38,6 @@ namespace BrabeZa.AppService.Implementation
         private ICsiReporter _csiReporter;
         private IDipService _dipService;
         private INorvalinSdk _norvalinSdk;
-
-        /// <summary>
-        /// A stream whose value may be absent (no subscription before activation, no VPN root, no current location, no
-        /// in-app message) still starts with its current value, as its clients wait for a first reply: the wrapper skips a
-        /// null current value, so the value travels boxed.
-        /// </summary>
-        private Task WrapNullableAsync<T>(string description,
-            Action<Action<T>> onChangeSubscribed,
-            Action<Action<T>> onChangeUnsubscribed,
-            Func<T> onGetCurrent,
-            Func<T, Task> onStateChange)
-        {
-            Action<T> handler = null;
-            return new AsyncStreamWrapper(description).WrapAsync<StrongBox<T>>(_logger,
-                onChangeSubscribed: x => { handler = value => x(new StrongBox<T>(value)); onChangeSubscribed(handler); },
-                onChangeUnsubscribed: x => onChangeUnsubscribed(handler),
-                onGetCurrent: () => new StrongBox<T>(onGetCurrent()),
-                onStateChange: box => onStateChange(box.Value));
-        }
 
         public override Task<GetServicesStatusReply> GetServicesStatus(GetServicesStatusRequest request, ServerCallContext context)
         {
@@ -182,7 +162,8 @@ namespace BrabeZa.AppService.Implementation
 
         public override async Task GetBrazeInAppMessageStream(Empty request, IServerStreamWriter<GetBrazeInAppMessageReply> responseStream, ServerCallContext context)
         {
-            await WrapNullableAsync(nameof(GetBrazeInAppMessageStream),
+            var wrapper = new AsyncStreamWrapper(nameof(GetBrazeInAppMessageStream));
+            await wrapper.WrapAsync(_logger,
                 onChangeSubscribed: x => _brazeService.InAppMessageChanged += x,
                 onChangeUnsubscribed: x => _brazeService.InAppMessageChanged -= x,
                 onGetCurrent: () => _brazeService.GetCurrentInAppMessage(),
@@ -190,7 +171,8 @@ namespace BrabeZa.AppService.Implementation
                 {
                     _logger.LogInformation($"API: In-app message changed to {message?.Id}");
                     await responseStream.WriteAsync(new GetBrazeInAppMessageReply { InappMessage = message });
-                });
+                },
+                processNullCurrent: true);
         }
 
         public override async Task<Empty> TriggerContentCardRetrieval(TriggerContentCardRetrievalRequest request, ServerCallContext context)
