@@ -54,9 +54,12 @@ namespace BrabeZa.Common.Shared.IO {
         /// <summary>
         /// The full path; under FullPath a relative path is taken from the current folder, as file APIs take it.
         /// </summary>
-        public string FullPath => Area == DiskArea.FullPath && JoinPath(Directory, FileName).Length > 0
-            ? Path.GetFullPath(JoinPath(Directory, FileName))
-            : JoinPath(Directory, FileName);
+        public string FullPath {
+            get {
+                var path = JoinPath(Directory, FileName);
+                return Area == DiskArea.FullPath && path.Length > 0 ? Path.GetFullPath(path) : path;
+            }
+        }
 
         /// <summary>
         /// A location below this one (its folder and file name taken as a folder path).
