@@ -33,6 +33,28 @@ namespace BrabeZa.Installer.Tests
         }
 
         [Fact]
+        public void Install_InstallsDriversAndEngine_AndStartsIt()
+        {
+            using var machine = new InstallerMachine();
+
+            Assert.Equal(0, machine.Run("install"));
+
+            Assert.Equal(0, machine.Run("Status"));
+            Assert.Equal(5, machine.Output.Split('\n').Count(line => line.TrimEnd().EndsWith(": True")));
+        }
+
+        [Fact]
+        public void Install_ThatFails_LeavesTheEngineStopped()
+        {
+            using var machine = new InstallerMachine();
+            machine.Run("FailToInstallTAP");
+
+            Assert.Equal(1, machine.Run("install"));
+
+            Assert.Equal("Stopped", machine.Engine.Status);
+        }
+
+        [Fact]
         public void Uninstall_RemovesEngineAndEveryDriver()
         {
             using var machine = new InstallerMachine();
@@ -132,7 +154,7 @@ namespace BrabeZa.Installer.Tests
             try
             {
                 Assert.Equal(-1, machine.Run("--help"));
-                Assert.Equal(-1, machine.Run("install"));
+                Assert.Equal(-1, machine.Run("startService"));
             }
             finally
             {
@@ -141,7 +163,8 @@ namespace BrabeZa.Installer.Tests
 
             Assert.Contains("InstallAndMigrate", console.ToString());
             Assert.Contains("ClearFailureFlags", console.ToString());
-            Assert.Contains("Verb 'install' is not recognized.", console.ToString());
+            Assert.Contains("  Install ", console.ToString());
+            Assert.Contains("Verb 'startService' is not recognized.", console.ToString());
         }
     }
 }

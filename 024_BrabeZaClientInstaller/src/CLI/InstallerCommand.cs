@@ -42,6 +42,11 @@ namespace BrabeZa.Client.Installer.CLI
     {
     }
 
+    [Verb("Install", HelpText = "Installs the TAP driver, Split Tunneling driver and the Engine")]
+    internal class InstallVerb
+    {
+    }
+
     [Verb("Migrate", HelpText = "Tries to Migrate")]
     internal class MigrateVerb
     {

@@ -57,6 +57,17 @@ namespace BrabeZa.Client.Installer.CLI
                 [typeof(UninstallWinTunVerb)] = actions.UninstallWinTun,
                 [typeof(UninstallSTVerb)] = actions.UninstallST,
                 [typeof(UninstallEngineVerb)] = actions.UninstallEngine,
+                // The engine is started only after a fully successful install; a failed start does
+                // not change the returned code.
+                [typeof(InstallVerb)] = () =>
+                {
+                    var result = actions.Install();
+                    if (result == 0)
+                    {
+                        actions.Start();
+                    }
+                    return result;
+                },
                 [typeof(MigrateVerb)] = actions.Migrate,
                 [typeof(InstallAndMigrateVerb)] = actions.InstallAndMigrate,
                 [typeof(FailToInstallEngineVerb)] = actions.FailToInstallEngine,
