@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace BrabeZa.Client.Windows.X3 {
+namespace BrabeZa.Client.Windows.X3.Activation {
     /// <summary>
     /// Interaction logic for HelpImproveView.xaml
     /// </summary>
