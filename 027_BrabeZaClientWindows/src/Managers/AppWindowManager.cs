@@ -108,7 +108,7 @@ namespace BrabeZa.Client.Windows.Managers
             bool toggle = false)
         {
             ShowOrDelay<ILocationPickerViewModel>(
-                (status, prefs) => status == ApplicationStatus.Connected && prefs != null
+                (status, prefs) => status.IsActive() && prefs != null
                                        ? DelayAction.Execute
                                        : DelayAction.Delay,
                 screen =>
@@ -135,7 +135,7 @@ namespace BrabeZa.Client.Windows.Managers
                         return DelayAction.Delay;
                     }
 
-                    return status == ApplicationStatus.Connected ? DelayAction.Execute : DelayAction.Cancel;
+                    return status == ApplicationStatus.NotConnected ? DelayAction.Execute : DelayAction.Cancel;
                 },
                 screen =>
                 {
