@@ -33,7 +33,8 @@ namespace BrabeZa
         private const string SettingIdPropName = "SettingID";
         private const string TapTag = "tap";
         /// <summary>
-        /// Set by the first SetDnsAddresses call and kept until RestoreDnsAddresses clears it.
+        /// Set by the first SetDnsAddresses call and kept until RestoreDnsAddresses or the end of
+        /// the VPN session clears it.
         /// Addresses passed in later calls are ignored while it is non-null.
         /// </summary>
         public string[] VpnDnsAddresses { get; set; }

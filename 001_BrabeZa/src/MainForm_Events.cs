@@ -498,6 +498,8 @@ namespace BrabeZa
             {
                 _dnsLeakManager.ReleaseDnsLeaks();
             }
+            // The DNS this session pushed ends with it.
+            _dnsUtils.VpnDnsAddresses = null;
 
             if (Settings.Default.UseOnlyVpnConnection)
             {
