@@ -513,7 +513,7 @@ namespace DotRas
             connection.Closed += (s, e) =>
             {
                 var h = Disconnected;
-                // As DotRas does, a watcher whose connection ended watches all connections again.
+                // A watcher whose connection ended watches all connections again: its callers keep one watcher for good.
                 if (_handle == connection.Handle) _handle = null;
                 if (EnableRaisingEvents && h != null && (_handle == null || _handle == connection.Handle)) h(this, new RasConnectionEventArgs(connection));
             };
