@@ -137,6 +137,7 @@ namespace BrabeZa.Client.Windows
       container.Handler<IShellViewModel>(c => c.GetInstance<ShellViewModel>());
 
       // persistance
+      container.SyncSingleton<ILogger<DiskIOService>, NullLogger<DiskIOService>>();
       container.SyncSingleton<IDiskIOService, DiskIOService>();      
       // Keyed registration. Consumers have to ask for ITypedStorage by this name to get the
       // registry side storage.
@@ -201,6 +202,10 @@ namespace BrabeZa.Client.Windows
 
       
       container.SyncSingleton<IPlatformServices, PlatformServices>();
+      // The installers, the shortcut creator, the browser and some screens take BrabeZa.Utils' platform
+      // services; the client's own (above) reboots through the diagnostics service.
+      container.SyncSingleton<global::BrabeZa.Utils.Services.Platform.IPlatformServices, global::BrabeZa.Utils.Services.Platform.PlatformServices>();
+      container.SyncSingleton<IDiagnosticsService, DiagnosticsService>();
       container.SyncSingleton<ICommandManager, CommandsManager>();
       container.SyncSingleton<ITaskbarManager, TaskbarManager>();
       container.SyncSingleton<TaskbarMenusProvider>();

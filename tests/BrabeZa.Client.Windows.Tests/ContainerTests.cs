@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.Loader;
+using Caliburn.Micro;
+using Xunit;
+
+namespace BrabeZa.Client.Windows.Tests
+{
+    /// <summary>
+    /// The start: App builds the container with ContainerInitializer.SetupContainer and every class is built
+    /// from it (ShellViewModel, SetupViewModel and its installers, each screen); what nothing registered is
+    /// injected as null. WPF doesn't run here, so the registrations are read from 027's built code (IL).
+    /// </summary>
+    public class ContainerTests
+    {
+        private static readonly Dictionary<short, OpCode> OpCodesByValue = typeof(OpCodes)
+            .GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Select(f => (OpCode)f.GetValue(null))
+            .ToDictionary(o => o.Value);
+
+        private static readonly string ClientWindowsOutput = typeof(ContainerTests).Assembly
+            .GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == nameof(ClientWindowsOutput)).Value;
+
+        static ContainerTests()
+        {
+            AssemblyLoadContext.Default.Resolving += (context, name) =>
+                File.Exists(Path.Combine(ClientWindowsOutput, name.Name + ".dll")) ? context.LoadFromAssemblyPath(Path.Combine(ClientWindowsOutput, name.Name + ".dll")) : null;
+        }
+
+        /// <summary>
+        /// The Windows desktop framework (WPF, WinForms) doesn't load here: methods with its locals, or calls
+        /// over its types, can't be read.
+        /// </summary>
+        private static bool IsWpf(FileNotFoundException e) =>
+            !File.Exists(Path.Combine(ClientWindowsOutput, new AssemblyName(e.FileName).Name + ".dll"));
+
+        private static IEnumerable<(OpCode Op, int Operand)> Instructions(MethodBase method)
+        {
+            byte[] il;
+            try { il = method.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>(); }
+            catch (FileNotFoundException e) when (IsWpf(e)) { yield break; }
+            for (var i = 0; i < il.Length;)
+            {
+                var op = il[i] == 0xFE ? OpCodesByValue[(short)(0xFE00 | il[i + 1])] : OpCodesByValue[il[i]];
+                i += op.Size;
+                var size = op.OperandType switch
+                {
+                    OperandType.InlineNone => 0,
+                    OperandType.ShortInlineBrTarget or OperandType.ShortInlineI or OperandType.ShortInlineVar => 1,
+                    OperandType.InlineVar => 2,
+                    OperandType.InlineI8 or OperandType.InlineR => 8,
+                    OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, i),
+                    _ => 4
+                };
+                yield return (op, size == 4 ? BitConverter.ToInt32(il, i) : 0);
+                i += size;
+            }
+        }
+
+        /// <summary>
+        /// What SetupContainer registers, read from its IL: (service, key) of each SyncSingleton,
+        /// SyncSingletonHandler and Handler call with the implementation it builds, plus the view
+        /// models and views it registers by name.
+        /// </summary>
+        private static (List<(Type Service, string Key)> Services, List<Type> Built) Registrations(Type[] types)
+        {
+            var services = new List<(Type, string)>();
+            var built = new List<Type>();
+            var setup = typeof(ContainerInitializer).GetMethod(nameof(ContainerInitializer.SetupContainer));
+            string key = null;
+            foreach (var (op, operand) in Instructions(setup))
+            {
+                if (op == OpCodes.Ldstr) key = setup.Module.ResolveString(operand);
+                else if (op == OpCodes.Ldnull) key = null;
+                else if (op == OpCodes.Callvirt || op == OpCodes.Call)
+                {
+                    var method = setup.Module.ResolveMethod(operand);
+                    if (method.DeclaringType != typeof(Utils.AdvancedContainer) || !method.IsGenericMethod) continue;
+                    var arguments = method.GetGenericArguments();
+                    services.Add((arguments[0], method.GetParameters().Any(p => p.ParameterType == typeof(string)) ? key : null));
+                    if (method.Name == nameof(Utils.AdvancedContainer.SyncSingleton)) built.Add(arguments.Last());
+                }
+            }
+            foreach (var type in types.Where(t => t.IsPublic && !t.IsAbstract && !t.IsInterface &&
+                                                  (t.Name.EndsWith("ViewModel") || t.Name.EndsWith("View"))))
+            {
+                services.Add((type, null));
+                built.Add(type);
+                services.AddRange(types.Where(t => t.IsInterface && t.Namespace == type.Namespace && t.Name == "I" + type.Name && t.IsAssignableFrom(type))
+                    .Select(t => (t, (string)null)));
+            }
+            return (services, built);
+        }
+
+        /// <summary>
+        /// The types T of each GetInstance&lt;T&gt; (handlers, App) and IoC.Get&lt;T&gt; call in the method
+        /// (generic method instances; those over WPF types can't be resolved here and are no such call).
+        /// </summary>
+        private static IEnumerable<Type> Resolved(MethodBase method)
+        {
+            foreach (var (op, operand) in Instructions(method))
+            {
+                if (op != OpCodes.Call && op != OpCodes.Callvirt || operand >> 24 != 0x2B) continue;
+                MethodBase called;
+                try
+                {
+                    called = method.Module.ResolveMethod(operand, method.DeclaringType.IsGenericType ? method.DeclaringType.GetGenericArguments() : null,
+                        method.IsGenericMethod ? method.GetGenericArguments() : null);
+                }
+                catch (FileNotFoundException e) when (IsWpf(e)) { continue; }
+                var type = called.GetGenericArguments()[0];
+                if (!type.IsGenericParameter && (called.DeclaringType == typeof(IoC) && called.Name == nameof(IoC.Get) ||
+                                                 typeof(SimpleContainer).IsAssignableFrom(called.DeclaringType) && called.Name == nameof(SimpleContainer.GetInstance)))
+                    yield return type;
+            }
+        }
+
+        [Fact]
+        public void EveryConstructorParameterOfARegisteredClassAndEveryResolvedTypeIsRegistered()
+        {
+            Type[] types;
+            try { types = typeof(ContainerInitializer).Assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            var (services, built) = Registrations(types);
+            bool Registered(Type type, string key) =>
+                services.Contains((type, key)) || key == null && services.Any(s => s.Service == type) ||
+                type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(Func<>) || type.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+
+            // Item view models: the code builds them with new, one per location or language; the name rule
+            // registers them too, but nothing resolves them.
+            var items = new[] { typeof(X3.VPN.Locations.LocationViewModel), typeof(SpeedTest.SpeedTestEntryViewModel), typeof(Options.LanguageViewModel) };
+            var missing = new List<string>();
+            foreach (var type in built.Distinct().Except(items))
+            {
+                var constructor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
+                foreach (var parameter in constructor?.GetParameters() ?? Array.Empty<ParameterInfo>())
+                {
+                    var key = parameter.GetCustomAttribute<ImportAttribute>()?.ContractName;
+                    // A value type gets its default (as the shorter constructors pass it).
+                    if (!parameter.ParameterType.IsValueType && !Registered(parameter.ParameterType, key))
+                        missing.Add($"{type.FullName}({parameter.ParameterType.FullName} {parameter.Name}{(key == null ? "" : " [" + key + "]")})");
+                }
+            }
+            foreach (var method in types.SelectMany(t => t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+                         .Cast<MethodBase>().Concat(t.GetConstructors(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))))
+            {
+                foreach (var type in Resolved(method).Where(t => !Registered(t, null)))
+                    missing.Add($"{method.DeclaringType.FullName}.{method.Name}: Get<{type.FullName}>");
+            }
+            Assert.True(missing.Count == 0, string.Join("\n", missing.Distinct()));
+        }
+    }
+}
