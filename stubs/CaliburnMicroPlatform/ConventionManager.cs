@@ -1,5 +1,6 @@
 // Stand-in for Caliburn.Micro's WPF ConventionManager: the property each kind of element binds by name
-// convention (TextBox.Text, ContentControl -> View.Model, ItemsControl.ItemsSource, ...).
+// convention (TextBox.Text, ContentControl -> View.Model, ItemsControl.ItemsSource, ...) and its default
+// event (Click of buttons and menu items, ...).
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -13,6 +14,8 @@ namespace Caliburn.Micro
         public Type ElementType;
         public Func<DependencyObject, DependencyProperty> GetBindableProperty;
         public string ParameterProperty;
+        /// <summary>The element's default event: an element named after a view model method runs it on this event.</summary>
+        public string EventName;
     }
 
     public static class ConventionManager
@@ -21,27 +24,29 @@ namespace Caliburn.Micro
 
         static ConventionManager()
         {
-            AddElementConvention<PasswordBox>(null, "Password");
-            AddElementConvention<TextBox>(TextBox.TextProperty, "Text");
+            AddElementConvention<PasswordBox>(null, "Password", "PasswordChanged");
+            AddElementConvention<TextBox>(TextBox.TextProperty, "Text", "TextChanged");
             AddElementConvention<TextBlock>(TextBlock.TextProperty, "Text");
-            AddElementConvention<ToggleButton>(ToggleButton.IsCheckedProperty, "IsChecked");
-            AddElementConvention<ButtonBase>(ContentControl.ContentProperty, "DataContext");
-            AddElementConvention<Selector>(ItemsControl.ItemsSourceProperty, "SelectedItem");
-            AddElementConvention<ItemsControl>(ItemsControl.ItemsSourceProperty, "DataContext");
-            AddElementConvention<RangeBase>(RangeBase.ValueProperty, "Value");
-            AddElementConvention<Image>(Image.SourceProperty, "Source");
-            AddElementConvention<ContentControl>(View.ModelProperty, "DataContext");
-            AddElementConvention<UserControl>(UserControl.VisibilityProperty, "DataContext");
-            AddElementConvention<FrameworkElement>(UIElement.VisibilityProperty, "DataContext");
+            AddElementConvention<ToggleButton>(ToggleButton.IsCheckedProperty, "IsChecked", "Click");
+            AddElementConvention<ButtonBase>(ContentControl.ContentProperty, "DataContext", "Click");
+            AddElementConvention<MenuItem>(ItemsControl.ItemsSourceProperty, "DataContext", "Click");
+            AddElementConvention<Selector>(ItemsControl.ItemsSourceProperty, "SelectedItem", "SelectionChanged");
+            AddElementConvention<ItemsControl>(ItemsControl.ItemsSourceProperty, "DataContext", "Loaded");
+            AddElementConvention<RangeBase>(RangeBase.ValueProperty, "Value", "ValueChanged");
+            AddElementConvention<Image>(Image.SourceProperty, "Source", "Loaded");
+            AddElementConvention<ContentControl>(View.ModelProperty, "DataContext", "Loaded");
+            AddElementConvention<UserControl>(UserControl.VisibilityProperty, "DataContext", "Loaded");
+            AddElementConvention<FrameworkElement>(UIElement.VisibilityProperty, "DataContext", "Loaded");
         }
 
-        public static ElementConvention AddElementConvention<T>(DependencyProperty bindableProperty, string parameterProperty)
+        public static ElementConvention AddElementConvention<T>(DependencyProperty bindableProperty, string parameterProperty, string eventName = null)
         {
             var convention = new ElementConvention
             {
                 ElementType = typeof(T),
                 GetBindableProperty = element => bindableProperty,
-                ParameterProperty = parameterProperty
+                ParameterProperty = parameterProperty,
+                EventName = eventName
             };
             ElementConventions[typeof(T)] = convention;
             return convention;

@@ -1,6 +1,7 @@
 // Stand-in for Caliburn.Micro's WPF ViewModelBinder: sets the view's DataContext and applies the x:Name
-// conventions: a named element whose name is a method of the view model invokes it on click (enabled by
-// a Can<Name> property), one whose name is a property binds its conventional property to it.
+// conventions: a named element whose name is a method of the view model invokes it on the element's
+// default event (enabled by a Can<Name> property), one whose name is a property binds its conventional
+// property to it; an underscore in the name is a dot of the property path.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,21 +35,32 @@ namespace Caliburn.Micro
         {
             var method = modelType.GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == element.Name && m.GetParameters().Length == 0);
-            if (method == null || !(element is ButtonBase button))
+            // The element's default event (Click of a button or menu item, ...) runs the method.
+            var eventName = ConventionManager.GetElementConvention(element.GetType())?.EventName;
+            if (method == null || eventName == null || element.GetType().GetEvent(eventName) == null)
                 return false;
 
-            button.Click += (s, e) => method.Invoke(viewModel, null);
+            Message.SetAttach(element, $"[Event {eventName}] = [Action {method.Name}]");
             var guard = modelType.GetProperty("Can" + element.Name);
             if (guard != null && guard.PropertyType == typeof(bool))
-                button.SetBinding(UIElement.IsEnabledProperty, new Binding(guard.Name));
+                element.SetBinding(UIElement.IsEnabledProperty, new Binding(guard.Name));
             return true;
         }
 
         private static void BindProperty(Type modelType, FrameworkElement element)
         {
-            var property = modelType.GetProperty(element.Name);
+            // "Preferences_LaunchOnStartup" binds the path Preferences.LaunchOnStartup.
+            var parts = element.Name.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+            var ownerType = modelType;
+            var property = modelType.GetProperty(parts[0]);
+            for (var i = 1; i < parts.Length && property != null; i++)
+            {
+                ownerType = property.PropertyType;
+                property = ownerType.GetProperty(parts[i]);
+            }
             if (property == null)
                 return;
+            var path = string.Join(".", parts);
             var bindable = ConventionManager.GetElementConvention(element.GetType())?.GetBindableProperty(element);
             if (bindable == null || element.GetBindingExpression(bindable) != null || element.ReadLocalValue(bindable) != DependencyProperty.UnsetValue)
                 return;
@@ -56,14 +68,14 @@ namespace Caliburn.Micro
             var mode = property.CanWrite && (element is TextBox || element is ToggleButton || element is RangeBase)
                 ? BindingMode.TwoWay
                 : BindingMode.OneWay;
-            element.SetBinding(bindable, new Binding(property.Name) { Mode = mode });
+            element.SetBinding(bindable, new Binding(path) { Mode = mode });
             if (element is Selector selector)
             {
                 // Items "Locations" select into "SelectedLocation" (or "ActiveLocation").
-                var singular = element.Name.TrimEnd('s');
-                var selected = modelType.GetProperty("Selected" + singular) ?? modelType.GetProperty("Active" + singular);
+                var singular = parts.Last().TrimEnd('s');
+                var selected = ownerType.GetProperty("Selected" + singular) ?? ownerType.GetProperty("Active" + singular);
                 if (selected != null && selector.GetBindingExpression(Selector.SelectedItemProperty) == null)
-                    selector.SetBinding(Selector.SelectedItemProperty, new Binding(selected.Name) { Mode = BindingMode.TwoWay });
+                    selector.SetBinding(Selector.SelectedItemProperty, new Binding(path.Substring(0, path.Length - parts.Last().Length) + selected.Name) { Mode = BindingMode.TwoWay });
             }
         }
 
