@@ -94,6 +94,21 @@ namespace BrabeZa.Client.Windows.Tests
             Assert.Throws<Exception>(() => _activation.SignOut());
         }
 
+        [Fact]
+        public void SignOutFromARevokedOrDuplicateLicenseResetsLicensingAndFromAForcedSignoutClearsTheError()
+        {
+            Status(ApplicationStatus.LicenseRevokedError);
+            _activation.SignOut();
+            Status(ApplicationStatus.DuplicateLicenseUsedError);
+            _activation.SignOut();
+            Assert.Equal(2, _licensing.CallsTo(nameof(ILicensingService.Reset)).Length);
+
+            Status(ApplicationStatus.ForcedSignout);
+            _activation.SignOut();
+            Assert.Single(_core.CallsTo(nameof(IApplicationCoreService.ClearActivationError)));
+            Assert.Equal(2, _licensing.CallsTo(nameof(ILicensingService.Reset)).Length);
+        }
+
         public class PollerEvents : IHandle<SignInLinkPollerUnknownError>, IHandle<SignInLinkPollerTimeoutEvent>
         {
             public SignInLinkPollerUnknownError Error;

@@ -117,7 +117,7 @@ namespace BrabeZa.Client.Windows.Main
             // way.
             try
             {
-                Process.Start("mailto:" + supportEmail + "?subject=" + subject + "&body=" + bodyEncoded);
+                Process.Start(new ProcessStartInfo("mailto:" + supportEmail + "?subject=" + subject + "&body=" + bodyEncoded) { UseShellExecute = true });
             }
             catch (Exception e)
             {

@@ -52,6 +52,7 @@ namespace BrabeZa.Client.Windows.Managers
             ApplicationStatus.ActivationError,
             ApplicationStatus.SubscriptionExpiredError,
             ApplicationStatus.FreeTrialExpired,
+            ApplicationStatus.ForcedSignout,
         };
         
         /// <summary>
@@ -68,6 +69,8 @@ namespace BrabeZa.Client.Windows.Managers
             ApplicationStatus.Disconnecting,     
             ApplicationStatus.ConnectionError,
             ApplicationStatus.Reconnecting,
+            ApplicationStatus.LicenseRevokedError,
+            ApplicationStatus.DuplicateLicenseUsedError,
         };
         
         public void SignInWithCode(string activationCode)

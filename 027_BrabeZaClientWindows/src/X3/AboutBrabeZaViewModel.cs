@@ -85,7 +85,7 @@ namespace BrabeZa.Client.Windows.X3
 			try
 			{
 				// Any failure to start the mail handler is ignored.
-				Process.Start("mailto:opensource@vendor.example");
+				Process.Start(new ProcessStartInfo("mailto:opensource@vendor.example") { UseShellExecute = true });
 			}
 			catch (Exception)
 			{

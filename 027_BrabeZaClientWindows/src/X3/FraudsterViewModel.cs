@@ -45,7 +45,7 @@ namespace BrabeZa.Client.Windows.X3
             {
                 // The shell passes the mailto URI to the registered mail handler. If that throws,
                 // the exception is ignored and the screen stays as it is.
-                Process.Start("mailto:" + recipientAddress + "?subject=" + subject + "&body=" + messageContentEncoded);
+                Process.Start(new ProcessStartInfo("mailto:" + recipientAddress + "?subject=" + subject + "&body=" + messageContentEncoded) { UseShellExecute = true });
             }
             catch (Exception)
             {

@@ -99,13 +99,16 @@ namespace BrabeZa.Client.Windows.X3
 
         /// <summary>
         /// Closing the main window hides it to the tray; only Quit and Restart let it close, and
-        /// then the application ends (Restart starts it again first).
+        /// then the application ends (Restart starts it again first). Quitting disconnects a
+        /// connection first, as the quit confirmation says.
         /// </summary>
         public void OnClose(CancelEventArgs e)
         {
             switch (_closeMode)
             {
                 case ShellCloseMode.Quit:
+                    if (ApplicationStatusHelper.IsConnection(_context.CurrentStatus))
+                        _vpnService.DisconnectAndQuit();
                     Application.Current?.Shutdown();
                     break;
                 case ShellCloseMode.Restart:

@@ -58,7 +58,7 @@ namespace BrabeZa.Client.Windows.Platform.Browsers
 						{
 							// Edge is launched through its protocol handler, not an executable
 							// name.
-							Process.Start($"microsoft-edge:{url}");
+							Process.Start(new ProcessStartInfo($"microsoft-edge:{url}") { UseShellExecute = true });
 							break;
 						}
 					case Browser.InternetExplorer:
@@ -70,7 +70,7 @@ namespace BrabeZa.Client.Windows.Platform.Browsers
 						{
 							// Unknown hands the URL to the shell, which opens it with the default
 							// handler.
-							Process.Start(url.ToString());
+							Process.Start(new ProcessStartInfo(url.ToString()) { UseShellExecute = true });
 							break;
 						}
 					default:
@@ -83,7 +83,7 @@ namespace BrabeZa.Client.Windows.Platform.Browsers
 			{
 				if (_platformServices.IsWindows10())
 				{
-					Process.Start($"microsoft-edge:{url}");
+					Process.Start(new ProcessStartInfo($"microsoft-edge:{url}") { UseShellExecute = true });
 				}
 				else
 				{
