@@ -98,7 +98,8 @@ namespace BrabeZa.Client.Windows.Tests
         }
 
         /// <summary>
-        /// The types T of each GetInstance&lt;T&gt; (handlers, App) and IoC.Get&lt;T&gt; call in the method
+        /// The types T of each GetInstance&lt;T&gt; (handlers, App) and IoC.Get&lt;T&gt; call in the method, and each
+        /// screen T of the state machine's RegisterStatus&lt;T&gt;, which the shell resolves with IoC.GetInstance
         /// (generic method instances; those over WPF types can't be resolved here and are no such call).
         /// </summary>
         private static IEnumerable<Type> Resolved(MethodBase method)
@@ -115,7 +116,8 @@ namespace BrabeZa.Client.Windows.Tests
                 catch (FileNotFoundException e) when (IsWpf(e)) { continue; }
                 var type = called.GetGenericArguments()[0];
                 if (!type.IsGenericParameter && (called.DeclaringType == typeof(IoC) && called.Name == nameof(IoC.Get) ||
-                                                 typeof(SimpleContainer).IsAssignableFrom(called.DeclaringType) && called.Name == nameof(SimpleContainer.GetInstance)))
+                                                 typeof(SimpleContainer).IsAssignableFrom(called.DeclaringType) && called.Name == nameof(SimpleContainer.GetInstance) ||
+                                                 called.DeclaringType == typeof(X3.SM.IXvStateMachine) && called.Name == nameof(X3.SM.IXvStateMachine.RegisterStatus)))
                     yield return type;
             }
         }
