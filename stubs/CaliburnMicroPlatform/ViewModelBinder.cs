@@ -37,10 +37,11 @@ namespace Caliburn.Micro
                 .FirstOrDefault(m => m.Name == element.Name && m.GetParameters().Length == 0);
             // The element's default event (Click of a button or menu item, ...) runs the method.
             var eventName = ConventionManager.GetElementConvention(element.GetType())?.EventName;
-            if (method == null || eventName == null || element.GetType().GetEvent(eventName) == null)
+            var routedEvent = EventManager.GetRoutedEvents().FirstOrDefault(r => r.Name == eventName && r.OwnerType.IsInstanceOfType(element));
+            if (method == null || routedEvent == null)
                 return false;
 
-            Message.SetAttach(element, $"[Event {eventName}] = [Action {method.Name}]");
+            element.AddHandler(routedEvent, new RoutedEventHandler((s, e) => method.Invoke(viewModel, null)));
             var guard = modelType.GetProperty("Can" + element.Name);
             if (guard != null && guard.PropertyType == typeof(bool))
                 element.SetBinding(UIElement.IsEnabledProperty, new Binding(guard.Name));
@@ -93,6 +94,9 @@ namespace Caliburn.Micro
                     // A child view bound to its own model keeps its own conventions.
                     if (element != root && element is UserControl)
                         continue;
+                    // Menu items of an element's context menu (outside the logical tree) are the view's too.
+                    if (element.ContextMenu != null)
+                        queue.Enqueue(element.ContextMenu);
                 }
                 if (current is DependencyObject dependencyObject)
                 {
