@@ -1,5 +1,6 @@
 // Stand-in for Caliburn.Micro's WPF Message.Attach: "Method" runs the DataContext's method on the
-// element's default event (Click); "[Event Name] = [Action Method]" runs it on the named event.
+// element's default event (Click); "[Event Name] = [Action Method]" runs it on the named event. "Method(true)"
+// passes literal parameters, "$dataContext" the element's DataContext.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -11,7 +12,8 @@ namespace Caliburn.Micro
 {
     public static class Message
     {
-        private static readonly Regex LongForm = new Regex(@"^\s*\[\s*Event\s+(\w+)\s*\]\s*=\s*\[\s*Action\s+(\w+)(\(\))?\s*\]\s*$");
+        private static readonly Regex LongForm = new Regex(@"^\s*\[\s*Event\s+(\w+)\s*\]\s*=\s*\[\s*Action\s+(\w+)\s*(?:\((.*)\))?\s*\]\s*$");
+        private static readonly Regex ShortForm = new Regex(@"^\s*(\w+)\s*(?:\((.*)\))?\s*$");
 
         public static readonly DependencyProperty AttachProperty = DependencyProperty.RegisterAttached(
             "Attach", typeof(string), typeof(Message), new PropertyMetadata(null, OnAttachChanged));
@@ -30,12 +32,15 @@ namespace Caliburn.Micro
             {
                 var match = LongForm.Match(message);
                 var eventName = match.Success ? match.Groups[1].Value : (element is ButtonBase ? "Click" : "MouseLeftButtonUp");
-                var methodName = match.Success ? match.Groups[2].Value : message.Trim().TrimEnd(')').TrimEnd('(');
+                var action = match.Success ? null : ShortForm.Match(message);
+                var methodName = match.Success ? match.Groups[2].Value : action.Groups[1].Value;
+                var parameters = (match.Success ? match.Groups[3].Value : action.Groups[2].Value)
+                    .Split(',').Select(p => p.Trim()).Where(p => p.Length > 0).ToArray();
                 var eventInfo = element.GetType().GetEvent(eventName);
                 if (eventInfo == null)
                     continue;
 
-                var target = new ActionTarget(element, methodName);
+                var target = new ActionTarget(element, methodName, parameters);
                 var handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, target,
                     typeof(ActionTarget).GetMethod(nameof(ActionTarget.Run)));
                 eventInfo.AddEventHandler(element, handler);
@@ -46,18 +51,24 @@ namespace Caliburn.Micro
         {
             private readonly FrameworkElement _element;
             private readonly string _methodName;
+            private readonly string[] _parameters;
 
-            public ActionTarget(FrameworkElement element, string methodName)
+            public ActionTarget(FrameworkElement element, string methodName, string[] parameters)
             {
                 _element = element;
                 _methodName = methodName;
+                _parameters = parameters;
             }
 
             public void Run(object sender, EventArgs e)
             {
                 var model = _element.DataContext;
-                var method = model?.GetType().GetMethod(_methodName, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
-                method?.Invoke(model, null);
+                var method = model?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .FirstOrDefault(m => m.Name == _methodName && m.GetParameters().Length == _parameters.Length);
+                var types = method?.GetParameters();
+                method?.Invoke(model, _parameters.Select((p, i) => p == "$dataContext"
+                    ? model
+                    : Convert.ChangeType(p.Trim('\''), types[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
             }
         }
     }
