@@ -40,6 +40,9 @@ namespace BrabeZa.Client.Windows.LocationPicker.Shared
             AssociatedObject.AddHandler(Control.MouseDoubleClickEvent, new RoutedEventHandler((a, b) =>
             {
                 isDoubleClicked = false;
+                // A double-click on a location that isn't a country with clusters picks it and connects.
+                if (AssociatedObject.SelectedItem is Location picked && !picked.IsCountryAndHasChildren)
+                    _eventAggregator.PublishOnUIThread(new Framework.LocationPickedEvent(picked, mustConnect: true));
             }));
 
             AssociatedObject.AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler(TreeViewItemHandler));
