@@ -86,6 +86,12 @@ namespace BrabeZa.SystemService
             // Updates are executed through the WyUpdate strategy; swapping the executor changes
             // how AutoUpdateService applies updates.
             services.AddSingleton<IUpdateExecutor, WyUpdateExecutor>();
+            if (!System.OperatingSystem.IsWindows())
+            {
+                // No WMI here: the VPN Service's stand-in adapters (stubs/VpnServicePlatform).
+                services.AddSingleton<IWmiService, BrabeZa.VpnService.Platform.WmiServiceStandIn>();
+            }
+
             // The controller is the only hosted service, so nothing above runs until it resolves
             // and starts it.
             services.AddHostedService<SystemServiceController>();

@@ -1,12 +1,15 @@
 // Stand-in for NetworkInteropService, the class over iphlpapi (GetIpForwardTable, CreateIpForwardEntry,
 // DeleteIpForwardEntry, SetIpInterfaceEntry): keeps its own IPv4 route table, seeded from this machine's
 // /proc/net/route (or the file named by BRABEZA_ROUTE_TABLE), and adds and deletes rows as iphlpapi would.
+// When the BRABEZA_ROUTE_TABLE file changes, its rows are read again and the change is raised where the host
+// raises it: System.Net.NetworkInformation.NetworkChange.NetworkAddressChanged.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Reflection;
 
 namespace BrabeZa.Common.Networking
 {
@@ -27,6 +30,8 @@ namespace BrabeZa.Common.Networking
         private readonly List<Row> _routes = new List<Row>();
         private readonly Dictionary<uint, uint> _interfaceMetrics = new Dictionary<uint, uint>();
         private NetworkInterface[] _interfaces;
+        private List<Row> _fileRoutes = new List<Row>();
+        private FileSystemWatcher _watcher;
 
         public NetworkInteropService()
         {
@@ -39,6 +44,15 @@ namespace BrabeZa.Common.Networking
             if (File.Exists(path))
             {
                 LoadRoutes(File.ReadAllLines(path));
+            }
+
+            if (File.Exists(path) && path != "/proc/net/route")
+            {
+                _watcher = new FileSystemWatcher(Path.GetDirectoryName(Path.GetFullPath(path)), Path.GetFileName(path));
+                _watcher.Changed += (_, _) => ReloadRoutes(path);
+                _watcher.Created += (_, _) => ReloadRoutes(path);
+                _watcher.Renamed += (_, _) => ReloadRoutes(path);
+                _watcher.EnableRaisingEvents = true;
             }
         }
 
@@ -149,6 +163,28 @@ namespace BrabeZa.Common.Networking
             }
         }
 
+        /// <summary>The host's rows replace those of the file's earlier reading; rows added through AddRoute stay.</summary>
+        private void ReloadRoutes(string path)
+        {
+            try
+            {
+                lock (_sync)
+                {
+                    _routes.RemoveAll(_fileRoutes.Contains);
+                    _fileRoutes = new List<Row>();
+                    LoadRoutes(File.ReadAllLines(path));
+                }
+            }
+            catch (Exception e) when (e is IOException || e is FormatException)
+            {
+                // Read again at the next event of the same write.
+                return;
+            }
+
+            // A changed route table is a network change on Windows: raise it where NetworkChange's subscribers get it.
+            typeof(NetworkChange).GetMethod("OnAddressChanged", BindingFlags.Static | BindingFlags.NonPublic)?.Invoke(null, null);
+        }
+
         private void LoadRoutes(string[] lines)
         {
             // Iface Destination Gateway Flags RefCnt Use Metric Mask ...; addresses are hex in network byte order,
@@ -162,7 +198,7 @@ namespace BrabeZa.Common.Networking
                 }
 
                 var iface = GetAllNetworkInterfaces(false).FirstOrDefault(x => x.Name == fields[0]);
-                _routes.Add(new Row
+                _fileRoutes.Add(new Row
                 {
                     Destination = Convert.ToUInt32(fields[1], 16),
                     NextHop = Convert.ToUInt32(fields[2], 16),
@@ -171,6 +207,8 @@ namespace BrabeZa.Common.Networking
                     InterfaceIndex = iface == null ? 0 : IndexOf(iface),
                 });
             }
+
+            _routes.AddRange(_fileRoutes);
         }
 
         private bool TryParseRoute(RouteInformation route, out Row row)

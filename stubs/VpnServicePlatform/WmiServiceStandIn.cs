@@ -1,6 +1,7 @@
 // Stand-in for WMI's network adapter objects (Win32_NetworkAdapter, behind IWmiService): the VPN product's virtual
 // adapters, each riding on this machine's loopback interface (its Id), enabled and disabled in memory.
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Net.NetworkInformation;
 using BrabeZa.Common.Management;
 using BrabeZa.Common.Networking;

@@ -41,8 +41,7 @@ namespace BrabeZa.SystemService.Tests
             Environment.SetEnvironmentVariable(DiskAreaPaths.DataDirVariable, dataDir);
             WriteSecrets(Path.Combine(dataDir, "AccessTokens"));
 
-            var routeTable = Path.Combine(_root, "route");
-            File.WriteAllText(routeTable,
+            File.WriteAllText(RouteTable,
                 "Iface\tDestination\tGateway \tFlags\tRefCnt\tUse\tMetric\tMask\t\tMTU\tWindow\tIRTT\n" +
                 "lo\t00000000\t0100000A\t0003\t0\t0\t0\t00000000\t0\t0\t0\n");
 
@@ -65,7 +64,7 @@ namespace BrabeZa.SystemService.Tests
             start.ArgumentList.Add("exec");
             start.ArgumentList.Add(Path.Combine(ServiceDirectory, "BrabeZa.SystemService.dll"));
             start.Environment[DiskAreaPaths.DataDirVariable] = dataDir;
-            start.Environment["BRABEZA_ROUTE_TABLE"] = routeTable;
+            start.Environment["BRABEZA_ROUTE_TABLE"] = RouteTable;
             _process = Process.Start(start);
             _process.StandardInput.Close();
             _process.OutputDataReceived += (_, e) => { lock (_output) { _output.AppendLine(e.Data); } };
@@ -105,6 +104,9 @@ namespace BrabeZa.SystemService.Tests
         }
 
         public Grpc.SystemService.SystemServiceClient Client { get; }
+
+        /// <summary>The route table file the service reads (BRABEZA_ROUTE_TABLE).</summary>
+        public string RouteTable => Path.Combine(_root, "route");
 
         private string Output
         {

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using System.Threading;
 using System.Threading.Tasks;
 using BrabeZa.SystemService.Grpc;
@@ -74,6 +76,47 @@ namespace BrabeZa.SystemService.Tests
             using var stream = _client.GetNetworkChangeUpdateStream(new GetNetworkChangeUpdateRequest(), cancellationToken: cts.Token);
             Assert.True(await stream.ResponseStream.MoveNext(cts.Token));
             Assert.Equal(current.NetworkId, stream.ResponseStream.Current.NetworkInfo.NetworkId);
+        }
+
+        [Fact]
+        public async Task NetworkChange_FollowsTheDefaultRouteOfTheRouteTable()
+        {
+            var table = File.ReadAllText(_fixture.RouteTable);
+            using var cts = new CancellationTokenSource(20000);
+            using var stream = _client.GetNetworkChangeUpdateStream(new GetNetworkChangeUpdateRequest(), cancellationToken: cts.Token);
+            Assert.True(await stream.ResponseStream.MoveNext(cts.Token));
+            var network = stream.ResponseStream.Current.NetworkInfo.NetworkId;
+
+            // Without a default route there is no network and no gateway; restored, the network is back.
+            try
+            {
+                File.WriteAllText(_fixture.RouteTable, table.Split('\n')[0] + "\n");
+                Assert.True(await stream.ResponseStream.MoveNext(cts.Token));
+                Assert.Equal("", stream.ResponseStream.Current.NetworkInfo.NetworkId);
+                Assert.Equal("", _client.GetCurrentNetwork(new GetNetworkChangeUpdateRequest()).NetworkInfo.NetworkId);
+                Assert.False(_client.GetDefaultGatewayIP(new Empty()).Success);
+            }
+            finally
+            {
+                File.WriteAllText(_fixture.RouteTable, table);
+            }
+
+            Assert.True(await stream.ResponseStream.MoveNext(cts.Token));
+            Assert.Equal(network, stream.ResponseStream.Current.NetworkInfo.NetworkId);
+            Assert.Equal(SystemServiceFixture.Gateway, _client.GetDefaultGatewayIP(new Empty()).GatewayIp);
+        }
+
+        [Fact]
+        public void XvDns_OnTheTunAdapterAllowsEachOfItsDnsServers()
+        {
+            // The TUN adapter is found through WMI; its DNS servers are those of the interface it rides on here.
+            var servers = NetworkInterface.GetAllNetworkInterfaces()
+                .First(x => x.NetworkInterfaceType == NetworkInterfaceType.Loopback).GetIPProperties().DnsAddresses.Count;
+            var xvDns = _client.AllowXvDns(new AllowXvDnsRequest { AdapterType = AdapterType.Tun });
+            Assert.Equal(0, xvDns.ErrorCode);
+            Assert.True(xvDns.DnsFilter1 > 0);
+            Assert.Equal(servers > 1, xvDns.DnsFilter2 > 0);
+            Assert.True(_client.BlockXvDns(new Empty()).Success);
         }
 
         [Fact]
