@@ -154,12 +154,15 @@ namespace Vanara.PInvoke
             lock (_lock)
             {
                 var key = row;
-                if (UnicastAddresses().Any(a => SameAddress(a, key)))
+                // Callers read the interface's addresses from the host's list and delete those before adding; that list
+                // can't show one added here, so such an address counts as taken away and is replaced, as it would be.
+                if (HostLists(key))
                 {
                     return Result(ErrorObjectAlreadyExists);
                 }
 
                 row.InterfaceIndex = row.InterfaceLuid.NetLuidIndex;
+                UnicastAddresses().RemoveAll(a => SameAddress(a, key));
                 _unicastAddresses.Add(row);
                 return Result(0);
             }
@@ -170,7 +173,9 @@ namespace Vanara.PInvoke
             lock (_lock)
             {
                 var key = row;
-                return Result(UnicastAddresses().RemoveAll(a => SameAddress(a, key)) > 0 ? 0 : ErrorNotFound);
+                // An address the host still lists on the interface is there to delete, as for the real API.
+                var removed = UnicastAddresses().RemoveAll(a => SameAddress(a, key)) > 0;
+                return Result(removed || HostLists(key) ? 0 : ErrorNotFound);
             }
         }
 
@@ -248,6 +253,11 @@ namespace Vanara.PInvoke
         }
 
         private static NetworkInterface[] HostInterfaces() => NetworkInterface.GetAllNetworkInterfaces();
+
+        private static bool HostLists(MIB_UNICASTIPADDRESS_ROW row) =>
+            HostInterfaces().Where(n => IndexOf(n) == row.InterfaceLuid.NetLuidIndex).SelectMany(n => n.GetIPProperties().UnicastAddresses)
+                .Any(u => u.Address.AddressFamily == AddressFamily.InterNetwork &&
+                          new IN_ADDR(u.Address.GetAddressBytes()).S_addr == row.Address.Ipv4.sin_addr.S_addr);
 
         private static uint IndexOf(NetworkInterface networkInterface) => (uint)(networkInterface.GetIPProperties().GetIPv4Properties()?.Index ?? -1);
 

@@ -54,15 +54,40 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
     {
         using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
 
-        var request = Request(VpnProtocol.WireGuard);
-        request.Endpoint.WireGuardSettings = new WireGuardSettings
-        {
-            ClientPrivateKey = Key(1), ClientPublicKey = Key(2), ServerPublicKey = Key(3), Psk = Key(4), InternalIp = "10.49.49.81"
-        };
-        Assert.Equal("", (await _client.ConnectAsync(request)).Error);
+        Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.10", "10.49.49.81", Key(3)))).Error);
         var connected = await WaitFor(states, Status.Connected);
         Assert.Equal(BrabeZa.Common.Shared.Adapter.Wg, connected.Adapter);
 
+        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+        await WaitFor(states, Status.Disconnected);
+    }
+
+    [Fact]
+    public async Task WireGuardConnectsTwiceInOneRun()
+    {
+        using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
+
+        // Each connect takes the adapter's addresses away, the one the last connect gave it too, and gives it its own.
+        for (var i = 0; i < 2; i++)
+        {
+            Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.11", "10.49.50.2", Key(3)))).Error);
+            await WaitFor(states, Status.Connected);
+            Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+            await WaitFor(states, Status.Disconnected);
+        }
+    }
+
+    [Fact]
+    public async Task WireGuardConnectsAfterAStartThatFailedOnABadServerKey()
+    {
+        using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
+
+        Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.13", "10.49.52.2", "not base64"))).Error);
+        await WaitFor(states, Status.Connecting);
+        await WaitFor(states, Status.Disconnected);
+
+        Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.13", "10.49.52.2", Key(3)))).Error);
+        await WaitFor(states, Status.Connected);
         Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
         await WaitFor(states, Status.Disconnected);
     }
@@ -94,6 +119,17 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
         Description = "Test Location",
         Cipher = VpnLightwayCipher.Aes
     };
+
+    private static ConnectRequest WireGuard(string server, string internalIp, string serverKey)
+    {
+        var request = Request(VpnProtocol.WireGuard);
+        request.Endpoint.Ip = server;
+        request.Endpoint.WireGuardSettings = new WireGuardSettings
+        {
+            ClientPrivateKey = Key(1), ClientPublicKey = Key(2), ServerPublicKey = serverKey, Psk = Key(4), InternalIp = internalIp
+        };
+        return request;
+    }
 
     private static string Key(byte fill) => Convert.ToBase64String(Enumerable.Repeat(fill, 32).ToArray());
 

@@ -23,9 +23,10 @@ public partial class WireGuardConnector
         _logCollector.NewConnectionAttempt(request, retryCount);
         LastStateChange = WireGuardState.Connecting;
 
-        var config = CreateWireGuardConfig(settings, request.Endpoint.Ip, request.Endpoint.Port);
+        WireGuardConfig? config = null;
         try
         {
+            config = CreateWireGuardConfig(settings, request.Endpoint.Ip, request.Endpoint.Port);
             if (!InitAdapter(request, config))
             {
                 _logCollector.AddDiagnosticLogLine("Failed to initialise the wireguard adapter");
@@ -51,10 +52,16 @@ public partial class WireGuardConnector
 
             _adapterState = WIREGUARD_ADAPTER_STATE.WIREGUARD_ADAPTER_STATE_UP;
         }
+        catch
+        {
+            // A start that throws (a key that doesn't decode, the adapter set-up) ends stopped, as a failed one does.
+            Stop();
+            throw;
+        }
         finally
         {
             // The driver keeps its own copy of the configuration once it is set.
-            Marshal.FreeHGlobal(config.Data);
+            Marshal.FreeHGlobal(config?.Data ?? IntPtr.Zero);
         }
 
         StartMonitoring().GetAwaiter().GetResult();
