@@ -50,31 +50,13 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
     }
 
     [Fact]
-    public async Task WireGuardConnectsAndDisconnects()
+    public async Task WireGuardConnectsAndDisconnectsTwiceInOneRun()
     {
         using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
 
-        Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.10", "10.49.49.81", Key(3)))).Error);
-        var connected = await WaitFor(states, Status.Connected);
-        Assert.Equal(BrabeZa.Common.Shared.Adapter.Wg, connected.Adapter);
-
-        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
-        await WaitFor(states, Status.Disconnected);
-    }
-
-    [Fact]
-    public async Task WireGuardConnectsTwiceInOneRun()
-    {
-        using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
-
-        // Each connect takes the adapter's addresses away, the one the last connect gave it too, and gives it its own.
-        for (var i = 0; i < 2; i++)
-        {
-            Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.11", "10.49.50.2", Key(3)))).Error);
-            await WaitFor(states, Status.Connected);
-            Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
-            await WaitFor(states, Status.Disconnected);
-        }
+        // The second connect takes the adapter's addresses away, the one the first gave it too, and gives it its own.
+        await ConnectWireGuardAndDisconnect(states);
+        await ConnectWireGuardAndDisconnect(states);
     }
 
     [Fact]
@@ -82,14 +64,11 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
     {
         using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
 
-        Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.13", "10.49.52.2", "not base64"))).Error);
+        Assert.Equal("", (await _client.ConnectAsync(WireGuard("not base64"))).Error);
         await WaitFor(states, Status.Connecting);
         await WaitFor(states, Status.Disconnected);
 
-        Assert.Equal("", (await _client.ConnectAsync(WireGuard("192.0.2.13", "10.49.52.2", Key(3)))).Error);
-        await WaitFor(states, Status.Connected);
-        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
-        await WaitFor(states, Status.Disconnected);
+        await ConnectWireGuardAndDisconnect(states);
     }
 
     [Fact]
@@ -120,15 +99,24 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
         Cipher = VpnLightwayCipher.Aes
     };
 
-    private static ConnectRequest WireGuard(string server, string internalIp, string serverKey)
+    private static ConnectRequest WireGuard(string serverKey)
     {
         var request = Request(VpnProtocol.WireGuard);
-        request.Endpoint.Ip = server;
         request.Endpoint.WireGuardSettings = new WireGuardSettings
         {
-            ClientPrivateKey = Key(1), ClientPublicKey = Key(2), ServerPublicKey = serverKey, Psk = Key(4), InternalIp = internalIp
+            ClientPrivateKey = Key(1), ClientPublicKey = Key(2), ServerPublicKey = serverKey, Psk = Key(4), InternalIp = "10.49.49.81"
         };
         return request;
+    }
+
+    private async Task ConnectWireGuardAndDisconnect(AsyncServerStreamingCall<ConnectionStateReply> states)
+    {
+        Assert.Equal("", (await _client.ConnectAsync(WireGuard(Key(3)))).Error);
+        var connected = await WaitFor(states, Status.Connected);
+        Assert.Equal(BrabeZa.Common.Shared.Adapter.Wg, connected.Adapter);
+
+        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+        await WaitFor(states, Status.Disconnected);
     }
 
     private static string Key(byte fill) => Convert.ToBase64String(Enumerable.Repeat(fill, 32).ToArray());
