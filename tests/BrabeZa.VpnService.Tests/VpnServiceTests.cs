@@ -50,21 +50,25 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
     }
 
     [Fact]
-    public async Task WireGuardConnectsAndDisconnects()
+    public async Task WireGuardConnectsAndDisconnectsTwiceInOneRun()
     {
         using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
 
-        var request = Request(VpnProtocol.WireGuard);
-        request.Endpoint.WireGuardSettings = new WireGuardSettings
-        {
-            ClientPrivateKey = Key(1), ClientPublicKey = Key(2), ServerPublicKey = Key(3), Psk = Key(4), InternalIp = "10.49.49.81"
-        };
-        Assert.Equal("", (await _client.ConnectAsync(request)).Error);
-        var connected = await WaitFor(states, Status.Connected);
-        Assert.Equal(BrabeZa.Common.Shared.Adapter.Wg, connected.Adapter);
+        // The second connect takes the adapter's addresses away, the one the first gave it too, and gives it its own.
+        await ConnectWireGuardAndDisconnect(states);
+        await ConnectWireGuardAndDisconnect(states);
+    }
 
-        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+    [Fact]
+    public async Task WireGuardConnectsAfterAStartThatFailedOnABadServerKey()
+    {
+        using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
+
+        Assert.Equal("", (await _client.ConnectAsync(WireGuard("not base64"))).Error);
+        await WaitFor(states, Status.Connecting);
         await WaitFor(states, Status.Disconnected);
+
+        await ConnectWireGuardAndDisconnect(states);
     }
 
     [Fact]
@@ -94,6 +98,26 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
         Description = "Test Location",
         Cipher = VpnLightwayCipher.Aes
     };
+
+    private static ConnectRequest WireGuard(string serverKey)
+    {
+        var request = Request(VpnProtocol.WireGuard);
+        request.Endpoint.WireGuardSettings = new WireGuardSettings
+        {
+            ClientPrivateKey = Key(1), ClientPublicKey = Key(2), ServerPublicKey = serverKey, Psk = Key(4), InternalIp = "10.49.49.81"
+        };
+        return request;
+    }
+
+    private async Task ConnectWireGuardAndDisconnect(AsyncServerStreamingCall<ConnectionStateReply> states)
+    {
+        Assert.Equal("", (await _client.ConnectAsync(WireGuard(Key(3)))).Error);
+        var connected = await WaitFor(states, Status.Connected);
+        Assert.Equal(BrabeZa.Common.Shared.Adapter.Wg, connected.Adapter);
+
+        Assert.Equal("", (await _client.DisconnectAsync(new DisconnectRequest())).Error);
+        await WaitFor(states, Status.Disconnected);
+    }
 
     private static string Key(byte fill) => Convert.ToBase64String(Enumerable.Repeat(fill, 32).ToArray());
 
