@@ -1,12 +1,13 @@
 // Stand-in for Caliburn.Micro's WPF Message.Attach: "Method" runs the DataContext's method on the
 // element's default event (Click); "[Event Name] = [Action Method]" runs it on the named event. "Method(true)"
-// passes literal parameters, "$dataContext" the element's DataContext.
+// passes literal parameters (enum members by name), "$dataContext" the element's DataContext.
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using System.Windows.Media;
 
 namespace Caliburn.Micro
 {
@@ -62,13 +63,23 @@ namespace Caliburn.Micro
 
             public void Run(object sender, EventArgs e)
             {
-                var model = _element.DataContext;
-                var method = model?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                    .FirstOrDefault(m => m.Name == _methodName && m.GetParameters().Length == _parameters.Length);
+                // The target is the nearest DataContext up the tree that has the method (an item template's
+                // button runs its view's model method); "$dataContext" stays the element's own.
+                MethodInfo method = null;
+                object model = null;
+                for (DependencyObject current = _element; current != null && method == null;
+                     current = (current is Visual ? VisualTreeHelper.GetParent(current) : null) ?? LogicalTreeHelper.GetParent(current))
+                {
+                    model = (current as FrameworkElement)?.DataContext;
+                    method = model?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                        .FirstOrDefault(m => m.Name == _methodName && m.GetParameters().Length == _parameters.Length);
+                }
                 var types = method?.GetParameters();
                 method?.Invoke(model, _parameters.Select((p, i) => p == "$dataContext"
-                    ? model
-                    : Convert.ChangeType(p.Trim('\''), types[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
+                    ? _element.DataContext
+                    : types[i].ParameterType.IsEnum
+                        ? Enum.Parse(types[i].ParameterType, p.Trim('\''), true)
+                        : Convert.ChangeType(p.Trim('\''), types[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
             }
         }
     }
