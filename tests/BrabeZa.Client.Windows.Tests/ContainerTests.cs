@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using System.Runtime.Loader;
 using Caliburn.Micro;
 using Xunit;
@@ -122,22 +124,38 @@ namespace BrabeZa.Client.Windows.Tests
             }
         }
 
+        /// <summary>027's types that load here (those over WPF types don't).</summary>
+        private static Type[] ClientTypes()
+        {
+            try { return typeof(ContainerInitializer).Assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
+        }
+
+        private static IEnumerable<MethodBase> Methods(Type[] types) =>
+            types.SelectMany(t => t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+                .Cast<MethodBase>().Concat(t.GetConstructors(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)));
+
+        /// <summary>
+        /// Item view models: the code builds them with new, one per location, language or shortcut, and their
+        /// lists' templates show them; the name rule registers them too, but nothing resolves them.
+        /// </summary>
+        private static readonly Type[] Items =
+        {
+            typeof(X3.VPN.Locations.LocationViewModel), typeof(SpeedTest.SpeedTestEntryViewModel), typeof(Options.LanguageViewModel),
+            typeof(X3.VPN.Shortcuts.AppShortcutViewModel), typeof(X3.VPN.Shortcuts.WebShortcutViewModel)
+        };
+
         [Fact]
         public void EveryConstructorParameterOfARegisteredClassAndEveryResolvedTypeIsRegistered()
         {
-            Type[] types;
-            try { types = typeof(ContainerInitializer).Assembly.GetTypes(); }
-            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            var types = ClientTypes();
             var (services, built) = Registrations(types);
             bool Registered(Type type, string key) =>
                 services.Contains((type, key)) || key == null && services.Any(s => s.Service == type) ||
                 type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(Func<>) || type.GetGenericTypeDefinition() == typeof(IEnumerable<>));
 
-            // Item view models: the code builds them with new, one per location or language; the name rule
-            // registers them too, but nothing resolves them.
-            var items = new[] { typeof(X3.VPN.Locations.LocationViewModel), typeof(SpeedTest.SpeedTestEntryViewModel), typeof(Options.LanguageViewModel) };
             var missing = new List<string>();
-            foreach (var type in built.Distinct().Except(items))
+            foreach (var type in built.Distinct().Except(Items))
             {
                 var constructor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
                 foreach (var parameter in constructor?.GetParameters() ?? Array.Empty<ParameterInfo>())
@@ -148,13 +166,38 @@ namespace BrabeZa.Client.Windows.Tests
                         missing.Add($"{type.FullName}({parameter.ParameterType.FullName} {parameter.Name}{(key == null ? "" : " [" + key + "]")})");
                 }
             }
-            foreach (var method in types.SelectMany(t => t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
-                         .Cast<MethodBase>().Concat(t.GetConstructors(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))))
+            foreach (var method in Methods(types))
             {
                 foreach (var type in Resolved(method).Where(t => !Registered(t, null)))
                     missing.Add($"{method.DeclaringType.FullName}.{method.Name}: Get<{type.FullName}>");
             }
             Assert.True(missing.Count == 0, string.Join("\n", missing.Distinct()));
+        }
+
+        /// <summary>
+        /// A screen is shown in the view Caliburn's ViewLocator finds for it: the view model's full name with
+        /// ViewModel turned into View. Every view model the container registers and every screen the shell
+        /// resolves (state machine, IoC.Get) needs one, or the window shows "Cannot find view".
+        /// </summary>
+        [Fact]
+        public void EveryRegisteredViewModelAndResolvedScreenHasTheViewItsNameLeadsTo()
+        {
+            var types = ClientTypes();
+            var (_, built) = Registrations(types);
+            // Views derive from WPF types, which don't load here: their names are read from the metadata.
+            using var pe = new PEReader(File.OpenRead(typeof(ContainerInitializer).Assembly.Location));
+            var metadata = pe.GetMetadataReader();
+            var defined = metadata.TypeDefinitions.Select(metadata.GetTypeDefinition)
+                .Select(t => metadata.GetString(t.Namespace) + "." + metadata.GetString(t.Name)).ToHashSet();
+
+            var screens = Methods(types).SelectMany(Resolved).Where(typeof(IScreen).IsAssignableFrom)
+                .SelectMany(t => t.IsInterface ? built.Where(t.IsAssignableFrom) : new[] { t });
+            // A base class of other view models is shown only as one of them.
+            var viewModels = built.Where(t => t.Name.EndsWith("ViewModel") && !built.Any(b => b != t && t.IsAssignableFrom(b)));
+            var missing = viewModels.Concat(screens).Distinct().Except(Items)
+                .Where(t => !t.FullName.EndsWith("ViewModel") || !defined.Contains(t.FullName[..^"Model".Length]))
+                .Select(t => t.FullName).ToList();
+            Assert.True(missing.Count == 0, string.Join("\n", missing));
         }
     }
 }
