@@ -97,9 +97,11 @@ namespace WinNetTools
             Directory.CreateDirectory(Dir);
             var temp = FilePath + "." + Guid.NewGuid().ToString("N");
             File.WriteAllText(temp, JsonConvert.SerializeObject(this, Formatting.Indented));
+            // One rename: a reader finds the old or the new file, never none.
             if (File.Exists(FilePath))
-                File.Delete(FilePath);
-            File.Move(temp, FilePath);
+                File.Replace(temp, FilePath, null);
+            else
+                File.Move(temp, FilePath);
         }
 
         /// <summary>A lock file created exclusively (O_EXCL), shared by every process; a stale one is broken after 10 s.</summary>
