@@ -1,9 +1,13 @@
 // Stand-in for KAPE.Updater's update provider (the timer-driven check against the update server, wyUpdate strategy):
-// no update server can be reached here, so a check finds no update; the provider keeps its running state and the
+// a check asks the update address for the latest version (the first line of its answer) and finds an update when it
+// is newer than the running program's; no answer: no update. The provider keeps its running state and the
 // app-window leases that hold updates back, and hands a found update to the executor as the library does.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using KAPE.Updater.Interfaces;
 
 namespace KAPE.Updater.Interfaces
@@ -54,13 +58,15 @@ namespace KAPE.Updater.UpdaterStrategies.WyUpdate
         private static readonly TimeSpan _checkPeriod = TimeSpan.FromHours(4);
         private readonly IUpdateExecutor _executor;
         private readonly ITimerFactory _timerFactory;
+        private readonly IUpdateUriProvider _uriProvider;
         private readonly HashSet<Lease> _leases = new HashSet<Lease>();
         private Timer _timer;
 
-        public WyUpdateProvider(IUpdateExecutor executor, ITimerFactory timerFactory)
+        public WyUpdateProvider(IUpdateExecutor executor, ITimerFactory timerFactory, IUpdateUriProvider uriProvider)
         {
             _executor = executor;
             _timerFactory = timerFactory;
+            _uriProvider = uriProvider;
         }
 
         public event Action<bool> UpdatesAvailableChanged;
@@ -104,10 +110,9 @@ namespace KAPE.Updater.UpdaterStrategies.WyUpdate
             return lease;
         }
 
-        /// <summary>No update server answers here, so no update is ever found.</summary>
         private bool Check(bool foreground)
         {
-            var available = false;
+            var available = LatestVersion() > (Assembly.GetEntryAssembly() ?? typeof(WyUpdateProvider).Assembly).GetName().Version;
             if (available != UpdatesAvailable)
             {
                 UpdatesAvailable = available;
@@ -118,6 +123,23 @@ namespace KAPE.Updater.UpdaterStrategies.WyUpdate
                 _executor.PerformUpdate(foreground);
             }
             return available;
+        }
+
+        /// <summary>The version the update address answers with; null when it does not answer.</summary>
+        private Version LatestVersion()
+        {
+            try
+            {
+                using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
+                {
+                    var answer = http.GetStringAsync(_uriProvider.Provide()).GetAwaiter().GetResult();
+                    return Version.TryParse(answer.Split('\n')[0].Trim(), out var version) ? version : null;
+                }
+            }
+            catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
+            {
+                return null;
+            }
         }
 
         private sealed class Lease : IDisposable

@@ -7,7 +7,8 @@
  *    data file "vpn_root.txt" in the client's settings path, which stands in for the location
  *    list the real library downloads after activation (format: see README.md);
  *  - favourites and recent places are kept in "favourites.txt" / "recents.txt" there;
- *  - the latest release announced by the server is read from "latest_app.txt" there;
+ *  - the latest release announced by the server is read from "latest_app.txt" there, the in-app
+ *    messages it sends an activated client from "in_app_messages.txt";
  *  - every call that needs a server (activation, sign-in, subscription, MFA, web sign-in,
  *    credentials, connection status, permission to connect, support ticket, telemetry upload,
  *    speed-test upload, auto update, HTTP GET) fails with XC_CLIENT_REASON_NETWORK_ERROR, as
@@ -35,7 +36,7 @@
 /* values of the library's enums (equal to the managed Xc enums) */
 enum { ST_UNINITIALIZED = 0, ST_ACTIVATING = 1, ST_NOT_ACTIVATED = 2, ST_ACTIVATED = 6 };
 enum { R_SUCCESS = 0, R_NETWORK_ERROR = 7 };
-enum { U_VPN_ROOT = 1, U_SMART_LOCATION = 3, U_REFRESH_DONE = 5, U_LATEST_APP = 8 };
+enum { U_VPN_ROOT = 1, U_SMART_LOCATION = 3, U_IN_APP_MESSAGES = 4, U_REFRESH_DONE = 5, U_LATEST_APP = 8 };
 enum { LOG_INFO = 2 };
 enum { ACCD_SUCCESS = 0, ACCD_DNS_FAILED = 3, ACCD_CONN_TIMEOUT = 4, ACCD_UNKNOWN = 9 };
 #define PROTO_AUTOMATIC (1u << 9)
@@ -330,6 +331,7 @@ EXPORT void xc_stub_test_set_activated(client_t *c) {
     c->root = root_load(c->settings_path);
     set_state(c, ST_ACTIVATED, R_SUCCESS);
     update(c, U_VPN_ROOT);
+    update(c, U_IN_APP_MESSAGES);
 }
 
 /* activation requests: kept so that activation can be attempted; the server refuses */
@@ -364,7 +366,10 @@ EXPORT void xc_client_activate(client_t *c, activation_request_t *r) {
              c->api_host ? c->api_host : "(none)");
     set_state(c, ST_ACTIVATING, R_SUCCESS);
     client_log(c, msg);
+    /* Not activated: no locations, as after a sign-out. */
+    root_release(c->root); c->root = NULL;
     set_state(c, ST_NOT_ACTIVATED, R_NETWORK_ERROR);
+    update(c, U_VPN_ROOT);
 }
 EXPORT void xc_client_cancel_activation(client_t *c) { if (c->state == ST_ACTIVATING) set_state(c, ST_NOT_ACTIVATED, R_SUCCESS); }
 EXPORT void xc_client_sign_out(client_t *c) {
@@ -398,6 +403,7 @@ EXPORT int xc_client_maybe_refresh(client_t *c, int type) {
     if (c->state != ST_ACTIVATED) return 0;
     root_t *r = root_load(c->settings_path);
     if (r) { root_release(c->root); c->root = r; update(c, U_VPN_ROOT); update(c, U_SMART_LOCATION); }
+    update(c, U_IN_APP_MESSAGES);
     update(c, U_REFRESH_DONE);
     return 1;
 }
@@ -440,10 +446,43 @@ EXPORT void *xc_client_copy_auto_update(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_credentials(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_last_known_non_vpn_conn_status(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_subscription(client_t *c) { return NULL; }
-typedef struct { int n; } message_list_t; /* the server sent no in-app messages */
-EXPORT message_list_t *xc_client_copy_in_app_message_list(client_t *c) { return calloc(1, sizeof(message_list_t)); }
+
+/* The in-app messages the server sends an activated client are read from
+ * "<settings path>/in_app_messages.txt", one a line "<id>|<message>|<button text>|<button url>";
+ * absent file or not activated: none. */
+typedef struct { char *id, *message, *button_text, *button_url; } message_t;
+typedef struct { int n; message_t *items; } message_list_t;
+static message_t *message_copy(const message_t *m) {
+    message_t *x = calloc(1, sizeof *x);
+    x->id = sdup(m->id); x->message = sdup(m->message); x->button_text = sdup(m->button_text); x->button_url = sdup(m->button_url);
+    return x;
+}
+EXPORT void xc_in_app_message_delete(message_t *m) { if (m) { free(m->id); free(m->message); free(m->button_text); free(m->button_url); free(m); } }
+EXPORT message_list_t *xc_client_copy_in_app_message_list(client_t *c) {
+    message_list_t *l = calloc(1, sizeof *l);
+    char *path = c->state == ST_ACTIVATED ? path_in(c->settings_path, "in_app_messages.txt") : NULL;
+    FILE *fp = path ? fopen(path, "r") : NULL;
+    free(path);
+    char line[2048], *f[4];
+    while (fp && fgets(line, sizeof line, fp)) {
+        if (split(line, f, 4) < 2) continue;
+        message_t *m = PUSH(l->items, l->n);
+        m->id = sdup(f[0]); m->message = sdup(f[1]); m->button_text = sdup(f[2]); m->button_url = sdup(f[3]);
+    }
+    if (fp) fclose(fp);
+    return l;
+}
 EXPORT uint64_t xc_in_app_message_list_get_count(message_list_t *l) { return l ? l->n : 0; }
-EXPORT void xc_in_app_message_list_delete(message_list_t *l) { free(l); }
+EXPORT message_t *xc_in_app_message_list_copy_item_at_index(message_list_t *l, uint64_t i) { return l && i < (uint64_t)l->n ? message_copy(&l->items[i]) : NULL; }
+EXPORT void xc_in_app_message_list_delete(message_list_t *l) {
+    if (!l) return;
+    for (int i = 0; i < l->n; i++) { message_t *m = &l->items[i]; free(m->id); free(m->message); free(m->button_text); free(m->button_url); }
+    free(l->items); free(l);
+}
+EXPORT const char *xc_in_app_message_get_id(message_t *m) { return m ? m->id : NULL; }
+EXPORT const char *xc_in_app_message_get_message(message_t *m) { return m ? m->message : NULL; }
+EXPORT const char *xc_in_app_message_get_button_text(message_t *m) { return m ? m->button_text : NULL; }
+EXPORT const char *xc_in_app_message_get_button_url(message_t *m) { return m ? m->button_url : NULL; }
 
 /* web sign-in request: kept locally until sent (sending fails) */
 EXPORT void *xc_client_create_web_sign_in_request(client_t *c, const char *email) { return sdup(email ? email : ""); }

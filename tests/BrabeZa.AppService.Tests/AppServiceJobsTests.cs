@@ -152,11 +152,47 @@ public class AppServiceJobsTests
         var latest = await FirstAsync(Client.GetLatestVersionStream(new GetLatestVersionRequest()));
         Assert.Equal((TestServices.LatestVersion, "https://www.example.com/download"), (latest.Version, latest.DownloadUrl));
         Assert.Equal(TestServices.LatestVersion, Client.GetLatestVersion(new GetLatestVersionRequest()).Version);
+        // The update address (BRABEZA_UPDATE_URI) answers with the latest version: an update is one newer than the running program.
         Assert.False(Client.SearchForUpdates(new Empty()).UpdatesAvailable);
+        using (ServeUpdateAddress("0.1"))
+        {
+            Assert.False(Client.SearchForUpdates(new Empty()).UpdatesAvailable);
+        }
+        using (ServeUpdateAddress("999.0"))
+        {
+            Assert.True(Client.SearchForUpdates(new Empty()).UpdatesAvailable);
+        }
 
         var usage = Client.SetAppWindowToUsedState(new SetAppWindowToUsedStateRequest { Type = HandleType.Window });
         Assert.False(string.IsNullOrEmpty(usage.UsageHandle));
         Client.ReleaseAppWindowFromUsedState(new ReleaseAppWindowFromUsedStateRequest { Type = HandleType.Window, UsageHandle = usage.UsageHandle });
+    }
+
+    private static IDisposable ServeUpdateAddress(string version)
+    {
+        var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        port.Start();
+        var uri = $"http://127.0.0.1:{((System.Net.IPEndPoint)port.LocalEndpoint).Port}/updates/";
+        port.Stop();
+        var listener = new System.Net.HttpListener { Prefixes = { uri } };
+        listener.Start();
+        _ = Task.Run(async () =>
+        {
+            var context = await listener.GetContextAsync();
+            context.Response.OutputStream.Write(System.Text.Encoding.ASCII.GetBytes(version + "\n"));
+            context.Response.Close();
+        });
+        Environment.SetEnvironmentVariable("BRABEZA_UPDATE_URI", uri);
+        return new Stop(() =>
+        {
+            Environment.SetEnvironmentVariable("BRABEZA_UPDATE_URI", null);
+            listener.Close();
+        });
+    }
+
+    private sealed class Stop(Action stop) : IDisposable
+    {
+        public void Dispose() => stop();
     }
 
     [Fact]

@@ -10,7 +10,6 @@ using BrabeZa.Common.Shared.IO;
 using BrabeZa.Common.Shared.Persistence;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging.Abstractions;
-using Xunit;
 
 namespace BrabeZa.AppService.Tests;
 
@@ -84,6 +83,7 @@ public sealed class AppServiceFixture : IDisposable
             process.WaitForExit(10000);
         }
         _ncsi.Close();
+        try { Directory.Delete(TestServices.DataRoot, true); } catch (IOException) { }
     }
 
     private async Task ServeNcsiAsync()
@@ -104,7 +104,7 @@ public sealed class AppServiceFixture : IDisposable
     }
 
     /// <summary>
-    /// tests/BrabeZa.AppService.Tests/bin/&lt;Configuration&gt;/net10.0 -> &lt;part&gt;/bin/&lt;Configuration&gt;/net10.0, with no
+    /// tests/&lt;test project&gt;/bin/&lt;Configuration&gt;/net10.0 -> &lt;part&gt;/bin/&lt;Configuration&gt;/net10.0, with no
     /// standard input.
     /// </summary>
     private static Process StartProgram(string part, string dll)
@@ -130,10 +130,4 @@ public sealed class AppServiceFixture : IDisposable
         process.BeginErrorReadLine();
         return process;
     }
-}
-
-[CollectionDefinition(Name)]
-public class AppServiceCollection : ICollectionFixture<AppServiceFixture>
-{
-    public const string Name = "App Service";
 }
