@@ -60,6 +60,7 @@ public static class TestServices
             "country|de|DE|Germany",
             "location|11|Germany - Berlin",
             "endpoint|helium_udp|berlin.example|127.0.0.2|443||user|pass",
+            "endpoint|helium_udp|berlin2.example|127.0.0.4|443||user|pass",
             "location|12|Germany - Frankfurt",
             "endpoint|openvpn_udp|fra.example|127.0.0.3|1194||user|pass",
             "recommended|DE", ""));

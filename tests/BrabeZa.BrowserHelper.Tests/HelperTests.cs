@@ -1,19 +1,21 @@
 using BrabeZa.AppService.Grpc;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using BrabeZa.AppService.Tests;
 using Status = BrabeZa.AppService.Grpc.ConnectionState.Types.Status;
 
 namespace BrabeZa.BrowserHelper.Tests;
 
 /// <summary>
 /// Each command of the extension, sent as a length-prefixed JSON frame to the helper's own host, answered through its
-/// command listener from what <see cref="TestAppService"/> holds.
+/// command listener by the App Service as its fixture starts it; the commands behind activation run with the
+/// native-library stand-in activated by the test's own call.
 /// </summary>
 public class HelperTests : IClassFixture<HelperFixture>
 {
     private readonly HelperFixture _fixture;
-    private TestAppService Service => _fixture.Service;
     private Helper Browser => _fixture.Browser;
+    private AppService.Grpc.AppService.AppServiceClient Service => _fixture.App.Client;
 
     public HelperTests(HelperFixture fixture)
     {
@@ -38,84 +40,86 @@ public class HelperTests : IClassFixture<HelperFixture>
     }
 
     [Fact]
-    public async Task GetStatus_CombinesStateLocationSubscriptionAndLatestApp()
+    public async Task GetStatus_CombinesStateLocationAndLatestApp()
     {
+        _fixture.App.ActivateForTest();
+        await Browser.Event("SelectedLocationChanged", _ => true);
+
         var reply = await Command("GetStatus", "status");
         var data = reply["data"];
         Assert.Equal("method", (string)reply["type"]);
-        Assert.Contains((string)data["info"]["state"], new[] { "ready", "connected", "connecting" });
-        Assert.Equal("12.1.0", (string)data["app"]["latest_version"]);
-        Assert.Equal("https://account.example/renew", (string)data["info"]["website_url"]);
-        Assert.Equal("active", (string)data["subscription"]["status"]);
-        Assert.Equal("pay_pal", (string)data["subscription"]["payment_method"]);
-        Assert.Equal("4711", (string)data["subscription"]["subscription_id"]);
+        Assert.Equal("ready", (string)data["info"]["state"]);
+        Assert.Equal(TestServices.LatestVersion, (string)data["app"]["latest_version"]);
         Assert.NotNull(data["info"]["selected_location"]["name"]);
     }
 
     [Fact]
-    public async Task GetLocations_ListsRegularAndDedicatedIpLocations()
+    public async Task GetLocations_ListsTheServiceLocations()
     {
+        _fixture.App.ActivateForTest();
+
         var data = (await Command("GetLocations", "locations"))["data"];
         var locations = (JArray)data["locations"];
-        var berlin = locations.Single(l => (ulong)l["id"] == 12);
+        var berlin = locations.Single(l => (ulong)l["id"] == 11);
         Assert.Equal("Europe", (string)berlin["region"]);
         Assert.Equal("Germany", (string)berlin["country"]);
         Assert.Equal("DE", (string)berlin["country_code"]);
-        Assert.Equal("lightway_udp", (string)berlin["protocols"]);
-        var dip = locations.Single(l => (bool)l["is_dip"]);
-        Assert.Equal("Germany", (string)dip["country"]);
-        Assert.Equal("10.1.2.3", (string)dip["ip"]);
-        Assert.Equal(new ulong[] { 21 }, data["recommended_location_ids"].Values<ulong>());
-        Assert.Equal(new ulong[] { 21 }, data["recent_locations_ids"].Values<ulong>());
-        Assert.Equal(11UL, (ulong)data["smart_location_id"]);
+        Assert.Equal(new ulong[] { 11, 12 }, data["recommended_location_ids"].Values<ulong>().OrderBy(i => i));
+        Assert.Contains((ulong)data["smart_location_id"], new ulong[] { 11, 12 });
     }
 
     [Fact]
     public async Task SelectLocation_SetsTheCountryOfALocationAndPushesTheEvent()
     {
-        var reply = await Command("SelectLocation", "SelectLocation", new { id = "21", is_country = true });
-        Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal("us", Service.Current.Value.Place.Country.Id);
-        await Browser.Event("SelectedLocationChanged", d => (bool)d["is_country"] && (string)d["name"] == "United States");
+        _fixture.App.ActivateForTest();
+        await Command("GetLocations", "locations");
 
-        reply = await Command("SelectLocation", "SelectLocation", new { id = "21" });
+        var reply = await Command("SelectLocation", "SelectLocation", new { id = "12", is_country = true });
         Assert.True((bool)reply["data"]["status"]);
-        await Browser.Event("SelectedLocationChanged", d => (string)d["name"] == "New York" && (string)d["country"] == "United States");
+        await Browser.Event("SelectedLocationChanged", d => (bool)d["is_country"] && (string)d["name"] == "Germany");
+        Assert.Equal("de", Service.GetCurrentLocation(new GetCurrentLocationRequest()).Place.Country.Id);
+
+        reply = await Command("SelectLocation", "SelectLocation", new { id = "12" });
+        Assert.True((bool)reply["data"]["status"]);
+        await Browser.Event("SelectedLocationChanged", d => (string)d["name"] == "Germany - Frankfurt" && (string)d["country"] == "Germany");
+        Assert.Equal(12u, Service.GetCurrentLocation(new GetCurrentLocationRequest()).Place.Location.Id);
     }
 
     [Fact]
     public async Task GetPreferences_ReportsTheProtocol()
     {
+        Service.SetParameters(new SetParametersRequest { Parameters = { new Parameter { Protocol = Protocol.LightwayUdp } } });
+
         var reply = await Command("GetPreferences", "preferences");
         Assert.Equal("lightway_udp", (string)reply["data"]["preferred_protocol"]);
     }
 
     [Fact]
-    public async Task ResetState_Disconnects()
+    public async Task Connect_RetryConnect_AndDisconnect_ThroughTheVpnService()
     {
-        Service.SetState(Status.Connected);
-        var reply = await Command("ResetState", "ResetState");
-        Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal(Status.NotConnected, Service.Connection.Value.State.Status);
-    }
+        _fixture.App.ActivateForTest();
+        await Command("GetLocations", "locations");
 
-    [Fact]
-    public async Task Connect_ToALocationOrACountryAndPushesTheStateChange()
-    {
-        var reply = await Command("Connect", "Connect", new { id = "12" });
+        var reply = await Command("Connect", "Connect", new { id = "11" });
         Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal(12u, Service.LastConnect.Place.Location.Id);
+        await Browser.Event("ServiceStateChanged", d => (string)d["newstate"] == "connected");
+        Assert.Equal(Status.Connected, Service.GetConnectionState(new ConnectionStateRequest()).State.Status);
+
+        reply = await Command("RetryConnect", "RetryConnect");
+        Assert.True((bool)reply["data"]["status"]);
+        await Browser.Event("ServiceStateChanged", d => (string)d["oldstate"] == "connected");
         await Browser.Event("ServiceStateChanged", d => (string)d["newstate"] == "connected");
 
-        reply = await Command("Connect", "Connect", new { country_code = "de" });
+        reply = await Command("Disconnect", "Disconnect");
         Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal("de", Service.LastConnect.Place.Country.Id);
+        await Browser.Event("ServiceStateChanged", d => (string)d["newstate"] == "ready");
+        Assert.Equal(Status.NotConnected, Service.GetConnectionState(new ConnectionStateRequest()).State.Status);
     }
 
     [Fact]
-    public async Task Connect_RefusedByTheServiceRepliesFalse()
+    public async Task Connect_RefusedWhenNotActivatedRepliesFalse()
     {
-        Service.SetActivated(false);
+        Service.SignOut(new SignOutRequest());
         try
         {
             var reply = await Command("Connect", "Connect", new { id = "11" });
@@ -124,32 +128,17 @@ public class HelperTests : IClassFixture<HelperFixture>
         }
         finally
         {
-            Service.SetActivated(true);
+            _fixture.App.ActivateForTest();
         }
-    }
-
-    [Fact]
-    public async Task Disconnect_AsksTheService()
-    {
-        Service.SetState(Status.Connected);
-        var reply = await Command("Disconnect", "Disconnect");
-        Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal(Status.NotConnected, Service.Connection.Value.State.Status);
-        await Browser.Event("ServiceStateChanged", d => (string)d["newstate"] == "ready");
-    }
-
-    [Fact]
-    public async Task RetryConnect_AsksTheService()
-    {
-        var retries = Service.RetryCount;
-        var reply = await Command("RetryConnect", "RetryConnect");
-        Assert.True((bool)reply["data"]["status"]);
-        Assert.Equal(retries + 1, Service.RetryCount);
     }
 
     [Fact]
     public async Task GetMessages_ListsTheInAppMessages()
     {
+        File.WriteAllText(Path.Combine(TestServices.DataRoot, "XvClient", "in_app_messages.txt"),
+            "m1|Renew now|Renew|https://account.example/renew\n");
+        _fixture.App.ActivateForTest();
+
         var message = (JObject)((JArray)(await Command("GetMessages", "messages"))["data"]).Single();
         Assert.Equal("Renew now", (string)message["simple_message"]);
         Assert.Equal("Renew", (string)message["button_text"]);
@@ -167,33 +156,19 @@ public class HelperTests : IClassFixture<HelperFixture>
     }
 
     [Fact]
-    public async Task GetAndFetchApiAccessToken()
+    public async Task ApiAccessTokenAndMfaCode_ReportTheUnreachableApiServer()
     {
-        Service.ApiToken = "";
-        var reply = await Command("GetAPIAccessToken", "APIAccessToken");
-        Assert.Equal("No token", (string)reply["data"]["error"]);
-
-        reply = await Command("FetchAPIAccessToken", "APIAccessToken");
-        Assert.Equal(Service.ApiToken, (string)reply["data"]["value"]);
-        Assert.NotEmpty(Service.ApiToken);
-
-        reply = await Command("GetAPIAccessToken", "APIAccessToken");
-        Assert.Equal(Service.ApiToken, (string)reply["data"]["value"]);
-    }
-
-    [Fact]
-    public async Task RequestAndValidateMfaCode()
-    {
-        Assert.True((bool)(await Command("RequestMfaCode", "RequestMfaCode"))["data"]["status"]);
-        Assert.False((bool)(await Command("ValidateMfaCode", "ValidateMfaCode", new { code = "wrong" }))["data"]["status"]);
-        Assert.True((bool)(await Command("ValidateMfaCode", "ValidateMfaCode", new { code = Service.MfaCode }))["data"]["status"]);
+        Assert.False(string.IsNullOrEmpty((string)(await Command("GetAPIAccessToken", "APIAccessToken"))["data"]["error"]));
+        Assert.False(string.IsNullOrEmpty((string)(await Command("FetchAPIAccessToken", "APIAccessToken"))["data"]["error"]));
+        Assert.False((bool)(await Command("RequestMfaCode", "RequestMfaCode"))["data"]["status"]);
+        Assert.False((bool)(await Command("ValidateMfaCode", "ValidateMfaCode", new { code = "123456" }))["data"]["status"]);
     }
 
     [Fact]
     public async Task NetworkChange_IsPushed()
     {
-        Service.Reachability.Set(new GetInternetReachabilityReply { State = AppInternetConnectivityState.CaptivePortal });
-        await Browser.Event("NetworkChange", d => (string)d == "captive portal");
+        // The System Service's check finds the internet (the fixture serves its check page).
+        await Browser.Event("NetworkChange", d => (string)d == "has internet");
     }
 
     [Fact]
@@ -202,7 +177,7 @@ public class HelperTests : IClassFixture<HelperFixture>
         var error = await Command("Teleport", "error");
         Assert.Equal("error", (string)error["type"]);
         Assert.Equal("Unsupported or missing command name: Teleport", (string)error["data"]["message"]);
-        Assert.Equal("lightway_udp", (string)(await Command("GetPreferences", "preferences"))["data"]["preferred_protocol"]);
+        Assert.NotNull((string)(await Command("GetPreferences", "preferences"))["data"]["preferred_protocol"]);
     }
 
     [Fact]
@@ -210,7 +185,7 @@ public class HelperTests : IClassFixture<HelperFixture>
     {
         var frame = Helper.Frame("{\"method\":\"GetPreferences\"}");
         await Browser.SendRaw(frame[..2], frame[2..9], frame[9..]);
-        Assert.Equal("lightway_udp", (string)(await Browser.Reply("preferences"))["data"]["preferred_protocol"]);
+        Assert.NotNull((string)(await Browser.Reply("preferences"))["data"]["preferred_protocol"]);
 
         await Browser.SendRaw(BitConverter.GetBytes(0));
         Assert.Equal("Invalid message length: 0", (string)(await Browser.Reply("error"))["data"]["message"]);

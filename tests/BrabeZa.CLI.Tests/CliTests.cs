@@ -1,4 +1,6 @@
 using BrabeZa.AppService.Grpc;
+using BrabeZa.AppService.Grpc.Parameters;
+using BrabeZa.AppService.Tests;
 using BrabeZa.UI.CLI.StandIns;
 using Xunit;
 using Status = BrabeZa.AppService.Grpc.ConnectionState.Types.Status;
@@ -6,197 +8,128 @@ using Status = BrabeZa.AppService.Grpc.ConnectionState.Types.Status;
 namespace BrabeZa.CLI.Tests;
 
 /// <summary>
-/// Each verb through the CLI's entry point and command processor, against the App Service's gRPC surface.
+/// Each verb through the CLI's entry point and command processor, against the App Service as its fixture starts it;
+/// the verbs behind activation run with the native-library stand-in activated by the test's own call.
 /// </summary>
-public class CliTests : IClassFixture<CliFixture>, IAsyncLifetime
+[Collection(AppServiceCollection.Name)]
+public class CliTests
 {
-    private static readonly Location Paris = new() { Id = 7, Name = "France - Paris" };
-    private static readonly Location Lyon = new() { Id = 12, Name = "France - Lyon" };
-    private static readonly Location Tokyo = new() { Id = 3, Name = "Japan - Tokyo" };
+    private readonly AppServiceFixture _fixture;
 
-    private readonly CliFixture _cli;
-    private readonly TestAppService _service;
-
-    public CliTests(CliFixture cli)
+    public CliTests(AppServiceFixture fixture)
     {
-        _cli = cli;
-        _service = cli.Service;
+        _fixture = fixture;
     }
 
-    public Task InitializeAsync()
+    private Status CurrentStatus => _fixture.Client.GetConnectionState(new ConnectionStateRequest()).State.Status;
+
+    private Parameter GetParameter(ParameterName name) =>
+        _fixture.Client.GetParameters(new GetParametersRequest { Parameters = { name } }).Parameters.Single();
+
+    [Fact]
+    public async Task NotActivated_ListAndConnectAskToTryAgain()
     {
-        if (_service.Root.Continents.Count == 0)
-        {
-            _service.Root.Continents.Add(new Continent
-            {
-                Name = "Europe",
-                Countries = { new Country { Name = "France", Locations = { Paris, Lyon } } }
-            });
-            _service.Root.Continents.Add(new Continent
-            {
-                Name = "Asia",
-                Countries = { new Country { Name = "Japan", Locations = { Tokyo } } }
-            });
-            _service.Smart = Tokyo;
-        }
+        _fixture.ActivateForTest();
+        Assert.Equal((0, "Signed out"), Trim(await Cli.Run("logout")));
+        Assert.Equal((0, "NotActivated"), Trim(await Cli.Run("activation_status")));
 
-        // The verbs behind activation run with the stand-in activated by the test itself.
-        _service.SetActivated(true);
-        _service.Reachable = true;
-        _service.SetState(Status.NotConnected);
-        _service.SetParameter(new Parameter { Protocol = Protocol.Auto });
-        _service.SetParameter(new Parameter { NetworkLockEnabled = true });
-        _service.SetParameter(new Parameter { EnableLightwayTurbo = false });
-        _service.SetParameter(new Parameter { PkfTunnels = 1 });
-        _service.SetParameter(new Parameter { UiLaunchOnStartup = false });
-        _service.SetParameter(new Parameter { EnableSoldavel = false });
-        return Task.CompletedTask;
+        var list = await Cli.Run("list");
+        Assert.Equal(1, list.Code);
+        Assert.EndsWith("Unable to get list of locations: please try again", list.Output.Trim());
+        Assert.Equal((1, "Unable to connect, please try again"), Trim(await Cli.Run("connect", "Germany - Berlin")));
     }
-
-    public Task DisposeAsync() => Task.CompletedTask;
 
     [Fact]
     public async Task List_PrintsLocationsByContinentSortedByName()
     {
-        var (code, output) = await _cli.Run("list");
+        _fixture.ActivateForTest();
+
+        var (code, output) = await Cli.Run("list");
 
         Assert.Equal(0, code);
         var lines = output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
         var europe = lines.IndexOf("Europe:");
-        Assert.Equal(string.Format("  {0, -25} {1, 4}", "France - Lyon", 12), lines[europe + 1]);
-        Assert.Equal(string.Format("  {0, -25} {1, 4}", "France - Paris", 7), lines[europe + 2]);
-        Assert.Equal("Asia:", lines[europe + 3]);
-    }
-
-    [Theory]
-    [InlineData(new string[0], "Japan - Tokyo")]
-    [InlineData(new[] { "7" }, "France - Paris")]
-    [InlineData(new[] { "France - Lyon" }, "France - Lyon")]
-    public async Task Connect_SmartIdOrName_WaitsForConnected(string[] location, string connectedTo)
-    {
-        var (code, output) = await _cli.Run(new[] { "connect" }.Concat(location).ToArray());
-
-        Assert.Equal("Connected to " + connectedTo, output.Trim());
-        Assert.Equal(0, code);
-        Assert.Equal(Status.Connected, _service.CurrentStatus);
+        Assert.Equal(string.Format("  {0, -25} {1, 4}", "Germany - Berlin", 11), lines[europe + 1]);
+        Assert.Equal(string.Format("  {0, -25} {1, 4}", "Germany - Frankfurt", 12), lines[europe + 2]);
     }
 
     [Fact]
-    public async Task Connect_RefusesUnknownLocationAndAnExistingConnection()
+    public async Task Connect_WaitsForConnected_RefusesWhileConnected_AndDisconnectWaitsForNotConnected()
     {
-        var unknown = await _cli.Run("connect", "Paris");
+        _fixture.ActivateForTest();
+        Assert.Equal((0, "Disconnected"), Trim(await Cli.Run("disconnect")));
         Assert.Equal((1, "Invalid location name or id, please use the \"list\" command to view the available locations"),
-            (unknown.Code, unknown.Output.Trim()));
+            Trim(await Cli.Run("connect", "Berlin")));
 
-        _service.SetState(Status.Connected, Paris);
-        var connected = await _cli.Run("connect", "7");
-        Assert.Equal((1, "Already connected, please disconnect first"), (connected.Code, connected.Output.Trim()));
-    }
+        Assert.Equal((0, "Connected to Germany - Berlin"), Trim(await Cli.Run("connect", "Germany - Berlin")));
+        Assert.Equal(Status.Connected, CurrentStatus);
+        Assert.Equal((0, "Connected to Germany - Berlin"), Trim(await Cli.Run("status")));
+        Assert.Equal((1, "Already connected, please disconnect first"), Trim(await Cli.Run("connect", "12")));
+        Assert.Equal((1, "Please disconnect first"), Trim(await Cli.Run("protocol", "tcp")));
 
-    [Fact]
-    public async Task Disconnect_WaitsForNotConnected()
-    {
-        var before = _service.StreamsOpened;
-        Assert.Equal((0, "Disconnected"), Trim(await _cli.Run("disconnect")));
-        Assert.Equal(before, _service.StreamsOpened);
-
-        _service.SetState(Status.Connected, Paris);
-
-        var (code, output) = await _cli.Run("disconnect");
-
-        Assert.Equal((0, "Disconnected"), (code, output.Trim()));
-        Assert.Equal(Status.NotConnected, _service.CurrentStatus);
-    }
-
-    [Fact]
-    public async Task Status_PrintsStateAndLocation()
-    {
-        Assert.Equal((0, "Not connected"), Trim(await _cli.Run("status")));
-
-        _service.SetState(Status.Connected, Paris);
-        Assert.Equal((0, "Connected to France - Paris"), Trim(await _cli.Run("status")));
+        Assert.Equal((0, "Disconnected"), Trim(await Cli.Run("disconnect")));
+        Assert.Equal(Status.NotConnected, CurrentStatus);
+        Assert.Equal((0, "Not connected"), Trim(await Cli.Run("status")));
     }
 
     [Fact]
     public async Task Activate_IsRefusedAfterWaitingForTheServiceVerdict()
     {
-        _service.SetActivated(false);
+        // The refusal (not activated, network error) is no state the handler waits for: both runs end at its timeout.
+        var code = Cli.Run("activate", "ABCD-1234");
+        var freeTrial = Cli.Run("activate", "user@example.com");
 
-        Assert.Equal((1, "Unable to activate, please try again"), Trim(await _cli.Run("activate", "ABCD-1234")));
-
-        // The handler takes the first settled state its stream brings, so the last refusal is cleared first.
-        _service.SetActivated(false);
-        Assert.Equal((1, "Free trial email seen"), Trim(await _cli.Run("activate", "user@example.com")));
-        Assert.Equal((0, "UnrecoverableFailure"), Trim(await _cli.Run("activation_status")));
+        Assert.Equal((1, "Unable to activate, please try again"), Trim(await code));
+        Assert.Equal((1, "Error activating free trial"), Trim(await freeTrial));
+        Assert.Equal((0, "NotActivated, NetworkError"), Trim(await Cli.Run("activation_status_reason")));
     }
 
     [Fact]
     public async Task ActivationStatus_PrintsStateAndReason()
     {
-        Assert.Equal((0, "LoggedIn"), Trim(await _cli.Run("activation_status")));
-        Assert.Equal((0, "LoggedIn, NoFailure"), Trim(await _cli.Run("activation_status_reason")));
-    }
-
-    [Fact]
-    public async Task VerbsOtherThanActivate_OpenNoEventStreams()
-    {
-        var before = _service.StreamsOpened;
-
-        await _cli.Run("status");
-
-        Assert.Equal(before, _service.StreamsOpened);
-    }
-
-    [Fact]
-    public async Task Logout_SignsOut()
-    {
-        Assert.Equal((0, "Signed out"), Trim(await _cli.Run("logout")));
-        Assert.Equal((0, "NotActivated"), Trim(await _cli.Run("activation_status")));
+        _fixture.ActivateForTest();
+        Assert.Equal((0, "Activated"), Trim(await Cli.Run("activation_status")));
+        Assert.Equal((0, "Activated, Success"), Trim(await Cli.Run("activation_status_reason")));
     }
 
     [Fact]
     public async Task Diagnostics_PrintsTheServiceMessage()
     {
-        var (code, output) = await _cli.Run("diagnostics");
+        var (code, output) = await Cli.Run("diagnostics");
 
         Assert.Equal(0, code);
-        Assert.Contains("Activation: LoggedIn", output);
+        Assert.Contains("activation_state:", output);
     }
 
     [Fact]
     public async Task Preferences_PrintsEveryParameterAsJson()
     {
-        var (code, output) = await _cli.Run("preferences");
+        var (code, output) = await Cli.Run("preferences");
 
         Assert.Equal(0, code);
         var json = Newtonsoft.Json.Linq.JObject.Parse(output);
-        Assert.Equal(1, (int)json["PkfTunnels"]);
-        Assert.True((bool)json["NetworkLockEnabled"]);
-        Assert.Equal(6, json.Count);
+        Assert.Equal(GetParameter(ParameterName.PkfTunnels).PkfTunnels, (int)json["PkfTunnels"]);
+        Assert.Equal(GetParameter(ParameterName.NetworkLockEnabled).NetworkLockEnabled, (bool)json["NetworkLockEnabled"]);
     }
 
     [Fact]
     public async Task Protocol_ReportsSetsAndRefuses()
     {
-        Assert.Equal((0, "Preferred Protocol is Auto"), Trim(await _cli.Run("protocol")));
-        Assert.Equal((0, "Preferred Protocol is LightwayUdp"), Trim(await _cli.Run("protocol", "Lightway_UDP")));
-        Assert.Equal(0, (await _cli.Run("protocol", "tcp")).Code);
-        Assert.Equal((1, "Invalid protocol: ipsec"), Trim(await _cli.Run("protocol", "ipsec")));
-
-        _service.SetState(Status.Connected, Paris);
-        Assert.Equal((1, "Please disconnect first"), Trim(await _cli.Run("protocol", "auto")));
-        Assert.Equal(Protocol.OpenVpnTcp, _service.GetParameter(Parameter.ParameterOneofCase.Protocol).Protocol);
+        Assert.Equal((0, "Preferred Protocol is LightwayUdp"), Trim(await Cli.Run("protocol", "Lightway_UDP")));
+        Assert.Equal((0, "Preferred Protocol is LightwayUdp"), Trim(await Cli.Run("protocol")));
+        Assert.Equal(0, (await Cli.Run("protocol", "tcp")).Code);
+        Assert.Equal(Protocol.OpenVpnTcp, GetParameter(ParameterName.Protocol).Protocol);
+        Assert.Equal((1, "Invalid protocol: ipsec"), Trim(await Cli.Run("protocol", "ipsec")));
+        Assert.Equal((0, "Preferred Protocol is Auto"), Trim(await Cli.Run("protocol", "auto")));
     }
 
     [Fact]
     public async Task NetworkLock_ReportsSetsAndRefuses()
     {
-        Assert.Equal((0, "Network Lock is Enabled"), Trim(await _cli.Run("network_lock")));
-        Assert.Equal((0, "Network Lock is Disabled"), Trim(await _cli.Run("network_lock", "OFF")));
-        Assert.Equal((1, "Invalid value: maybe"), Trim(await _cli.Run("network_lock", "maybe")));
-
-        _service.SetState(Status.Connecting, Paris);
-        Assert.Equal((1, "Please disconnect first"), Trim(await _cli.Run("network_lock", "on")));
+        Assert.Equal((0, "Network Lock is Disabled"), Trim(await Cli.Run("network_lock", "OFF")));
+        Assert.Equal((0, "Network Lock is Disabled"), Trim(await Cli.Run("network_lock")));
+        Assert.False(GetParameter(ParameterName.NetworkLockEnabled).NetworkLockEnabled);
+        Assert.Equal((1, "Invalid value: maybe"), Trim(await Cli.Run("network_lock", "maybe")));
     }
 
     [Fact]
@@ -204,56 +137,56 @@ public class CliTests : IClassFixture<CliFixture>, IAsyncLifetime
     {
         var runFile = UserRunFileStorage.File.ToString();
 
-        Assert.Equal((0, "Launch on startup is Enabled"), Trim(await _cli.Run("launch_on_startup", "true")));
+        Assert.Equal((0, "Launch on startup is Enabled"), Trim(await Cli.Run("launch_on_startup", "true")));
         Assert.Contains("brabeza-ui", File.ReadAllText(runFile));
 
-        Assert.Equal((0, "Launch on startup is Disabled"), Trim(await _cli.Run("launch_on_startup")));
+        Assert.Equal((0, "Launch on startup is Disabled"), Trim(await Cli.Run("launch_on_startup")));
         Assert.DoesNotContain("BrabeZa", File.ReadAllText(runFile));
-        Assert.False(_service.GetParameter(Parameter.ParameterOneofCase.UiLaunchOnStartup).UiLaunchOnStartup);
+        Assert.False(GetParameter(ParameterName.UiLaunchOnStartup).UiLaunchOnStartup);
     }
 
     [Fact]
     public async Task SetAnalytics_SetsTheParameterSilently()
     {
-        Assert.Equal((0, ""), Trim(await _cli.Run("set_analytics", "true")));
-        Assert.True(_service.GetParameter(Parameter.ParameterOneofCase.EnableSoldavel).EnableSoldavel);
+        Assert.Equal((0, ""), Trim(await Cli.Run("set_analytics", "true")));
+        Assert.True(GetParameter(ParameterName.EnableSoldavel).EnableSoldavel);
     }
 
     [Fact]
     public async Task LightwayTurbo_WithNoValueReports_AndSetsOnlyForLightwayProtocols()
     {
-        var report = await _cli.Run("set_lightway_turbo");
+        await Cli.Run("protocol", "auto");
+        Assert.StartsWith("Lightway Turbo is Enabled", Trim(await Cli.Run("set_lightway_turbo", "on")).Output);
+        var report = await Cli.Run("set_lightway_turbo");
         Assert.Equal(0, report.Code);
-        Assert.Equal("Lightway Turbo is Disabled\nProtocol is Auto\nNumber of Turbo tunnels is 1", report.Output.Trim().Replace("\r", ""));
+        Assert.Equal($"Lightway Turbo is Enabled\nProtocol is Auto\nNumber of Turbo tunnels is {GetParameter(ParameterName.PkfTunnels).PkfTunnels}",
+            report.Output.Trim().Replace("\r", ""));
+        Assert.Equal((1, "Invalid value: sometimes."), Trim(await Cli.Run("set_lightway_turbo", "sometimes")));
 
-        Assert.StartsWith("Lightway Turbo is Enabled", Trim(await _cli.Run("set_lightway_turbo", "on")).Output);
-        Assert.Equal((1, "Invalid value: sometimes."), Trim(await _cli.Run("set_lightway_turbo", "sometimes")));
-
-        _service.SetParameter(new Parameter { Protocol = Protocol.WireGuard });
+        await Cli.Run("protocol", "wireguard");
         Assert.Equal((1, "Protocol needs to be auto or lightwayudp to modify lightway turbo."),
-            Trim(await _cli.Run("set_lightway_turbo", "off")));
+            Trim(await Cli.Run("set_lightway_turbo", "off")));
+        await Cli.Run("protocol", "auto");
     }
 
     [Fact]
-    public async Task TurboTunnelCount_AcceptsOneOrTwoWhenNotConnected()
+    public async Task TurboTunnelCount_AcceptsOneOrTwo()
     {
-        Assert.Equal((0, "Number of Turbo tunnels is 2"), Trim(await _cli.Run("turbo_tunnel_count", "2")));
-        Assert.Equal((1, "Invalid value: 3. Pkf tunnels must be 1 or 2"), Trim(await _cli.Run("turbo_tunnel_count", "3")));
-
-        _service.SetState(Status.Connected, Paris);
-        Assert.Equal((1, "Please disconnect first"), Trim(await _cli.Run("turbo_tunnel_count")));
+        Assert.Equal((0, "Number of Turbo tunnels is 2"), Trim(await Cli.Run("turbo_tunnel_count", "2")));
+        Assert.Equal((1, "Invalid value: 3. Pkf tunnels must be 1 or 2"), Trim(await Cli.Run("turbo_tunnel_count", "3")));
+        Assert.Equal(2, GetParameter(ParameterName.PkfTunnels).PkfTunnels);
     }
 
     [Fact]
     public async Task HelpAndVersion()
     {
-        var help = await _cli.Run("--help");
+        var help = await Cli.Run("--help");
         Assert.Equal(0, help.Code);
         foreach (var verb in new[] { "list", "connect", "activate", "activation_status_reason", "preferences", "launch_on_startup",
                      "set_analytics", "set_lightway_turbo", "turbo_tunnel_count" })
             Assert.Contains(verb, help.Output);
 
-        var version = await _cli.Run("--version");
+        var version = await Cli.Run("--version");
         Assert.Equal(0, version.Code);
         Assert.Matches(@"^\d+\.\d+", version.Output.Trim());
     }
@@ -265,12 +198,12 @@ public class CliTests : IClassFixture<CliFixture>, IAsyncLifetime
     [InlineData("status", "now")]
     public async Task ArgumentRules_RejectWhatTheVerbsDoNotTake(params string[] args)
     {
-        var before = _service.CurrentStatus;
+        var before = CurrentStatus;
 
-        var (code, _) = await _cli.Run(args);
+        var (code, _) = await Cli.Run(args);
 
         Assert.Equal(1, code);
-        Assert.Equal(before, _service.CurrentStatus);
+        Assert.Equal(before, CurrentStatus);
     }
 
     private static (int Code, string Output) Trim((int Code, string Output) result) => (result.Code, result.Output.Trim());

@@ -144,8 +144,8 @@ namespace BrabeZa.BrowserHelper.Services.Adapter
 
         public CurrentLocation GetCurrentLocation(VpnRoot root, Place place, gRPC.Location smartLocation)
         {
-            // A null root gives null, whatever the place is.
-            if (root == null)
+            // A null root, or no place yet (the service has no current location), gives null.
+            if (root == null || place == null)
             {
                 return null;
             }
