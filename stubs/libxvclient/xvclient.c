@@ -8,7 +8,8 @@
  *    list the real library downloads after activation (format: see README.md);
  *  - favourites and recent places are kept in "favourites.txt" / "recents.txt" there;
  *  - the latest release announced by the server is read from "latest_app.txt" there, the in-app
- *    messages it sends an activated client from "in_app_messages.txt";
+ *    messages and subscription it sends an activated client from "in_app_messages.txt" and
+ *    "subscription.txt";
  *  - every call that needs a server (activation, sign-in, subscription, MFA, web sign-in,
  *    credentials, connection status, permission to connect, support ticket, telemetry upload,
  *    speed-test upload, auto update, HTTP GET) fails with XC_CLIENT_REASON_NETWORK_ERROR, as
@@ -36,7 +37,7 @@
 /* values of the library's enums (equal to the managed Xc enums) */
 enum { ST_UNINITIALIZED = 0, ST_ACTIVATING = 1, ST_NOT_ACTIVATED = 2, ST_ACTIVATED = 6 };
 enum { R_SUCCESS = 0, R_NETWORK_ERROR = 7 };
-enum { U_VPN_ROOT = 1, U_SMART_LOCATION = 3, U_IN_APP_MESSAGES = 4, U_REFRESH_DONE = 5, U_LATEST_APP = 8 };
+enum { U_VPN_ROOT = 1, U_SUBSCRIPTION = 2, U_SMART_LOCATION = 3, U_IN_APP_MESSAGES = 4, U_REFRESH_DONE = 5, U_LATEST_APP = 8 };
 enum { LOG_INFO = 2 };
 enum { ACCD_SUCCESS = 0, ACCD_DNS_FAILED = 3, ACCD_CONN_TIMEOUT = 4, ACCD_UNKNOWN = 9 };
 #define PROTO_AUTOMATIC (1u << 9)
@@ -331,6 +332,7 @@ EXPORT void xc_stub_test_set_activated(client_t *c) {
     c->root = root_load(c->settings_path);
     set_state(c, ST_ACTIVATED, R_SUCCESS);
     update(c, U_VPN_ROOT);
+    update(c, U_SUBSCRIPTION);
     update(c, U_IN_APP_MESSAGES);
 }
 
@@ -376,6 +378,7 @@ EXPORT void xc_client_sign_out(client_t *c) {
     root_release(c->root); c->root = NULL;
     set_state(c, ST_NOT_ACTIVATED, R_SUCCESS);
     update(c, U_VPN_ROOT);
+    update(c, U_SUBSCRIPTION);
 }
 /* The latest release the API server announces (to every client, activated or not) is read from
  * "<settings path>/latest_app.txt", one line "<version>|<website url>"; absent file: none. */
@@ -445,7 +448,46 @@ EXPORT void xc_client_cancel_support_ticket(client_t *c) {}
 EXPORT void *xc_client_copy_auto_update(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_credentials(client_t *c) { return NULL; }
 EXPORT void *xc_client_copy_last_known_non_vpn_conn_status(client_t *c) { return NULL; }
-EXPORT void *xc_client_copy_subscription(client_t *c) { return NULL; }
+
+/* The subscription of an activated client is read from "<settings path>/subscription.txt", one line
+ * "<id>|<expiration unix time>|<billing cycle>|<website url>"; absent file or not activated: none. */
+typedef struct { uint64_t id, expiry; int cycle; char *url; } subscription_t;
+EXPORT subscription_t *xc_client_copy_subscription(client_t *c) {
+    char *path = c->state == ST_ACTIVATED ? path_in(c->settings_path, "subscription.txt") : NULL;
+    FILE *fp = path ? fopen(path, "r") : NULL;
+    free(path);
+    if (!fp) return NULL;
+    char line[1024], *f[4];
+    subscription_t *x = NULL;
+    if (fgets(line, sizeof line, fp) && split(line, f, 4) >= 3) {
+        x = calloc(1, sizeof *x);
+        x->id = strtoull(f[0], NULL, 10); x->expiry = strtoull(f[1], NULL, 10); x->cycle = atoi(f[2]); x->url = sdup(f[3]);
+    }
+    fclose(fp);
+    return x;
+}
+EXPORT void xc_subscription_delete(subscription_t *x) { if (x) { free(x->url); free(x); } }
+EXPORT uint64_t xc_subscription_get_subscription_id(subscription_t *x) { return x->id; }
+EXPORT uint64_t xc_subscription_get_expiration_time(subscription_t *x) { return x->expiry; }
+EXPORT int32_t xc_subscription_get_billing_cycle(subscription_t *x) { return x->cycle; }
+EXPORT const char *xc_subscription_get_website_url(subscription_t *x) { return x->url; }
+/* what the file does not give: none, or false */
+EXPORT int32_t xc_subscription_get_is_business(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_get_is_satisfied(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_get_is_renewable(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_get_is_auto_bill(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_is_using_in_app_purchase(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_is_last_auto_bill_failure(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_is_email_address_set(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_is_password_set(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_get_free_trial_status(subscription_t *x) { return 0; }
+EXPORT int32_t xc_subscription_current_payment_method(subscription_t *x) { return 0; }
+EXPORT const char *xc_subscription_get_referral_dashboard_url(subscription_t *x) { return NULL; }
+EXPORT const char *xc_subscription_get_referral_url(subscription_t *x) { return NULL; }
+EXPORT const char *xc_subscription_last_in_app_purchase_transaction_id(subscription_t *x) { return NULL; }
+EXPORT const char *xc_subscription_original_in_app_purchase_transaction_id(subscription_t *x) { return NULL; }
+EXPORT void xc_subscription_get_experiments(subscription_t *x, void *ctx, void (*cb)(void *, const char **, uint64_t)) { cb(ctx, NULL, 0); }
+EXPORT const char *xc_subscription_get_experiment_value(subscription_t *x, const char *key) { return NULL; }
 
 /* The in-app messages the server sends an activated client are read from
  * "<settings path>/in_app_messages.txt", one a line "<id>|<message>|<button text>|<button url>";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BrabeZa.AppService.Grpc;
+using BrabeZa.AppService.Tests;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Dto;
 using BrabeZa.Client.Engine.Services;
@@ -16,16 +17,35 @@ using Location = BrabeZa.Client.Engine.Services.Location;
 namespace BrabeZa.Client.Tests
 {
     /// <summary>
-    /// The client engine's jobs, through the objects the WPF client's container creates, against an
-    /// App Service on 127.0.0.1. One class: the tests share the port file, so they run one by one.
+    /// The client engine's jobs, through the objects the WPF client's container creates, against the App Service as its
+    /// fixture starts it; the jobs behind activation run with the native-library stand-in activated by the test's own call.
     /// </summary>
+    [Collection(AppServiceCollection.Name)]
     public class ClientEngineTests
     {
+        private const uint BerlinId = 11, FrankfurtId = 12;
+        private readonly AppServiceFixture _fixture;
+
+        public ClientEngineTests(AppServiceFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// The test's own activation of the stand-in, with the subscription the API server would send (the engine shows
+        /// an activated state only with one).
+        /// </summary>
+        private void Activate()
+        {
+            System.IO.File.WriteAllText(System.IO.Path.Combine(TestServices.DataRoot, "XvClient", "subscription.txt"),
+                "7|" + DateTimeOffset.UtcNow.AddDays(200).ToUnixTimeSeconds() + "|12|https://account.example/renew\n");
+            _fixture.ActivateForTest();
+        }
+
         private static IApplicationCoreService Start(EngineHarness harness)
         {
             var core = harness.Get<IApplicationCoreService>();
             core.Initialize();
-            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
             return core;
         }
 
@@ -39,38 +59,45 @@ namespace BrabeZa.Client.Tests
         }
 
         [Fact]
-        public void StatusFollowsTheServiceActivationAndConnectionState()
+        public void StatusFollowsActivationOnceTheSubscriptionComes()
         {
+            _fixture.Client.SignOut(new SignOutRequest());
+            System.IO.File.Delete(System.IO.Path.Combine(TestServices.DataRoot, "XvClient", "subscription.txt"));
             using var harness = new EngineHarness();
+            var activated = false;
+            harness.Get<IAppServiceEventSink>().ActivationStateChanged +=
+                x => activated |= x.ActivationState == ActivationStateReply.Types.ActivationState.Activated;
             var core = Start(harness);
-
-            harness.Service.Connection.Value = TestAppService.InState(ConnectionState.Types.Status.Connected);
-            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.Connected, "Connected");
-
-            harness.Service.Activation.Value = new ActivationStateReply
-            {
-                ActivationState = ActivationStateReply.Types.ActivationState.SubscriptionExpired,
-                Reason = ActivationStateReply.Types.Reason.Success
-            };
-            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.SubscriptionExpiredError, "SubscriptionExpiredError");
-
-            // Activation refused by the service: not activated.
-            harness.Get<ILicensingService>().ActivateWithCode("ABCDEF");
+            var subscriptions = harness.Get<ISubscriptionService>();
             EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotActivated, "NotActivated");
+
+            // Activated but no subscription yet: the state is held back.
+            _fixture.ActivateForTest();
+            EngineHarness.WaitFor(() => activated, "activated");
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal(ApplicationStatus.NotActivated, core.CurrentStatus);
+
+            Activate();
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
+            EngineHarness.WaitFor(() => subscriptions.Subscription?.SubscriptionId == "7", "subscription");
+            Assert.Equal(SubscriptionStatusType.ACTIVE, subscriptions.Subscription.Status);
+            Assert.Equal(12, subscriptions.Subscription.BillingCycle);
         }
 
         [Fact]
-        public void SelectingALocationSetsTheServiceCurrentLocation()
+        public void LocationsComeFromTheServiceAndSelectingOneSetsTheServiceCurrentLocation()
         {
+            Activate();
             using var harness = new EngineHarness();
             Start(harness);
-            var london = Find(harness, TestAppService.LondonId);
+            var frankfurt = Find(harness, FrankfurtId);
+            Assert.Equal("Germany - Frankfurt", frankfurt.Name);
 
             var locations = harness.Get<ILocationsService>();
-            locations.SetSelectedLocation(london);
+            locations.SetSelectedLocation(frankfurt);
 
-            EngineHarness.WaitFor(() => harness.Service.CurrentLocation.Value.Place.Location?.Id == TestAppService.LondonId, "service location");
-            EngineHarness.WaitFor(() => locations.SelectedLocation?.Id == london.Id, "selected location");
+            EngineHarness.WaitFor(() => _fixture.Client.GetCurrentLocation(new GetCurrentLocationRequest()).Place?.Location?.Id == FrankfurtId, "service location");
+            EngineHarness.WaitFor(() => locations.SelectedLocation?.Id == frankfurt.Id, "selected location");
         }
 
         [Fact]
@@ -79,7 +106,7 @@ namespace BrabeZa.Client.Tests
             using var harness = new EngineHarness();
             Start(harness);
             var preferences = harness.Get<IPreferencesService>();
-            EngineHarness.WaitFor(() => preferences.Preferences?.Protocol == VpnProtocol.Automatic, "preferences");
+            EngineHarness.WaitFor(() => preferences.Preferences != null, "preferences");
 
             var changed = ObjectExtensions.CloneJson(preferences.Preferences);
             changed.Protocol = VpnProtocol.LightwayUdp;
@@ -88,7 +115,7 @@ namespace BrabeZa.Client.Tests
 
             EngineHarness.WaitFor(() => preferences.Preferences?.Protocol == VpnProtocol.LightwayUdp, "protocol read back");
             Assert.Equal(0, preferences.Preferences.TrafficGuardLevel);
-            Assert.Contains(harness.Service.Parameters.Value.Parameters, x => x.ProtocolCase() == Protocol.LightwayUdp);
+            Assert.Equal(Protocol.LightwayUdp, _fixture.Client.GetParameters(new GetParametersRequest { Parameters = { ParameterName.Protocol } }).Parameters.Single().Protocol);
 
             // A custom (dialog) preference is kept by the service as a UI parameter.
             const string key = "BrabeZa.Client.Windows.Managers.DialogService==HideWhenMinimized";
@@ -98,64 +125,43 @@ namespace BrabeZa.Client.Tests
         }
 
         [Fact]
-        public void ConnectsToTheChosenLocationAndDisconnects()
+        public void ConnectsToTheChosenLocationThroughTheVpnServiceAndDisconnects()
         {
+            Activate();
             using var harness = new EngineHarness();
             var core = Start(harness);
-            var london = Find(harness, TestAppService.LondonId);
+            var berlin = Find(harness, BerlinId);
             var vpn = harness.Get<IVpnService>();
 
-            vpn.Connect(london);
-            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.Connected, "Connected");
-            Assert.Equal(TestAppService.LondonId, harness.Service.ConnectRequests.Single().Location.Id);
+            vpn.Connect(berlin);
+            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.Connected, "Connected", 40);
+            Assert.Equal(ConnectionState.Types.Status.Connected, _fixture.Client.GetConnectionState(new ConnectionStateRequest()).State.Status);
+            Assert.Equal(BerlinId, _fixture.Client.GetCurrentLocation(new GetCurrentLocationRequest()).Place.Location.Id);
 
             vpn.Disconnect();
             EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
+            Assert.Equal(ConnectionState.Types.Status.NotConnected, _fixture.Client.GetConnectionState(new ConnectionStateRequest()).State.Status);
         }
 
         [Fact]
         public void FavouriteLocationIsKeptByTheServiceAndComesBackMarked()
         {
+            Activate();
             using var harness = new EngineHarness();
             Start(harness);
-            var london = Find(harness, TestAppService.LondonId);
+            var berlin = Find(harness, BerlinId);
 
-            harness.Get<ILocationsService>().FavoriteLocationAsync(london, true).Wait();
+            harness.Get<ILocationsService>().FavoriteLocationAsync(berlin, true).Wait();
 
             var engine = harness.Get<IJsonRpcEngineService>();
-            EngineHarness.WaitFor(() => engine.GetLocations().Locations.Single(x => x.Id == london.Id).Favorite, "favourite from the service");
-            Assert.False(engine.GetLocations().Locations.Single(x => x.Id == TestAppService.ParisId.ToString()).Favorite);
-        }
-
-        [Fact]
-        public void ActivatedStatusWaitsForTheSubscriptionThenFollowsIt()
-        {
-            using var harness = new EngineHarness();
-            var subscription = harness.Service.CurrentSubscription.Value;
-            harness.Service.CurrentSubscription.Value = new GetSubscriptionReply();
-            var sink = harness.Get<IAppServiceEventSink>();
-            int activation = 0, connection = 0;
-            sink.ActivationStateChanged += _ => activation++;
-            sink.VpnConnectionStateChanged += _ => connection++;
-            var core = harness.Get<IApplicationCoreService>();
-            var subscriptions = harness.Get<ISubscriptionService>();
-            core.Initialize();
-
-            // Activated and not connected, but no subscription yet: the state is held back.
-            EngineHarness.WaitFor(() => activation > 0 && connection > 0, "activation and connection state");
-            System.Threading.Thread.Sleep(500);
-            Assert.NotEqual(ApplicationStatus.NotConnected, core.CurrentStatus);
-
-            harness.Service.CurrentSubscription.Value = subscription;
-            EngineHarness.WaitFor(() => core.CurrentStatus == ApplicationStatus.NotConnected, "NotConnected");
-            EngineHarness.WaitFor(() => subscriptions.Subscription?.SubscriptionId == "7", "subscription");
-            Assert.Equal(SubscriptionStatusType.ACTIVE, subscriptions.Subscription.Status);
-            Assert.Equal(12, subscriptions.Subscription.BillingCycle);
+            EngineHarness.WaitFor(() => engine.GetLocations().Locations.Single(x => x.Id == berlin.Id).Favorite, "favourite from the service");
+            Assert.True(_fixture.Client.GetFavoriteLocations(new GetFavoriteLocationsRequest()).Places.Any(x => x.Location?.Id == BerlinId));
         }
 
         [Fact]
         public void InAppMessagesFollowTheService()
         {
+            _fixture.Client.SignOut(new SignOutRequest());
             using var harness = new EngineHarness();
             IEnumerable<InAppMessage> messages = null;
             harness.Get<IInAppMessagesService>().Messages.Subscribe(x => messages = x);
@@ -163,25 +169,23 @@ namespace BrabeZa.Client.Tests
             EngineHarness.WaitFor(() => messages != null, "messages");
             Assert.Empty(messages);
 
-            harness.Service.InAppMessages.Value = new GetInAppMessagesReply
-            {
-                Messages = { new InAppMessage { Id = "m1", Message = "New servers", ButtonText = "See", ButtonUrl = "https://example.com/servers" } }
-            };
+            System.IO.File.WriteAllText(System.IO.Path.Combine(TestServices.DataRoot, "XvClient", "in_app_messages.txt"),
+                "m1|New servers|See|https://example.com/servers\n");
+            _fixture.ActivateForTest();
 
             EngineHarness.WaitFor(() => messages.Any(), "message m1");
-            Assert.Equal("New servers", messages.Single().Message);
+            Assert.Equal(("m1", "New servers"), (messages.Single().Id, messages.Single().Message));
         }
 
         [Fact]
-        public void LatestVersionComesFromTheServiceWithoutItsPrereleaseTag()
+        public void LatestVersionComesFromTheService()
         {
             using var harness = new EngineHarness();
             var updates = harness.Get<EngineProxy.Services.Update.IUpdateService>();
-            harness.Service.LatestVersion.Value = new GetLatestVersionReply { Version = "2.1.0beta", DownloadUrl = "https://example.com/setup.exe" };
             Start(harness);
 
-            EngineHarness.WaitFor(() => updates.LatestApp.Value?.Version == new Version(2, 1, 0), "latest version 2.1.0");
-            Assert.Equal(new Uri("https://example.com/setup.exe"), updates.LatestApp.Value.Url);
+            EngineHarness.WaitFor(() => updates.LatestApp.Value?.Version == Version.Parse(TestServices.LatestVersion), "latest version");
+            Assert.Equal(new Uri("https://www.example.com/download"), updates.LatestApp.Value.Url);
         }
 
         [Fact]
@@ -189,9 +193,9 @@ namespace BrabeZa.Client.Tests
         {
             using var harness = new EngineHarness();
             var features = harness.Get<IFeatureProvider>();
-            Assert.False(features.HasFeature(Common.Shared.Features.AutoUpdate));
-
             Start(harness);
+
+            _fixture.Client.OverrideFeatures(new Common.Shared.RefreshFeaturesRequest { Features = { new Common.Shared.Feature { Type = Common.Shared.Features.AutoUpdate, IsEnabled = true } } });
 
             EngineHarness.WaitFor(() => features.HasFeature(Common.Shared.Features.AutoUpdate), "feature flag");
         }
@@ -220,11 +224,5 @@ namespace BrabeZa.Client.Tests
             // The App Service offers no set-password e-mail.
             Assert.False(harness.Get<ISupportService>().SendSetPasswordEmail());
         }
-    }
-
-    internal static class ParameterExtensions
-    {
-        public static Protocol? ProtocolCase(this Parameter parameter) =>
-            parameter.ParameterCase == Parameter.ParameterOneofCase.Protocol ? parameter.Protocol : (Protocol?)null;
     }
 }

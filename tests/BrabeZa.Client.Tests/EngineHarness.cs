@@ -1,11 +1,9 @@
 using System;
-using System.IO;
 using System.Reactive.Concurrency;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
 using BrabeZa.AppService.Grpc;
+using BrabeZa.AppService.Tests;
 using BrabeZa.Client.Engine;
 using BrabeZa.Client.Engine.Services;
 using BrabeZa.Client.EngineProxy;
@@ -22,63 +20,40 @@ using BrabeZa.Common.Shared.FeatureFlags;
 using BrabeZa.Common.Shared.IO;
 using BrabeZa.Utils.Persistance;
 using Caliburn.Micro;
-using Grpc.Core;
-using Grpc.Core.Interceptors;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
+using Xunit;
 
 namespace BrabeZa.Client.Tests
 {
     /// <summary>
-    /// The data folder as the installer and the App Service leave it (TLS files, access token, port
-    /// file), an App Service on 127.0.0.1, and the client engine objects registered as the WPF
-    /// client's container registers them.
+    /// The App Service as <see cref="AppServiceFixture"/> starts it (its data folder holds the TLS files, access token
+    /// and port file the engine reads), shared by the engine's tests.
+    /// </summary>
+    [CollectionDefinition(Name)]
+    public class AppServiceCollection : ICollectionFixture<AppServiceFixture>
+    {
+        public const string Name = "App Service";
+    }
+
+    /// <summary>
+    /// The client engine objects registered as the WPF client's container registers them, against the App Service.
     /// </summary>
     internal sealed class EngineHarness : IDisposable
     {
-        private const string AccessToken = "client-tests-token";
         private static readonly DiskLocation PortFile = new DiskLocation(DiskArea.ProgramData, "Ports", "BrabeZa.AppService.port.json");
-        private static readonly DiskLocation TokenFile = new DiskLocation(DiskArea.Public, "AccessTokens", "AppService_AccessToken");
-        private static readonly object Lock = new object();
-        private static bool _dataFolderReady;
 
-        private readonly Server _server;
-
-        public EngineHarness(bool startServer = true)
+        public EngineHarness()
         {
-            PrepareDataFolder();
-            Service = new TestAppService();
-            if (startServer)
-            {
-                _server = new Server
-                {
-                    Services = { AppService.Grpc.AppService.BindService(Service).Intercept(new AccessTokenCheck(AccessToken)) },
-                    Ports = { new ServerPort("127.0.0.1", ServerPort.PickUnused, ServerCredentials()) }
-                };
-                _server.Start();
-                PortStorage.Save(new AppServicePortConfiguration { Port = BoundPort() });
-            }
-
             Container = CreateContainer();
         }
 
-        public TestAppService Service { get; }
         public SimpleContainer Container { get; }
 
         public T Get<T>() => Container.GetInstance<T>();
 
         public static ITypedStorage<AppServicePortConfiguration> PortStorage { get; } =
             new JsonFileStorage<AppServicePortConfiguration>(new DiskIOService(), PortFile);
-
-        private int BoundPort()
-        {
-            foreach (var port in _server.Ports)
-            {
-                return port.BoundPort;
-            }
-
-            throw new InvalidOperationException("no port");
-        }
 
         /// <summary>The engine registrations of the WPF client's ContainerInitializer (027).</summary>
         private static SimpleContainer CreateContainer()
@@ -93,7 +68,7 @@ namespace BrabeZa.Client.Tests
             container.Singleton<IInAppMessagesService, InAppMessagesService>();
             container.Singleton<IParameterService, ParameterService>();
             container.Singleton<ISubscriptionService, SubscriptionService>();
-            container.Singleton<IVpnService, VpnService>();
+            container.Singleton<IVpnService, EngineProxy.Services.VpnService>();
             container.Singleton<ISupportService, SupportService>();
             container.Singleton<IApplicationCoreService, BelvinexEngineService>();
             container.Singleton<ILicensingService, LicensingService>();
@@ -128,9 +103,9 @@ namespace BrabeZa.Client.Tests
         }
 
         /// <summary>Waits until the condition holds (the engine follows the service asynchronously).</summary>
-        public static void WaitFor(Func<bool> condition, string what)
+        public static void WaitFor(Func<bool> condition, string what, int seconds = 15)
         {
-            var deadline = DateTime.UtcNow.AddSeconds(15);
+            var deadline = DateTime.UtcNow.AddSeconds(seconds);
             while (!condition())
             {
                 if (DateTime.UtcNow > deadline)
@@ -145,57 +120,6 @@ namespace BrabeZa.Client.Tests
         public void Dispose()
         {
             Get<IJsonRpcEventsListener>().Stop();
-            _server?.KillAsync().Wait();
-        }
-
-        private static ServerCredentials ServerCredentials()
-        {
-            var io = new DiskIOService();
-            var paths = new ServiceCertPathProvider(ServiceType.AppService);
-            // One pair serves as the server's and the client's: both are signed by the one CA.
-            return new SslServerCredentials(
-                new[] { new KeyCertificatePair(io.ReadAllText(paths.ClientCert), io.ReadAllText(paths.ClientKey)) },
-                io.ReadAllText(paths.ServiceCACert), SslClientCertificateRequestType.RequestAndRequireAndVerify);
-        }
-
-        private static void PrepareDataFolder()
-        {
-            lock (Lock)
-            {
-                if (_dataFolderReady)
-                {
-                    return;
-                }
-
-                DiskAreaPaths.DataRoot = Path.Combine(Path.GetTempPath(), "brabeza-client-tests-" + Guid.NewGuid().ToString("N"));
-                var io = new DiskIOService();
-                var paths = new ServiceCertPathProvider(ServiceType.AppService);
-                var (ca, cert, key) = CreateCertificates();
-                io.WriteAllText(paths.ServiceCACert, ca);
-                io.WriteAllText(paths.ClientCert, cert);
-                io.WriteAllText(paths.ClientKey, key);
-                io.WriteAllText(TokenFile, AccessToken);
-                _dataFolderReady = true;
-            }
-        }
-
-        /// <summary>A CA and a leaf for 127.0.0.1 it signs, in PEM.</summary>
-        private static (string ca, string cert, string key) CreateCertificates()
-        {
-            using var caKey = RSA.Create(2048);
-            var caRequest = new CertificateRequest("CN=Client Tests CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            caRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
-            caRequest.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign, true));
-            using var ca = caRequest.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(2));
-
-            using var leafKey = RSA.Create(2048);
-            var leafRequest = new CertificateRequest("CN=localhost", leafKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            var san = new SubjectAlternativeNameBuilder();
-            san.AddIpAddress(System.Net.IPAddress.Loopback);
-            san.AddDnsName("localhost");
-            leafRequest.CertificateExtensions.Add(san.Build());
-            using var leaf = leafRequest.Create(ca, DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1), new byte[] { 1, 2, 3, 4 });
-            return (ca.ExportCertificatePem(), leaf.ExportCertificatePem(), leafKey.ExportPkcs8PrivateKeyPem());
         }
 
         private sealed class TestSyncContext : ISyncContext
