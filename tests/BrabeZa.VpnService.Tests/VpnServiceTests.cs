@@ -63,6 +63,8 @@ public class VpnServiceTests : IClassFixture<VpnServiceFixture>
     public async Task WireGuardConnectsAfterAStartThatFailedOnABadServerKey()
     {
         using var states = _client.GetConnectionStateStream(new ConnectionStateRequest());
+        // The stream's first reply (the current state) shows it is subscribed before the start that fails at once.
+        Assert.True(await states.ResponseStream.MoveNext(new CancellationTokenSource(Timeout).Token));
 
         Assert.Equal("", (await _client.ConnectAsync(WireGuard("not base64"))).Error);
         await WaitFor(states, Status.Connecting);
