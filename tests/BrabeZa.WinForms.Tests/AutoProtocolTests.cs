@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using BrabeZa;
+using BrabeZa.Properties;
 using DotRas;
 using Xunit;
 
@@ -35,38 +36,50 @@ namespace BrabeZa.WinForms.Tests
                                  S(ServerProtocol.pptp_l2tp_ipsec), S(ServerProtocol.sstp) }
             };
             var attempts = new List<string>();
+            // The form reads and saves its settings in a file of the test's own, not the user's.
+            var settingsFile = SettingsFileProvider.FileName;
+            SettingsFileProvider.FileName = System.IO.Path.GetTempFileName();
+            System.IO.File.Delete(SettingsFileProvider.FileName);
 
-            using (var form = new MainForm(EUnitsTestMode.AutomaticProtocolSstp))
+            try
             {
-                Func<string, object> get = name => typeof(MainForm).GetField(name, Any).GetValue(form);
-                Action<string, object> set = (name, value) => typeof(MainForm).GetField(name, Any).SetValue(form, value);
-
-                var configManager = (ConfigManager)get("_configManager");
-                var list = new BrabeZa.API.Model.ClusterList.ClusterList
+                using (var form = new MainForm(EUnitsTestMode.AutomaticProtocolSstp))
                 {
-                    cluster = new[] { cluster },
-                    subscription = new BrabeZa.API.Model.ClusterList.Subscription { username = "u", password = "p" }
-                };
-                typeof(ConfigManager).GetField("_clusterList", Any).SetValue(configManager, list);
-                set("_currentCluster", cluster);
-                set("_useAutoProtocol", true);
-                set("_usageManager", new UsageManager(null, null, null, null, UsageManager.EUnitsTestMode.None));
+                    Func<string, object> get = name => typeof(MainForm).GetField(name, Any).GetValue(form);
+                    Action<string, object> set = (name, value) => typeof(MainForm).GetField(name, Any).SetValue(form, value);
 
-                var semaphore = (EventWaitHandle)get("_connectionSemaphore");
-                var proxy = (OvpnProxy)get("_ovpnProxy");
-                proxy.SetTestMode(EUnitsTestMode.AutomaticProtocolSstp);
-                proxy.ProxyEvent += (s, e) =>
-                {
-                    attempts.Add(get("_vpnProtocol").ToString());
-                    semaphore.Set();
-                };
-                var dialer = (RasDialer)get("rasDialer");
-                // The form's own watcher of RAS connections ends each failed dial.
-                dialer.DialCompleted += (s, e) => attempts.Add(((RasPhoneBook)get("phoneBook")).Entries.Single().VpnStrategy.ToString());
+                    var configManager = (ConfigManager)get("_configManager");
+                    var list = new BrabeZa.API.Model.ClusterList.ClusterList
+                    {
+                        cluster = new[] { cluster },
+                        subscription = new BrabeZa.API.Model.ClusterList.Subscription { username = "u", password = "p" }
+                    };
+                    typeof(ConfigManager).GetField("_clusterList", Any).SetValue(configManager, list);
+                    set("_currentCluster", cluster);
+                    set("_useAutoProtocol", true);
+                    set("_usageManager", new UsageManager(null, null, null, null, UsageManager.EUnitsTestMode.None));
 
-                var worker = new Thread(() => typeof(MainForm).GetMethod("PrimaryConnect", Any).Invoke(form, null));
-                worker.Start();
-                Assert.True(worker.Join(30000), "the connect loop did not end");
+                    var semaphore = (EventWaitHandle)get("_connectionSemaphore");
+                    var proxy = (OvpnProxy)get("_ovpnProxy");
+                    proxy.SetTestMode(EUnitsTestMode.AutomaticProtocolSstp);
+                    proxy.ProxyEvent += (s, e) =>
+                    {
+                        attempts.Add(get("_vpnProtocol").ToString());
+                        semaphore.Set();
+                    };
+                    var dialer = (RasDialer)get("rasDialer");
+                    // The form's own watcher of RAS connections ends each failed dial.
+                    dialer.DialCompleted += (s, e) => attempts.Add(((RasPhoneBook)get("phoneBook")).Entries.Single().VpnStrategy.ToString());
+
+                    var worker = new Thread(() => typeof(MainForm).GetMethod("PrimaryConnect", Any).Invoke(form, null));
+                    worker.Start();
+                    Assert.True(worker.Join(30000), "the connect loop did not end");
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(SettingsFileProvider.FileName);
+                SettingsFileProvider.FileName = settingsFile;
             }
 
             Assert.Equal(new[] { "udp", "udp", "udp", "tcp", "tcp", "tcp", "L2tpOnly", "SstpOnly", "PptpOnly" }, attempts);
