@@ -63,6 +63,9 @@ namespace Caliburn.Micro
             var context = GetContext(targetLocation);
             var view = ViewLocator.LocateForModel(args.NewValue, targetLocation, context);
             ViewModelBinder.Bind(args.NewValue, view, context);
+            // A view kept as one instance may still be the content of the host that showed it before.
+            if (view is FrameworkElement element && element.Parent is ContentControl oldHost && oldHost != host)
+                oldHost.Content = null;
             host.Content = view;
         }
     }

@@ -7,7 +7,10 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Reflection.Metadata;
 using System.Reflection.PortableExecutable;
+using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
+using BrabeZa.Client.Engine;
+using BrabeZa.Client.Windows.X3.SM;
 using Caliburn.Micro;
 using Xunit;
 
@@ -197,6 +200,34 @@ namespace BrabeZa.Client.Windows.Tests
             var missing = viewModels.Concat(screens).Distinct().Except(Items)
                 .Where(t => !t.FullName.EndsWith("ViewModel") || !defined.Contains(t.FullName[..^"Model".Length]))
                 .Select(t => t.FullName).ToList();
+            Assert.True(missing.Count == 0, string.Join("\n", missing));
+        }
+
+        /// <summary>
+        /// The state machine hands its state only to a screen that is IStateDriven (XvStateMachine.HandleStatus):
+        /// each screen ShellViewModel.Define registers that has a CurrentState is activated through the machine and
+        /// must hold the machine's state (ActivationViewModel and VpnViewModel never got it).
+        /// </summary>
+        [Fact]
+        public void EveryScreenTheShellRegistersWithACurrentStateIsHandedTheMachinesState()
+        {
+            var define = typeof(X3.ShellViewModel).GetMethod("Define", BindingFlags.NonPublic | BindingFlags.Instance);
+            var screens = Resolved(define).Distinct().Select(t => (Type: t, Property: t.GetProperty("CurrentState")))
+                .Where(s => s.Property?.PropertyType == typeof(IState<ApplicationStatus, StatusParams>) && s.Property.CanWrite).ToList();
+            Assert.Contains(screens, s => s.Type == typeof(X3.VPN.VpnViewModel));
+
+            var missing = new List<string>();
+            foreach (var (type, property) in screens)
+            {
+                var sm = new XvStateMachine();
+                typeof(XvStateMachine).GetMethod(nameof(XvStateMachine.RegisterStatus)).MakeGenericMethod(type)
+                    .Invoke(sm, new object[] { ApplicationStatus.NotConnected, null });
+                // Built without its constructor: what the screen does with the state past storing it needs its services.
+                var screen = (IScreen)RuntimeHelpers.GetUninitializedObject(type);
+                sm.ActivateScreen = state => screen;
+                sm.ActivateStatusExternally(ApplicationStatus.NotConnected);
+                if (property.GetValue(screen) != sm.CurrentState) missing.Add(type.FullName);
+            }
             Assert.True(missing.Count == 0, string.Join("\n", missing));
         }
     }

@@ -6,7 +6,7 @@ using BrabeZa.Client.Windows.X3.SM;
 
 namespace BrabeZa.Client.Windows.X3
 {
-    public class DuplicateLicenseErrorViewModel: Screen, IDuplicateLicenseErrorViewModel
+    public class DuplicateLicenseErrorViewModel: Screen, IDuplicateLicenseErrorViewModel, IStateDriven
     {
         private readonly IUserWebBrowser _browser;
 

@@ -11,7 +11,7 @@ namespace BrabeZa.Client.Windows.X3
     /// View model for the billing-verification screen. Its only action opens the user's mail client
     /// with a pre-filled support message.
     /// </summary>
-    public class FraudsterViewModel: Screen, IFraudsterViewModel
+    public class FraudsterViewModel: Screen, IFraudsterViewModel, IStateDriven
     {
         private readonly ISubscriptionService _subscriptionService;
 

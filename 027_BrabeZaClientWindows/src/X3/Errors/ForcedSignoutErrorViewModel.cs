@@ -9,7 +9,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
     /// <summary>
     /// Shown after a forced sign-out; SignIn follows the state's default transition.
     /// </summary>
-    public class ForcedSignoutErrorViewModel : Screen, IForcedSignoutErrorViewModel
+    public class ForcedSignoutErrorViewModel : Screen, IForcedSignoutErrorViewModel, IStateDriven
     {
         public IState<ApplicationStatus, StatusParams> CurrentState { get; set; }
 

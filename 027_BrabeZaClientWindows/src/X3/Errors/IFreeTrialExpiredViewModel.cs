@@ -9,8 +9,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
     /// <summary>
     /// The members of FreeTrialExpiredViewModel, as its callers use them.
     /// </summary>
-    public interface IFreeTrialExpiredViewModel : IScreen
+    public interface IFreeTrialExpiredViewModel : IScreen, IStateDriven
     {
-        IState<ApplicationStatus, StatusParams> CurrentState { get; set; }
     }
 }

@@ -9,8 +9,7 @@ namespace BrabeZa.Client.Windows.X3.Errors
     /// <summary>
     /// The members of SubscriptionExpiredViewModel, as its callers use them.
     /// </summary>
-    public interface ISubscriptionExpiredViewModel : IScreen
+    public interface ISubscriptionExpiredViewModel : IScreen, IStateDriven
     {
-        IState<ApplicationStatus, StatusParams> CurrentState { get; set; }
     }
 }

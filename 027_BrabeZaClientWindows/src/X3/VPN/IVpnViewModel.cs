@@ -34,7 +34,7 @@ namespace BrabeZa.Client.Windows.X3.VPN
     /// <summary>
     /// The members of VpnViewModel, as its callers use them.
     /// </summary>
-    public interface IVpnViewModel : IScreen, IHandle<ShowingSetLoggingHasBeenRequested>
+    public interface IVpnViewModel : IScreen, IStateDriven, IHandle<ShowingSetLoggingHasBeenRequested>
     {
         IMoreMenuViewModel MoreMenu { get; }
         IConnectionStateViewModel ConnectionState { get; }
@@ -53,7 +53,6 @@ namespace BrabeZa.Client.Windows.X3.VPN
         IDipNotConfiguredBumpViewModel DipNotConfiguredBump { get; }
         bool IsBugReportVisible { get; }
         ApplicationStatus CurrentStatus { get; }
-        IState<ApplicationStatus, StatusParams> CurrentState { get; set; }
         bool IsInitialised { get; set; }
         bool IsAllowedToHideHints { get; set; }
         void ChangeCanceledProtocolToAuto();
