@@ -1,6 +1,5 @@
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using BrabeZa.Common.Shared.IO;
+using BrabeZa.Tests.Shared;
 
 namespace BrabeZa.AppService.Tests;
 
@@ -16,35 +15,9 @@ public static class TestServices
     static TestServices()
     {
         DiskAreaPaths.DataRoot = Path.Combine(Path.GetTempPath(), "brabeza-app-tests-" + Guid.NewGuid().ToString("N"));
-        var tokens = Path.Combine(DiskAreaPaths.DataRoot, "AccessTokens");
-        Directory.CreateDirectory(tokens);
-        foreach (var token in new[] { "AppService_AccessToken", "VpnService_AccessToken", "SysService_AccessToken" })
-        {
-            File.WriteAllText(Path.Combine(tokens, token), Guid.NewGuid().ToString("N"));
-        }
-
-        using var caKey = RSA.Create(2048);
-        var caRequest = new CertificateRequest("CN=Test CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-        caRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
-        var now = DateTimeOffset.UtcNow;
-        using var ca = caRequest.CreateSelfSigned(now.AddDays(-1), now.AddDays(2));
-        foreach (var name in new[] { "local-service-ca.cert", "unprivileged-ca.cert", "system-service-ca.cert" })
-        {
-            File.WriteAllText(Path.Combine(tokens, name), ca.ExportCertificatePem());
-        }
-
-        foreach (var pair in new[] { "system-service", "local-service", "unprivileged" })
-        {
-            using var key = RSA.Create(2048);
-            var request = new CertificateRequest($"CN={pair}", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            var names = new SubjectAlternativeNameBuilder();
-            names.AddIpAddress(System.Net.IPAddress.Loopback);
-            names.AddDnsName("localhost");
-            request.CertificateExtensions.Add(names.Build());
-            using var cert = request.Create(ca, now.AddDays(-1), now.AddDays(1), Guid.NewGuid().ToByteArray());
-            File.WriteAllText(Path.Combine(tokens, pair + ".cert"), cert.ExportCertificatePem());
-            File.WriteAllText(Path.Combine(tokens, pair + ".key"), key.ExportPkcs8PrivateKeyPem());
-        }
+        ServiceSecrets.Write(Path.Combine(DiskAreaPaths.DataRoot, "AccessTokens"),
+            new[] { "AppService_AccessToken", "VpnService_AccessToken", "SysService_AccessToken" },
+            new[] { "system-service", "local-service", "unprivileged" });
 
         // An older engine's preferences, left for the migration at the App Service's start (a JSON string of JSON).
         var migration = Path.Combine(DiskAreaPaths.DataRoot, "Config", "Migration");

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -12,6 +10,7 @@ using BrabeZa.Common.Shared.Grpc;
 using BrabeZa.Common.Shared.IO;
 using BrabeZa.Common.Shared.Persistence;
 using BrabeZa.SystemService.Grpc;
+using BrabeZa.Tests.Shared;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
 
@@ -37,9 +36,8 @@ namespace BrabeZa.SystemService.Tests
         public SystemServiceFixture()
         {
             var dataDir = Path.Combine(_root, "data");
-            Directory.CreateDirectory(Path.Combine(dataDir, "AccessTokens"));
             Environment.SetEnvironmentVariable(DiskAreaPaths.DataDirVariable, dataDir);
-            WriteSecrets(Path.Combine(dataDir, "AccessTokens"));
+            ServiceSecrets.Write(Path.Combine(dataDir, "AccessTokens"), new[] { "SysService_AccessToken" }, new[] { "system-service", "local-service" });
 
             File.WriteAllText(RouteTable,
                 "Iface\tDestination\tGateway \tFlags\tRefCnt\tUse\tMetric\tMask\t\tMTU\tWindow\tIRTT\n" +
@@ -179,33 +177,6 @@ namespace BrabeZa.SystemService.Tests
                 context.Response.ContentLength64 = body.Length;
                 await context.Response.OutputStream.WriteAsync(body);
                 context.Response.Close();
-            }
-        }
-
-        private static void WriteSecrets(string folder)
-        {
-            File.WriteAllText(Path.Combine(folder, "SysService_AccessToken"), Guid.NewGuid().ToString("N"));
-
-            var now = DateTimeOffset.UtcNow;
-            using var caKey = RSA.Create(2048);
-            var caRequest = new CertificateRequest("CN=BrabeZa Test CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            caRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
-            caRequest.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, true));
-            using var ca = caRequest.CreateSelfSigned(now.AddDays(-1), now.AddDays(30));
-            File.WriteAllText(Path.Combine(folder, "system-service-ca.cert"), ca.ExportCertificatePem());
-            File.WriteAllText(Path.Combine(folder, "local-service-ca.cert"), ca.ExportCertificatePem());
-
-            foreach (var pair in new[] { "system-service", "local-service" })
-            {
-                using var key = RSA.Create(2048);
-                var request = new CertificateRequest("CN=" + pair, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-                var names = new SubjectAlternativeNameBuilder();
-                names.AddIpAddress(IPAddress.Loopback);
-                names.AddDnsName("localhost");
-                request.CertificateExtensions.Add(names.Build());
-                using var cert = request.Create(ca, now.AddDays(-1), now.AddDays(30), RandomNumberGenerator.GetBytes(8));
-                File.WriteAllText(Path.Combine(folder, pair + ".cert"), cert.ExportCertificatePem());
-                File.WriteAllText(Path.Combine(folder, pair + ".key"), key.ExportPkcs8PrivateKeyPem());
             }
         }
 
