@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using BrabeZa;
-using BrabeZa.Properties;
 using DotRas;
 using Xunit;
 
@@ -18,7 +17,7 @@ namespace BrabeZa.WinForms.Tests
     /// </summary>
     public class AutoProtocolTests
     {
-        private static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static readonly BindingFlags Any = FormSetup.Any;
 
         private static Server S(ServerProtocol protocol)
         {
@@ -36,28 +35,12 @@ namespace BrabeZa.WinForms.Tests
                                  S(ServerProtocol.pptp_l2tp_ipsec), S(ServerProtocol.sstp) }
             };
             var attempts = new List<string>();
-            // The form reads and saves its settings in a file of the test's own, not the user's.
-            var settingsFile = SettingsFileProvider.FileName;
-            SettingsFileProvider.FileName = System.IO.Path.GetTempFileName();
-            System.IO.File.Delete(SettingsFileProvider.FileName);
-
-            try
+            FormSetup.WithOwnSettings(() =>
             {
                 using (var form = new MainForm(EUnitsTestMode.AutomaticProtocolSstp))
                 {
                     Func<string, object> get = name => typeof(MainForm).GetField(name, Any).GetValue(form);
-                    Action<string, object> set = (name, value) => typeof(MainForm).GetField(name, Any).SetValue(form, value);
-
-                    var configManager = (ConfigManager)get("_configManager");
-                    var list = new BrabeZa.API.Model.ClusterList.ClusterList
-                    {
-                        cluster = new[] { cluster },
-                        subscription = new BrabeZa.API.Model.ClusterList.Subscription { username = "u", password = "p" }
-                    };
-                    typeof(ConfigManager).GetField("_clusterList", Any).SetValue(configManager, list);
-                    set("_currentCluster", cluster);
-                    set("_useAutoProtocol", true);
-                    set("_usageManager", new UsageManager(null, null, null, null, UsageManager.EUnitsTestMode.None));
+                    FormSetup.UseCluster(form, cluster, autoProtocol: true);
 
                     var semaphore = (EventWaitHandle)get("_connectionSemaphore");
                     var proxy = (OvpnProxy)get("_ovpnProxy");
@@ -75,12 +58,7 @@ namespace BrabeZa.WinForms.Tests
                     worker.Start();
                     Assert.True(worker.Join(30000), "the connect loop did not end");
                 }
-            }
-            finally
-            {
-                System.IO.File.Delete(SettingsFileProvider.FileName);
-                SettingsFileProvider.FileName = settingsFile;
-            }
+            });
 
             Assert.Equal(new[] { "udp", "udp", "udp", "tcp", "tcp", "tcp", "L2tpOnly", "SstpOnly", "PptpOnly" }, attempts);
         }

@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using BrabeZa;
-using BrabeZa.Properties;
 using DotRas;
 using Xunit;
 
@@ -19,7 +18,7 @@ namespace BrabeZa.WinForms.Tests
     /// </summary>
     public class RasReconnectTests
     {
-        private static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private static readonly BindingFlags Any = FormSetup.Any;
 
         [Fact]
         public void FailedRedialsAfterADroppedSessionGoOnToTheLastAttempt()
@@ -33,59 +32,49 @@ namespace BrabeZa.WinForms.Tests
             var cluster = new ServerCluster { name = "Germany", icon_id = "de", server = new[] { server } };
             var dials = new List<bool>();
             var connected = new ManualResetEvent(false);
-            var settingsFile = SettingsFileProvider.FileName;
-            SettingsFileProvider.FileName = Path.GetTempFileName();
-            File.Delete(SettingsFileProvider.FileName);
             try
             {
-                using (var form = new MainForm())
+                FormSetup.WithOwnSettings(() =>
                 {
-                    Func<string, object> get = name => typeof(MainForm).GetField(name, Any).GetValue(form);
-                    Action<string, object> set = (name, value) => typeof(MainForm).GetField(name, Any).SetValue(form, value);
-                    typeof(MainForm).GetMethod("LoadViews", Any).Invoke(form, null);
-                    var configManager = (ConfigManager)get("_configManager");
-                    typeof(ConfigManager).GetField("_clusterList", Any).SetValue(configManager, new BrabeZa.API.Model.ClusterList.ClusterList
+                    using (var form = new MainForm())
                     {
-                        cluster = new[] { cluster },
-                        subscription = new BrabeZa.API.Model.ClusterList.Subscription { username = "u", password = "p" }
-                    });
-                    set("_currentCluster", cluster);
-                    set("_useAutoProtocol", false);
-                    set("_vpnProtocol", ServerProtocol.sstp);
-                    set("_usageManager", new UsageManager(null, null, null, null, UsageManager.EUnitsTestMode.None));
-                    // No cluster list was loaded, which sets the heartbeat period.
-                    ((System.Timers.Timer)get("_heartBeat")).Interval = 3600000;
-                    ((RasDialer)get("rasDialer")).DialCompleted += (s, e) =>
-                    {
-                        lock (dials) dials.Add(e.Connected);
-                        if (e.Connected) connected.Set();
-                    };
+                        Func<string, object> get = name => typeof(MainForm).GetField(name, Any).GetValue(form);
+                        Action<string, object> set = (name, value) => typeof(MainForm).GetField(name, Any).SetValue(form, value);
+                        typeof(MainForm).GetMethod("LoadViews", Any).Invoke(form, null);
+                        FormSetup.UseCluster(form, cluster, autoProtocol: false);
+                        set("_vpnProtocol", ServerProtocol.sstp);
+                        // No cluster list was loaded, which sets the heartbeat period.
+                        ((System.Timers.Timer)get("_heartBeat")).Interval = 3600000;
+                        ((RasDialer)get("rasDialer")).DialCompleted += (s, e) =>
+                        {
+                            lock (dials) dials.Add(e.Connected);
+                            if (e.Connected) connected.Set();
+                        };
 
-                    var worker = new Thread(() =>
-                    {
-                        typeof(MainForm).GetMethod("PrimaryConnect", Any).Invoke(form, null);
-                        typeof(MainForm).GetMethod("ReconnectAfterDisconnect", Any).Invoke(form, null);
-                    }) { IsBackground = true };
-                    worker.Start();
-                    using (var session = rasServer.AcceptTcpClient())
-                    {
-                        rasServer.Stop();
-                        var stream = session.GetStream();
-                        new StreamReader(stream).ReadLine();
-                        var ok = System.Text.Encoding.ASCII.GetBytes("OK 10.9.0.5\n");
-                        stream.Write(ok, 0, ok.Length);
-                        Assert.True(connected.WaitOne(10000), "the session did not connect");
+                        var worker = new Thread(() =>
+                        {
+                            typeof(MainForm).GetMethod("PrimaryConnect", Any).Invoke(form, null);
+                            typeof(MainForm).GetMethod("ReconnectAfterDisconnect", Any).Invoke(form, null);
+                        }) { IsBackground = true };
+                        worker.Start();
+                        using (var session = rasServer.AcceptTcpClient())
+                        {
+                            rasServer.Stop();
+                            var stream = session.GetStream();
+                            new StreamReader(stream).ReadLine();
+                            var ok = System.Text.Encoding.ASCII.GetBytes("OK 10.9.0.5\n");
+                            stream.Write(ok, 0, ok.Length);
+                            Assert.True(connected.WaitOne(10000), "the session did not connect");
+                        }
+
+                        Assert.True(worker.Join(60000), "the reconnect loop stopped at a failed redial");
                     }
-
-                    Assert.True(worker.Join(60000), "the reconnect loop stopped at a failed redial");
-                }
+                });
             }
             finally
             {
                 rasServer.Stop();
                 Environment.SetEnvironmentVariable("BRABEZA_RAS_PORT", rasPort);
-                File.Delete(SettingsFileProvider.FileName);
-                SettingsFileProvider.FileName = settingsFile;
             }
 
             Assert.Equal(new[] { true }.Concat(Enumerable.Repeat(false, 10)), dials);
