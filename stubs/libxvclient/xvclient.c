@@ -499,7 +499,8 @@ static message_t *message_copy(const message_t *m) {
     x->id = sdup(m->id); x->message = sdup(m->message); x->button_text = sdup(m->button_text); x->button_url = sdup(m->button_url);
     return x;
 }
-EXPORT void xc_in_app_message_delete(message_t *m) { if (m) { free(m->id); free(m->message); free(m->button_text); free(m->button_url); free(m); } }
+static void message_clear(message_t *m) { free(m->id); free(m->message); free(m->button_text); free(m->button_url); }
+EXPORT void xc_in_app_message_delete(message_t *m) { if (m) { message_clear(m); free(m); } }
 EXPORT message_list_t *xc_client_copy_in_app_message_list(client_t *c) {
     message_list_t *l = calloc(1, sizeof *l);
     char *path = c->state == ST_ACTIVATED ? path_in(c->settings_path, "in_app_messages.txt") : NULL;
@@ -518,7 +519,7 @@ EXPORT uint64_t xc_in_app_message_list_get_count(message_list_t *l) { return l ?
 EXPORT message_t *xc_in_app_message_list_copy_item_at_index(message_list_t *l, uint64_t i) { return l && i < (uint64_t)l->n ? message_copy(&l->items[i]) : NULL; }
 EXPORT void xc_in_app_message_list_delete(message_list_t *l) {
     if (!l) return;
-    for (int i = 0; i < l->n; i++) { message_t *m = &l->items[i]; free(m->id); free(m->message); free(m->button_text); free(m->button_url); }
+    for (int i = 0; i < l->n; i++) message_clear(&l->items[i]);
     free(l->items); free(l);
 }
 EXPORT const char *xc_in_app_message_get_id(message_t *m) { return m ? m->id : NULL; }
