@@ -40,6 +40,12 @@ namespace BrabeZa
 			{
 				// The shadow bitmap is only re-rendered after a size or text change. Otherwise the
 				// cached image is reused.
+				if (_shadowBitmap == null && Width > 0 && Height > 0)
+				{
+					_shadowBitmap = new Bitmap(Width, Height);
+					_repaintShadow = true;
+				}
+
 				if (_repaintShadow)
 				{
 					PaintShadow();
@@ -48,7 +54,8 @@ namespace BrabeZa
 				}
 
 				// The shadow is drawn 1 pixel below the text.
-				graphics.DrawImageUnscaled(_shadowBitmap, 0, 1);
+				if (_shadowBitmap != null)
+					graphics.DrawImageUnscaled(_shadowBitmap, 0, 1);
 			}
 
 			// The base paint runs after the shadow, so the real text lands on top of it.
@@ -107,6 +114,8 @@ namespace BrabeZa
 			// bitmap is kept.
 			if(Width > 0 && Height > 0)
 			{
+				if (_shadowBitmap != null)
+					_shadowBitmap.Dispose();
 				_shadowBitmap = new Bitmap(Width, Height);
 				_repaintShadow = true;
 			}
@@ -121,6 +130,11 @@ namespace BrabeZa
 		{
 			if (disposing && components != null)
 				components.Dispose();
+			if (disposing && _shadowBitmap != null)
+			{
+				_shadowBitmap.Dispose();
+				_shadowBitmap = null;
+			}
 			base.Dispose(disposing);
 		}
 
