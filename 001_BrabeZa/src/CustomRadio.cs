@@ -44,7 +44,7 @@ namespace BrabeZa
     protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
     {
       // adjust the width to fit with 8 pixel space between image and text
-      base.SetBoundsCore(x, y, width + 8, height, specified);
+      base.SetBoundsCore(x, y, width != this.Width ? width + 8 : width, height, specified);
     }
 
     protected override void OnPaint(PaintEventArgs pe)
