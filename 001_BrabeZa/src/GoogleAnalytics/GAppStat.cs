@@ -195,8 +195,14 @@ namespace GoogleAnalytics
         {
             _parameters.Add("t", _hitType);
             _parameters.Add("utc", _category);
-            _parameters.Add("utv", _variable);
-            _parameters.Add("utl", _label);
+            if (!string.IsNullOrEmpty(_variable))
+            {
+                _parameters.Add("utv", _variable);
+            }
+            if (!string.IsNullOrEmpty(_label))
+            {
+                _parameters.Add("utl", _label);
+            }
             // The time is sent as a decimal string under utt, e.g. 250 becomes "250".
             _parameters.Add("utt", _time.ToString());
         }
