@@ -77,20 +77,29 @@ namespace GoogleAnalytics
 
         public void SendEvent(string category, int value = 1, string action = null, string label = null)
         {
-            _requests.Enqueue(new GACRAppEvent(_trackingId, _clientId, _appName, _appVersion, _clientOs, _systemLanguage, _screenResolution, category, value, _proxy, action, label));
-            IsBusy = true;
+            lock (_requests)
+            {
+                _requests.Enqueue(new GACRAppEvent(_trackingId, _clientId, _appName, _appVersion, _clientOs, _systemLanguage, _screenResolution, category, value, _proxy, action, label));
+                IsBusy = true;
+            }
         }
 
         public void SendScreen(string screenName)
         {
-            _requests.Enqueue(new GACRAppScreen(_trackingId, _clientId, _appName, _appVersion, _clientOs, _systemLanguage, _screenResolution, screenName, _proxy));
-            IsBusy = true;
+            lock (_requests)
+            {
+                _requests.Enqueue(new GACRAppScreen(_trackingId, _clientId, _appName, _appVersion, _clientOs, _systemLanguage, _screenResolution, screenName, _proxy));
+                IsBusy = true;
+            }
         }
 
         public void SendTiming(string category, int time, string variable = null, string label = null)
         {
-            _requests.Enqueue(new GACRAppTiming(_trackingId, _clientId, _appName, _appVersion, _clientOs, _systemLanguage, _screenResolution, category, time, _proxy, variable, label));
-            IsBusy = true;
+            lock (_requests)
+            {
+                _requests.Enqueue(new GACRAppTiming(_trackingId, _clientId, _appName, _appVersion, _clientOs, _systemLanguage, _screenResolution, category, time, _proxy, variable, label));
+                IsBusy = true;
+            }
         }
 
         private static string GetOsName()
@@ -151,16 +160,19 @@ namespace GoogleAnalytics
                     {
                         bool sendRes = true;
                         bool deletePackage = true;
+                        bool sent = false;
                         // Peek rather than Dequeue keeps the hit at the head until it is handled,
                         // so a failed hit is retried before any later one.
-                        GACRequestCommon request = _requests.Peek();
+                        GACRequestCommon request;
+                        lock (_requests)
+                            request = _requests.Peek();
                         try
                         {
                             if (request.GetType() == typeof(GACRAppScreen))
                             {
                                 GACRAppScreen req = (GACRAppScreen)request;
                                 if (HasSendRequests)
-                                    sendRes = req.Send(100000);
+                                    sent = sendRes = req.Send(100000);
                                 if (HasWriteDump)
                                 {
                                     string msg = req.GetDumpString(sendRes).ToString();
@@ -172,7 +184,7 @@ namespace GoogleAnalytics
                             {
                                 GACRAppTiming req = (GACRAppTiming)request;
                                 if (HasSendRequests)
-                                    sendRes = req.Send(100000);
+                                    sent = sendRes = req.Send(100000);
                                 if (HasWriteDump)
                                 {
                                     string msg = req.GetDumpString(sendRes).ToString();
@@ -184,7 +196,7 @@ namespace GoogleAnalytics
                             {
                                 GACRAppEvent req = (GACRAppEvent)request;
                                 if (HasSendRequests)
-                                    sendRes = req.Send(100000);
+                                    sent = sendRes = req.Send(100000);
                                 if (HasWriteDump)
                                 {
                                     string msg = req.GetDumpString(sendRes).ToString();
@@ -195,9 +207,10 @@ namespace GoogleAnalytics
                         }
                         catch (Exception ex)
                         {
-                            // A thrown send or file write leaves the hit at the head. The inner
-                            // loop then retries it at once, without the one-second pause.
-                            deletePackage = false;
+                            // A thrown send, or a thrown file write when no send succeeded, leaves
+                            // the hit at the head. The inner loop then retries it at once, without
+                            // the one-second pause.
+                            deletePackage = sent;
                             if (CollectorRequestSendFailed != null)
                             {
                                 CollectorRequestSendFailed(this, new CollectorRequestSendFailedEventArgs(ex.Message));
@@ -207,15 +220,19 @@ namespace GoogleAnalytics
                         // immediately in the same way.
                         if (sendRes && deletePackage)
                         {
-                            _requests.Dequeue();
+                            lock (_requests)
+                                _requests.Dequeue();
                             if (CollectorRequestProcessed != null)
                             {
                                 CollectorRequestProcessed(this, EventArgs.Empty);
                             }
 
-                            if (_requests.Count == 0)
+                            lock (_requests)
                             {
-                                IsBusy = false;
+                                if (_requests.Count == 0)
+                                {
+                                    IsBusy = false;
+                                }
                             }
                         }
                     }
