@@ -139,12 +139,13 @@ namespace BrabeZa
             _request = (HttpWebRequest) WebRequest.Create(_url);
             if (_testUrlMode)
             {
-                _request.ServerCertificateValidationCallback = (s, cert, chain, ssl) => true;
+                _request.ServerCertificateValidationCallback = (s, cert, chain, ssl) => ssl == SslPolicyErrors.None;
             }
             _request.Method = "POST";
             _request.ContentType = "application/x-www-form-urlencoded";
             _request.KeepAlive = false;
             _request.Headers.Add("Accept-Encoding", "gzip, deflate");
+            _request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 
             if (!VpnConnected && Properties.Settings.Default.DetectProxy)
             {
@@ -200,7 +201,7 @@ namespace BrabeZa
             _request = (HttpWebRequest) WebRequest.Create(string.Format("{0}?{1}", _url, parameters));
             if (_testUrlMode)
             {
-                _request.ServerCertificateValidationCallback = (s, cert, chain, ssl) => true;
+                _request.ServerCertificateValidationCallback = (s, cert, chain, ssl) => ssl == SslPolicyErrors.None;
             }
             _request.Method = "GET";
             _request.KeepAlive = false;
