@@ -60,6 +60,7 @@ namespace BrabeZa
             float imageTop = e.Bounds.Top + x;
             g.DrawImage(icon, imageLeft, imageTop);
             float imageRight = imageLeft + icon.Width;
+            icon.Dispose();
             return imageRight;
         }
 
@@ -70,8 +71,8 @@ namespace BrabeZa
             // Pads the icon to a fixed 35 px height, keeping its width and centring it vertically.
             // A 20-px icon lands at y 7.5.
             var unchanged = new Bitmap(width, 35);
-            var g = Graphics.FromImage(unchanged);
-            g.DrawImage(icon, 0f, (35 - height) / 2f);
+            using (var g = Graphics.FromImage(unchanged))
+                g.DrawImage(icon, 0f, (35 - height) / 2f);
             return (Image) unchanged;
         }
 
