@@ -271,6 +271,10 @@ namespace BrabeZa
         /// </summary>
         private void SaveRecents()
         {
+            if (Settings.Default.RecentConnections == null)
+            {
+                Settings.Default.RecentConnections = new System.Collections.Specialized.StringCollection();
+            }
             Settings.Default.RecentConnections.Clear();
             foreach (ServerCluster cl in _recentClusters)
             {
