@@ -388,13 +388,11 @@ namespace BrabeZa
 
             byte[] buffer = stream.GetBuffer();
 
-            // The array is pinned so the GC cannot move it while AddMemoryFont reads from the raw
-            // pointer.
-            GCHandle pinnedArray = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-            IntPtr pointer = pinnedArray.AddrOfPinnedObject();
+            // The data is copied to unmanaged memory that the GC cannot move or free, and it is
+            // kept for the lifetime of the static font collection.
+            IntPtr pointer = Marshal.AllocCoTaskMem(buffer.Length);
+            Marshal.Copy(buffer, 0, pointer, buffer.Length);
             PrivateFonts.AddMemoryFont(pointer, buffer.Length);
-
-            pinnedArray.Free();
         }
         #endregion
     }
