@@ -320,11 +320,13 @@ namespace BrabeZa
             {
                 case EMode.Pinging:
                     // Stops the latency work items that are still queued or running in the pool.
-                    _threadPool.Cancel();
+                    var threadPool = _threadPool;
+                    threadPool?.Cancel();
                     int canceled = 0;
                     for (int i = 0; i < _clusters.Items.Count; ++i)
                     {
                         var clusterListViewItem = (ClusterListViewItem)_clusters.Items[i];
+                        var vpnCluster = _vpnClusters.First(c => c.ListIndex == clusterListViewItem.OriginalIndex);
 
                         string cur = _clusters.Items[i].SubItems[1].Text;
                         // Rows whose latency text starts with "p" or "w" get -3 as the canceled
@@ -334,17 +336,17 @@ namespace BrabeZa
                         if (cur.StartsWith(@"p") || cur.StartsWith(@"w"))
                         {
                             clusterListViewItem.SetLatencyColumn(ClusterListViewItem.EMode.Measured, -3);
-                            _vpnClusters[i].Latency = -3;
+                            vpnCluster.Latency = -3;
                         }
                         else
                         {
                             ++canceled;
                         }
                         clusterListViewItem.SetDownloadColumn(ClusterListViewItem.EMode.Measured, -3.0);
-                        _vpnClusters[i].DownloadSpeed = -3.0;
+                        vpnCluster.DownloadSpeed = -3.0;
 
                         clusterListViewItem.SetSpeedIndexColumn(ClusterListViewItem.EMode.Measured, -3.0);
-                        _vpnClusters[i].SpeedIndex = -3.0;
+                        vpnCluster.SpeedIndex = -3.0;
                     }
 
                     // Zero rows gives 0/0 = NaN, which fails the comparison, so nothing is saved.
