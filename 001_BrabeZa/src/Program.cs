@@ -29,9 +29,14 @@ namespace BrabeZa
 
             EnableRc4ForWin81();
 
-            Util.Run();
-
-            DisableRc4ForWin81();
+            try
+            {
+                Util.Run();
+            }
+            finally
+            {
+                DisableRc4ForWin81();
+            }
         }
 
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
