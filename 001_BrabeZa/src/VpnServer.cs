@@ -103,6 +103,7 @@ namespace BrabeZa
                 // The slot is cleared so CalculateLatency ignores this attempt.
                 _pingExceptions[iPing] = ex;
                 PingReplies[iPing] = null;
+                _cluster.SetLatencyProgress(worker, SmartThreadPool.IsWorkItemCanceled);
             }
         }
 
