@@ -117,10 +117,10 @@ namespace BrabeZa.SystemService.Implementation
 
                 // GetConsumingEnumerable blocks its thread while the queue is empty, so the loop
                 // runs on a pool thread. Nothing ever calls CompleteAdding, so the loop only ends
-                // when a write throws.
+                // when a write throws or the call is cancelled.
                 await Task.Run(async () =>
                 {
-                    foreach (var item in bq.GetConsumingEnumerable())
+                    foreach (var item in bq.GetConsumingEnumerable(context.CancellationToken))
                     {
                         _logger.LogInformation($"Connectivity state changed to {item}");
                         await responseStream.WriteAsync(new GetInternetReachabilityReply { State = item });
@@ -153,7 +153,7 @@ namespace BrabeZa.SystemService.Implementation
 
             // This uses the same per-subscriber queue pattern as the reachability stream. It
             // subscribes first, then queues the current network, then drains on a pool thread
-            // until a write fails.
+            // until a write fails or the call is cancelled.
             var bq = new BlockingCollection<NetworkInfo>();
             Action<NetworkInfo> handler = networkInfo => bq.Add(networkInfo);
             _networkChangeService.NetworkChanged += handler;
@@ -162,7 +162,7 @@ namespace BrabeZa.SystemService.Implementation
                 bq.Add(_networkChangeService.CurrentNetworkInfo());
                 await Task.Run(async () =>
                 {
-                    foreach (var networkInfo in bq.GetConsumingEnumerable())
+                    foreach (var networkInfo in bq.GetConsumingEnumerable(context.CancellationToken))
                     {
                         _logger.LogInformation($"Network ID state changed to {networkInfo.NetworkId}");
                         await responseStream.WriteAsync(new GetNetworkChangeUpdateReply { NetworkInfo = networkInfo });
