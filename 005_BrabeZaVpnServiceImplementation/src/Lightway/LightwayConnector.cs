@@ -25,6 +25,8 @@ namespace BrabeZa.VpnService.Implementation.Lightway
         private readonly IBuildConfigurationHelper _buildConfigurationHelper;
 
         private IProcess _runningProcess;
+        private IProcess _adoptedProcess;
+        private readonly object _startLock = new object();
 
         /// <summary>
         /// Resolved once per process from the executing assembly's folder. If no folder is found,
@@ -83,6 +85,7 @@ namespace BrabeZa.VpnService.Implementation.Lightway
                 // state arrives from it.
                 LastStateChange = new LightwayStateChange(LightwayState.HE_STATE_PRESUMED_ONLINE);
                 _runningProcess = runningProcess;
+                _adoptedProcess = runningProcess;
                 _logCollector.AddDiagnosticLogLine("Connected to Existing Lightway Process");
                 // Exited only fires with this set; without it the end of the adopted process would
                 // go unreported.
@@ -112,16 +115,16 @@ namespace BrabeZa.VpnService.Implementation.Lightway
         /// </summary>
         public void Run(LightwayConfig config, int retryCount = 0, CancellationTokenSource cancellationTokenSource = null)
         {
+            // Refuses to start a second process rather than lose track of the first; Stop must
+            // run before this.
+            if (_runningProcess != null)
+            {
+                _logger.LogError("A process is still ran by the connector. Please ensure to disconnect first.");
+                return;
+            }
+
             try
             {
-                // Refuses to start a second process rather than lose track of the first; Stop must
-                // run before this.
-                if (_runningProcess != null)
-                {
-                    _logger.LogError("A process is still ran by the connector. Please ensure to disconnect first.");
-                    return;
-                }
-
                 _logCollector.NewConnectionAttempt(config, retryCount);
 
                 var configFilePath = _lightwayConfigManager.Save(config);
@@ -144,10 +147,19 @@ namespace BrabeZa.VpnService.Implementation.Lightway
 
                 // Checked just before starting, so a Stop that already cancelled does not leave a
                 // process behind.
-                if (cancellationTokenSource == null || !cancellationTokenSource.IsCancellationRequested)
+                bool startAllowed;
+                lock (_startLock)
                 {
-                    _logger.LogDebug("Starting lightway process");
-                    _runningProcess = _processService.Start(startInfo);
+                    startAllowed = cancellationTokenSource == null || !cancellationTokenSource.IsCancellationRequested;
+                    if (startAllowed)
+                    {
+                        _logger.LogDebug("Starting lightway process");
+                        _runningProcess = _processService.Start(startInfo);
+                    }
+                }
+
+                if (startAllowed)
+                {
                     // Reads stdout until the stream ends, which is when the process closes its
                     // output.
                     _lightwayStreamProcessor.Process(_runningProcess?.StandardOutput);
@@ -183,7 +195,10 @@ namespace BrabeZa.VpnService.Implementation.Lightway
             }
 
             // Cancelling before the null check stops a Run that has not yet created its process.
-            cancellationTokenSource?.Cancel();
+            lock (_startLock)
+            {
+                cancellationTokenSource?.Cancel();
+            }
             if (_runningProcess == null)
             {
                 _logger.LogWarning($"Lightway is not connected ({LastStateChange.NewState})");
@@ -221,8 +236,9 @@ namespace BrabeZa.VpnService.Implementation.Lightway
         /// </summary>
         private void LightwayProcessExited(object arg1, EventArgs arg2)
         {
+            _adoptedProcess.Exited -= LightwayProcessExited;
+            Interlocked.CompareExchange(ref _runningProcess, null, _adoptedProcess);
             LightwayProcessExited();
-            _runningProcess.Exited -= LightwayProcessExited;
         }
 
         private void LightwayProcessExited()
