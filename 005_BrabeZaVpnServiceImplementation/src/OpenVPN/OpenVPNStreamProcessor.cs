@@ -145,7 +145,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
             {
                 message.ParsedTime = DateTime.ParseExact(line.Substring(0, openVPNDateFormat.Length),
                     openVPNDateFormat,
-                    null,
+                    CultureInfo.InvariantCulture,
                     DateTimeStyles.AllowWhiteSpaces);
             }
             catch (Exception ex)
