@@ -103,7 +103,8 @@ namespace BrabeZa.VpnService.Implementation.Services
 
             _logger.LogInformation($"Setting new cancellation token to process");
             //Lightway is a blocking call so it will not handle the cancellation until the process completes
-            _cancellationTokenSource = new CancellationTokenSource();
+            var cancellationTokenSource = new CancellationTokenSource();
+            _cancellationTokenSource = cancellationTokenSource;
             _hasConnectedSuccessfully = false;
 
             // Run blocks until the tunnel ends, so it goes on a worker thread and Connect returns
@@ -146,7 +147,7 @@ namespace BrabeZa.VpnService.Implementation.Services
 
                     // Returns only after the tunnel process finishes, whether it connected, failed
                     // or was stopped.
-                    _connector.Run(config, request.RetryCount, _cancellationTokenSource);
+                    _connector.Run(config, request.RetryCount, cancellationTokenSource);
                 }
                 catch (Exception e)
                 {
