@@ -96,7 +96,8 @@ namespace BrabeZa.VpnService.Implementation.Services
 
             _logger.LogInformation($"Setting new cancellation token to process");
             //OpenVPN is a blocking call so it will not handle the cancellation until the process completes
-            _cancellationTokenSource = new CancellationTokenSource();
+            var cancellationTokenSource = new CancellationTokenSource();
+            _cancellationTokenSource = cancellationTokenSource;
             _hasConnectedSuccessfully = false;
 
             // Run blocks until the tunnel ends, so it goes on a worker thread and Connect returns
@@ -125,7 +126,7 @@ namespace BrabeZa.VpnService.Implementation.Services
                         ServerIP = request.Endpoint.Ip
                     };
                     
-                    _connector.Run(config, request.RetryCount, _cancellationTokenSource);
+                    _connector.Run(config, request.RetryCount, cancellationTokenSource);
                 }
                 catch (Exception e)
                 {
