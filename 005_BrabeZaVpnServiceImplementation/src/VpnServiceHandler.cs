@@ -111,9 +111,10 @@ namespace BrabeZa.VpnService.Implementation
                 }
                 catch (Exception e)
                 {
-                    // Unsubscribes on failure, but _currentService stays set, so later Connect
-                    // calls are refused until a Disconnected event or Disconnect clears it.
+                    // Unsubscribes and clears _currentService on failure, so a later Connect
+                    // call can proceed.
                     _currentService.ConnectionStateChanged -= OnConnectionStateChange;
+                    _currentService = null;
                     var error = $"Error connecting to protocol {protocol}, {e.Message}";
                     _logger.LogError(e, error);
                     return error;
