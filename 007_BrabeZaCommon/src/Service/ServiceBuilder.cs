@@ -340,9 +340,9 @@ namespace BrabeZa.Common.Service
         /// <returns></returns>
         private static IConfigurationBuilder AddJsonFileToConfig(IConfigurationBuilder builder, DiskLocation diskLocation, bool optional = false, bool reloadOnChange = false)
         {
-            // The file is always registered as optional with reload on, whatever the arguments
-            // say; the arguments only decide what happens when the test build below fails.
-            builder.AddJsonFile($"{diskLocation}", optional: true, reloadOnChange: true);
+            // The file is registered with the given optional and reload settings; optional also
+            // decides what happens when the test build below fails.
+            builder.AddJsonFile($"{diskLocation}", optional: optional, reloadOnChange: reloadOnChange);
 
             // Building here surfaces a malformed JSON file at startup, where it can be logged and
             // removed, instead of failing later inside the host build.
