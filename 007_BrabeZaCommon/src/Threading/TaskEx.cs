@@ -43,8 +43,7 @@ namespace BrabeZa.Common.Threading
             )
         {
             var completion = new TaskCompletionSource<T>();
-            // Cancellation only ends the task; the handler stays subscribed until a matching event
-            // arrives.
+            // Cancellation ends the task and unsubscribes the handler.
             var cancellation = cancelToken.Register(() => completion.TrySetCanceled());
 
             void OnEventRaised(T value)
@@ -62,6 +61,9 @@ namespace BrabeZa.Common.Threading
             }
 
             subscribe(OnEventRaised);
+            completion.Task.ContinueWith(_ => unsubscribe(OnEventRaised), CancellationToken.None,
+                TaskContinuationOptions.OnlyOnCanceled | TaskContinuationOptions.ExecuteSynchronously,
+                TaskScheduler.Default);
 
             return completion.Task;
         }
@@ -89,6 +91,9 @@ namespace BrabeZa.Common.Threading
             }
 
             subscribe(OnEventRaised);
+            completion.Task.ContinueWith(_ => unsubscribe(OnEventRaised), CancellationToken.None,
+                TaskContinuationOptions.OnlyOnCanceled | TaskContinuationOptions.ExecuteSynchronously,
+                TaskScheduler.Default);
 
             return completion.Task;
         }
@@ -111,8 +116,7 @@ namespace BrabeZa.Common.Threading
             var currentValue = getCurrentValue();
             if (predicate(currentValue))
             {
-                // Cancelling drops the pending completion, but the handler stays subscribed until
-                // a matching event is raised.
+                // Cancelling drops the pending completion and unsubscribes the handler.
                 cancelCompletion.Cancel();
                 return currentValue;
             }
