@@ -118,11 +118,11 @@ public class CommandListener : ICommandListener
                 // to.
                 break;
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
                 _logger.LogInformation("Cancellation requested, stopping");
-                // Cancellation also ends the loop, including a cancel raised inside a handler or
-                // during the delay below.
+                // Cancellation of the listener token also ends the loop; a handler's own internal
+                // cancel is treated as an ordinary failure.
                 break;
             }
             catch (Exception e)
