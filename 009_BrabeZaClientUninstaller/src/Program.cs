@@ -180,6 +180,7 @@ namespace BrabeZa.Client.Uninstaller
             {
                 EventMessage = string.Format("During uninstalling {0} product an error occured: {1}", productCode, e);
                 EventLog.WriteEntry(EventSource, EventMessage, EventLogEntryType.Error, 200);
+                System.Environment.Exit(1);
             }
         }
     }
