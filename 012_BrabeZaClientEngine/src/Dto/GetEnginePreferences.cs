@@ -105,8 +105,18 @@ namespace BrabeZa.Client.Engine.Dto
             // List comparisons are order-sensitive, so the same apps in another order count as a
             // different setting.
             return splittunnel.Mode == Mode
-                && splittunnel.WhitelistedApps.SequenceEqual(WhitelistedApps)
-                && splittunnel.BlacklistedApps.SequenceEqual(BlacklistedApps);
+                && AppListsEqual(splittunnel.WhitelistedApps, WhitelistedApps)
+                && AppListsEqual(splittunnel.BlacklistedApps, BlacklistedApps);
+        }
+
+        private static bool AppListsEqual(List<SplitTunnelingApplicationInfo> first, List<SplitTunnelingApplicationInfo> second)
+        {
+            if (first == null || second == null)
+            {
+                return first == second;
+            }
+
+            return first.SequenceEqual(second);
         }
     }
 
