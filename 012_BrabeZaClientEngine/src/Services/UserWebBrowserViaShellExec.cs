@@ -127,9 +127,9 @@ namespace BrabeZa.Client.Engine.Services
                 string path = null;
                 try
                 {
-                    // GetFullPath throws on values like a quoted path with a ",0" icon index,
-                    // which is reported as "not installed" rather than propagated.
-                    path = Path.GetFullPath(obj.ToString());
+                    // Quotes and the icon index are peeled off first; a value GetFullPath still
+                    // rejects is reported as "not installed" rather than propagated.
+                    path = Path.GetFullPath(PeelAddressFromDefaultIcon(obj.ToString()));
                 }
                 catch
                 {
@@ -137,7 +137,7 @@ namespace BrabeZa.Client.Engine.Services
                     return false;
                 }
 
-                return File.Exists(PeelAddressFromDefaultIcon(path));
+                return File.Exists(path);
             }
         }
 
