@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using BrabeZa.Client.Setup.Bootstrapper.Helpers;
@@ -47,6 +48,10 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Model.Bundle
         /// status checks in both package-complete and apply-complete.
         /// </summary>
         private ErrorAction? _msiMessageErrorAction = null;
+        /// <summary>
+        /// Payloads whose local source has already been redirected once in this apply pass.
+        /// </summary>
+        private readonly HashSet<string> _redirectedSources = new HashSet<string>();
 
         public Applier(
             IWixBootstrapper bootstrapper,
@@ -119,7 +124,13 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Model.Bundle
             // folder of the originally launched bundle and ask it to resolve again.
             if (!this._diskIOService.IsFileExists(e.LocalSource))
             {
-                string originalSource = this._bootstrapper.StringVariables["WixBundleOriginalSource"];
+                if (!this._redirectedSources.Add(e.PackageOrContainerId + "|" + e.PayloadId))
+                {
+                    e.Result = Result.Error;
+                    return;
+                }
+
+                string originalSource = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(this._bootstrapper.StringVariables["WixBundleOriginalSource"]), System.IO.Path.GetFileName(e.LocalSource));
                 this._log.Debug($"Setting local source for {e.PackageOrContainerId} to '{originalSource}' (WixBundleOriginalSource)");
                 this._bootstrapper.SetLocalSource(e.PackageOrContainerId, e.PayloadId, originalSource);
                 this._log.Debug($"Retry to resolve source for {e.PackageOrContainerId}");
