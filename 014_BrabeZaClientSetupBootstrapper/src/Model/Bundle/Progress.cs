@@ -131,7 +131,7 @@ namespace BrabeZa.Client.Setup.Bootstrapper.Model.Bundle
             {
                 // With no explicit value, the total never drops. For example, with a total of 40,
                 // fake progress of 30 and real progress of 35, it stays at 40.
-                _totalProgress = value ?? Math.Max(_totalProgress, Math.Max(_fakeProgress, RealProgress));
+                _totalProgress = value ?? Math.Max(_totalProgress, Math.Max(_fakeProgress, _phaseCount == 0 ? 0 : RealProgress));
                 _shell.UpdateProgress(_totalProgress);
             }
             catch (Exception exception)
