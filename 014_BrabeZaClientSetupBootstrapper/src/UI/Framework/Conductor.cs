@@ -26,7 +26,7 @@ namespace BrabeZa.Client.Setup.Bootstrapper.UI.Framework
             }
 
             // The screen routes its own Activate and Deactivate calls back through this conductor.
-            screen.Activator = new ConductorScreenActivator(screen, this);
+            if (screen != null) screen.Activator = new ConductorScreenActivator(screen, this);
 
             ActiveScreen = screen;
 
