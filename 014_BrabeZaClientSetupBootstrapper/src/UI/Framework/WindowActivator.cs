@@ -54,6 +54,7 @@ namespace BrabeZa.Client.Setup.Bootstrapper.UI.Framework
                 // and properties.
                 _window.DataContext = _screen;
                 _deactivated = false;
+                _closing = false;
                 _window.Show();
             });
         }
