@@ -36,11 +36,15 @@ namespace BrabeZa.Client.Windows.Notification.App.Notifications
             var toastContentBuilder = new ToastContentBuilder()
                 .AddText(message.Title)
                 .AddText(message.Description)
-                .AddAppLogoOverride(new Uri(_toastMessageIconExtractor.ExtractIcon(message.Logo)),
-                    ToastGenericAppLogoCrop.None)
                 .SetToastScenario(message.Duration == default(UIMessageDurationType)
                     ? ToastScenario.Reminder
                     : ToastScenario.Default);
+
+            if (!string.IsNullOrEmpty(message.Logo))
+            {
+                toastContentBuilder.AddAppLogoOverride(new Uri(_toastMessageIconExtractor.ExtractIcon(message.Logo)),
+                    ToastGenericAppLogoCrop.None);
+            }
 
             // One button per message action, in declared order. Each button carries the action's
             // Arg, which ToastMessageActionExecuter later matches as "identifier#arg".
