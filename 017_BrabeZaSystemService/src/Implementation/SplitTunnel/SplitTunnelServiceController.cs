@@ -56,7 +56,12 @@ namespace BrabeZa.SystemService.Implementation.SplitTunnel
                 // service is stopped and the controller released, so IsServiceRunning reads false
                 // again.
                 if (_splitTunnelService != null) {
-                    _splitTunnelService.Stop();
+                    try {
+                        _splitTunnelService.Stop();
+                    }
+                    catch (Exception stopException) {
+                        _logger.LogWarning(stopException, "Could not stop split tunneling service after failed start");
+                    }
                     _splitTunnelService.Dispose();
                     _splitTunnelService = null;
                 }
