@@ -50,7 +50,7 @@ namespace BrabeZa.EngineUtils
 				var targetAdapters = all.Where(ShouldConsiderAdapter).Where(x => x != xvAdapter).ToArray();
 				// ToDictionary throws on duplicate AdapterGuid values, which aborts the whole
 				// enforce.
-				var existing = (LoadDnsDump() ?? new DnsSettingsDump[0]).ToDictionary(x => x.AdapterGuid);
+				var existing = (LoadDnsDump() ?? new DnsSettingsDump[0]).Where(x => x != null && x.AdapterGuid != null).ToDictionary(x => x.AdapterGuid);
 				var q = new List<DnsSettingsDump>(targetAdapters.Length);
 
 				Log.Info(h => h.Invoke("EnforceDns: Enforcing the DNS from VPN adapter {1} to the adapters: {0}", targetAdapters.ToJsonDump(), xvAdapter.ToJsonDump()));
@@ -158,7 +158,7 @@ namespace BrabeZa.EngineUtils
 			var dumps = LoadDnsDump();
 			if (dumps != null && dumps.Length > 0)
 			{
-				var q = from y in dumps
+				var q = from y in dumps.Where(d => d != null)
 						join x in _helper.GetAdapters() on y.AdapterGuid equals x.Data.SettingID into joined
 						select new { x = joined.FirstOrDefault(), y };
 
