@@ -94,6 +94,7 @@ namespace BrabeZa.Client.EngineProxy
     public void Dispose()
     {
       Stop();
+      _listener.Dispose();
     }
 
     #endregion
@@ -109,15 +110,21 @@ namespace BrabeZa.Client.EngineProxy
       {
         _connectionSubscription.Dispose();
         _connectionSubscription = null;
-        // Unsubscribes before the listener is stopped and disposed.
-        _engine.UnsubscribeEvents(new UnsubscribeEventsArgs
+        // Unsubscribes before the listener is stopped.
+        try
         {
-          Addr = Addr,
-          Protocol = _listener.Protocol,
-        });
+          _engine.UnsubscribeEvents(new UnsubscribeEventsArgs
+          {
+            Addr = Addr,
+            Protocol = _listener.Protocol,
+          });
+        }
+        catch (Exception ex)
+        {
+          Log.Warn(@"Error unsubscribing engine events", ex);
+        }
       }
       _listener.Stop();
-      _listener.Dispose();
 
       if (_connectable != null)
       {
