@@ -64,10 +64,10 @@ namespace BrabeZa.Client.EngineProxy
             {
                 GetPreferenceReply reply = _service.GetPreference(new GetPreferenceArgs() { Key = key });
                 // The reply value is Base64 of UTF-8 text that may hold the JSON as a quoted
-                // string literal; trimming quotes and unescaping yields raw JSON, e.g. "{\"a\":1}"
+                // string literal; decoding that literal yields raw JSON, e.g. "{\"a\":1}"
                 // becomes {"a":1}.
                 string json = Encoding.UTF8.GetString(Convert.FromBase64String(reply.Value));
-                json = json.Trim(new char[] { '"' }).Replace("\\\"", "\"");
+                if (json.TrimStart().StartsWith("\"")) json = JsonConvert.DeserializeObject<string>(json);
                 prefs = JsonConvert.DeserializeObject<T>(json);
                 return true;
             }
