@@ -70,6 +70,11 @@ namespace BrabeZa.Client.EngineProxy.Services
                 Log.Debug(h => h("GetMessages cannot get messages because the status has changed during the call"));
                 return null;
             }
+            catch (XvEngineException ex)
+            {
+                Log.Error(h => h("GetMessages failed to get messages from the engine"), ex);
+                return null;
+            }
 
             if (messages == null)
             {
