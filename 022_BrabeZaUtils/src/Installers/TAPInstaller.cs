@@ -6,7 +6,7 @@ namespace BrabeZa.Utils.Installers
 {
     public class TAPInstaller
     {
-        private const string TapinstallPath = @"C:\Program Files (x86)\BrabeZa\tap\tapinstall\amd64";
+        private const string TapinstallPath = @"C:\Program Files (x86)\BrabeZa\tap\tapinstall\amd64\tapinstall.exe";
         private const string InfPath = @"C:\Program Files (x86)\BrabeZa\tap\driver\amd64\OemVista.inf";
         private const string DeviceName = "tapbrabeza";
 
@@ -35,12 +35,12 @@ namespace BrabeZa.Utils.Installers
 
         public void Install()
         {
-            CallTapInstall(string.Format("install {0} {1}", InfPath, DeviceName));
+            CallTapInstall(string.Format("install \"{0}\" {1}", InfPath, DeviceName));
         }
 
         public void Update()
         {
-            CallTapInstall(string.Format("updated {0} {1}", InfPath, DeviceName));
+            CallTapInstall(string.Format("update \"{0}\" {1}", InfPath, DeviceName));
         }
 
         private static void CallTapInstall(string args)
