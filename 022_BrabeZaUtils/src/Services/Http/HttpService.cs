@@ -52,7 +52,7 @@ namespace BrabeZa.Utils.Services.Http
                 {
                     // A cancel from CancelDownloadFile arrives here with Cancelled set, so a
                     // cancelled download reports failure.
-                    if (!e.Cancelled)
+                    if (!e.Cancelled && e.Error == null)
                     {
                         isSuccess = true;
                     }
@@ -173,6 +173,7 @@ namespace BrabeZa.Utils.Services.Http
             // previous redirect.
             for (int i = 0; i < acceptableRedirectCount; i++)
             {
+                remoteWebResponse?.Close();
                 remoteWebResponse = GetWebResponse(originalUrl);
                 if (remoteWebResponse != null)
                 {
@@ -182,15 +183,17 @@ namespace BrabeZa.Utils.Services.Http
                     {
                         if (i == acceptableRedirectCount - 1)
                         {
+                            remoteWebResponse.Close();
                             remoteWebResponse = null;
                             continue;
                         }
-                        originalUrl = remoteWebResponse.GetResponseHeader("Location");
+                        originalUrl = Uri.TryCreate(new Uri(originalUrl), remoteWebResponse.GetResponseHeader("Location"), out var location) ? location.AbsoluteUri : remoteWebResponse.GetResponseHeader("Location");
 
                         // The domain comparison is a plain suffix match against the first URL's
                         // domain, so "sub.example.com" passes for "example.com".
                         if (onlyAcceptRedictionsToSubDomains && !GetDomainOfTheUrl(originalUrl).EndsWith(GetDomainOfTheUrl(url)))
                         {
+                            remoteWebResponse.Close();
                             remoteWebResponse = null;
                             break;
                         }
