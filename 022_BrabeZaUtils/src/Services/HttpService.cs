@@ -47,10 +47,10 @@ namespace BrabeZa.Utils.Services
             {
                 downloader.DownloadFileCompleted += new AsyncCompletedEventHandler((s, e) =>
                 {
-                    if (!e.Cancelled)
+                    if (!e.Cancelled && e.Error == null)
                     {
-                        // An error reported through e.Error still counts as success, since only
-                        // cancellation is checked.
+                        // An error reported through e.Error counts as failure, as does
+                        // cancellation.
                         isSuccess = true;
                     }
                     waiter.Set();
@@ -127,6 +127,10 @@ namespace BrabeZa.Utils.Services
                     Log.ErrorFormat("GetRemoteHtml has error; {0}", responseEx.ToString());
                 }
             }
+            if (response != null)
+            {
+                response.Close();
+            }
             return html;
         }
 
@@ -138,6 +142,10 @@ namespace BrabeZa.Utils.Services
             // less makes none and returns null.
             for (int i = 0; i < acceptableRedirectCount; i++)
             {
+                if (webResponse != null)
+                {
+                    webResponse.Close();
+                }
                 webResponse = GetWebResponse(loopUrl);
                 if (webResponse != null)
                 {
@@ -149,18 +157,20 @@ namespace BrabeZa.Utils.Services
                         // the result is dropped.
                         if (i == acceptableRedirectCount - 1)
                         {
+                            webResponse.Close();
                             webResponse = null;
                             continue;
                         }
                         else
                         {
-                            loopUrl = webResponse.Headers["Location"];
+                            loopUrl = Uri.TryCreate(new Uri(loopUrl), webResponse.Headers["Location"], out Uri location) ? location.AbsoluteUri : webResponse.Headers["Location"];
                             if (onlyAcceptRedictionsToSubDomains)
                             {
                                 string oldDomain = GetDomainOfTheUrl(url);
                                 string newDomain = GetDomainOfTheUrl(loopUrl);
-                                if (!newDomain.EndsWith(oldDomain))
+                                if (newDomain != oldDomain && !newDomain.EndsWith("." + oldDomain))
                                 {
+                                    webResponse.Close();
                                     webResponse = null;
                                     break;
                                 }
