@@ -88,7 +88,7 @@ namespace BrabeZa.Utils.Services.Reporting
                 {
                     // The existing ID is passed in so the copy keeps the same value instead of
                     // getting a new GUID.
-                    if (TryWriteUserId(RegistryRootType.LocalMachine, out userId, userId))
+                    if (TryWriteUserId(RegistryRootType.LocalMachine, out _, userId))
                     {
                         DeleteUserIdKey(RegistryRootType.CurrentUser);
                     }
