@@ -155,7 +155,7 @@ namespace BrabeZa.Utils
             var windowsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
             // The trailing backslash keeps paths such as "system32x" from matching the prefix.
             var system32Folder = Path.Combine(windowsFolder, "system32") + "\\";
-            if (Environment.Is64BitOperatingSystem && path.StartsWith(system32Folder, StringComparison.OrdinalIgnoreCase))
+            if (Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess && path.StartsWith(system32Folder, StringComparison.OrdinalIgnoreCase))
             {
                 path = Path.Combine(windowsFolder, "sysnative", path.Substring(system32Folder.Length));
             }

@@ -37,7 +37,7 @@ namespace BrabeZa.Utils.Tests
             var inside = Path.Combine(windows, "system32") + "\\cmd.exe";
             var lookalike = Path.Combine(windows, "system32x") + "\\cmd.exe";
 
-            var expected = Environment.Is64BitOperatingSystem ? Path.Combine(windows, "sysnative", "cmd.exe") : inside;
+            var expected = Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess ? Path.Combine(windows, "sysnative", "cmd.exe") : inside;
             Assert.Equal(expected, inside.GetSystem32FolderAlias());
             Assert.Equal(lookalike, lookalike.GetSystem32FolderAlias());
         }
