@@ -43,12 +43,16 @@ namespace BrabeZa.Utils
         /// </summary>
         public static async Task WaitAsync(this Task task, TimeSpan timeout, CancellationToken cancelToken)
         {
-            var delayTask = Task.Delay(timeout, cancelToken);
-            if (await Task.WhenAny(task, delayTask) == task)
+            using (var delayCts = CancellationTokenSource.CreateLinkedTokenSource(cancelToken))
             {
-                // Awaiting again rethrows the task's own exception or cancellation.
-                await task;
-                return;
+                var delayTask = Task.Delay(timeout, delayCts.Token);
+                if (await Task.WhenAny(task, delayTask) == task)
+                {
+                    delayCts.Cancel();
+                    // Awaiting again rethrows the task's own exception or cancellation.
+                    await task;
+                    return;
+                }
             }
 
             // Cancellation takes precedence over timeout, so a cancelled token surfaces as
@@ -73,10 +77,14 @@ namespace BrabeZa.Utils
 
         public static async Task<T> WaitAsync<T>(this Task<T> task, TimeSpan timeout, CancellationToken cancelToken)
         {
-            var delayTask = Task.Delay(timeout, cancelToken);
-            if (await Task.WhenAny(task, delayTask) == task)
+            using (var delayCts = CancellationTokenSource.CreateLinkedTokenSource(cancelToken))
             {
-                return await task;
+                var delayTask = Task.Delay(timeout, delayCts.Token);
+                if (await Task.WhenAny(task, delayTask) == task)
+                {
+                    delayCts.Cancel();
+                    return await task;
+                }
             }
 
             cancelToken.ThrowIfCancellationRequested();
