@@ -278,6 +278,11 @@ namespace BrabeZa.Client.Installer.Installers
       Log.Info($"Calling {path} {args}");
       using var proc = _processService.StartProcessSilently(path, args, true);
       var processFinishedBeforeTimeout = proc.WaitForExit(timeoutAsSeconds * 1000);
+      if (!processFinishedBeforeTimeout)
+      {
+        Log.Info($"Process did not exit within {timeoutAsSeconds} seconds for {path} {args}");
+        return null;
+      }
       // Both streams are read only after the wait.
       var stdout = proc.StandardOutput.ReadToEnd();
       var stderr = proc.StandardError.ReadToEnd();
