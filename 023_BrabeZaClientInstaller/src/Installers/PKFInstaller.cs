@@ -53,21 +53,25 @@ namespace BrabeZa.Client.Installer.Installers
 			Log.Info("Calling netcfg in path: " + netcfgPath + " with args: " + args);
 
 			using var process = _processService.StartProcessSilently(netcfgPath, args, captureContents: true);
-			// After the timeout the process is not killed, and reading ExitCode on a process that
-			// is still running throws.
-			process.WaitForExit(NetcfgTimeout);
+			// Output is read while waiting, so a process that fills its output buffer does not block.
+			var standardOutputTask = process.StandardOutput.ReadToEndAsync();
+			var standardErrorTask = process.StandardError.ReadToEndAsync();
+			// After the timeout the process is killed, so ExitCode can be read once it has exited.
+			if (!process.WaitForExit(NetcfgTimeout))
+			{
+				process.Kill();
+				process.WaitForExit();
+			}
 
 			Log.Info($"netcfg exited with code {process.ExitCode}");
 
-			// Output is read only after waiting, so a process that fills its output buffer could
-			// block until the timeout.
-			var standardOutput = process.StandardOutput.ReadToEnd();
+			var standardOutput = standardOutputTask.Result;
 			if (!string.IsNullOrEmpty(standardOutput))
 			{
 				Log.Info("netcfg exited with standard output : " + standardOutput);
 			}
 
-			var standardError = process.StandardError.ReadToEnd();
+			var standardError = standardErrorTask.Result;
 			if (!string.IsNullOrEmpty(standardError))
 			{
 				Log.Info("netcfg exited with standard error : " + standardError);
