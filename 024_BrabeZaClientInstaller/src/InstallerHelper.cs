@@ -16,13 +16,34 @@ namespace BrabeZa.Client.Installer
         public static int UninstallApp()
         {
             var engineInstaller = new EngineInstaller();
-            engineInstaller.Uninstall().Wait();
+            try
+            {
+                engineInstaller.Uninstall().Wait();
+            }
+            catch (Exception e)
+            {
+                Log.Error("Failed to uninstall Engine", e);
+            }
 
             var tapInstaller = new TAPInstaller();
-            tapInstaller.Remove().Wait();
+            try
+            {
+                tapInstaller.Remove().Wait();
+            }
+            catch (Exception e)
+            {
+                Log.Error("Failed to remove TAP", e);
+            }
 
             var stInstaller = new SplitTunnelInstaller();
-            stInstaller.Remove().Wait();
+            try
+            {
+                stInstaller.Remove().Wait();
+            }
+            catch (Exception e)
+            {
+                Log.Error("Failed to remove Split Tunneling driver", e);
+            }
 
             RemoveSettingsFiles();
 
