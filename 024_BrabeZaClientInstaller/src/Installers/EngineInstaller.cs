@@ -196,6 +196,11 @@ namespace BrabeZa.Client.Installer.Installers
             process.Start();
 
             var ret = process.WaitForExit(timeoutAsSecons * 1000);
+            if (!ret)
+            {
+                Log.Info(string.Format("Process still running after {0} seconds for {1} {2}", timeoutAsSecons, path, args));
+                return null;
+            }
 
             // Both streams are read only after the wait. A child that writes more than the pipe
             // can hold will block until the timeout.
