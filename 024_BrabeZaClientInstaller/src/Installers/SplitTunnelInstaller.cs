@@ -121,9 +121,10 @@ namespace BrabeZa.Client.Installer.Installers
       {
 		if (InstallUtils.IsPreSigningHotfix()) return;
 		
-	    // Install is chained after Remove, but the outer task neither waits for nor returns this
-	    // chain, so it can finish before removal or install has run.
-	    Remove().ContinueWith(task => Install());
+	    // Install runs after Remove, and the outer task waits for both, so it finishes only once
+	    // removal and install have run.
+	    Remove().Wait();
+	    Install().Wait();
       });
     }
 
