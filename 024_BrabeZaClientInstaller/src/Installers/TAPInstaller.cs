@@ -169,7 +169,11 @@ namespace BrabeZa.Client.Installer.Installers
 	  var process = new Process { StartInfo = startInfo, EnableRaisingEvents = true };
 	  process.Start();
 	  // This allows five minutes against one minute for the split-tunnel installer.
-	  process.WaitForExit(5 * 60 * 1000); // 5 minutes timeout
+	  if (!process.WaitForExit(5 * 60 * 1000)) // 5 minutes timeout
+	  {
+		Log.Warn($"tapinstall with args {args} did not exit within the timeout");
+		return;
+	  }
 	  Log.Info($"tapinstall exited with code {process.ExitCode}");
 	}
 
