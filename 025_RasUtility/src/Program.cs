@@ -72,7 +72,10 @@ namespace RasUtility
                         bool stop = false;
                         do
                         {
-                            string input = (Console.ReadLine() ?? "").Trim().ToUpper();
+                            string line = Console.ReadLine();
+                            if (line == null)
+                                return;
+                            string input = line.Trim().ToUpper();
                             switch (input)
                             {
                                 case "STOP":
