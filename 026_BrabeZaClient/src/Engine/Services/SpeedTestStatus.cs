@@ -18,15 +18,15 @@ namespace BrabeZa.Client.Engine.Services {
         /// This overload takes an integer percentage and always reports the test as unfinished.
         /// </summary>
         public SpeedTestLocationProgress(Location location, SpeedTestType type, int percentage, double downloadSpeed, double latency, double speedIndex)
-            : this(location, type, percentage, downloadSpeed, latency, speedIndex, false) {
+            : this(location, type, percentage / 100.0, downloadSpeed, latency, speedIndex, false) {
         }
 
         public SpeedTestLocationProgress(Location location, SpeedTestType type, double percentage, double downloadSpeed, double latency, double speedIndex, bool isTestFinished)
             : base(type) {
             Location = location;
             // Only the upper bound is clamped: 1.7 becomes 1, but negative values pass through.
-            // The cap of 1 suggests a fraction, so an integer percentage such as 45 also becomes
-            // 1.
+            // The cap of 1 expects a fraction, so the integer overload divides its percentage
+            // by 100 first.
             if (percentage > 1) {
                 percentage = 1;
             }
