@@ -37,10 +37,11 @@ namespace BrabeZa.Client.EngineProxy
                 // JSON string. This matches SaveCustomProperty, which passes the value through
                 // ToJson.
                 var decodedValue = Encoding.UTF8.GetString( Convert.FromBase64String( getPreferenceReply.Value ) );
-                // Strips the surrounding quotes and unescapes inner quotes so the inner JSON can
-                // be parsed.
-                decodedValue = decodedValue.Trim( new char[] { '\"' } )
-                                           .Replace( "\\\"", "\"" );
+                // Unwraps the quoted JSON string, if present, so the inner JSON can be parsed.
+                if( decodedValue.TrimStart().StartsWith( "\"", StringComparison.Ordinal ) )
+                {
+                    decodedValue = JsonConvert.DeserializeObject<string>( decodedValue );
+                }
                 prefs = JsonConvert.DeserializeObject<T>( decodedValue );
                 isSuccessful = true;
             }
