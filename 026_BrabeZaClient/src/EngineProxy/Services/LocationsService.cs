@@ -206,10 +206,14 @@ namespace BrabeZa.Client.EngineProxy.Services
                 speedTestProgressData.Select(
                         x =>
                         {
-                            // The indexer throws if the progress refers to an Id not in the last
-                            // load. The CatchHandleIgnore below logs it and ends this progress
-                            // stream while finished events keep flowing.
-                            var location = _unfilteredLocationsLookup[x.Location];
+                            // Progress for an Id not in the last load, or before any load, is
+                            // skipped. The CatchHandleIgnore below logs other errors and ends this
+                            // progress stream while finished events keep flowing.
+                            var lookup = _unfilteredLocationsLookup;
+                            if (lookup == null || !lookup.TryGetValue(x.Location, out var location))
+                            {
+                                return null;
+                            }
 
                             var test = SpeedTestType.Unknown;
                             // Only the two *Finished states mark a test as completed. Unknown
@@ -235,6 +239,7 @@ namespace BrabeZa.Client.EngineProxy.Services
                                 x.SpeedIndex,
                                 isTestCompleted);
                         })
+                    .Where(x => x != null)
                     .CatchHandleIgnore(x => { Log.Error(_ => _("[SpeedTestStatuses]: Ignoring exception"), x); }),
                 speedTestFinished);
 
