@@ -30,6 +30,12 @@ namespace BrabeZa.Client.Windows.Framework.BusyIndicator
             var frameworkElement = sender as FrameworkElement;
             if (frameworkElement != null)
             {
+                var adornerLayer = AdornerLayer.GetAdornerLayer(frameworkElement);
+                var existing = adornerLayer != null ? adornerLayer.GetAdorners(frameworkElement) : null;
+                if (existing != null && Array.Exists(existing, a => a.GetType() == GetAdorner(frameworkElement)))
+                {
+                    return;
+                }
                 // A type that doesn't derive from Adorner comes back null from the as-cast and is
                 // silently skipped.
                 var adorner = Activator.CreateInstance(GetAdorner(frameworkElement), frameworkElement) as Adorner;
