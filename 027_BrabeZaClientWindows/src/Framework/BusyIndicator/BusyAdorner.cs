@@ -59,6 +59,10 @@ namespace BrabeZa.Client.Windows.Framework.BusyIndicator
                 // fade.
                 _brushes[i] = new SolidColorBrush(Colors.Green) { Opacity = 1.0 - i * 0.1 };
             }
+
+            HasTransparentBackground = GetHasTransparentBackground(adornedElement);
+            BusyMsg = GetBusyMsg(adornedElement);
+            IsBusy = GetIsBusy(adornedElement);
         }
 
         private void IncrementAngle(object sender, System.EventArgs args)
@@ -232,11 +236,18 @@ namespace BrabeZa.Client.Windows.Framework.BusyIndicator
                     var adorners = layer.GetAdorners(fe);
                     if (adorners != null)
                     {
-                        // Only the first adorner list seen for an element is kept; later calls do
-                        // not replace it.
-                        if (!_dic.ContainsKey(fe))
+                        // Only the first adorner list seen for a busy element is kept; later calls do
+                        // not replace it, and it is dropped when the element stops being busy.
+                        if ((bool)dependencyPropertyChangedEventArgs.NewValue)
                         {
-                            _dic.Add(fe, adorners);
+                            if (!_dic.ContainsKey(fe))
+                            {
+                                _dic.Add(fe, adorners);
+                            }
+                        }
+                        else
+                        {
+                            _dic.Remove(fe);
                         }
                         foreach (var adorner in adorners)
                         {
