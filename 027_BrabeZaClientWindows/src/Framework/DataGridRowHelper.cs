@@ -72,10 +72,8 @@ namespace BrabeZa.Client.Windows.Framework
 
         private static void OnPressedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            // Only the first DataGrid whose PressedItem changes is remembered, and it receives all
-            // later PressedItem writes.
-            if (_dataGrid == null)
-                _dataGrid = d as DataGrid;
+            // The DataGrid whose PressedItem changed most recently is remembered.
+            _dataGrid = d as DataGrid;
         }
 
         public static void SetPressedItem(UIElement element, object value)
@@ -95,8 +93,10 @@ namespace BrabeZa.Client.Windows.Framework
         {
             // Records the row and marks it pressed in one step.
             SetIsPressed(_lastPressedRow = sender as DataGridRow, true);
-            // PressedItem receives the row's DataContext, which is the bound item.
-            SetPressedItem(_dataGrid, _lastPressedRow.DataContext);
+            // PressedItem of the row's own DataGrid receives the row's DataContext, which is the bound item.
+            var dataGrid = ItemsControl.ItemsControlFromItemContainer(_lastPressedRow) as DataGrid;
+            if (dataGrid != null)
+                SetPressedItem(dataGrid, _lastPressedRow.DataContext);
         }
 
         private static void Up(object sender, MouseButtonEventArgs args)
