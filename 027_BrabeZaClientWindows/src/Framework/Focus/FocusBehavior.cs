@@ -30,13 +30,15 @@ namespace BrabeZa.Client.Windows.Framework.Focus
             // Runs only on a change to true. If this is set before the behaviour is attached,
             // AssociatedObject is still null.
             if (e.NewValue is bool v && v)
-                t.AssociatedObject.Focus();
+                t.AssociatedObject?.Focus();
         }
 
         protected override void OnAttached()
         {
             base.OnAttached();
             AssociatedObject.IsVisibleChanged += OnAssociatedObjectIsVisibleChanged;
+            if (InitialFocus)
+                AssociatedObject.Focus();
         }
 
         /// <summary>
