@@ -71,8 +71,10 @@ namespace BrabeZa.Client.Windows.Framework
                 }
 
                 // If the textblock doesn't already have the new inlines then add them.
-                if (this.AssociatedObject.Inlines.Count == 0)
+                if (this.AssociatedObject.Inlines.Count != formatSplits.Count() + inlineEnumerable.Count())
                 {
+                    this.AssociatedObject.Inlines.Clear();
+
                     // First fill builds the pattern run, inline, run, inline, ..., run so literal
                     // text sits at even positions.
                     for (int i = 0; i < formatSplits.Count(); i++)
