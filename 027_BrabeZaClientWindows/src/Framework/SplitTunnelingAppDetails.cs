@@ -31,10 +31,9 @@ namespace BrabeZa.Client.Windows.Framework
 
         public int CompareTo(object obj)
         {
-            // Compares against obj cast to SplitTunnelingApplicationInfo, so passing another
-            // SplitTunnelingAppDetails gives the comparer null rather than the other entry's
-            // AppInfo.
-            return AppInfo.CompareTo(obj as SplitTunnelingApplicationInfo);
+            // Compares against the other entry's AppInfo, or against obj itself when it is a
+            // SplitTunnelingApplicationInfo.
+            return AppInfo.CompareTo((obj as SplitTunnelingAppDetails)?.AppInfo ?? (obj as SplitTunnelingApplicationInfo));
         }
 
         /// <summary>
