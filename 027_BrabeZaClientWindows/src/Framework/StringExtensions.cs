@@ -31,7 +31,7 @@ namespace BrabeZa.Client.Windows.Framework
             var regPath = $"{uri}\\shell\\open\\command";
             var key = Registry.ClassesRoot.OpenSubKey(regPath);
 
-            return key is null ? (SplitTunnelingApplicationInfo)null : key.GetValue("").ToString().GetAppInfoByExecutableName();
+            return key is null ? (SplitTunnelingApplicationInfo)null : key.GetValue("")?.ToString()?.GetAppInfoByExecutableName();
         }
 
         public static SplitTunnelingApplicationInfo GetAppInfoByExecutableName(this string executableName)
@@ -58,9 +58,9 @@ namespace BrabeZa.Client.Windows.Framework
                 value = value.Substring(startOfDirectoryName - 1);
             }
 
-            // Matches the first "exe" anywhere, case-sensitively, so a directory containing "exe"
+            // Matches the first "exe" anywhere, ignoring case, so a directory containing "exe"
             // earlier in the path cuts the path there.
-            var extension = Regex.Match(value, @"exe");
+            var extension = Regex.Match(value, @"exe", RegexOptions.IgnoreCase);
             if (!extension.Success)
             {
                 return value;
