@@ -42,7 +42,7 @@ namespace BrabeZa.Client.Windows.LocationPicker.Recommended
 
             // The starting state is read synchronously, so the first hint transition is measured
             // against the current value and not against false.
-            _isDipIpReady = dipProxy.LatestDipReadyState.Value;
+            _isDipIpReady = dipProxy.LatestDipReadyState?.Value ?? false;
 
             dipProxy.LatestDipReadyState?
                 .ObserveOn(syncContext.DefaultScheduler)
@@ -190,9 +190,10 @@ namespace BrabeZa.Client.Windows.LocationPicker.Recommended
 
             if (_locationsService.RecommendedLocations != null)
             {
-                // ToDictionary throws if two root children share a country, or when RootLocations
-                // is null.
-                var countriesOrLocations = _locationsService.RootLocations.SelectMany(r => r.Children).ToDictionary(x => x.GeoLocation.Country);
+                // The first root child of each country is kept; a null RootLocations gives no
+                // country nodes.
+                var countriesOrLocations = (_locationsService.RootLocations ?? Enumerable.Empty<Location>()).SelectMany(r => r.Children)
+                    .GroupBy(x => x.GeoLocation.Country).ToDictionary(g => g.Key, g => g.First());
 
                 var groupedLocations = _locationsService.RecommendedLocations
                     .GroupBy(x => x.GeoLocation.Country);
