@@ -105,6 +105,8 @@ namespace BrabeZa.Client.Windows.LocationPicker.Shared
                     //Get container
                     TreeViewItem treeViewItem =
                        (sender as TreeView).ItemContainerGenerator.ContainerFromItem(childItem) as TreeViewItem;
+                    if (treeViewItem == null)
+                        continue;
                     if (!currentTreeViewItems.Contains(treeViewItem))
                         treeViewItem.IsExpanded = false;
                     else
