@@ -22,7 +22,7 @@ namespace BrabeZa.Client.Windows.Main
         private readonly IWindowManager _windowManager;
         private string _details;
         private bool _attachLog;
-        private bool _isEnabled;
+        private bool _isEnabled = true;
         private bool _isBusy;
 
         [System.ComponentModel.Composition.ImportingConstructor]
