@@ -19,13 +19,11 @@ namespace BrabeZa.Client.Windows.Managers.Commands
         }
 
         /// <summary>
-        /// Becomes visible for its own status but is never hidden again here, so a later status
-        /// leaves it visible.
+        /// Becomes visible for its own status and is hidden again for any other status.
         /// </summary>
         public override void AdjustForStatus(ApplicationStatus applicationStatus)
         {
-            if (applicationStatus == Status)
-                IsVisible = true;
+            IsVisible = applicationStatus == Status;
         }
     }
 }
