@@ -93,9 +93,8 @@ namespace BrabeZa.Client.Windows.Managers.Logging
                             }
                             else
                             {
-                                // This exception is not a Win32Exception, so it is not caught here
-                                // and faults the returned task instead of giving false.
-                                throw new Exception($"Failed to collect logs: exit code is {process.ExitCode}");
+                                // A non-zero exit code is logged and leaves isSuccess false.
+                                Log.Error($"Failed to collect logs: exit code is {process.ExitCode}");
                             }
                         }
                     }
