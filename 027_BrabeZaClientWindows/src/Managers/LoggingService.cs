@@ -86,7 +86,7 @@ namespace BrabeZa.Client.Windows.Managers
                     IsSetLoggingStateInProgress = false;
                 }
 
-                _isLoggingEnabled = isEnabled;
+                IsLoggingEnabled = isEnabled;
 
                 return SetLoggingResult.Success;
             }
