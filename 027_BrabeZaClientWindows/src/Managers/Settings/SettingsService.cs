@@ -443,7 +443,7 @@ namespace BrabeZa.Client.Windows.Managers.Settings {
           }
           Log.Info($"Folder Structure is {string.Join(",", folderStructure.Values.ToList())}");
 
-          var orderedVersionNumbers = folderStructure.Keys.OrderByDescending(x => x).ToList();
+          var orderedVersionNumbers = folderStructure.Keys.OrderByDescending(x => Version.TryParse(x, out var v) ? v : null).ThenByDescending(x => x).ToList();
           if (orderedVersionNumbers[0] == currentVersion) {
             Log.Info("Local app folders are combining");
 
