@@ -342,7 +342,9 @@ namespace BrabeZa.Client.Windows.Managers
 						}
 					}
 
-					var orderedVersionNumbers = folderStructure.Keys.OrderByDescending(x => x).ToList();
+					var orderedVersionNumbers = folderStructure.Keys
+						.OrderByDescending(x => { Version v; return Version.TryParse(x, out v) ? v : null; })
+						.ThenByDescending(x => x).ToList();
 
 					if (orderedVersionNumbers[0] == currentVersion)
 					{
