@@ -15,6 +15,7 @@ namespace BrabeZa.Client.Windows.Managers.Updater {
         private static readonly ILog Log = LogManager.GetLogger<UpdateService>();
 
         private bool _newestAvailableVersion;
+        private Uri _manuallyDownloadUri;
 
         public UpdateService(IEngineUpdateService engineUpdateService) {
             if (engineUpdateService == null)
@@ -35,7 +36,10 @@ namespace BrabeZa.Client.Windows.Managers.Updater {
         /// Set by every valid report, even one that is not newer, so it may point at the current or
         /// an older version.
         /// </summary>
-        public Uri ManuallyDownloadUri { get; private set; }
+        public Uri ManuallyDownloadUri {
+            get { return _manuallyDownloadUri; }
+            private set { this.SetProperty(ref _manuallyDownloadUri, value); }
+        }
 
         public bool HasAvailableVersion {
             get { return _newestAvailableVersion; }
@@ -55,6 +59,8 @@ namespace BrabeZa.Client.Windows.Managers.Updater {
         private void CompareVersionsForLegacyMode(Version version, Uri newVersionUrl) {
             Log.Debug(string.Format("Checking if version={0} is newer than current", version));
 
+            ManuallyDownloadUri = newVersionUrl;
+
             // System.Version comparison. A report with the same version does not count as new, and
             // neither does an older one.
             if (version > CurrentVersion) {
@@ -63,8 +69,6 @@ namespace BrabeZa.Client.Windows.Managers.Updater {
             } else {
                 HasAvailableVersion = false;
             }
-
-            ManuallyDownloadUri = newVersionUrl;
         }
     }
 }
