@@ -189,8 +189,8 @@ namespace BrabeZa.Client.Windows.Options.Protocol
             get
             {
                 var tunnel = SelectedTunnel;
-                // Only true for the dual-tunnel item while turbo is on.
-                return tunnel != null && tunnel.Value == 2 && LightwayTurboEnabled;
+                // Only true when a tunnel item is selected while turbo is on.
+                return tunnel != null && LightwayTurboEnabled;
             }
         }
 
