@@ -51,9 +51,9 @@ namespace BrabeZa.Client.Windows.Options.Shortcut.Operations
             {
                 return false;
             }
-            // TryAdd leaves an existing entry as it is, so an id that was used before keeps its
-            // earlier state.
-            _getFavIconOperation.TryAdd(uniqueId, FavIconDownloadState.Running);
+            // Each call marks its id as running, replacing any state left by an earlier call
+            // with the same id.
+            _getFavIconOperation[uniqueId] = FavIconDownloadState.Running;
 
             urlAddress = urlAddress.ToLower();
 
