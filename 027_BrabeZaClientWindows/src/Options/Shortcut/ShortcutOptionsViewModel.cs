@@ -262,7 +262,7 @@ namespace BrabeZa.Client.Windows.Options.Shortcut
 
         /// <summary>
         /// A web shortcut's icon finished; its icon path is written straight into saved settings,
-        /// matched by name.
+        /// matched by link, else by name.
         /// </summary>
         public async System.Threading.Tasks.Task HandleAsync(CreatingWebShortcutCompletedEvent message, System.Threading.CancellationToken cancellationToken)
         {
@@ -270,7 +270,8 @@ namespace BrabeZa.Client.Windows.Options.Shortcut
             {
                 var shortcuts = _settingsService.Shortcuts.ToList();
 
-                var matchedShortcut = shortcuts.SingleOrDefault(x => x.Name == message.Shortcut.Name);
+                var matchedShortcut = shortcuts.FirstOrDefault(x => string.Equals(x.PathOrLink, message.Shortcut.PathOrLink, StringComparison.OrdinalIgnoreCase))
+                                      ?? shortcuts.FirstOrDefault(x => x.Name == message.Shortcut.Name);
 
                 if (matchedShortcut != null)
                 {
