@@ -68,6 +68,7 @@ namespace BrabeZa.Client.Windows.X3.Bumps
             // CombineLatest emits only after both sources have produced a value, then again on
             // every tick or subscription change.
             timer.CombineLatest(subscription, (x, y) => new { Time = x, Subscription = y })
+                .ObserveOn(syncContext.DispatcherScheduler)
                 .Subscribe(observed =>
                 {
                     if (CanShowPopup())
