@@ -381,7 +381,7 @@ namespace BrabeZa.Client.Windows.X3
             // If an Internet Explorer entry under Program Files is present, the first one under
             // Program Files (x86) is removed. Remove(null) just returns false when there is no
             // such entry.
-            var archException = lst.FirstOrDefault(u => u.AppInfo.Name == "Internet Explorer" && u.AppInfo.Path.ContainsIgnoreCase(_environmentService.ProgramFilesFolderPath));
+            var archException = lst.FirstOrDefault(u => u.AppInfo.Name == "Internet Explorer" && u.AppInfo.Path.ContainsIgnoreCase(_environmentService.ProgramFilesFolderPath) && !u.AppInfo.Path.ContainsIgnoreCase(_environmentService.ProgramFilesX86FolderPath));
             if (archException != null)
             {
                 var iePath = lst.FirstOrDefault(u => u.AppInfo.Name == "Internet Explorer" && u.AppInfo.Path.ContainsIgnoreCase(_environmentService.ProgramFilesX86FolderPath));
