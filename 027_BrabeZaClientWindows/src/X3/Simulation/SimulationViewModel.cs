@@ -103,7 +103,7 @@ namespace BrabeZa.Client.Windows.X3.Simulation
             var accessTokenResponse = appClient.GetApiAccessToken(new GetApiAccessTokenRequest(), null, null, default);
             var accessToken = accessTokenResponse?.Token;
             // Empty rather than null when no token comes back, so the bound field shows blank.
-            _brazeUserId = !string.IsNullOrEmpty(accessToken) ? _tokenParser.ParsePayload(accessToken, "kp_user") : "";
+            BrazeUserId = !string.IsNullOrEmpty(accessToken) ? _tokenParser.ParsePayload(accessToken, "kp_user") : "";
         }
 
         public void ResetToActualStatus()
