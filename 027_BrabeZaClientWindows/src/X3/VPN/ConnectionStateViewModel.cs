@@ -462,11 +462,11 @@ namespace BrabeZa.Client.Windows.X3.VPN
                 .Select(x => x.IsOneOf(NetworkStatus.None, NetworkStatus.NotSure))
                 .DistinctUntilChanged();
 
-            // While Connecting, this emits Quick at once and switches to Slow only after
+            // While Connecting or Reconnecting, this emits Quick at once and switches to Slow only after
             // LightwayQuickModeTimeout on the timer scheduler. Every other status yields Quick.
             // Update uses this to leave the status and progress untouched during a connect that
             // finishes within 400 ms.
-            var protocolMode = status.Select(result => result == ApplicationStatus.Connecting)
+            var protocolMode = status.Select(result => result.IsOneOf(ApplicationStatus.Connecting, ApplicationStatus.Reconnecting))
                 .DistinctUntilChanged()
                 .SwitchTo(modeConnecting =>
                     modeConnecting
