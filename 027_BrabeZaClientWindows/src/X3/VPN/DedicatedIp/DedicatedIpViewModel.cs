@@ -72,7 +72,20 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             NotifyOfPropertyChange(nameof(Loaded));
 
             // The refresh runs off the UI thread, so its dialogs must go through RunOnUI.
-            _taskFactory.Run(RefreshDip);
+            _taskFactory.Run(RefreshDipObserved);
+        }
+
+        private async Task RefreshDipObserved()
+        {
+            try
+            {
+                await RefreshDip();
+            }
+            catch (Exception)
+            {
+                HasDedicatedIp = false;
+                await ShowDipError();
+            }
         }
 
         public void CopySubscription()
@@ -209,7 +222,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp
             {
                 // Retry recurses, so each further timeout shows the dialog again until the user
                 // closes it.
-                await this.RefreshDip();
+                await this.RefreshDipObserved();
             }
             else
             {
