@@ -159,6 +159,13 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
                     successfulUpdate
                 };
             }
+            else if (browserExtension != null)
+            {
+                notifications = new IScreen[]
+                {
+                    browserExtension
+                };
+            }
             else
             {
                 // The password manager promo is the fallback and needs both the feature flag and
