@@ -16,7 +16,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Ripple
 
         public static string GetColor1(DependencyObject obj)
         {
-            return (string) obj.GetValue(Color1Property);
+            return obj.GetValue(Color1Property).ToString();
         }
 
         public static void SetColor1(DependencyObject obj, Color value)
@@ -26,7 +26,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Ripple
 
         public static string GetColor2(DependencyObject obj)
         {
-            return (string) obj.GetValue(Color2Property);
+            return obj.GetValue(Color2Property).ToString();
         }
 
         public static void SetColor2(DependencyObject obj, Color value)
