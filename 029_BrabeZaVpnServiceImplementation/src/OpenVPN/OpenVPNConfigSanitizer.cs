@@ -47,7 +47,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
 
             foreach (var line in ovpnConfigLines)
             {
-                var splitLine = line.Split((char[])null, 2);
+                var splitLine = line.TrimEnd().Split((char[])null, 2);
                 var lineKey = splitLine[0];
                 if (validatorDict.ContainsKey(lineKey))
                 {
@@ -185,7 +185,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
                 {"disable-occ", new AnyConfigValidator()},
                 {"duplicate-cn", new AnyConfigValidator()},
                 {"echo", new AnyConfigValidator()},
-                {"engine", new AnyConfigValidator()},
+                {"engine", new EnumConfigValidator(false, new List<string>())},
                 {"errors-to-stderr", new AnyConfigValidator()},
                 {"explicit-exit-notify", new AnyConfigValidator()},
                 {"float", new AnyConfigValidator()},
@@ -245,7 +245,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
                 {"pkcs11-pin-cache", new AnyConfigValidator()},
                 {"pkcs11-private-mode", new AnyConfigValidator()},
                 {"pkcs11-protected-authentication", new AnyConfigValidator()},
-                {"pkcs11-providers", new AnyConfigValidator()},
+                {"pkcs11-providers", new EnumConfigValidator(false, new List<string>())},
                 {"pkcs12", new AnyConfigValidator()},
                 {"port", new AnyConfigValidator()},
                 {"port-share", new AnyConfigValidator()},
@@ -295,7 +295,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
                 {"socket-flags", new AnyConfigValidator()},
                 {"stale-routes-check", new AnyConfigValidator()},
                 {"static-challenge", new AnyConfigValidator()},
-                {"status", new AnyConfigValidator()},
+                {"status", new EnumConfigValidator(false, new List<string>())},
                 {"status-version", new AnyConfigValidator()},
                 {"suppress-timestamps", new AnyConfigValidator()},
                 {"syslog", new AnyConfigValidator()},
@@ -348,7 +348,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
 
             public bool IsValid(string configValue)
             {
-                string[] parts = configValue.Split();
+                string[] parts = configValue.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < _partValidators.Count; i++)
                 {
                     var validator = _partValidators[i];
