@@ -89,6 +89,7 @@ public class OpenVPNService : IOpenVPNService
         // The new source is stored before the task starts, so Disconnect can reach a connection
         // that is still starting.
         _cancellationTokenSource = _ctsFactory.Create();
+        CancellationTokenSource cancellationTokenSource = _cancellationTokenSource;
         _hasConnectedSuccessfully = false;
         // Connect returns at once. The outcome arrives through ConnectionStateChanged and
         // ServiceActionCompleted.
@@ -112,7 +113,7 @@ public class OpenVPNService : IOpenVPNService
                     ObfsMethodName = request.Endpoint.ObfsMethodName,
                     ServerIP = request.Endpoint.Ip,
                 };
-                _connector.Run(config, request.RetryCount, request.OvpnSettings ?? new OvpnSettings(), _cancellationTokenSource);
+                _connector.Run(config, request.RetryCount, request.OvpnSettings ?? new OvpnSettings(), cancellationTokenSource);
             }
             catch (Exception ex)
             {
