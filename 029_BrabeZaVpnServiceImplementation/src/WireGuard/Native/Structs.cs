@@ -258,7 +258,7 @@ public static class Structs
         [FieldOffset(16)]
         public ADDRESS_FAMILY AddressFamily;
 
-        [FieldOffset(20)]
+        [FieldOffset(18)]
         public byte Cidr;
     }
 }
