@@ -78,7 +78,8 @@ internal class WireGuardService : IWireGuardService, IVPNConnectorService, IDisp
         // Dispose of previous attempt to connect
         _cancellationTokenSource?.Cancel();
 
-        _cancellationTokenSource = _ctsFactory.Create();
+        var cancellationTokenSource = _ctsFactory.Create();
+        _cancellationTokenSource = cancellationTokenSource;
         _hasConnectedSuccessfully = false;
         // Run happens in the background, so Connect returns before the tunnel is up.
         Task.Run(() =>
@@ -86,7 +87,7 @@ internal class WireGuardService : IWireGuardService, IVPNConnectorService, IDisp
             try
             {
                 _wireGuardConnector.Run(request.Endpoint.WireGuardSettings, request, request.RetryCount,
-                    _cancellationTokenSource);
+                    cancellationTokenSource);
             }
             catch (Exception e)
             {
