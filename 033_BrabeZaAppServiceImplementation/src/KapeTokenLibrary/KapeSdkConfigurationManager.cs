@@ -99,6 +99,7 @@ namespace BrabeZa.AppService.Implementation.KapeTokenLibrary
         /// </summary>
         public void Dispose()
         {
+            _featureFlagProvider.FeatureFlagsChanged -= RefreshFeatureFlag;
             (_configuration as Configuration)?.Dispose();
             _configuration = null;
         }
