@@ -18,9 +18,9 @@ namespace BrabeZa.AppService.Implementation.Services
         
         public void PerformUpdate(bool foregroundUpdate, string autoUpdateBaseUrl = "")
         {
-            // The argument is always replaced by the provider's URI, which becomes null when the
+            // The argument is always replaced by the provider's URI, which becomes empty when the
             // provider returns null.
-            autoUpdateBaseUrl = _uriProvider.Provide()?.ToString();
+            autoUpdateBaseUrl = _uriProvider.Provide()?.ToString() ?? string.Empty;
             
             var request = new PerformUpdateRequest
             {
