@@ -120,17 +120,18 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary
 
         private void BeginHeartbeat()
         {
+            var heartbeatToken = _heartbeatCancellationTokenSource.Token;
             //discard unawaited result since we intend not to block here
             _ = Task.Run(async () =>
             {
-                // The loop rereads the field on each pass, so if the source is replaced after
-                // cancellation, this loop keeps running on the new source.
-                while (!_heartbeatCancellationTokenSource.IsCancellationRequested)
+                // The loop keeps the token it started with, so replacing the source after
+                // cancellation does not keep this loop running.
+                while (!heartbeatToken.IsCancellationRequested)
                 {
                     _vpnSession.Heartbeat();
                     try
                     {
-                        await Task.Delay(HeartbeatInterval, _heartbeatCancellationTokenSource.Token);
+                        await Task.Delay(HeartbeatInterval, heartbeatToken);
                     }
                     catch (TaskCanceledException)
                     {
