@@ -278,9 +278,8 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary.Soldavel
         {
             if (!_initialized)
             {
-                // Returns a null Task rather than a completed one, so a caller that awaits it
-                // directly gets a NullReferenceException.
-                return null;
+                // Returns a completed Task with no result while uninitialised.
+                return Task.FromResult<Reason?>(null);
             }
             return _xcManager.SendEventsAsync();
         }
@@ -313,9 +312,8 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary.Soldavel
                 default:
                     if (!_initialized)
                     {
-                        // A null Task here, so an awaiting caller throws and needs to catch the
-                        // exception.
-                        return null;
+                        // A completed Task with no result while uninitialised.
+                        return Task.FromResult<AccdResult?>(null);
                     }
                     return _xcManager.StartAccdTestAsync(endpoint);
             }
@@ -325,7 +323,7 @@ namespace BrabeZa.AppService.Implementation.SharedLibrary.Soldavel
         {
             if (!_initialized)
             {
-                return null;
+                return Task.FromResult<AccdResult?>(null);
             }
             return _xcManager.StartAccdTestWithDetailsAsync(hostname, locationName, port, protocol);
         }
