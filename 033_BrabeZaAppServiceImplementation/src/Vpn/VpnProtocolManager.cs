@@ -16,6 +16,7 @@ namespace BrabeZa.AppService.Implementation.Vpn
         private readonly IWindowsClientAdapter _clientAdapter;
         private readonly IParameterService _parameterService;
         private readonly IThreatManagerService _threatManagerService;
+        private readonly object _setProtocolLock = new object();
 
         public VpnProtocolManager(
             ILogger<VpnProtocolManager> logger,
@@ -58,16 +59,18 @@ namespace BrabeZa.AppService.Implementation.Vpn
 
         private void ScheduleSetProtocol()
         {
-            // Protocols are chosen now, from the settings at scheduling time, not when the client
-            // becomes ready.
-            var protocols = SelectProtocols();
+            // Protocols are chosen when the client becomes ready, from the settings current at
+            // that time.
             // Applying waits until the client's activation state is known; failures are logged
             // because nothing observes the continuation's task.
             _clientAdapter.WaitForState(x => x != Xc.ActivationState.Uninitialized).ContinueWith(_ =>
                 {
                     try
                     {
-                        SetProtocols(protocols);
+                        lock (_setProtocolLock)
+                        {
+                            SetProtocols(SelectProtocols());
+                        }
                     }
                     catch (Exception e)
                     {
