@@ -45,13 +45,13 @@ namespace BrabeZa.SystemService.Grpc
         }
 
         /// <summary>
-        /// Only subscriptions that implement IDisposable are disposed; the ping subscription is
-        /// left running.
+        /// Only subscriptions that implement IDisposable are disposed.
         /// </summary>
         public void Dispose()
         {
             (_internetReachability as System.IDisposable)?.Dispose();
             (_networkChange as System.IDisposable)?.Dispose();
+            (_ping as System.IDisposable)?.Dispose();
             System.GC.SuppressFinalize(this);
         }
     }
