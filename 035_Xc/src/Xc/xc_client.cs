@@ -18,6 +18,8 @@ public partial class AutoUpdate: IAutoUpdate {
 	protected AutoUpdate(IntPtr _impl) {
 		// Wraps a pointer handed in by a native callback.
 		this.impl = new ImplShim(_impl);
+		// The pointer is borrowed, so the finalizer must not delete it.
+		GC.SuppressFinalize(this);
 	}
 
 	~AutoUpdate() {
