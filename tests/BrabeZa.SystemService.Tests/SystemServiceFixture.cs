@@ -106,7 +106,7 @@ namespace BrabeZa.SystemService.Tests
         /// <summary>The route table file the service reads (BRABEZA_ROUTE_TABLE).</summary>
         public string RouteTable => Path.Combine(_root, "route");
 
-        private string Output
+        public string Output
         {
             get { lock (_output) { return _output.ToString(); } }
         }
