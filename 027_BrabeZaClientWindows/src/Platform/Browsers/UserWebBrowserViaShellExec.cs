@@ -184,8 +184,8 @@ namespace BrabeZa.Client.Windows.Platform.Browsers
 
 				try
 				{
-					// GetFullPath throws on malformed paths, which count as not installed.
-					firefoxLocation = Path.GetFullPath(installValue.ToString());
+					// Quotes and the icon index are peeled off first; malformed paths count as not installed.
+					firefoxLocation = Path.GetFullPath(PeelAddressFromDefaultIcon(installValue.ToString()));
 				}
 				catch
 				{
@@ -193,7 +193,7 @@ namespace BrabeZa.Client.Windows.Platform.Browsers
 					return false;
 				}
 
-				return File.Exists(PeelAddressFromDefaultIcon(firefoxLocation));
+				return File.Exists(firefoxLocation);
 			}
 		}
 
