@@ -126,6 +126,7 @@ namespace BrabeZa.Utils.Services.Http
                 }
 
             }
+            remoteWebResponse?.Close();
             return remoteHtml;
         }
 
