@@ -190,9 +190,9 @@ namespace BrabeZa.Utils.Services.Http
                         }
                         originalUrl = Uri.TryCreate(new Uri(originalUrl), remoteWebResponse.GetResponseHeader("Location"), out var location) ? location.AbsoluteUri : remoteWebResponse.GetResponseHeader("Location");
 
-                        // The domain comparison is a plain suffix match against the first URL's
-                        // domain, so "sub.example.com" passes for "example.com".
-                        if (onlyAcceptRedictionsToSubDomains && !GetDomainOfTheUrl(originalUrl).EndsWith(GetDomainOfTheUrl(url)))
+                        // The domain comparison accepts the first URL's domain and its
+                        // sub-domains, so "sub.example.com" passes for "example.com".
+                        if (onlyAcceptRedictionsToSubDomains && GetDomainOfTheUrl(originalUrl) != GetDomainOfTheUrl(url) && !GetDomainOfTheUrl(originalUrl).EndsWith("." + GetDomainOfTheUrl(url)))
                         {
                             remoteWebResponse.Close();
                             remoteWebResponse = null;
