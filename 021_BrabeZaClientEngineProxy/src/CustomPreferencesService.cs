@@ -43,9 +43,9 @@ namespace BrabeZa.Client.EngineProxy
                 // The stored value arrives Base64-encoded UTF-8; a null Value throws
                 // ArgumentNullException, which is not caught here.
                 var decodedString = Encoding.UTF8.GetString(Convert.FromBase64String(statusReply.Value));
-                // Strips surrounding quotes and unescapes inner quotes, so a value stored as a
-                // JSON string literal, e.g. "{\"a\":1}", becomes {"a":1} before deserializing.
-                decodedString = decodedString.Trim('\"').Replace("\\\"", "\"");
+                // Decodes a value stored as a JSON string literal, so e.g. "{\"a\":1}" becomes
+                // {"a":1} before deserializing.
+                if (decodedString.TrimStart().StartsWith("\"")) decodedString = JsonConvert.DeserializeObject<string>(decodedString);
 
                 prefs = JsonConvert.DeserializeObject<T>(decodedString);
 
