@@ -22,10 +22,10 @@ namespace BrabeZa.Client.Engine.Services
     public sealed class SpeedTestLocationProgress : SpeedTestStatus
     {
         /// <summary>
-        /// Integer overload; the int widens to double and the test is marked unfinished.
+        /// Integer overload; the percentage becomes a fraction and the test is marked unfinished.
         /// </summary>
         public SpeedTestLocationProgress(Location location, SpeedTestType type, int percentage, double downloadSpeed, double latency, double speedIndex)
-            : this(location, type, percentage, downloadSpeed, latency, speedIndex, false)
+            : this(location, type, percentage / 100.0, downloadSpeed, latency, speedIndex, false)
         {
 
         }
