@@ -160,9 +160,11 @@ namespace BrabeZa.Common.Threading
         {
             // Task.Delay with an infinite TimeSpan waits only on the token, so the overloads that
             // pass a token alone never time out.
-            var timeoutTask = Task.Delay(timeout, cancelToken);
+            using var delayCts = CancellationTokenSource.CreateLinkedTokenSource(cancelToken);
+            var timeoutTask = Task.Delay(timeout, delayCts.Token);
             if (await Task.WhenAny(task, timeoutTask) == task)
             {
+                delayCts.Cancel();
                 await task;
             }
             else
@@ -187,9 +189,11 @@ namespace BrabeZa.Common.Threading
 
         public static async Task<T> WaitAsync<T>(this Task<T> task, TimeSpan timeout, CancellationToken cancelToken)
         {
-            var timeoutTask = Task.Delay(timeout, cancelToken);
+            using var delayCts = CancellationTokenSource.CreateLinkedTokenSource(cancelToken);
+            var timeoutTask = Task.Delay(timeout, delayCts.Token);
             if (await Task.WhenAny(task, timeoutTask) == task)
             {
+                delayCts.Cancel();
                 return await task;
             }
             cancelToken.ThrowIfCancellationRequested();
