@@ -56,6 +56,16 @@ namespace BrabeZa.Utils.Tests
         }
 
         [Fact]
+        public void SentryUserId_FromCurrentUser_IsKept_WhenLocalMachineIsReadOnly()
+        {
+            var registry = new MemoryRegistry { ReadOnlyRoot = RegistryRootType.LocalMachine };
+            registry.Save("\"old-id\"", RegistryRootType.CurrentUser, UserIdKey, UserIdValue);
+
+            Assert.Equal("old-id", new TestSentrySettings(registry).CreateUserId());
+            Assert.Equal("\"old-id\"", registry.Load(RegistryRootType.CurrentUser, UserIdKey, UserIdValue));
+        }
+
+        [Fact]
         public void PlatformServices_MapsVersionsAndBuildNumbers()
         {
             var environment = new FixedEnvironment();
