@@ -87,6 +87,15 @@ namespace BrabeZa.Bootstrapper.Tests
             Assert.Contains("HOST: Exit 0x80070642", output);
         }
 
+        [Fact]
+        public void MissingPayloadIsRedirectedOnceAndThenFailsInsteadOfRetryingForever()
+        {
+            var output = Run("cancel");
+
+            Assert.Single(output.Split('\n'), line => line.StartsWith("HOST: SetLocalSource BrabeZaMsi"));
+            Assert.Contains("-> Error", output.Split('\n').Last(line => line.StartsWith("HOST: ResolveSource BrabeZaMsi")));
+        }
+
         [Theory]
         [InlineData("error-already-running", "AlreadyRunning", "0x80070652")]
         [InlineData("error-service-failure", "ServiceFailure", "0x80070641")]
