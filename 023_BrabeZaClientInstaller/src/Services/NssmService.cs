@@ -76,6 +76,10 @@ namespace BrabeZa.Client.Installer.Services
       using var proc = _processService.StartProcessSilently(path, args, true);
       var processFinishedBeforeTimeout = proc.WaitForExit(timeoutAsSeconds * 1000);
       Log.Info($"Process exited with code {(processFinishedBeforeTimeout ? proc.ExitCode : default(int?))} for {path} {args}");
+      if (!processFinishedBeforeTimeout)
+      {
+        return (default(int?), default(string));
+      }
 
       var stdout = proc.StandardOutput.ReadToEnd();
       if (!string.IsNullOrEmpty(stdout))
