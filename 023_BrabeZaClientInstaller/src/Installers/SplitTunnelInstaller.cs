@@ -118,6 +118,10 @@ namespace BrabeZa.Client.Installer.Installers
 			var exited = process.WaitForExit(SplitTunnelDriverInstallerTimeout);
 
 			Log.Info($"Driver installer exited with code {(exited ? process.ExitCode : default(int?))}");
+			if (!exited)
+			{
+				return;
+			}
 
 			var standardOutput = process.StandardOutput.ReadToEnd();
 			if (!string.IsNullOrEmpty(standardOutput))
