@@ -84,14 +84,13 @@ public class SoldavelManager : IManager
 
     public Task<Reason?> SendEventsAsync()
     {
-        // Returns a null Task, not a task holding null; callers that await it without checking
-        // will throw.
-        return _initialized ? _xcManager.SendEventsAsync() : null;
+        // Returns a completed Task with no result while uninitialised.
+        return _initialized ? _xcManager.SendEventsAsync() : Task.FromResult<Reason?>(null);
     }
 
     public Task<AccdResult?> StartAccdTestAsync(IVpnEndpoint endpoint)
     {
-        return _initialized ? _xcManager.StartAccdTestAsync(endpoint) : null;
+        return _initialized ? _xcManager.StartAccdTestAsync(endpoint) : Task.FromResult<AccdResult?>(null);
     }
 
     public void CancelAccdTest(DisconnectReason cancelReason)
