@@ -82,10 +82,18 @@ namespace BrabeZa.Client.Windows.X3.VPN.DedicatedIp.Setup.Locations
                 var allLocations = _dedicatedIpService.GetAllLocationsAsync(DipSubscriptionId);
                 var recommendedLocations = _dedicatedIpService.GetRecommendedLocationsAsync(DipSubscriptionId);
 
-                await Task.WhenAll(allLocations, recommendedLocations);
+                // A failed call counts as an unsuccessful one, so the error dialog is offered.
+                try
+                {
+                    await Task.WhenAll(allLocations, recommendedLocations);
+                }
+                catch (Exception)
+                {
+                }
 
                 // Item1 of each result is the success flag and Item2 is the data.
-                if (allLocations.Result.Item1 && recommendedLocations.Result.Item1)
+                if (allLocations.IsCompletedSuccessfully && recommendedLocations.IsCompletedSuccessfully
+                    && allLocations.Result.Item1 && recommendedLocations.Result.Item1)
                 {
                     SortLocations(allLocations.Result.Item2);
                     AllLocations = new ObservableCollection<Country>(allLocations.Result.Item2);
