@@ -31,12 +31,11 @@ namespace BrabeZa.Client.Setup.Bootstrapper
             }
 
             // The flag is true for Full and Passive display, which are the modes that show UI. It
-            // is false for None and Embedded, so whatever reads isQuiet receives the opposite of
-            // what the name suggests.
-            var isQuiet = Command.Display == Display.Full || Command.Display == Display.Passive;
+            // is false for None and Embedded.
+            var withUi = Command.Display == Display.Full || Command.Display == Display.Passive;
             // Initialize receives this instance, so registered services reach the engine through
             // the IWixBootstrapper members below.
-            var container = Container.Build(Container.Initialize(Container.Create(), this, isQuiet));
+            var container = Container.Build(Container.Initialize(Container.Create(), this, withUi));
             // The event logger starts before Detect so that the detect events raised by that call
             // are already observed.
             container.GetRequiredService<IBootstrapperEventLogger>().Start();
