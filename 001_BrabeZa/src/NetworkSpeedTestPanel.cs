@@ -320,8 +320,7 @@ namespace BrabeZa
             {
                 case EMode.Pinging:
                     // Stops the latency work items that are still queued or running in the pool.
-                    var threadPool = _threadPool;
-                    threadPool?.Cancel();
+                    _threadPool?.Cancel();
                     int canceled = 0;
                     for (int i = 0; i < _clusters.Items.Count; ++i)
                     {
