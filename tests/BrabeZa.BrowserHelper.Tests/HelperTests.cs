@@ -45,7 +45,11 @@ public class HelperTests : IClassFixture<HelperFixture>
         _fixture.App.ActivateForTest();
         await Browser.Event("SelectedLocationChanged", _ => true);
 
-        var reply = await Command("GetStatus", "status");
+        // The event may be an earlier test's, left from before a sign-out: asks again until the helper has seen the activation.
+        var deadline = DateTime.UtcNow.AddSeconds(10);
+        JObject reply;
+        do reply = await Command("GetStatus", "status");
+        while (reply["data"]["info"]["selected_location"].Type != JTokenType.Object && DateTime.UtcNow < deadline);
         var data = reply["data"];
         Assert.Equal("method", (string)reply["type"]);
         Assert.Equal("ready", (string)data["info"]["state"]);
