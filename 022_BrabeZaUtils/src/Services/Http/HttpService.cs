@@ -188,15 +188,21 @@ namespace BrabeZa.Utils.Services.Http
                             remoteWebResponse = null;
                             continue;
                         }
-                        originalUrl = Uri.TryCreate(new Uri(originalUrl), remoteWebResponse.GetResponseHeader("Location"), out var location) ? location.AbsoluteUri : remoteWebResponse.GetResponseHeader("Location");
+                        var redirectLocation = remoteWebResponse.GetResponseHeader("Location");
+                        originalUrl = Uri.TryCreate(new Uri(originalUrl), redirectLocation, out var location) ? location.AbsoluteUri : redirectLocation;
 
                         // The domain comparison accepts the first URL's domain and its
                         // sub-domains, so "sub.example.com" passes for "example.com".
-                        if (onlyAcceptRedictionsToSubDomains && GetDomainOfTheUrl(originalUrl) != GetDomainOfTheUrl(url) && !GetDomainOfTheUrl(originalUrl).EndsWith("." + GetDomainOfTheUrl(url)))
+                        if (onlyAcceptRedictionsToSubDomains)
                         {
-                            remoteWebResponse.Close();
-                            remoteWebResponse = null;
-                            break;
+                            string oldDomain = GetDomainOfTheUrl(url);
+                            string newDomain = GetDomainOfTheUrl(originalUrl);
+                            if (newDomain != oldDomain && !newDomain.EndsWith("." + oldDomain))
+                            {
+                                remoteWebResponse.Close();
+                                remoteWebResponse = null;
+                                break;
+                            }
                         }
 
                         continue;
