@@ -9,6 +9,7 @@ using BrabeZa.Client.EngineProxy.Services;
 using BrabeZa.Client.Windows.Managers;
 using BrabeZa.Client.Windows.Managers.Settings;
 using BrabeZa.Client.Windows.X3;
+using BrabeZa.Client.Windows.X3.Activation;
 using BrabeZa.Client.Windows.X3.Activation.SignInLink;
 using BrabeZa.Client.Windows.X3.Activation.SignInLink.Events;
 using BrabeZa.Client.Windows.X3.SM;
@@ -20,7 +21,7 @@ namespace BrabeZa.Client.Windows.Tests
 {
     /// <summary>
     /// Sign-in jobs: what the sign-in transitions call (ActivationService) against the engine's
-    /// licensing service, and the e-mail link poller.
+    /// licensing service, the e-mail link poller, and the logging choice of the activation screens.
     /// </summary>
     public class ActivationTests
     {
@@ -107,6 +108,26 @@ namespace BrabeZa.Client.Windows.Tests
             _activation.SignOut();
             Assert.Single(_core.CallsTo(nameof(IApplicationCoreService.ClearActivationError)));
             Assert.Equal(2, _licensing.CallsTo(nameof(ILicensingService.Reset)).Length);
+        }
+
+        [Fact]
+        public void SetLoggingIgnoresEveryFurtherClickWhileAChangeIsRunning()
+        {
+            var logging = Fake<ILoggingService>.New();
+            var change = new TaskCompletionSource<SetLoggingResult>();
+            logging.Results[nameof(ILoggingService.SetLogging)] = _ => change.Task;
+            var setLogging = new SetLoggingViewModel(logging.Object, _windows.Object, new EventAggregator());
+
+            var first = setLogging.SetLogging(true);
+            Assert.True(SpinWait.SpinUntil(() => logging.CallsTo(nameof(ILoggingService.SetLogging)).Length == 1, TimeSpan.FromSeconds(5)));
+            Assert.True(setLogging.SetLogging(true).Wait(TimeSpan.FromSeconds(5)));
+            _ = setLogging.SetLogging(true);
+
+            Assert.False(SpinWait.SpinUntil(() => logging.CallsTo(nameof(ILoggingService.SetLogging)).Length > 1, TimeSpan.FromMilliseconds(500)));
+            Assert.True(setLogging.IsSetLoggingStateInProgress);
+            change.SetResult(SetLoggingResult.Success);
+            Assert.True(first.Wait(TimeSpan.FromSeconds(5)));
+            Assert.False(setLogging.IsSetLoggingStateInProgress);
         }
 
         public class PollerEvents : IHandle<SignInLinkPollerUnknownError>, IHandle<SignInLinkPollerTimeoutEvent>

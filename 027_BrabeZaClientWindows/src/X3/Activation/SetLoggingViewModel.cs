@@ -47,13 +47,13 @@ namespace BrabeZa.Client.Windows.X3.Activation
         /// </summary>
         public async Task SetLogging(bool isEnabled)
         {
+            if (IsSetLoggingStateInProgress)
+            {
+                return;
+            }
+
             try
             {
-                if (IsSetLoggingStateInProgress)
-                {
-                    return;
-                }
-
                 Log.Debug($"User {(isEnabled ? "enabled" : "disabled")} logging");
 
                 IsSetLoggingStateInProgress = true;
@@ -85,8 +85,8 @@ namespace BrabeZa.Client.Windows.X3.Activation
             }
             finally
             {
-                // Runs on every path, including the early return, so the in-progress flag is
-                // always cleared afterwards.
+                // Runs on every path of the change, so the in-progress flag is always cleared
+                // afterwards; an ignored repeat call returns before it and leaves the flag set.
                 IsSetLoggingStateInProgress = false;
             }
         }
