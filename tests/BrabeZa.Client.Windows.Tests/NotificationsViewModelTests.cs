@@ -12,6 +12,7 @@ using BrabeZa.Client.Windows.Managers.Updater;
 using IUserWebBrowser = BrabeZa.Client.Windows.Platform.Browsers.IUserWebBrowser;
 using BrabeZa.Client.Windows.X3.VPN.Notifications;
 using BrabeZa.Client.Windows.X3.VPN.Notifications.PasswordManager;
+using BrabeZa.Common.Shared;
 using BrabeZa.Common.Shared.FeatureFlags;
 using BrabeZa.Utils.Reactive;
 using Xunit;
@@ -19,7 +20,8 @@ using Xunit;
 namespace BrabeZa.Client.Windows.Tests
 {
     /// <summary>
-    /// The banner above the main screen: which notification is shown for the client's state.
+    /// The banner above the main screen: which notification is shown for the client's state, and what
+    /// the new-version banner does when clicked.
     /// </summary>
     public class NotificationsViewModelTests
     {
@@ -49,6 +51,23 @@ namespace BrabeZa.Client.Windows.Tests
             timer.AdvanceBy(TimeSpan.FromTicks(1));
 
             Assert.Same(browserExtension, notifications.ActiveItem);
+        }
+
+        [Fact]
+        public void GettingTheNewVersionWithTheAutoUpdateFeatureAndAFoundUpdateUpdatesInPlace()
+        {
+            var autoUpdate = Fake<IAutoUpdateService>.New();
+            autoUpdate.Results["get_UpdatesAvailable"] = _ => new ValueObservable<bool>(Observable.Return(true));
+            var features = Fake<IFeatureProvider>.New();
+            features.Results[nameof(IFeatureProvider.HasFeature)] = args => (Features)args[0] == Features.AutoUpdate;
+            var browser = Fake<IUserWebBrowser>.New();
+            var newVersion = new NewVersionAvailableViewModel(Fake<IApplicationCoreService>.New().Object, null,
+                Fake<IUpdateService>.New().Object, browser.Object, features.Object, autoUpdate.Object);
+
+            newVersion.DownloadNewVersionAsync();
+
+            Assert.Single(autoUpdate.CallsTo(nameof(IAutoUpdateService.PerformUpdate)));
+            Assert.Empty(browser.Calls);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace BrabeZa.Client.Windows.X3.VPN.Notifications
         {
             // Self-update needs both the feature flag and an update the service has already found;
             // otherwise the download page opens.
-            if (_featureProvider.HasFeature(Features.AutoUpdaterOsx) && _autoUpdateService.UpdatesAvailable.Value)
+            if (_featureProvider.HasFeature(Features.AutoUpdate) && _autoUpdateService.UpdatesAvailable.Value)
             {
                 // Updating while connected asks first; declining leaves the connection and version
                 // untouched.
