@@ -7,8 +7,8 @@ using System.Windows.Data;
 namespace BrabeZa.Client.Setup.Bootstrapper.UI.Framework
 {
     /// <summary>
-    /// Applies converters in the order given in both directions, each output feeding the next; with
-    /// none, the value passes through unchanged.
+    /// Applies converters in the order given, and back in the reverse order, each output feeding the
+    /// next; with none, the value passes through unchanged.
     /// </summary>
     public class ChainConverter : IValueConverter
     {
@@ -25,11 +25,11 @@ namespace BrabeZa.Client.Setup.Bootstrapper.UI.Framework
         }
 
         /// <summary>
-        /// ConvertBack also runs first to last rather than reversed.
+        /// ConvertBack runs last to first, undoing Convert.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return _converters.Aggregate(value, (current, converter) => converter.ConvertBack(current, targetType, parameter, culture));
+            return _converters.Reverse().Aggregate(value, (current, converter) => converter.ConvertBack(current, targetType, parameter, culture));
         }
     }
 }
