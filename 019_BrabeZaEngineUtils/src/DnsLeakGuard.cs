@@ -150,8 +150,8 @@ namespace BrabeZa.EngineUtils
 		}
 
 		/// <summary>
-		/// Reapplies saved settings; the dump is cleared only if no adapter threw, so a failed
-		/// restore can be retried.
+		/// Reapplies saved settings; the dump is cleared only if no adapter threw or was disabled, so a
+		/// failed restore can be retried.
 		/// </summary>
 		public void RestoreDns()
 		{
@@ -178,6 +178,7 @@ namespace BrabeZa.EngineUtils
 						if (!ShouldConsiderAdapter(a.x))
 						{
 							Log.Warn(h => h.Invoke("RestoreDns: Cannot restore {0}: adapter disabled or excluded", a.x.Data.Description));
+							error = true;
 							continue;
 						}
 

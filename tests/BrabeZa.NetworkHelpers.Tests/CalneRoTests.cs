@@ -47,6 +47,26 @@ namespace BrabeZa.NetworkHelpers.Tests
         }
 
         [Fact]
+        public void RestoreDns_keeps_the_dump_of_an_adapter_disabled_at_restore_time_until_it_is_back()
+        {
+            using (var m = ThreeAdapters())
+            {
+                Assert.Equal(0, m.Run("CalneRo.exe", "EnforceDNS", "--FromDevice", "lo").Code);
+                var state = m.State;
+                state.Adapters[1].NetEnabled = false;
+                m.WriteState("adapters.json", state);
+
+                Assert.Equal(0, m.Run("CalneRo.exe", "RestoreDNS").Code);
+                Assert.Equal("0.0.0.0", m.NameServer(Ethernet));
+
+                state.Adapters[1].NetEnabled = true;
+                m.WriteState("adapters.json", state);
+                Assert.Equal(0, m.Run("CalneRo.exe", "RestoreDNS").Code);
+                Assert.Equal("8.8.8.8,8.8.4.4", m.NameServer(Ethernet));
+            }
+        }
+
+        [Fact]
         public void EnforceDns_by_an_alias_WMI_does_not_list_switches_every_IP_enabled_adapter()
         {
             using (var m = ThreeAdapters())
