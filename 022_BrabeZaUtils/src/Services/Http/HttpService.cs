@@ -142,7 +142,7 @@ namespace BrabeZa.Utils.Services.Http
 
         public async Task DownloadFileAsync(Uri url, DiskLocation path, IProgress<DownloadProgress> progress, CancellationToken cancelToken = default)
         {
-            // The existence check and creation are run on the path given for the file itself.
+            // Given the file's location, the disk service checks and creates the folder that holds it.
             if (!_diskIOService.IsDirectoryExists(path))
             {
                 _diskIOService.CreateDirectory(path);
