@@ -485,6 +485,7 @@ namespace BrabeZa
 						{
 							LoadRemoteConfig();
 							StoreLocalConfig();
+							_configLoaded = true;
 							AppUtils.LogManager.TraceMessage("Remote config loaded successfully");
 						}
 						else 
@@ -495,10 +496,6 @@ namespace BrabeZa
 						delay = AppUtils.UnitsTestMode != EUnitsTestMode.EmptyClusterList ? ClusterListUpdatePeriodNormal : ClusterListUpdatePeriodTest;
 #pragma warning restore 162
 					}
-
-					// Once any pass ends without an exception, later offline passes no longer
-					// raise NetworkNotAvailableEvent.
-					_configLoaded = true;
 				}
 				catch (Exception ex)
 				{
