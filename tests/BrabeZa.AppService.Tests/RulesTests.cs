@@ -1,6 +1,7 @@
 using BrabeZa.AppService.Grpc;
 using BrabeZa.AppService.Grpc.Parameters;
 using BrabeZa.AppService.Implementation.Services;
+using BrabeZa.AppService.Implementation.Services.Migration.Engine;
 using BrabeZa.AppService.Implementation.Services.Parameters;
 using BrabeZa.AppService.Implementation.Vpn;
 using BrabeZa.Common.Shared.BuildConfig;
@@ -37,6 +38,19 @@ public class RulesTests
         Assert.Equal(Protocol.OpenvpnTcp, storage.Value.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.Protocol).Protocol);
         Assert.Equal(!defaultLogging, storage.Value.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.EnableLogging).EnableLogging);
         Assert.Equal(defaults.Parameters.Count, storage.Value.Count());
+    }
+
+    [Fact]
+    public void AnOldEngineFileWithSplitTunnelingDisabledMigratesWithSplitTunnelingOff()
+    {
+        var converter = new EngineConverter();
+        var json = System.Text.Json.JsonSerializer.Serialize(System.Text.Json.JsonSerializer.Serialize(
+            new { SplitTunneling = new { mode = "disabled" } }));
+
+        var parameters = converter.GetParameters(converter.GetPreferences(json));
+
+        Assert.Equal(SplitTunnelMode.Disabled,
+            parameters.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.SplitTunnelMode).SplitTunnelMode);
     }
 
     [Fact]

@@ -83,13 +83,11 @@ namespace BrabeZa.AppService.Implementation.Services.Migration.Engine
         }
 
         /// <summary>
-        /// Disabled counts as enabled here, together with Internet and Vpn. Only null, None and
-        /// Unavailable give false.
+        /// Only Internet and Vpn count as enabled; null, None, Disabled and Unavailable give false.
         /// </summary>
         private bool IsSplitTunnelEnabled(SplitTunneling splitTunneling)
         {
             return splitTunneling != null && splitTunneling.Mode.IsOneOf(
-                SplitTunnelingSettings.Disabled,
                 SplitTunnelingSettings.Internet,
                 SplitTunnelingSettings.Vpn);
         }

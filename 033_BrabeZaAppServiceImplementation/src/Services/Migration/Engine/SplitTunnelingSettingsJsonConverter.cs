@@ -16,7 +16,7 @@ namespace BrabeZa.AppService.Implementation.Services.Migration.Engine
             string value = reader.GetString()?.ToLower();
             return value switch
             {
-                "disabled" => SplitTunnelingSettings.None,
+                "disabled" => SplitTunnelingSettings.Disabled,
                 "vpn" => SplitTunnelingSettings.Internet,
                 "unavailable" => SplitTunnelingSettings.Disabled,
                 "internet" => SplitTunnelingSettings.Vpn,
