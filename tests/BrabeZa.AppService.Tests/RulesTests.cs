@@ -54,6 +54,21 @@ public class RulesTests
     }
 
     [Fact]
+    public void AnOldEngineFileThatKeepsItsAppsOffTheVpnMigratesToTheModeWhereTheyBypassIt()
+    {
+        var converter = new EngineConverter();
+        var json = System.Text.Json.JsonSerializer.Serialize(System.Text.Json.JsonSerializer.Serialize(
+            new { SplitTunneling = new { mode = "internet", no_vpn = new[] { new { name = "App", path = @"C:\App.exe" } } } }));
+
+        var parameters = converter.GetParameters(converter.GetPreferences(json)).ToList();
+
+        Assert.Equal(SplitTunnelMode.Internet,
+            parameters.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.SplitTunnelMode).SplitTunnelMode);
+        Assert.Equal(@"C:\App.exe", parameters.Single(p => p.ParameterCase == Parameter.ParameterOneofCase.SplitTunnelApplications)
+            .SplitTunnelApplications.InternetApplications.Single().ApplicationPath);
+    }
+
+    [Fact]
     public void ConnectingHidesEndpointCyclingAndAManualDisconnectEndsNotConnected()
     {
         var sink = new FakeVpnEventSink();

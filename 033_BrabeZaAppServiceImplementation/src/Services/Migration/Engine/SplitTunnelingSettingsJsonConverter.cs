@@ -5,9 +5,8 @@ using System.Text.Json.Serialization;
 namespace BrabeZa.AppService.Implementation.Services.Migration.Engine
 {
     /// <summary>
-    /// Maps the older engine's mode strings case-insensitively; the mapping is not one-to-one by
-    /// name, for example "vpn" becomes Internet and "internet" becomes Vpn. Null or unknown strings
-    /// give Disabled.
+    /// Maps the older engine's mode strings case-insensitively, "internet" to Internet and "vpn" to
+    /// Vpn; "none", "unavailable", null or unknown strings give Disabled.
     /// </summary>
     public class SplitTunnelingSettingsJsonConverter : JsonConverter<SplitTunnelingSettings>
     {
@@ -17,9 +16,9 @@ namespace BrabeZa.AppService.Implementation.Services.Migration.Engine
             return value switch
             {
                 "disabled" => SplitTunnelingSettings.Disabled,
-                "vpn" => SplitTunnelingSettings.Internet,
+                "vpn" => SplitTunnelingSettings.Vpn,
                 "unavailable" => SplitTunnelingSettings.Disabled,
-                "internet" => SplitTunnelingSettings.Vpn,
+                "internet" => SplitTunnelingSettings.Internet,
                 "none" => SplitTunnelingSettings.Disabled,
                 _ => SplitTunnelingSettings.Disabled
             };
