@@ -9,7 +9,7 @@ namespace BrabeZa.Client.Engine.Services
     /// </summary>
     public class SpeedTestCancelled : SpeedTestStatus
     {
-        public SpeedTestCancelled()
+        public SpeedTestCancelled() : base(SpeedTestType.Common)
         {
         }
     }
