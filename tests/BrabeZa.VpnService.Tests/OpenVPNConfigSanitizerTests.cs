@@ -22,4 +22,14 @@ public class OpenVPNConfigSanitizerTests
     {
         Assert.Equal("remote 192.0.2.10  443\n", _sanitizer.SanitizeConfig("remote 192.0.2.10  443\n"));
     }
+
+    [Fact]
+    public void FileOptionKeepsAFileInTheConfigFolderAndRefusesAPathOutsideIt()
+    {
+        Assert.Equal("remote 192.0.2.10 443\nreplay-persist replay.txt\n",
+            _sanitizer.SanitizeConfig("remote 192.0.2.10 443\nreplay-persist replay.txt\n"));
+
+        var outside = Path.Combine(Path.GetTempPath(), "replay.txt");
+        Assert.Throws<Exception>(() => _sanitizer.SanitizeConfig($"remote 192.0.2.10 443\nreplay-persist {outside}\n"));
+    }
 }

@@ -1,3 +1,4 @@
+using BrabeZa.Common.Shared.IO;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -473,8 +474,10 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
             {
                 try
                 {
-                    Path.GetFullPath(configValue);
-                    return true;
+                    // OpenVPN runs in the folder its config is saved to (--cd), so a file option names a file in
+                    // that folder: a rooted path, or one that climbs out of the folder, is refused.
+                    string folder = Path.GetFullPath(new DiskFolder(DiskArea.ProgramData, "OpenVPN").ToString()) + Path.DirectorySeparatorChar;
+                    return Path.GetFullPath(configValue, folder).StartsWith(folder, StringComparison.Ordinal);
                 }
                 catch
                 {
