@@ -197,7 +197,7 @@ public sealed class WireGuardAdapterService : IWireGuardAdapterService
     }
 
     /// <summary>
-    /// Replaces every IPv4 route on this interface with one route per allowed IP, then replaces its
+    /// Replaces every IPv4 route on this interface with one route per IPv4 allowed IP, then replaces its
     /// IPv4 addresses with a single /32, then sets interface parameters. It stops at the first
     /// failure and does not roll back earlier changes. The only exception is a failed route delete,
     /// which is logged and skipped.
@@ -230,11 +230,17 @@ public sealed class WireGuardAdapterService : IWireGuardAdapterService
         // Add entries to the IP forward table
         foreach (var allowedIp in config.AllowedIPs)
         {
+            // Only IPv4 ranges get a route here: an IPv6 range's V4 field holds the first bytes of its IPv6
+            // address, not an IPv4 range.
+            if (allowedIp.AddressFamily != Structs.ADDRESS_FAMILY.AF_INET)
+            {
+                continue;
+            }
+
             IpHlpApi.InitializeIpForwardEntry(out var ipForwardRow);
 
             ipForwardRow.InterfaceLuid = interfaceLuid;
             ipForwardRow.Metric = 1;
-            // Only the V4 field of each allowed IP is used, so every route is created as IPv4.
             ipForwardRow.DestinationPrefix.Prefix.Ipv4.sin_addr = allowedIp.V4;
             ipForwardRow.DestinationPrefix.Prefix.si_family = ADDRESS_FAMILY.AF_INET;
             ipForwardRow.DestinationPrefix.PrefixLength = allowedIp.Cidr;
