@@ -231,7 +231,7 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
                 _logger.LogWarning($"Attempting to kill openvpn process [{openVPNProcess.Id}]");
                 try
                 {
-                    // Set before the signal so the exit cleanup reports DISCONNECTED.
+                    // Set before the signal so the exit cleanup reports SUCCESS, not ERROR.
                     _disconnectRequested = true;
                     // First try to gracefully stop OpenVPN by sending a ctrl+c signal to the console
                     success = _processService.SendCtrlC(openVPNProcess, StopOpenVPNTimeOutMs);
@@ -280,9 +280,9 @@ namespace BrabeZa.VpnService.Implementation.OpenVPN
             _driverService.DisableTapAdapter();
             _openVPNConfigManager.DeleteConfigFiles();
             _runningProcess = null;
-            // The reason is DISCONNECTED after a requested stop and NONE after an unexpected exit;
+            // The reason is SUCCESS after a requested stop and ERROR after an unexpected exit;
             // the flag is then reset for the next run.
-            LastStateChange = new OpenVPNStateChange(OpenVPNState.NOT_CONNECTED, new[] { OpenVPNStateReason.DISCONNECTED, OpenVPNStateReason.NONE }[_disconnectRequested ? 0 : 1]);
+            LastStateChange = new OpenVPNStateChange(OpenVPNState.NOT_CONNECTED, new[] { OpenVPNStateReason.SUCCESS, OpenVPNStateReason.ERROR }[_disconnectRequested ? 0 : 1]);
             _disconnectRequested = false;
         }
 
